@@ -1,0 +1,622 @@
+using PluginInterface;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Windows.Forms;
+
+
+namespace Pos_Move
+{
+    public class FZeelTulultuud : FormPlugin
+    {
+        public DateTime guilgee_date;
+        public string full_id = string.Empty;
+        public string dugaar = string.Empty;
+        DataSet ds = new DataSet();
+        string table_name = "table_name";
+
+        private IContainer components;
+        private Panel panel1;
+        private DevExpress.XtraEditors.SimpleButton simpleButton2;
+        private DevExpress.XtraGrid.GridControl gridControl1;
+        private DevExpress.XtraGrid.Views.Grid.GridView gridView1;
+        private DevExpress.XtraGrid.Columns.GridColumn gridColumn1;
+        private DevExpress.XtraGrid.Columns.GridColumn gridColumn2;
+        private DevExpress.XtraGrid.Columns.GridColumn gridColumn3;
+        private DevExpress.XtraGrid.Columns.GridColumn gridColumn4;
+        private DevExpress.XtraGrid.Columns.GridColumn gridColumn5;
+        private DevExpress.XtraEditors.SimpleButton simpleButton4;
+        private DevExpress.XtraEditors.SimpleButton simpleButton3;
+        private ContextMenuStrip contextMenuStrip1;
+        private ToolStripMenuItem toolStripMenuItemEdit;
+        private ToolStripMenuItem toolStripMenuItemInsert;
+        private DevExpress.XtraEditors.SimpleButton simpleButton1;
+
+        public FZeelTulultuud()
+        {
+            InitializeComponent();
+
+            simpleButton3.Image = (Image)_static.rm.GetObject("add");
+            simpleButton2.Image = (Image)_static.rm.GetObject("edit");
+            simpleButton4.Image = (Image)_static.rm.GetObject("delete");
+
+            toolStripMenuItemEdit.Image = (Image)_static.rm.GetObject("edit");
+            toolStripMenuItemInsert.Image = (Image)_static.rm.GetObject("delete");
+
+            gridView1.RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(gridView1_RowCellStyle);
+            gridView1.KeyDown += new KeyEventHandler(gridView1_KeyDown);
+        }
+
+        /// <summary>
+        /// The returned text is built from the selected cells row by row. Cells within a row are
+        /// joined with "\r\n" and rows with "\r". If no cells are selected, an empty string is
+        /// returned.
+        /// </summary>
+        private string copy_gridView(DevExpress.XtraGrid.Views.Grid.GridView gridView1)
+        {
+            string temp;
+            string temp1 = "\r\n", temp2 = "\r";
+            temp = string.Empty;
+
+            for (int i = 0; i < gridView1.SelectedRowsCount; ++i)
+            {
+                // GetSelectedRows() is called again on every pass, so the handle order follows
+                // that array. The count comes from SelectedRowsCount.
+                int rowHandle = gridView1.GetSelectedRows()[i];
+                string line = string.Empty;
+                foreach (DevExpress.XtraGrid.Columns.GridColumn column in gridView1.GetSelectedCells(rowHandle))
+                    line += (line != string.Empty ? temp1 : string.Empty) + gridView1.GetRowCellDisplayText(rowHandle, column);
+                temp += (temp != string.Empty ? temp2 : string.Empty) + line;
+            }
+            return temp;
+        }
+
+        void gridView1_RowCellStyle(object sender, DevExpress.XtraGrid.Views.Grid.RowCellStyleEventArgs e)
+        {
+            // Selected cells are painted blue on white here. In CellSelect mode this keeps the
+            // selection that Ctrl+C will copy visible.
+            if ((sender as DevExpress.XtraGrid.Views.Grid.GridView).IsCellSelected(e.RowHandle, e.Column))
+            {
+                e.Appearance.BackColor = Color.Blue;
+                e.Appearance.ForeColor = Color.White;
+            }
+        }
+
+        void gridView1_KeyDown(object sender, KeyEventArgs e)
+        {
+            // Escape closes the dialog with Cancel from inside the grid, because the grid would
+            // otherwise keep the key.
+            if (e.KeyCode == Keys.Escape)
+            {
+                DialogResult = DialogResult.Cancel;
+                return;
+            }
+
+            DevExpress.XtraGrid.Views.Grid.GridView thisGrid = sender as DevExpress.XtraGrid.Views.Grid.GridView;
+
+            // Ctrl+C and Ctrl+Insert copy only when no cell editor is open, so an editor keeps its
+            // own copy behaviour. The key is marked handled only when the copy actually happens.
+            if (e.Control)
+            {
+                if (e.KeyCode == Keys.C || e.KeyCode == Keys.Insert)
+                {
+                    if (!thisGrid.IsEditing)
+                    {
+                        Clipboard.SetDataObject(copy_gridView(thisGrid));
+                        e.Handled = true;
+                    }
+                }
+            }
+        }
+
+        private void FZeelTulultuud_Load(object sender, EventArgs e)
+        {
+            // When the form is read-only, add and delete are disabled. Edit stays available, and
+            // isEditable is handed on to the detail dialog.
+            if (!isEditable)
+            {
+                simpleButton3.Enabled = false;
+                simpleButton4.Enabled = false;
+                toolStripMenuItemInsert.Enabled = false;
+            }
+        }
+
+        /// <summary>
+        /// Loading waits for Shown so the loading indicator appears over a visible form instead of
+        /// delaying its first paint.
+        /// </summary>
+        private void FZeelTulultuud_Shown(object sender, EventArgs e)
+        {
+            LoadGridData_1();
+        }
+
+        void LoadGridData()
+        {
+
+            // The parameter is added just before Fill. This assumes DBRes holds only this call's
+            // parameters.
+            DBRes.AddParam(new SqlParameter("@main_id", SqlDbType.NVarChar, 50)).Value = full_id;
+            DBRes.Fill(ds, "pro_Orlogo_zeel_tuluvluguu", table_name);
+        }
+
+        /// <summary>
+        /// The data source is rebound after every reload.
+        /// </summary>
+        void LoadGridData_1()
+        {
+            ShowLoading(LoadGridData);
+
+            gridControl1.DataSource = ds.Tables[table_name];
+        }
+
+        private void gridControl1_MouseDoubleClick(object sender, MouseEventArgs e)
+        {
+            if (!_static._MouseCheck(e, gridView1))
+                return;
+
+            // A double-click on a data row, as accepted by _MouseCheck, goes through the same
+            // amount and status checks as the edit button.
+            simpleButton2_Click(null, null);
+        }
+
+        private void simpleButton3_Click(object sender, EventArgs e)
+        {
+
+            FZeelTuluh f1 = new FZeelTuluh();
+            f1.Conn = Conn;
+            f1.full_id = full_id;
+            f1.dugaar = dugaar;
+            f1.guilgee_date = guilgee_date;
+            f1.isEditable = isEditable;
+
+            if (f1.ShowDialog() == DialogResult.OK)
+            {
+                IsDBChanged = true;
+                LoadGridData_1();
+
+                // After a save, focus moves to the row whose acc_move_id the dialog reports, so a
+                // newly added row becomes the current one.
+                SetFocusNewRow_OnGrid(gridView1, ds.Tables[table_name], f1.acc_move_id, "acc_move_id");
+            }
+            f1.Dispose();
+        }
+
+        private void simpleButton2_Click(object sender, EventArgs e)
+        {
+            if (gridView1.FocusedRowHandle < 0)
+                return;
+            DataRow row = gridView1.GetFocusedDataRow();
+            decimal too_dun_api = 0;
+            decimal compare_dun = 0;
+            int status = 0;
+            if (!NULL.Contains(row["too_dun_api"]))
+            {
+                too_dun_api = Convert.ToDecimal(row["too_dun_api"]);
+            }
+            if (!NULL.Contains(row[StringDecoder.bx(529906223)]))
+            {
+                compare_dun = Convert.ToDecimal(row[StringDecoder.bx(529906223)]);
+            }
+            if (!NULL.Contains(row[StringDecoder.bx(529906177)]))
+            {
+                status = Convert.ToInt32(row[StringDecoder.bx(529906177)]);
+            }
+            // Editing is allowed only when too_dun_api equals the compared amount and the status
+            // is exactly 2. A null in any of the three fields counts as 0, so a row with a null
+            // status is always refused.
+            if (too_dun_api != compare_dun || status != 2)
+            {
+                MessageBox.Show(StringDecoder.bx(529906288));
+                return;
+            }
+
+            FZeelTuluh f1 = new FZeelTuluh();
+            f1.Conn = Conn;
+            f1.full_id = full_id;
+            f1.dugaar = dugaar;
+            f1.guilgee_date = guilgee_date;
+            // Passing acc_move_id opens the dialog on this existing repayment. The add path leaves
+            // it unset.
+            f1.acc_move_id = Convert.ToInt32(row["acc_move_id"]);
+            f1.isEditable = isEditable;
+
+            if (f1.ShowDialog() == DialogResult.OK)
+            {
+                IsDBChanged = true;
+                LoadGridData_1();
+
+                SetFocusNewRow_OnGrid(gridView1, ds.Tables[table_name], f1.acc_move_id, "acc_move_id");
+            }
+            f1.Dispose();
+        }
+
+        private void toolStripMenuItemInsert_Click(object sender, EventArgs e)
+        {
+            if (gridView1.FocusedRowHandle < 0)
+                return;
+
+            DataRow drow = gridView1.GetFocusedDataRow();
+
+            SqlCommand comm;
+            SqlTransaction transaction;
+
+            decimal too_dun_api = 0;
+            decimal compare_dun = 0;
+            int status = 0;
+            if (!NULL.Contains(drow["too_dun_api"]))
+            {
+                too_dun_api = Convert.ToDecimal(drow["too_dun_api"]);
+            }
+            if (!NULL.Contains(drow[StringDecoder.bx(529906223)]))
+            {
+                compare_dun = Convert.ToDecimal(drow[StringDecoder.bx(529906223)]);
+            }
+            if (!NULL.Contains(drow[StringDecoder.bx(529906177)]))
+            {
+                status = Convert.ToInt32(drow[StringDecoder.bx(529906177)]);
+            }
+            // This is the same gate as for editing. A row that fails it is reported through
+            // SetOrShowErrMsg and never reaches the confirmation prompt or the database.
+            if (too_dun_api != compare_dun || status != 2)
+            {
+                SetOrShowErrMsg(StringDecoder.bx(529906457));
+                return;
+            }
+
+            if (MessageBox.Show(StringDecoder.bx(529905714), StringDecoder.bx(529917699), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                return;
+
+            comm = new SqlCommand("pro_Orlogo_zeel_tuluvluguu_delete", Conn);
+            comm.Parameters.Add("@acc_move_id", SqlDbType.Int).Value = drow["acc_move_id"];
+
+            // The delete runs in its own transaction on the shared connection, so the connection
+            // must already be open. A SqlException rolls back and returns before the grid reloads,
+            // leaving the row on screen.
+            transaction = Conn.BeginTransaction();
+            comm.Transaction = transaction;
+            try
+            {
+                comm.ExecuteNonQuery();
+            }
+            catch (SqlException ee)
+            {
+                // Rollback can itself throw if the transaction is already dead. That throw is
+                // swallowed so the original SQL error message is the one shown.
+                try { transaction.Rollback(); }
+                catch { }
+                SetOrShowErrMsg("үйлдэл амжилтгүй боллоо: " + ee.Message);
+                return;
+            }
+
+            // Commit and Dispose run only on the success path, because the catch block returns.
+            // Only a SqlException is caught here; any other exception leaves the method without a
+            // rollback.
+            transaction.Commit();
+            comm.Dispose();
+
+            IsDBChanged = true;
+            LoadGridData_1();
+        }
+
+        private void toolStripMenuItem1_Click(object sender, EventArgs e)
+        {
+            simpleButton2_Click(null, null);
+        }
+
+        private void toolStripMenuItem2_Click(object sender, EventArgs e)
+        {
+            toolStripMenuItemInsert_Click(null, null);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            components = new Container();
+            panel1 = new Panel();
+            simpleButton4 = new DevExpress.XtraEditors.SimpleButton();
+            simpleButton3 = new DevExpress.XtraEditors.SimpleButton();
+            simpleButton2 = new DevExpress.XtraEditors.SimpleButton();
+            simpleButton1 = new DevExpress.XtraEditors.SimpleButton();
+            gridControl1 = new DevExpress.XtraGrid.GridControl();
+            contextMenuStrip1 = new ContextMenuStrip(components);
+            toolStripMenuItemEdit = new ToolStripMenuItem();
+            toolStripMenuItemInsert = new ToolStripMenuItem();
+            gridView1 = new DevExpress.XtraGrid.Views.Grid.GridView();
+            gridColumn1 = new DevExpress.XtraGrid.Columns.GridColumn();
+            gridColumn2 = new DevExpress.XtraGrid.Columns.GridColumn();
+            gridColumn3 = new DevExpress.XtraGrid.Columns.GridColumn();
+            gridColumn4 = new DevExpress.XtraGrid.Columns.GridColumn();
+            gridColumn5 = new DevExpress.XtraGrid.Columns.GridColumn();
+            panel1.SuspendLayout();
+            ((ISupportInitialize)gridControl1).BeginInit();
+            contextMenuStrip1.SuspendLayout();
+            ((ISupportInitialize)gridView1).BeginInit();
+            SuspendLayout();
+            // 
+            // panel1
+            // 
+            panel1.Controls.Add(simpleButton4);
+            panel1.Controls.Add(simpleButton3);
+            panel1.Controls.Add(simpleButton2);
+            panel1.Controls.Add(simpleButton1);
+            panel1.Dock = DockStyle.Top;
+            panel1.Location = new Point(0, 0);
+            panel1.Name = StringDecoder.bx(529914914);
+            panel1.Size = new Size(673, 49);
+            panel1.TabIndex = 5;
+            // 
+            // simpleButton4
+            // 
+            simpleButton4.Appearance.BackColor = Color.FromArgb(192, 255, 255);
+            simpleButton4.Appearance.BackColor2 = Color.FromArgb(192, 255, 255);
+            simpleButton4.Appearance.BorderColor = Color.Transparent;
+            simpleButton4.Appearance.Font = new Font(StringDecoder.bx(529891630), 10f);
+            simpleButton4.Appearance.ForeColor = Color.Black;
+            simpleButton4.Appearance.Options.UseBackColor = true;
+            simpleButton4.Appearance.Options.UseBorderColor = true;
+            simpleButton4.Appearance.Options.UseFont = true;
+            simpleButton4.Appearance.Options.UseForeColor = true;
+            simpleButton4.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+            simpleButton4.Location = new Point(266, 14);
+            simpleButton4.Name = StringDecoder.bx(529907353);
+            simpleButton4.Size = new Size(84, 23);
+            simpleButton4.TabIndex = 3;
+            simpleButton4.Text = StringDecoder.bx(529907334);
+            simpleButton4.Click += new EventHandler(toolStripMenuItemInsert_Click);
+            // 
+            // simpleButton3
+            // 
+            simpleButton3.Appearance.BackColor = Color.FromArgb(192, 255, 255);
+            simpleButton3.Appearance.BackColor2 = Color.FromArgb(192, 255, 255);
+            simpleButton3.Appearance.BorderColor = Color.Transparent;
+            simpleButton3.Appearance.Font = new Font(StringDecoder.bx(529891630), 10f);
+            simpleButton3.Appearance.ForeColor = Color.Black;
+            simpleButton3.Appearance.Options.UseBackColor = true;
+            simpleButton3.Appearance.Options.UseBorderColor = true;
+            simpleButton3.Appearance.Options.UseFont = true;
+            simpleButton3.Appearance.Options.UseForeColor = true;
+            simpleButton3.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+            simpleButton3.Location = new Point(12, 13);
+            simpleButton3.Name = StringDecoder.bx(529907451);
+            simpleButton3.Size = new Size(158, 23);
+            simpleButton3.TabIndex = 2;
+            simpleButton3.Text = StringDecoder.bx(529907431);
+            simpleButton3.Click += new EventHandler(simpleButton3_Click);
+            // 
+            // simpleButton2
+            // 
+            simpleButton2.Appearance.BackColor = Color.FromArgb(192, 255, 255);
+            simpleButton2.Appearance.BackColor2 = Color.FromArgb(192, 255, 255);
+            simpleButton2.Appearance.BorderColor = Color.Transparent;
+            simpleButton2.Appearance.Font = new Font(StringDecoder.bx(529891630), 10f);
+            simpleButton2.Appearance.ForeColor = Color.Black;
+            simpleButton2.Appearance.Options.UseBackColor = true;
+            simpleButton2.Appearance.Options.UseBorderColor = true;
+            simpleButton2.Appearance.Options.UseFont = true;
+            simpleButton2.Appearance.Options.UseForeColor = true;
+            simpleButton2.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+            simpleButton2.Location = new Point(176, 13);
+            simpleButton2.Name = StringDecoder.bx(529907250);
+            simpleButton2.Size = new Size(84, 23);
+            simpleButton2.TabIndex = 0;
+            simpleButton2.Text = StringDecoder.bx(529907233);
+            simpleButton2.Click += new EventHandler(simpleButton2_Click);
+            // 
+            // simpleButton1
+            // 
+            simpleButton1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            simpleButton1.Appearance.BackColor = Color.FromArgb(192, 255, 255);
+            simpleButton1.Appearance.BackColor2 = Color.FromArgb(192, 255, 255);
+            simpleButton1.Appearance.BorderColor = Color.Transparent;
+            simpleButton1.Appearance.Font = new Font(StringDecoder.bx(529891630), 10f);
+            simpleButton1.Appearance.ForeColor = Color.Black;
+            simpleButton1.Appearance.Options.UseBackColor = true;
+            simpleButton1.Appearance.Options.UseBorderColor = true;
+            simpleButton1.Appearance.Options.UseFont = true;
+            simpleButton1.Appearance.Options.UseForeColor = true;
+            simpleButton1.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+            simpleButton1.DialogResult = DialogResult.Cancel;
+            simpleButton1.Location = new Point(586, 13);
+            simpleButton1.Name = StringDecoder.bx(529914897);
+            simpleButton1.Size = new Size(75, 23);
+            simpleButton1.TabIndex = 1;
+            simpleButton1.Text = StringDecoder.bx(529915232);
+            simpleButton1.Visible = false;
+            // 
+            // gridControl1
+            // 
+            gridControl1.ContextMenuStrip = contextMenuStrip1;
+            gridControl1.Dock = DockStyle.Fill;
+            gridControl1.Font = new Font(StringDecoder.bx(529891630), 10f);
+            gridControl1.Location = new Point(0, 49);
+            gridControl1.LookAndFeel.Style = DevExpress.LookAndFeel.LookAndFeelStyle.Flat;
+            gridControl1.LookAndFeel.UseDefaultLookAndFeel = false;
+            gridControl1.MainView = gridView1;
+            gridControl1.Name = StringDecoder.bx(529915219);
+            gridControl1.Size = new Size(673, 178);
+            gridControl1.TabIndex = 65;
+            gridControl1.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] { gridView1 });
+            gridControl1.MouseDoubleClick += new MouseEventHandler(gridControl1_MouseDoubleClick);
+            // 
+            // contextMenuStrip1
+            // 
+            contextMenuStrip1.Items.AddRange(new ToolStripItem[] { toolStripMenuItemEdit, toolStripMenuItemInsert });
+            contextMenuStrip1.Name = StringDecoder.bx(529907216);
+            contextMenuStrip1.Size = new Size(110, 48);
+            // 
+            // toolStripMenuItemEdit
+            // 
+            toolStripMenuItemEdit.Name = StringDecoder.bx(529907208);
+            toolStripMenuItemEdit.Size = new Size(109, 22);
+            toolStripMenuItemEdit.Text = StringDecoder.bx(529907233);
+            toolStripMenuItemEdit.Click += new EventHandler(toolStripMenuItem1_Click);
+            // 
+            // toolStripMenuItemInsert
+            // 
+            toolStripMenuItemInsert.Name = StringDecoder.bx(529907318);
+            toolStripMenuItemInsert.Size = new Size(109, 22);
+            toolStripMenuItemInsert.Text = StringDecoder.bx(529907334);
+            toolStripMenuItemInsert.Click += new EventHandler(toolStripMenuItem2_Click);
+            // 
+            // gridView1
+            // 
+            gridView1.Appearance.FooterPanel.BackColor = Color.FromArgb(192, 255, 192);
+            gridView1.Appearance.FooterPanel.BackColor2 = Color.FromArgb(192, 255, 192);
+            gridView1.Appearance.FooterPanel.BorderColor = Color.FromArgb(192, 255, 192);
+            gridView1.Appearance.FooterPanel.Font = new Font(StringDecoder.bx(529891630), 10f);
+            gridView1.Appearance.FooterPanel.ForeColor = Color.Black;
+            gridView1.Appearance.FooterPanel.Options.UseBackColor = true;
+            gridView1.Appearance.FooterPanel.Options.UseBorderColor = true;
+            gridView1.Appearance.FooterPanel.Options.UseFont = true;
+            gridView1.Appearance.FooterPanel.Options.UseForeColor = true;
+            gridView1.Appearance.OddRow.BackColor = Color.AliceBlue;
+            gridView1.Appearance.OddRow.Options.UseBackColor = true;
+            gridView1.ColumnPanelRowHeight = 35;
+            gridView1.Columns.AddRange(new DevExpress.XtraGrid.Columns.GridColumn[] { gridColumn1, gridColumn2, gridColumn3, gridColumn4, gridColumn5 });
+            gridView1.GridControl = gridControl1;
+            gridView1.Name = StringDecoder.bx(529915230);
+            gridView1.OptionsBehavior.Editable = false;
+            gridView1.OptionsLayout.Columns.StoreAllOptions = true;
+            gridView1.OptionsLayout.Columns.StoreAppearance = true;
+            gridView1.OptionsLayout.StoreAllOptions = true;
+            gridView1.OptionsLayout.StoreAppearance = true;
+            gridView1.OptionsMenu.EnableColumnMenu = false;
+            gridView1.OptionsMenu.EnableFooterMenu = false;
+            gridView1.OptionsMenu.EnableGroupPanelMenu = false;
+            gridView1.OptionsSelection.MultiSelect = true;
+            gridView1.OptionsSelection.MultiSelectMode = DevExpress.XtraGrid.Views.Grid.GridMultiSelectMode.CellSelect;
+            gridView1.OptionsView.AnimationType = DevExpress.XtraGrid.Views.Base.GridAnimationType.NeverAnimate;
+            gridView1.OptionsView.ColumnAutoWidth = false;
+            gridView1.OptionsView.EnableAppearanceOddRow = true;
+            gridView1.OptionsView.ShowFooter = true;
+            gridView1.OptionsView.ShowGroupPanel = false;
+            // 
+            // gridColumn1
+            // 
+            gridColumn1.AppearanceCell.Font = new Font(StringDecoder.bx(529891630), 10f);
+            gridColumn1.AppearanceCell.Options.UseFont = true;
+            gridColumn1.AppearanceHeader.Font = new Font(StringDecoder.bx(529891630), 10f);
+            gridColumn1.AppearanceHeader.Options.UseFont = true;
+            gridColumn1.AppearanceHeader.Options.UseTextOptions = true;
+            gridColumn1.AppearanceHeader.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Center;
+            gridColumn1.AppearanceHeader.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
+            gridColumn1.Caption = StringDecoder.bx(529907302);
+            gridColumn1.FieldName = StringDecoder.bx(529895151);
+            gridColumn1.Name = StringDecoder.bx(529907295);
+            gridColumn1.OptionsColumn.AllowMerge = DevExpress.Utils.DefaultBoolean.False;
+            gridColumn1.Summary.AddRange(new DevExpress.XtraGrid.GridSummaryItem[] {
+                new DevExpress.XtraGrid.GridColumnSummaryItem(DevExpress.Data.SummaryItemType.Count, StringDecoder.bx(529895151), StringDecoder.bx(529910728), string.Empty) });
+            gridColumn1.Visible = true;
+            gridColumn1.VisibleIndex = 0;
+            gridColumn1.Width = 60;
+            // 
+            // gridColumn2
+            // 
+            gridColumn2.AppearanceCell.Font = new Font(StringDecoder.bx(529891630), 10f);
+            gridColumn2.AppearanceCell.Options.UseFont = true;
+            gridColumn2.AppearanceHeader.Font = new Font(StringDecoder.bx(529891630), 10f);
+            gridColumn2.AppearanceHeader.Options.UseFont = true;
+            gridColumn2.AppearanceHeader.Options.UseTextOptions = true;
+            gridColumn2.AppearanceHeader.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Center;
+            gridColumn2.AppearanceHeader.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
+            gridColumn2.Caption = StringDecoder.bx(529907277);
+            gridColumn2.DisplayFormat.FormatString = StringDecoder.bx(529909060);
+            gridColumn2.DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
+            gridColumn2.FieldName = StringDecoder.bx(529913039);
+            gridColumn2.Name = StringDecoder.bx(529912510);
+            gridColumn2.Visible = true;
+            gridColumn2.VisibleIndex = 1;
+            gridColumn2.Width = 110;
+            // 
+            // gridColumn3
+            // 
+            gridColumn3.AppearanceCell.Font = new Font(StringDecoder.bx(529891630), 10f);
+            gridColumn3.AppearanceCell.Options.UseFont = true;
+            gridColumn3.AppearanceHeader.Font = new Font(StringDecoder.bx(529891630), 10f);
+            gridColumn3.AppearanceHeader.Options.UseFont = true;
+            gridColumn3.AppearanceHeader.Options.UseTextOptions = true;
+            gridColumn3.AppearanceHeader.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Center;
+            gridColumn3.AppearanceHeader.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
+            gridColumn3.Caption = StringDecoder.bx(529907626);
+            gridColumn3.FieldName = StringDecoder.bx(529907683);
+            gridColumn3.Name = StringDecoder.bx(529907668);
+            gridColumn3.OptionsColumn.AllowMerge = DevExpress.Utils.DefaultBoolean.False;
+            gridColumn3.Visible = true;
+            gridColumn3.VisibleIndex = 2;
+            gridColumn3.Width = 200;
+            // 
+            // gridColumn4
+            // 
+            gridColumn4.AppearanceCell.BackColor = Color.FromArgb(255, 255, 192);
+            gridColumn4.AppearanceCell.Font = new Font(StringDecoder.bx(529891630), 10f);
+            gridColumn4.AppearanceCell.Options.UseBackColor = true;
+            gridColumn4.AppearanceCell.Options.UseFont = true;
+            gridColumn4.AppearanceHeader.Font = new Font(StringDecoder.bx(529891630), 10f);
+            gridColumn4.AppearanceHeader.Options.UseFont = true;
+            gridColumn4.AppearanceHeader.Options.UseTextOptions = true;
+            gridColumn4.AppearanceHeader.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Center;
+            gridColumn4.AppearanceHeader.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
+            gridColumn4.Caption = StringDecoder.bx(529907659);
+            gridColumn4.DisplayFormat.FormatString = StringDecoder.bx(529910532);
+            gridColumn4.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+            gridColumn4.FieldName = "too_dun_api";
+            gridColumn4.Name = StringDecoder.bx(529907472);
+            gridColumn4.OptionsColumn.AllowMerge = DevExpress.Utils.DefaultBoolean.False;
+            gridColumn4.Summary.AddRange(new DevExpress.XtraGrid.GridSummaryItem[] {
+                new DevExpress.XtraGrid.GridColumnSummaryItem(DevExpress.Data.SummaryItemType.Sum, "too_dun_api", StringDecoder.bx(529910634), string.Empty) });
+            gridColumn4.Visible = true;
+            gridColumn4.VisibleIndex = 3;
+            gridColumn4.Width = 100;
+            // 
+            // gridColumn5
+            // 
+            gridColumn5.AppearanceCell.Font = new Font(StringDecoder.bx(529891630), 10f);
+            gridColumn5.AppearanceCell.Options.UseFont = true;
+            gridColumn5.AppearanceHeader.Font = new Font(StringDecoder.bx(529891630), 10f);
+            gridColumn5.AppearanceHeader.Options.UseFont = true;
+            gridColumn5.AppearanceHeader.Options.UseTextOptions = true;
+            gridColumn5.AppearanceHeader.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Center;
+            gridColumn5.AppearanceHeader.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
+            gridColumn5.Caption = StringDecoder.bx(529907457);
+            gridColumn5.FieldName = StringDecoder.bx(529895138);
+            gridColumn5.Name = StringDecoder.bx(529922617);
+            gridColumn5.Visible = true;
+            gridColumn5.VisibleIndex = 4;
+            gridColumn5.Width = 150;
+            // 
+            // FZeelTulultuud
+            // 
+            Appearance.BackColor = Color.FromArgb(192, 255, 192);
+            Appearance.Options.UseBackColor = true;
+            AutoScaleDimensions = new SizeF(6f, 13f);
+            AutoScaleMode = AutoScaleMode.Font;
+            CancelButton = simpleButton1;
+            ClientSize = new Size(673, 227);
+            Controls.Add(gridControl1);
+            Controls.Add(panel1);
+            MaximizeBox = false;
+            MinimizeBox = false;
+            Name = StringDecoder.bx(529907556);
+            ShowIcon = false;
+            Text = StringDecoder.bx(529907547);
+            Load += new EventHandler(FZeelTulultuud_Load);
+            Shown += new EventHandler(FZeelTulultuud_Shown);
+            panel1.ResumeLayout(false);
+            ((ISupportInitialize)gridControl1).EndInit();
+            contextMenuStrip1.ResumeLayout(false);
+            ((ISupportInitialize)gridView1).EndInit();
+            ResumeLayout(false);
+        }
+    }
+}
