@@ -206,7 +206,7 @@ namespace Pos_Move
         /// </summary>
         private void PopulateForm(object sender, EventArgs e)
         {
-            ShowLoading(new FLoadingForm.TheProcess(OnTaxRateChanged), "Ачааллаж байна. Түр хүлээнэ үү.");
+            ShowLoading(new FLoadingForm.TheProcess(LoadData_from_DB), "Ачааллаж байна. Түр хүлээнэ үү.");
 
             lookUpSupplier.Properties.DataSource = dataSet.Tables[itemsProcName];
             jorSupplierLookUp.Properties.DataSource = dataSet.Tables[headerProcName];

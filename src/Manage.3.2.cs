@@ -171,15 +171,15 @@ namespace Pos_Move
             if (is_confirmed)
             {
                 ShowLoading(
-                    new FLoadingForm.TheProcess(OnCardPaymentChanged),
-                    new FLoadingForm.TheActionIfSucceed(OnCreditPaymentChanged),
+                    new FLoadingForm.TheProcess(PostAndPut_from_DB_cancel),
+                    new FLoadingForm.TheActionIfSucceed(PostAndPut_from_DB_cancel_done),
                     Resources.ErrorAtConfirmingOnlyOnline);
             }
             else
             {
                 ShowLoading(
-                    new FLoadingForm.TheProcess(OnDiscountAfterTaxChanged),
-                    new FLoadingForm.TheActionIfSucceed(OnCashPaymentChanged),
+                    new FLoadingForm.TheProcess(PostAndPut_from_DB),
+                    new FLoadingForm.TheActionIfSucceed(PostAndPut_from_DB_done),
                     Resources.ErrorAtSave);
                 if (hasValidationErrors)
                 {
@@ -191,14 +191,14 @@ namespace Pos_Move
 
         private void OnDeleteClick(object sender, EventArgs e)
         {
-            // Anything but an explicit Yes aborts the delete.
+            // Anything but an explicit Yes aborts the print.
             if (MessageBox.Show(Resources.AreYouSureYouWantToDeleteData, Resources.Question, MessageBoxButtons.YesNo,
                 MessageBoxIcon.Question) != DialogResult.Yes)
             {
                 return;
             }
 
-            ShowLoading(new FLoadingForm.TheProcess(OnLoanPaymentChanged), Resources.ErrorAtDelData);
+            ShowLoading(new FLoadingForm.TheProcess(BillPrint_from_DB), Resources.ErrorAtDelData);
         }
 
         #endregion --Other functions--
@@ -1107,7 +1107,7 @@ namespace Pos_Move
         /// Public entry point that lets outside code write the confirm summary inside its own
         /// transaction.
         /// </summary>
-        public bool Save_Tulult(SqlTransaction tran)
+        public bool Save_Tulult_B(SqlTransaction tran)
         {
             return SaveSummary(tran);
         }

@@ -8,7 +8,7 @@ namespace Pos_Move
 {
     public partial class Manage : FormPlugin
     {
-        private void AddLine(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        private void AddLine_B(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             // -1 is the "nothing chosen" value of the warehouse picker. Adding lines requires a
             // source warehouse.
@@ -49,7 +49,7 @@ namespace Pos_Move
             Frm.Dispose();
         }
 
-        private void EditLine(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        private void EditLine_B(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             int id = -1;
             try
@@ -95,7 +95,7 @@ namespace Pos_Move
             Frm.Dispose();
         }
 
-        private void DeleteLine(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        private void DeleteLine_B(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             int id = -1;
             try
@@ -374,7 +374,7 @@ namespace Pos_Move
             }
             Frm.Dispose();
         }
-         void ImportFromExcel(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+         void ImportFromExcel_B(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             FReadExcel Frm = new FReadExcel();
             Frm.Conn = this.Conn;
@@ -432,7 +432,7 @@ namespace Pos_Move
             RecalculateTotals();
         }
 
-        private void OnGrossAmountChanged(object sender, EventArgs e)
+        private void OnGrossAmountChanged_B(object sender, EventArgs e)
         {
             if (!isAutoSaveEnabled)
                 return;
@@ -445,7 +445,7 @@ namespace Pos_Move
             }
         }
 
-        private void OnTaxRateChanged(object sender, EventArgs e)
+        private void OnTaxRateChanged_B(object sender, EventArgs e)
         {
             if (!isAutoSaveEnabled)
                 return;
@@ -538,7 +538,7 @@ namespace Pos_Move
             RecalculateTotals();
         }
 
-        private void OnPartnerButtonPressed(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
+        private void OnPartnerButtonPressed_B(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
         {
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
             {
@@ -648,7 +648,7 @@ namespace Pos_Move
             }
         }
 
-        private void OnRegNoKeyDown(object sender, KeyEventArgs e)
+        private void OnRegNoKeyDown_B(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return && barimtNumberEdit.Text.Trim() != (this.currentSearchText.Trim()))
             {
@@ -657,7 +657,7 @@ namespace Pos_Move
             }
         }
 
-        private void OnRegNoTextChanged(object sender, EventArgs e)
+        private void OnRegNoTextChanged_B(object sender, EventArgs e)
         {
             // The lookup fires automatically once 7 or more characters are typed, and on Enter for
             // shorter input. Both paths share currentSearchText to avoid duplicate lookups.
@@ -688,7 +688,7 @@ namespace Pos_Move
             frm.Dispose();
         }
 
-        private void OnCartChanged(object sender, EventArgs e)
+        private void OnCartChanged_B(object sender, EventArgs e)
         {
             // Skipped while loading so that stored amounts are not overwritten by the cart rule.
             if (isLoading)
@@ -707,7 +707,7 @@ namespace Pos_Move
             }
         }
 
-        private void OnCartButtonPressed(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
+        private void OnCartButtonPressed_B(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
         {
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)
             {
@@ -721,7 +721,7 @@ namespace Pos_Move
             this.loadWorker.RunWorkerAsync();
         }
 
-        private void PrintReceipt(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        private void PrintReceipt_B(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
 
             int id = -1;

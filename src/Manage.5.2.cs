@@ -478,7 +478,7 @@ namespace Pos_Move
         /// F11 opens the receipt with the third flag set to true and update off; F12 runs the
         /// toolbar handler. Both still fall through to the base key handling.
         /// </summary>
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData) {
+        protected bool ProcessCmdKey_B(ref Message msg, Keys keyData) {
             if (keyData == Keys.F11) {
                 if (full_id != string.Empty) {
                     SharedActions.ShowPosMoveBarimt(full_id, false, true, -1);
@@ -559,7 +559,7 @@ namespace Pos_Move
             }
         }
 
-        private void OnShowingEditor(object sender, System.EventArgs e) {
+        private void OnShowingEditor_B(object sender, System.EventArgs e) {
             GridView view = sender as GridView;
             // Rows with BalanceTypeId 1 are read-only: the editor is closed as soon as it opens.
             if (!FormPlugin.NULL.Contains(gvNDJor.GetRowCellValue(view.FocusedRowHandle, "BalanceTypeId")) && Convert.ToInt32(gvNDJor.GetRowCellValue(view.FocusedRowHandle, "BalanceTypeId")) == 1) {

@@ -221,7 +221,7 @@ namespace Pos_Move
             f.Dispose();
         }
 
-        protected override void Dispose(bool disposing)
+        protected void Dispose_B(bool disposing)
         {
             if (disposing && components != null)
             {

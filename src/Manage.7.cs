@@ -26,7 +26,6 @@ namespace Pos_Move
 public partial class Manage : PluginInterface.FormPlugin
 {
 	public DataSet dataSet = new DataSet();
-	public string tMainTable = "t_Pos_Move_Main_";
 	private string itemsProcName = StringDecoder.bx(529906878);
 	private string headerProcName = StringDecoder.bx(529906863);
 	private string detailProcName = "t_Pos_Move_Detail_";
@@ -54,7 +53,7 @@ public partial class Manage : PluginInterface.FormPlugin
 	private bool hasValidationErrors;
 	private bool isRefreshing;
 	private DataView dataView;
-	public Manage()
+	private void Manage_CtorB()
 	{
 		InitializeComponent();
 	}
@@ -64,7 +63,7 @@ public partial class Manage : PluginInterface.FormPlugin
 	/// Setting full_id also writes the value into slot 0 of resultList, if that array exists and is
 	/// not empty, so the caller can read back the id.
 	/// </summary>
-	public string full_id {
+	public string full_id_B {
 		get { return fullId; } 
 		set { 
 			fullId = value;
@@ -77,7 +76,7 @@ public partial class Manage : PluginInterface.FormPlugin
 	/// Setting this flag changes which controls can be used. It does nothing until full_id is set:
 	/// a true value is reset to false, and a false value returns before touching any control.
 	/// </summary>
-	public bool is_confirmed {
+	public bool is_confirmed_B {
 		get { return confirmedFlag; }
 		set { 
 			confirmedFlag = value;
@@ -155,14 +154,14 @@ public partial class Manage : PluginInterface.FormPlugin
 			}
 		}
 	}
-	private void ClearTopMost()
+	private void ClearTopMost_B()
 	{
 		TopMost = false;
 	}
 
 	#region
 	// Copy cell when holding Ctrl + C
-	private string GetSelectedCellsText(GridView view)
+	private string GetSelectedCellsText_B(GridView view)
 	{
 		string outp = string.Empty;
 		string separatorColumn = "\t";
@@ -221,7 +220,7 @@ public partial class Manage : PluginInterface.FormPlugin
 	}
 	#endregion
 
-	private void HandleGridMouseDown(object sender, MouseEventArgs e)
+	private void HandleGridMouseDown_B(object sender, MouseEventArgs e)
 	{
 		// Only clicks that pass PluginInterface._static._MouseCheck for gvGrid open the line
 		// editor.
@@ -229,7 +228,7 @@ public partial class Manage : PluginInterface.FormPlugin
 			return;
 		EditLine(null, null);
 	}
-	public void LoadTable()
+	public void LoadTable_B()
 	{
 		FillGridData();
 	}
@@ -320,7 +319,6 @@ public partial class Manage : PluginInterface.FormPlugin
 		BindItemSource();
 	}
 
-	private IContainer components;
 	private PanelControl topPanel;
 	private SimpleButton closeButton;
 	private SimpleButton createReceiptButton;
@@ -331,14 +329,11 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BarDockControl dockControlTop;
 	private BarDockControl dockControlBottom;
 	private BarDockControl dockControlLeft;
-	private BarManager barManager;
-	private Bar toolBar;
 	private BarButtonItem addItem;
 	private SimpleButton batchButton;
 	private BarDockControl dockControlRight;
 	private LabelControl hintLabel;
 	private XtraTabPage tabPageMain;
-	private XtraTabControl mainTabControl;
 	private XtraTabPage tabPageDetails;
 	private BarDockControl dockControlNorth;
 	private BarDockControl dockControlSouth;
@@ -379,26 +374,14 @@ public partial class Manage : PluginInterface.FormPlugin
 	private GridControl detailGrid;
 	private LookUpEdit lookUpSupplier;
 	private LabelControl supplierLabel;
-	public PluginInterface._btnEdit bteFromWH;
 	private BandedGridColumn colLineNumber;
-	private BandedGridColumn colItemCode;
-	private BandedGridColumn colItemName;
-	private BandedGridColumn colUnit;
-	private BandedGridColumn colQuantity;
 	private BandedGridColumn colUnitPrice;
-	private BandedGridColumn colAmount;
-	private BandedGridColumn colDiscount;
-	private BandedGridColumn colTax;
 	private BandedGridColumn colTotal;
-	private BandedGridColumn colNote;
 	private BandedGridColumn colBarcode;
 	private BandedGridColumn colCategory;
-	private BandedGridColumn colBatch;
 	private BandedGridColumn colExpiry;
 	private BandedGridColumn colWarehouse;
-	private BandedGridColumn colStatus;
 	private BandedGridColumn colCreatedBy;
-	public BandedGridView gvGrid;
 	private TextEdit barimtNumberEdit;
 	private LabelControl supplierCodeLabel;
 	private LabelControl dateLabel;
@@ -407,17 +390,14 @@ public partial class Manage : PluginInterface.FormPlugin
 	private TextEdit codeText;
 	private LabelControl referenceLabel;
 	private LabelControl contactLabel;
-	public LookUpEdit lueCart;
 	private XtraTabPage tabPageItems;
 	private GridControl itemsGrid;
 	private GridView itemsGridView;
 	private GridColumn colSequence;
 	private GridColumn colProduct;
 	private GridColumn colQty;
-	private GridColumn colPrice;
 	private GridColumn colSubtotal;
 	private GridColumn colComment;
-	private GridColumn colLocation;
 	private BarDockControl itemsDockTop;
 	private BarDockControl itemsDockBottom;
 	private BarDockControl itemsDockLeft;
@@ -429,7 +409,6 @@ public partial class Manage : PluginInterface.FormPlugin
 	private ToolStripMenuItem itemsMenuItem;
 	private BackgroundWorker loadWorker;
 	private LabelControl receiptDateLabel;
-	public DateEdit deDate;
 	private LabelControl memoLabel;
 	private MemoEdit commentMemo;
 	private XtraTabPage tabPageNdJor;
@@ -464,8 +443,6 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BarButtonItem printItem;
 	private BarButtonItem exportItem;
 	private RepositoryItemLookUpEdit repoLookUpItem;
-	public TextEdit tbNdReceiptNumber;
-	private GridBand bandGeneral;
 	private GridBand bandAmounts;
 	private GridBand bandTax;
 	private GridBand bandTotals;
@@ -480,12 +457,10 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BandedGridColumn colReceiptRemark;
 	private BandedGridColumn colReceiptUser;
 	private BandedGridColumn colReceiptBranch;
-	private GridBand bandDetails;
 	private GridBand bandSummary;
 	private BandedGridColumn colReceiptFlag;
 	private GridBand bandExtras;
 	private LabelControl ndReceiptDateLabel;
-	public DateEdit deNDReceiptDate;
 	private BarButtonItem reprintItem;
 	private SimpleButton clearButton;
 	private LabelControl itemsLabel;
@@ -494,8 +469,6 @@ public partial class Manage : PluginInterface.FormPlugin
 	private SimpleButton browseButton;
 	private LabelControl browseLabel;
 	private PluginInterface._btnEdit debtorLookUp;
-	private LabelControl endDateLabel;
-	public DateEdit deDateEndAU;
 	private BarButtonItem exportExcelItem;
 	private LabelControl periodLabel;
 	private PluginInterface._btnEdit depositLookUp;
@@ -526,16 +499,13 @@ public partial class Manage : PluginInterface.FormPlugin
 	private LabelControl notesLabel;
 	private TextEdit notesTitleEdit;
 	private LabelControl notesTitleLabel;
-	private TextEdit contactEdit;
 	private MemoEdit notesMemo;
 	private TextEdit emailEdit;
 	private LabelControl emailLabel;
-	private TextEdit phoneEdit;
 	private LabelControl phoneLabel;
 	private LabelControl faxLabel;
 	private TextEdit faxEdit;
 	private LabelControl addressLabel;
-	private TextEdit addressEdit;
 	private LabelControl cityLabel;
 	private TextEdit cityEdit;
 	private LabelControl countryLabel;
@@ -554,7 +524,6 @@ public partial class Manage : PluginInterface.FormPlugin
 	private Panel auditPanel;
 	private GridBand bandAuditMain;
 	private GridBand bandAuditExtra;
-	public TextEdit tbJorNumber;
 	private BandedGridView jorGridView;
 	private GridBand bandJorHeader;
 	private BandedGridColumn colJorNo;

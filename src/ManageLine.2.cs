@@ -11,7 +11,7 @@ using PluginForms;
 
 namespace Pos_Move
 {
-    public class ManageLine : FormPlugin
+    public partial class ManageLine2 : FormPlugin
     {
         DataSet ds = new DataSet();
         public DateTime systemdate;
@@ -82,7 +82,7 @@ namespace Pos_Move
         /// The product code and name lookups notify each other through _dbchange so that both stay
         /// in step.
         /// </summary>
-        public ManageLine()
+        public ManageLine2()
         {
             InitializeComponent();
 

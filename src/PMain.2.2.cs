@@ -13,7 +13,6 @@ namespace Pos_Move
 {
     public partial class PMain : PluginInterface.FormPlugin
     {
-        private System.Data.DataSet dataSet = new System.Data.DataSet();
 
         private String firstProcedure = StringDecoder.Decode(529912713);
         private String detailTableName = StringDecoder.Decode(529843773);
@@ -27,7 +26,7 @@ namespace Pos_Move
         /// The same style and key handlers are attached to each grid view, so colouring and
         /// keyboard handling behave the same across all of them.
         /// </summary>
-        public PMain()
+        private void PMain_CtorB()
         {
             InitializeComponent();
 
@@ -133,7 +132,7 @@ namespace Pos_Move
         /// separator and rows by another, with no leading separator. A row with no selected cells
         /// still adds an empty segment, and an empty selection returns an empty string.
         /// </summary>
-        private String GetSelectedCellsText(GridView pView)
+        private String GetSelectedCellsText_B(GridView pView)
         {
             String RowCellStrSep = StringDecoder.Decode(529909818);
             int SelectedRowCount = pView.SelectedRowsCount;
@@ -160,7 +159,7 @@ namespace Pos_Move
         /// Shared by every grid view on the form, so it reads values by field name through the
         /// sender view and not from a particular grid.
         /// </summary>
-        private void OnRowCellStyle(object sender, RowCellStyleEventArgs e)
+        private void OnRowCellStyle_B(object sender, RowCellStyleEventArgs e)
         {
             GridView view = sender as GridView;
 
@@ -230,7 +229,7 @@ namespace Pos_Move
 
         }
 
-        private void UpdateButtonStates()
+        private void UpdateButtonStates_B()
         {
             // A negative handle means no row is focused. Only SecondExportButton stays usable, as
             // an insert action gated by edit or insert-only permission.

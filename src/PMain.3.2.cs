@@ -326,7 +326,7 @@ namespace Pos_Move
             }
         }
 
-        private void OnFocusedRowChanged(object sender, FocusedRowChangedEventArgs e)
+        private void OnFocusedRowChanged_B(object sender, FocusedRowChangedEventArgs e)
         {
             if (isLoading)
             {
@@ -337,7 +337,7 @@ namespace Pos_Move
             UpdateButtonStates();
         }
 
-        private void CalculateCustomSummary(object sender, CustomSummaryEventArgs e)
+        private void CalculateCustomSummary_B(object sender, CustomSummaryEventArgs e)
         {
             // The summary item's Tag selects the calculation. Only tag 0 is handled below.
             int t = Convert.ToInt32((e.Item as GridSummaryItem).Tag);
@@ -370,7 +370,7 @@ namespace Pos_Move
             }
         }
 
-        private void UpdateColumnVisibility(object sender, EventArgs e)
+        private void UpdateColumnVisibility_B(object sender, EventArgs e)
         {
             bool ds_device = false;
             if (!NULL.Contains(NinthLookUpEditItem.EditValue))

@@ -38,7 +38,7 @@ namespace Pos_Move
             // The start date comes from act and the end date from ReportEndItem, and both are sent
             // as DateTime.
             DBRes.AddParam(new SqlParameter(StringLookup.bz(-69652847), SqlDbType.DateTime)).Value =
-                act.EditValue;
+                ReportStartItem.EditValue;
             DBRes.AddParam(new SqlParameter(StringLookup.bz(-69726638), SqlDbType.DateTime)).Value =
                 ReportEndItem.EditValue;
             // Taken from the checkbox's Checked state, so this flag is always true or false and
@@ -108,7 +108,7 @@ namespace Pos_Move
                 CommandType.StoredProcedure);
         }
 
-        private void BindFirstGrid()
+        private void BindFirstGrid_A()
         {
             // Reads the table LoadSecondReport stored under secondTableName. If that table was
             // never filled, the DataTableCollection indexer returns null and the grid gets no
@@ -196,7 +196,7 @@ namespace Pos_Move
                 CommandType.StoredProcedure);
         }
 
-        private void BindFourthGrid()
+        private void BindFourthGrid_A()
         {
             // Uses the same lookup key as the table argument in LoadFifthReport's Fill call, so
             // the two must stay in step.
@@ -224,7 +224,7 @@ namespace Pos_Move
                 CommandType.StoredProcedure);
         }
 
-        private void BindFifthGrid()
+        private void BindFifthGrid_A()
         {
             GridFive.DataSource = dataSet.Tables[StringLookup.bz(-69649024)];
         }
@@ -255,7 +255,7 @@ namespace Pos_Move
                 CommandType.StoredProcedure);
         }
 
-        private void BindThirdGrid()
+        private void BindThirdGrid_A()
         {
             // Reads the table under the same key as LoadFourthReport's Fill call.
             GridThree.DataSource = dataSet.Tables[StringLookup.bz(-69651732)];
@@ -285,7 +285,7 @@ namespace Pos_Move
                 CommandType.StoredProcedure);
         }
 
-        private void BindSixthGrid()
+        private void BindSixthGrid_A()
         {
             // Shows the table filled by LoadSeventhReport, so this key must match the one in its
             // Fill call.

@@ -17,7 +17,7 @@ namespace Pos_Move
 {
     public partial class PMain : FormPlugin
     {
-        private void PrintBankTalon(object sender, EventArgs e) {
+        private void PrintBankTalon_B(object sender, EventArgs e) {
             string full_id = string.Empty;
             // The focused row is read inside a try so that an empty grid or a missing column makes
             // the click do nothing instead of throwing; every print and export handler below

@@ -238,9 +238,9 @@ namespace Pos_Move
     {
 
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "14.0.0.0")]
-        internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase
+        internal sealed class PMainSettings : global::System.Configuration.ApplicationSettingsBase
         {
-            public Settings()
+            public PMainSettings()
             {
             }
 
@@ -248,13 +248,13 @@ namespace Pos_Move
             /// A single shared instance is wrapped by Synchronized, so reads and writes from
             /// several threads go through one lock.
             /// </summary>
-            private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+            private static PMainSettings defaultInstance = ((PMainSettings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new PMainSettings())));
 
             /// <summary>
             /// All callers share this one instance. Values set on it persist only when the settings
             /// are saved.
             /// </summary>
-            public static Settings GetDefault()
+            public static PMainSettings GetDefault()
             {
                 return defaultInstance;
             }

@@ -14,7 +14,7 @@ using System.Windows.Forms;
 namespace Pos_Move
 {
 
-    public partial class PMain : FormPlugin
+    public partial class PMainDesignerFields : FormPlugin
     {
         double TotalLine = 0;
         double TotalPos = 0;

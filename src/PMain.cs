@@ -406,7 +406,7 @@ namespace Pos_Move
         private void RunWithLoading()
         {
             // Passes two callbacks to ShowLoading: the second report loader and BindFirstGrid.
-            ShowLoading(LoadSecondReport, BindFirstGrid);
+            ShowLoading(LoadSecondReport, BindFirstGrid_A);
         }
 
         /// <summary>

@@ -1,0 +1,4 @@
+-- Loads the Pos_Move database for the SQL Server stand-in (PostgreSQL dialect; see stubs/SqlServer/Program.cs).
+\i tables.sql
+\i list.sql
+\i seed.sql
