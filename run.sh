@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Builds, tests and starts Pos_Move on this machine (see README.md).
-#   bash run.sh test    build, start the services, run the tests under Xvfb, print "N passed, N failed"
+#   bash run.sh test [xunit options, e.g. -class Pos_Move.Tests.PMainTests]
+#                       build, start the services, run the tests under Xvfb, print "N passed, N failed"
 #   bash run.sh start   build, start the services, show PMain (on $DISPLAY, or on a new Xvfb)
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -24,18 +25,19 @@ packages() {
   fi
 }
 
+# POS_MOVE_ARTIFACTS (optional) builds into another folder, so two checkouts or developers don't share bin/obj.
+ART=${POS_MOVE_ARTIFACTS:-}
+out() { if [ -n "$ART" ]; then echo "$ART/bin/$1/debug"; else echo "$2/bin/Debug/$3"; fi; }
 build() {
-  dotnet build tests/Pos_Move.Tests.csproj -nologo -v q -clp:ErrorsOnly
-  dotnet build stubs/Host/Start/Start.csproj -nologo -v q -clp:ErrorsOnly
-  if [ -f stubs/SqlServer/SqlServer.csproj ]; then
-    dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q -clp:ErrorsOnly
-  fi
+  local a=(-nologo -v q -clp:ErrorsOnly); [ -z "$ART" ] || a+=(--artifacts-path "$ART")
+  dotnet build tests/Pos_Move.Tests.csproj "${a[@]}"
+  dotnet build stubs/Host/Start/Start.csproj "${a[@]}"
+  dotnet build stubs/SqlServer/SqlServer.csproj "${a[@]}"
 }
 
 # PostgreSQL (Debian's package) in a data folder of our own, a fresh database loaded from src/Database,
 # then the SQL Server stand-in in front of it.
 services() {
-  [ -f stubs/SqlServer/SqlServer.csproj ] || return 0
   local bin=/usr/lib/postgresql/15/bin pg="$STATE/pg"
   if ! su postgres -c "$bin/pg_ctl -D $pg status" >/dev/null 2>&1; then
     mkdir -p "$pg" && chown postgres "$pg" "$STATE"
@@ -46,7 +48,7 @@ services() {
   $psql -d postgres -c "DROP DATABASE IF EXISTS pos_move WITH (FORCE)" -c "CREATE DATABASE pos_move"
   if [ -f src/Database/load.sql ]; then (cd src/Database && $psql -d pos_move -f load.sql); fi
   if [ -f "$STATE/sqlserver.pid" ]; then kill "$(cat "$STATE/sqlserver.pid")" 2>/dev/null || true; fi
-  dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll >"$STATE/sqlserver.log" 2>&1 </dev/null &
+  dotnet "$(out SqlServer stubs/SqlServer net10.0)/SqlServer.dll" >"$STATE/sqlserver.log" 2>&1 </dev/null &
   echo $! >"$STATE/sqlserver.pid"
   for _ in $(seq 50); do (echo >/dev/tcp/127.0.0.1/$POS_MOVE_DB_PORT) 2>/dev/null && return 0; sleep 0.2; done
   echo "the SQL Server stand-in did not start: $STATE/sqlserver.log" >&2; return 1
@@ -67,7 +69,7 @@ case "${1:-}" in
     trap 'kill ${XVFB_PID:-} "$(cat "$STATE/sqlserver.pid" 2>/dev/null)" 2>/dev/null || true' EXIT
     runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
     set +e
-    mono "$runner" tests/bin/Debug/net48/Pos_Move.Tests.dll -noshadow -parallel none -xml "$STATE/results.xml"
+    mono "$runner" "$(out Pos_Move.Tests tests net48)/Pos_Move.Tests.dll" "${@:2}" -noshadow -parallel none -xml "$STATE/results.xml"
     rc=$?
     set -e
     python3 - "$STATE/results.xml" <<'EOF'
@@ -78,6 +80,6 @@ EOF
     exit $rc ;;
   start)
     packages; build; services; display
-    exec mono stubs/Host/Start/bin/Debug/net48/PosMoveStart.exe ;;
+    exec mono "$(out Start stubs/Host/Start net48)/PosMoveStart.exe" ;;
   *) echo "usage: bash run.sh test|start" >&2; exit 2 ;;
 esac

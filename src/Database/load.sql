@@ -2,3 +2,8 @@
 \i tables.sql
 \i list.sql
 \i seed.sql
+\i manage.sql
+\i lines.sql
+\i payments.sql
+\i actions.sql
+\i dialogs.sql

@@ -1,0 +1,1 @@
+-- actions: filled by its step

@@ -1,0 +1,1 @@
+-- dialogs: filled by its step

@@ -1,0 +1,1 @@
+-- lines: filled by its step

@@ -1,0 +1,1 @@
+-- manage: filled by its step
