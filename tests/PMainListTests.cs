@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using Xunit;
+
+namespace Pos_Move.Tests
+{
+    /// <summary>PMain's list jobs on the seed: P1 load/filter with the lines grid, P6 picker mode, P19 copy cells.</summary>
+    public class PMainListTests
+    {
+        static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        // Sets a toolbar editor as the user does: through the editor shown on the bar.
+        static void Enter(BarEditItem item, object value)
+        {
+            ((BaseEdit)item.Views.OfType<ToolStripControlHost>().Single().Control).EditValue = value;
+        }
+
+        static DataGridView Dgv(GridControl grid) { return grid.Controls.OfType<DataGridView>().Single(); }
+
+        static List<string> Column(GridView view, string field)
+        {
+            return Enumerable.Range(0, view.RowCount).Select(i => Convert.ToString(view.GetRowCellValue(i, field))).ToList();
+        }
+
+        static PMain Open(params string[] roles)
+        {
+            PMain form = new PMain { Conn = Host.Conn };
+            form.UserRole.AddRange(roles);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        [Fact]
+        public void DatesWarehouseAndClosedFilterTheListAndLinesFollowFocus()
+        {
+            // A storekeeper on a warehouse gets the type filter, set to stock counts.
+            using (PMain form = Open("storekeeper"))
+            {
+                GridView list = Field<GridView>(form, "mainView");
+                GridView lines = Field<GridView>(form, "bandedGridView1");
+                BarItem refresh = Field<BarItem>(form, "barButtonItem3");
+                // Load: today, the active warehouse 1, closed ones left out.
+                Assert.Equal(new[] { "4" }, Column(list, "full_id"));
+                Enter(Field<BarEditItem>(form, "StatusNameItem"), "sale");
+                refresh.PerformClick();
+                Assert.Equal(new[] { "1", "2" }, Column(list, "full_id"));
+
+                Enter(Field<BarEditItem>(form, "ReportStartItem"), DateTime.Today.AddDays(-1));
+                refresh.PerformClick();
+                Assert.Equal(new[] { "3", "1", "2" }, Column(list, "full_id"));
+
+                Enter(Field<BarEditItem>(form, "CategoryItem"), 2);
+                refresh.PerformClick();
+                Assert.Equal(new[] { "5" }, Column(list, "full_id"));
+                Assert.Equal(new[] { "Будаа" }, Column(lines, "product_name"));
+
+                Enter(Field<BarEditItem>(form, "CategoryItem"), 1);
+                Field<BarItem>(form, "IncludeClosedItem").PerformClick();
+                Assert.Equal(new[] { "3", "1", "2", "6" }, Column(list, "full_id"));
+
+                list.FocusedRowHandle = 0;
+                Assert.Equal(new[] { "Сүү 1л", "Ус" }, Column(lines, "product_name"));
+                list.FocusedRowHandle = 3;
+                Assert.Equal(new[] { "Талх" }, Column(lines, "product_name"));
+            }
+        }
+
+        // The style the grid paints a cell with (the view's RowCellStyle runs in the grid's CellFormatting).
+        static DataGridViewCellStyle Painted(DataGridView g, int row, string field)
+        {
+            DataGridViewCellStyle style = null;
+            DataGridViewCellFormattingEventHandler h = (s, e) => { if (e.RowIndex == row) style = e.CellStyle; };
+            g.CellFormatting += h;
+            object shown = g.Rows[row].Cells[Cell(g, field)].FormattedValue;
+            g.CellFormatting -= h;
+            return style;
+        }
+
+        static int Cell(DataGridView g, string field)
+        {
+            return g.Columns.Cast<DataGridViewColumn>().First(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == field).Index;
+        }
+
+        [Fact]
+        public void StatusCellIsRedWhenUnpaidGreenWhenPaidAndApprovedBlueWhenSelected()
+        {
+            using (PMain form = Open())
+            {
+                DataGridView g = Dgv(Field<GridControl>(form, "mainGrid"));
+                string status = "bz69638857";
+                g.ClearSelection();
+                // Row 0 is document 1 (unpaid), row 1 document 2 (paid and approved).
+                Assert.Equal(Color.Red, Painted(g, 0, status).BackColor);
+                Assert.Equal(Color.White, Painted(g, 0, status).ForeColor);
+                Assert.Equal(Color.FromArgb(192, 255, 192), Painted(g, 1, status).BackColor);
+                g.Rows[1].Cells[Cell(g, status)].Selected = true;
+                Assert.Equal(Color.Blue, Painted(g, 1, status).BackColor);
+            }
+        }
+
+        [Fact]
+        public void PickerFocusesTheGivenDocumentSelectReturnsItCancelReturnsCancel()
+        {
+            using (PMain form = new PMain { Conn = Host.Conn, paramList = new object[] { "2" } })
+            {
+                List<string> shown = null; string focused = null;
+                Dialogs.Run(() => form.ShowDialog(), f =>
+                {
+                    GridView list = Field<GridView>(f, "mainView");
+                    shown = Column(list, "full_id");
+                    focused = Convert.ToString(list.GetFocusedRowCellValue("full_id"));
+                    Field<BarItem>(f, "barButtonItem16").PerformClick();
+                });
+                Assert.Equal(new[] { "1", "2" }, shown);
+                Assert.Equal("2", focused);
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Equal(new object[] { "2", false }, form.resultList);
+            }
+            using (PMain form = new PMain { Conn = Host.Conn, paramList = new object[] { "3" } })
+            {
+                Dialogs.Run(() => form.ShowDialog(), f => Field<BarItem>(f, "barButtonItem17").PerformClick());
+                Assert.Equal(DialogResult.Cancel, form.DialogResult);
+                Assert.Equal(new object[] { string.Empty, false }, form.resultList);
+            }
+        }
+
+        [Fact]
+        public void CtrlCCopiesTheSelectedCellsTextEscCancels()
+        {
+            using (PMain form = Open())
+            {
+                DataGridView g = Dgv(Field<GridControl>(form, "mainGrid"));
+                g.ClearSelection();
+                foreach (int row in new[] { 0, 1 })
+                    foreach (string field in new[] { "full_id", "bill_number" })
+                        g.Rows[row].Cells[Cell(g, field)].Selected = true;
+                KeyEventArgs key = new KeyEventArgs(Keys.Control | Keys.C);
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(g, new object[] { key });
+                Assert.Equal("1" + "bz69708032" + "B-0001" + "bz69708008" + "2" + "bz69708032" + "B-0002", Clipboard.GetText());
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(g, new object[] { new KeyEventArgs(Keys.Escape) });
+                Assert.Equal(DialogResult.Cancel, form.DialogResult);
+            }
+        }
+    }
+}
