@@ -92,24 +92,24 @@ namespace Pos_Move {
             // addresses a worksheet rather than a named range.
             excelSheet = tbSheetName.Text.Trim().Replace("]", string.Empty);
 
-            // HDR=YES makes the first sheet row the column headers, so data starts on the second
-            // row.
-            OleDbConnection Conn = new OleDbConnection("Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + excel_path + ";Extended Properties=\"Excel 8.0;HDR=YES\";");
-            OleDbCommand Cmd = new OleDbCommand("SELECT * FROM [" + excelSheet + "$]", Conn);
-            OleDbDataAdapter DA = new OleDbDataAdapter(Cmd);
-
+            // The first sheet row holds the column headers, so data starts on the second row.
             try {
-                Conn.Open();
-                // Fill appends to "Table1" in the shared DataSet. A failure here shows the message
-                // and leaves the grid as it was.
-                DA.Fill(ds, "Table1");
+                using (ExcelDataReader.IExcelDataReader reader = ExcelDataReader.ExcelReaderFactory.CreateReader(File.OpenRead(excel_path))) {
+                    while (reader.Name != excelSheet)
+                        if (!reader.NextResult()) throw new Exception("'" + excelSheet + "$' хүснэгт олдсонгүй.");
+                    // Rows are appended to "Table1" in the shared DataSet.
+                    DataTable table = ds.Tables["Table1"] ?? ds.Tables.Add("Table1");
+                    for (bool header = true; reader.Read(); header = false) {
+                        object[] values = new object[reader.FieldCount];
+                        reader.GetValues(values);
+                        if (!header) table.Rows.Add(values);
+                        else for (int i = table.Columns.Count; i < values.Length; i++) table.Columns.Add(Convert.ToString(values[i]) != string.Empty ? Convert.ToString(values[i]) : "F" + (i + 1));
+                    }
+                }
             } catch (Exception ex) {
                 SetOrShowErrMsg(ex.Message);
                 return;
             }
-
-            Cmd.Dispose();
-            DA.Dispose();
 
             // This column is added last so that every "Columns.Count - 1" index in Save points to
             // it. Its caption is also the field name used by the grid filter after saving.
@@ -332,7 +332,7 @@ namespace Pos_Move {
                 }
 
                 command.Parameters.Clear();
-                command.CommandText = "INSERT INTO POS_STD_HEADER (product_id, barcode, quantity, cost_price, unit_price, batch_no, exp_date ,addDate, adduserid, posID) VALUES (@product_id, @barcode, @qty, @unit_price, @price, @Sirial, @ExpDate, @STDate, @UserID, @PosID)";
+                command.CommandText = "INSERT INTO POS_STD_HEADER (product_id, barcode, quantity, cost_price, unit_price, batch_no, exp_date ,addDate, adduserid, posID) VALUES (@product_id, @barcode, @qty, @price, @price, @Sirial, @ExpDate, @STDate, @UserID, @PosID)";
                 command.Parameters.Add("@product_id", SqlDbType.NVarChar, 200).Value = prod_id;
                 if (row[1].ToString().Trim().Length > 0) {
                    command.Parameters.Add("@barcode", SqlDbType.NVarChar, 200).Value = ConvertAsciiToUnicode(row[1].ToString().Trim());

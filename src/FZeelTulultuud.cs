@@ -270,6 +270,7 @@ namespace Pos_Move
                 return;
 
             comm = new SqlCommand("pro_Orlogo_zeel_tuluvluguu_delete", Conn);
+            comm.CommandType = CommandType.StoredProcedure;
             comm.Parameters.Add("@acc_move_id", SqlDbType.Int).Value = drow["acc_move_id"];
 
             // The delete runs in its own transaction on the shared connection, so the connection

@@ -75,11 +75,11 @@ namespace Pos_Move
                     // cleared at the top of each pass. Each row becomes one inserted line stamped
                     // with StartTime and the current UserID.
                     SqlCommand command = new SqlCommand(
-                        "nomin_hodolgoon_mtbl_insert (nn_hodolgoon=@nn_hodolgoon, date_hodolgoon=@date_hodolgoon, IUT_hodolgoon=@IUT_hodolgoon," + 
-                            "negj_hodolgoon=@negj_hodolgoon, ner_hodolgoon=@ner_hodolgoon, too_hodolgoon=@too_hodolgoon, zardal_hodolgoon=@zardal_hodolgoon," +
-                            "niit_zardal_hodolgoon=@niit_zardal_hodolgoon, ajiltan_id_hodolgoon=@ajiltan_id_hodolgoon, " +
-                            "comment = @comment, hasah = @hasah, olgogdson_too = @olgogdson_too, date_zahialga = @date_zahialga, zahialsan = @zahialsan," +
-                            "uldegdel_too = @uldegdel_too, is_ignore_hasah_strict = @is_ignore_hasah_strict, create_desc = @create_desc)", Conn);
+                        "nomin_hodolgoon_mtbl_insert @nn_hodolgoon=@nn_hodolgoon, @date_hodolgoon=@date_hodolgoon, @IUT_hodolgoon=@IUT_hodolgoon," + 
+                            "@negj_hodolgoon=@negj_hodolgoon, @ner_hodolgoon=@ner_hodolgoon, @too_hodolgoon=@too_hodolgoon, @zardal_hodolgoon=@zardal_hodolgoon," +
+                            "@niit_zardal_hodolgoon=@niit_zardal_hodolgoon, @ajiltan_id_hodolgoon=@ajiltan_id_hodolgoon, " +
+                            "@comment = @comment, @hasah = @hasah, @olgogdson_too = @olgogdson_too, @date_zahialga = @date_zahialga, @zahialsan = @zahialsan," +
+                            "@uldegdel_too = @uldegdel_too, @is_ignore_hasah_strict = @is_ignore_hasah_strict, @create_desc = @create_desc", Conn);
                     foreach (DataRow row in temp_dtb_fr_saleRows.Rows)
                     {
                         command.Parameters.Clear();
@@ -467,7 +467,7 @@ namespace Pos_Move
                 // value that stamped each line inserted at creation.
                 if (full_id == string.Empty)
                 {
-                    SqlCommand command = new SqlCommand("tmr_day_blocking_calendar_delete", Conn);
+                    SqlCommand command = new SqlCommand("tmr_day_blocking_calendar_delete @date_hodolgoon", Conn);
                     command.Parameters.Add("@date_hodolgoon", SqlDbType.DateTime).Value = StartTime;
                     try
                     {

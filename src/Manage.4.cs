@@ -103,7 +103,7 @@ namespace Pos_Move
                 string last_move_id = string.Empty;
                 // Results land in the shared Data set under t_maxid, inside the same transaction.
                 // The online date check below reuses and overwrites this table name.
-                DBRes.Fill(Data, "SELECT dbo.KernelGetMaxMoveID(" + bteFromWH._choosed_id.ToString(), "t_maxid", CommandType.Text, false, base.Conn, tran);
+                DBRes.Fill(Data, "SELECT dbo.KernelGetMaxMoveID(" + bteFromWH._choosed_id.ToString() + ")", "t_maxid", CommandType.Text, false, base.Conn, tran);
                 if (!NULL.Contains(Data.Tables["t_maxid"].Rows[0][0]))
                 {
                     last_move_id = Data.Tables["t_maxid"].Rows[0][0].ToString();
@@ -152,7 +152,7 @@ namespace Pos_Move
             // adds a message showing 5000 formatted with sfdcm.
             if (((Control)lookupNameEdit).Text.Trim().Length > 0)
             {
-                SqlDataAdapter da = new SqlDataAdapter("dbo.POS_MOVE_LAST_ZEELUSD", base.Conn);
+                SqlDataAdapter da = new SqlDataAdapter("dbo.POS_MOVE_LAST_ZEELUSD @full_id", base.Conn);
                 da.SelectCommand.Transaction = tran;
                 da.SelectCommand.Parameters.Add("@" + fld_full_id, SqlDbType.NVarChar, 50).Value = full_id;
                 DataTable dt_last_zeelusd = new DataTable();
@@ -465,9 +465,9 @@ namespace Pos_Move
             if (full_id != string.Empty)
             {
                 comm.Parameters.Clear();
-                // All existing D02PosMoveLine rows for this document are deleted first, so a
-                // re-save rebuilds the lines instead of adding duplicates.
-                comm.CommandText = "DELETE FROM [D02PosMoveLine] WHERE " + fld_full_id + "=@" + fld_full_id;
+                // The document's cost-centre lines (D02PosMoveLine rows with no product) are deleted
+                // first, so a re-save rebuilds them instead of adding duplicates.
+                comm.CommandText = "DELETE FROM [D02PosMoveLine] WHERE product_id IS NULL AND " + fld_full_id + "=@" + fld_full_id;
                 comm.Parameters.Add("@" + fld_full_id, SqlDbType.NVarChar, 200).Value = full_id;
                 try
                 {

@@ -469,7 +469,7 @@ namespace Pos_Move
                 }
 
                 object[] args = new object[] {selectedId, UserID};
-                object[] result = (object[])ShowModule("FCartRefAU", args).resultList;
+                object[] result = (object[])ShowModule("FCartRefAU", args)?.resultList;
                 // A null result shows a message. A result with only one element is ignored without
                 // a message.
                 if (result == null)
@@ -546,7 +546,7 @@ namespace Pos_Move
                 }
 
                 object[] args = new object[] { selectedId, UserID };
-                object[] result = (object[])ShowModule("FCartRefAU", args).resultList;
+                object[] result = (object[])ShowModule("FCartRefAU", args)?.resultList;
                 if (result == null)
                 {
                     SetOrShowErrMsg("Сонгосон утга байхгүй байна.");
@@ -656,7 +656,7 @@ namespace Pos_Move
         private void ReloadLines()
         {
             DBRes.AddParam(new SqlParameter("@full_id", SqlDbType.NVarChar, 50)).Value = full_id;
-            DBRes.Fill(Data, "SELECT a.id,a.doc_date,a.is_success,a.is_block,a.status_name,CASE WHEN a.is_block = 1 THEN N'Хүлээгдэж байгаа' ELSE N'Дууссан' END AS is_m_cb,a.amount,a.payed_amount,a.client_desc,a.void_desc,a.txt_response,a.txt_dump,a.customer_vat_no  FROM [dbo].EPOS_KANB_Request_v a WHERE a.t1_full_id=@full_id ORDER BY a.doc_date DESC", LinesTableName, CommandType.StoredProcedure);
+            DBRes.Fill(Data, "SELECT a.id,a.doc_date,a.is_success,a.is_block,a.status_name,CASE WHEN a.is_block = 1 THEN N'Хүлээгдэж байгаа' ELSE N'Дууссан' END AS is_m_cb,a.amount,a.payed_amount,a.client_desc,a.void_desc,a.txt_response,a.txt_dump,a.customer_vat_no,a.txt_uuid,a.is_void,a.bill_type  FROM [dbo].EPOS_KANB_Request_v a WHERE a.t1_full_id=@full_id ORDER BY a.doc_date DESC", LinesTableName, CommandType.StoredProcedure);
             LinesGrid.DataSource = Data.Tables[LinesTableName];
             // The card amount becomes read-only while either request table has rows.
             // ReloadDigipayLines applies the same test, so the order in which the two reload does
@@ -747,7 +747,7 @@ namespace Pos_Move
         private void ReloadDigipayLines()
         {
             DBRes.AddParam(new SqlParameter("@full_id", SqlDbType.NVarChar, 50)).Value = full_id;
-            DBRes.Fill(Data, "SELECT a.id,a.ObjectId,a.doc_date,a.is_success,a.message,a.total_amount,a.total_bank_fee,a.total_vat,a.total_city_tax,a.client_desc FROM [dbo].Dgpy_Request_v a WHERE a.t1_full_id=@full_id ORDER BY a.doc_date DESC", DigipayTableName, CommandType.StoredProcedure);
+            DBRes.Fill(Data, "SELECT a.id,a.ObjectId,a.doc_date,a.is_success,a.message,a.total_amount,a.total_bank_fee,a.total_vat,a.total_city_tax,a.client_desc,a.is_void,a.bill_type FROM [dbo].Dgpy_Request_v a WHERE a.t1_full_id=@full_id ORDER BY a.doc_date DESC", DigipayTableName, CommandType.StoredProcedure);
             VoidLinesGrid.DataSource = Data.Tables[DigipayTableName];
             if ((Data.Tables.IndexOf(LinesTableName) >= 0 && Data.Tables[LinesTableName].Rows.Count > 0) || (Data.Tables.IndexOf(DigipayTableName) >= 0 && Data.Tables[DigipayTableName].Rows.Count > 0))
                 CardAmount.Properties.ReadOnly = true;

@@ -229,7 +229,7 @@ namespace Pos_Move
                 }
                 if (s_lbl != string.Empty)
                 {
-                    s_lbl = s_lbl.Substring(3);
+                    s_lbl = s_lbl.Substring(2);
                 }
                 labelShareSummary.Text = s_lbl;
             }
@@ -500,7 +500,7 @@ namespace Pos_Move
             object[] args = new object[] { JsonConvert.SerializeObject(pps) };
             pps.shares.Clear();
             pps = null;
-            object[] mta = ShowModule(StringLookup.bz(-69695660), args).resultList;
+            object[] mta = ShowModule(StringLookup.bz(-69695660), args)?.resultList;
             // A null or empty result means the module returned nothing, and the table is left
             // unchanged.
             if (mta != null)
@@ -531,7 +531,7 @@ namespace Pos_Move
                     }
                     if (s_lbl != string.Empty)
                     {
-                        s_lbl = s_lbl.Substring(3);
+                        s_lbl = s_lbl.Substring(2);
                     }
                     labelShareSummary.Text = s_lbl;
                 }
@@ -581,6 +581,7 @@ namespace Pos_Move
 
             SqlCommand cmd = new SqlCommand(String.Empty, Conn);
             cmd.CommandText = StringLookup.bz(-69697225);
+            cmd.CommandType = CommandType.StoredProcedure;
 
             // n_oroo counts inserted details and also numbers each receipt_id.
             int n_oroo = 0;

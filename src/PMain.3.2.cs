@@ -559,7 +559,7 @@ namespace Pos_Move
                 }
             }
 
-            SqlCommand cmd_ins = new SqlCommand("details.delete_move", this.Conn);
+            SqlCommand cmd_ins = new SqlCommand("details.delete_move @f_id_det,@user_id,@comment", this.Conn);
             cmd_ins.Transaction = transaction_in;
             cmd_ins.Parameters.Add("@f_id_det", SqlDbType.NVarChar, 200).Value = id_in;
             cmd_ins.Parameters.Add("@user_id", SqlDbType.Int).Value = UserID;
@@ -637,7 +637,7 @@ namespace Pos_Move
 
             // Any exception, not just SqlException, rolls back here.
             SqlTransaction transaction_in = Conn.BeginTransaction();
-            SqlCommand cmd_ins = new SqlCommand("details.delete_move_or", this.Conn);
+            SqlCommand cmd_ins = new SqlCommand("details.delete_move_or @f_id_det,@user_id,@comment", this.Conn);
             cmd_ins.Transaction = transaction_in;
             cmd_ins.Parameters.Add("@f_id_det", SqlDbType.NVarChar, 200).Value = id_in;
             cmd_ins.Parameters.Add("@user_id", SqlDbType.Int).Value = UserID;
@@ -713,7 +713,7 @@ namespace Pos_Move
         /// </summary>
         private bool RunTransactionStatement(SqlTransaction t_in, string doc_id_in)
         {
-            SqlCommand cmd_ins = new SqlCommand("phrase.delete_verify_bill_in", Conn);
+            SqlCommand cmd_ins = new SqlCommand("phrase.delete_verify_bill_in @f_id_det,@user_id", Conn);
 
             cmd_ins.Parameters.Add("@f_id_det", SqlDbType.NVarChar, 50).Value = doc_id_in;
             cmd_ins.Parameters.Add("@user_id", SqlDbType.Int).Value = UserID;

@@ -51,7 +51,7 @@ namespace Pos_Move
 
         // SQL texts. SPPosMove/SPPosWal + id + spppv + id + StoredProcedurePosMoveItemLogs is
         // set A's confirm / cancel-confirm UPDATE with the id written in as a literal.
-        internal static string DeleteItemMove => "tmr_day_blocking_calendar_delete";
+        internal static string DeleteItemMove => "tmr_day_blocking_calendar_delete @date_hodolgoon";
         internal static string SELbranch_no => "SELECT '004_0000000000' AS MaxBranchNo";
         internal static string SELlastclosedperiod => "SELECT dbo.KernelGetMaxMoveID()";
         internal static string SPPosMove => "UPDATE [dbo].[D01PosMoveHead] SET is_confirmed=1, wrong_confirmed=0, wrong_dsc=NULL, wrong_confirmed_user_id=NULL, wrong_confirmed_time=NULL,last_upd_by= '";

@@ -108,7 +108,7 @@ namespace Pos_Move
             lblMerchantInfo.Text = dsMain.Tables["mdwBaseInfo"].Rows[0]["rName"].ToString() + "   /" + dsMain.Tables["mdwBaseInfo"].Rows[0]["rAdress"].ToString();
             //Агуулахын нэр
             PluginInterface.FormPlugin.DBRes.Fill(dsMain, "SELECT warehouse FROM pos_warehouse WITH(NOLOCK) WHERE rID = " + warehouse_id.ToString(), "mdwBaseInfo");
-            lblCashierInfo.Text = "Агуулах: " + dsMain.Tables["mdwBaseInfo"].Rows[0]["rName"].ToString();
+            lblCashierInfo.Text = "Агуулах: " + dsMain.Tables["mdwBaseInfo"].Rows[0]["warehouse"].ToString();
             // Only the date part is shown, so the time of day in date_start and date_end does not
             // appear here, even for partial days.
             lblDates.Text = "ХУГАЦАА: " + string.Format("{0:yyyy-MM-dd}", date_start) + " - " + string.Format("{0:yyyy-MM-dd}", date_end);

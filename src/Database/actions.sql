@@ -1,1 +1,147 @@
--- actions: filled by its step
+-- actions: PMain's actions on a document: delete and void, receipts and slips, cash order, EMD order rows, report tabs.
+-- Hidden names (bx… tokens) are served under the token the caller sends or reads.
+
+-- Card-terminal records of a sale (the payments step may create the table first; only what this step needs is added).
+create table if not exists m_move_pump_epos (epos_id int primary key);
+alter table m_move_pump_epos add column if not exists full_id varchar(50), add column if not exists add_amount numeric(18,2),
+  add column if not exists urlshlah_dugaar varchar(50);
+-- Health-insurance order rows of a sale (tulluh_).
+create table tulluh_ (id serial primary key, full_id varchar(50) not null, tblt_id int not null, tblt_name varchar(200),
+  quantity numeric(18,3) not null, amount numeric(18,2) not null, insurance_amount numeric(18,2) not null default 0);
+-- Every delete, void and check run on a document.
+create table move_delete_log (id serial primary key, full_id varchar(50), user_id int, action varchar(20), comment varchar(500),
+  logged_at timestamp not null default localtimestamp);
+
+-- Delete (remove the document with its lines) or void (keep it, marked, without reversal); a missing document is an error.
+create function move_delete(fid text, uid int, note text, remove boolean) returns void language plpgsql as $$
+begin
+  if not exists (select 1 from d01posmovehead h where h.full_id::text = $1) then
+    raise exception 'Баримт олдсонгүй: %', $1;
+  end if;
+  insert into move_delete_log (full_id, user_id, action, comment) values ($1, $2, case when $4 then 'delete' else 'void' end, $3);
+  if $4 then delete from d01posmovehead h where h.full_id::text = $1;
+  else update d01posmovehead h set is_locked = 'voided', deleted_user_id = $2, last_upd_by = $3 where h.full_id::text = $1;
+  end if;
+end $$;
+
+-- action_type -1 with remove_movement 1 deletes; any other pair voids.
+create function sp_mebarimt_movement_save(full_id text, user_id int, treasury_opr text default null, action_type int default 0,
+  remove_movement int default 0) returns void language sql as
+$$ select move_delete($1, $2, $3, $4 = -1 and $5 = 1) $$;
+create function details.delete_move(f_id_det text, user_id int, comment text default null) returns void language sql as
+$$ select move_delete($1, $2, $3, true) $$;
+create function details.delete_move_or(f_id_det text, user_id int, comment text default null) returns void language sql as
+$$ select move_delete($1, $2, $3, false) $$;
+
+-- The OF database's checks before a delete: the document must exist; each run is logged.
+create function move_delete_check(fid text, uid int, act text) returns void language plpgsql as $$
+begin
+  if not exists (select 1 from d01posmovehead h where h.full_id::text = $1) then
+    raise exception 'Баримт олдсонгүй: %', $1;
+  end if;
+  insert into move_delete_log (full_id, user_id, action) values ($1, $2, $3);
+end $$;
+create function sp_mebarimt_movement_perished_log(full_id text, user_id int) returns void language sql as
+$$ select move_delete_check($1, $2, 'perished') $$;
+create function phrase.delete_verify_bill_in(f_id_det text, user_id int) returns void language sql as
+$$ select move_delete_check($1, $2, 'verify') $$;
+
+-- A sale's card-terminal records (one bank slip each).
+create function sp_get_rec_prefix_data(full_id text) returns table (epos_id int, add_amount numeric, urlshlah_dugaar text)
+language sql stable as
+$$ select e.epos_id, e.add_amount, e.urlshlah_dugaar::text from m_move_pump_epos e where e.full_id = $1 order by e.epos_id $$;
+
+-- Cash order of a sale (bx529855629 @bx529911184): state (approved = bx529899789), line id bx529915154, cash account
+-- bx529895044 (the warehouse's cash desk), amount in bx529852985 (sale) or out bx529852965 (return), note bx529895138,
+-- date bx529913039. Only documents with cash.
+create function bx529855629(bx529911184 text) returns table (bx529899805 text, bx529915154 int, bx529895044 int,
+  bx529852985 numeric, bx529852965 numeric, bx529895138 text, bx529913039 timestamp) language sql stable as
+$$ select case when h.is_confirmed then 'bx529899789' else 'pending' end, h.full_id, h.from_wh_id,
+    case when h.action_type <> 'sale_return' then h.cashamount end, case when h.action_type = 'sale_return' then h.cashamount end,
+    coalesce(h.memo, ''), h.movedate
+  from d01posmovehead h where h.full_id::text = $1 and h.cashamount <> 0 $$;
+
+-- Report tabs. Per document: total, paid, e-receipt amount.
+create view move_totals as
+select h.*, h.full_id::text as id, s.name as store_name, a.amt, h.cashamount + h.noncashamount as paid,
+  case when h.ebarimt_id is not null then a.amt else 0 end as barimt_amt
+from d01posmovehead h join store_info s on s.store_id = h.from_wh_id
+cross join lateral (select round(coalesce(sum(l.quantity * (l.price - l.discount)), 0), 2) as amt from d02posmoveline l where l.full_id = h.full_id) a;
+
+-- Branch tab: the documents of the period (key bx529909805, e-receipt id bx529900467).
+create function acctrans_detail_for_place_downloadjournal(datestart timestamp, dateend timestamp, userid int default null,
+  warehouseid int default null) returns table (full_id text, bx529909805 text, store_name text, bill_number text,
+  is_paid_show boolean, amount numeric, amount2 numeric, barimt_amount numeric, barimt_amount2 numeric, bx529900467 text)
+language sql stable as
+$$ select t.id, t.id, t.store_name, t.bill_number, t.paid >= t.amt, t.amt, t.paid, t.barimt_amt, t.paid - t.barimt_amt, t.ebarimt_id
+  from move_totals t where t.movedate::date between $1::date and $2::date and ($4 is null or t.from_wh_id = $4)
+  order by t.movedate, t.full_id $$;
+
+-- Stock-count check: per product of the warehouse, counted (value_debit) and sold (value_credit) quantities;
+-- option 1 = counted products, 2 = products not counted, otherwise all.
+create function acctrans_select_stockmovementresult(datestart timestamp, dateend timestamp, warehouseid int default null,
+  bx529838769 int default null, userid int default null, compid int default null)
+returns table (product_id int, product_name text, value_debit numeric, value_credit numeric, amount2 numeric, barimt_amount numeric)
+language sql stable as
+$$ select * from (
+    select l.product_id, max(l.product_name)::text, sum(case when h.action_type = 'count' then l.quantity else 0 end) as counted,
+      sum(case when h.action_type = 'sale' then l.quantity else 0 end), sum(case when h.action_type = 'sale' then round(l.quantity * (l.price - l.discount), 2) else 0 end),
+      sum(case when h.action_type = 'sale' and h.ebarimt_id is not null then round(l.quantity * (l.price - l.discount), 2) else 0 end)
+    from d01posmovehead h join d02posmoveline l on l.full_id = h.full_id
+    where h.movedate::date between $1::date and $2::date and ($3 is null or h.from_wh_id = $3) and ($6 is null or h.tat_emp_id = $6)
+    group by l.product_id) p
+  where coalesce($4, 3) not in (1, 2) or ($4 = 1) = (p.counted > 0)
+  order by p.product_id $$;
+
+-- Returned / confirmed documents (BackState = returns, CloseState = confirmed, otherwise all).
+create function acctrans_select_queryorder(datestart timestamp, dateend timestamp, stockorder text default null, userid int default null)
+returns table (full_id text, bill_number text, action_type text, value_debit numeric, value_credit numeric, value_diff numeric,
+  amount numeric, amount2 numeric, barimt_amount2 numeric) language sql stable as
+$$ select t.id, t.bill_number, t.action_type, t.cashamount, t.noncashamount, t.amt - t.paid, t.amt, t.paid, t.barimt_amt
+  from move_totals t where t.movedate::date between $1::date and $2::date
+    and ($3 is null or $3 = 'BackState' and t.action_type = 'sale_return' or $3 = 'CloseState' and t.is_confirmed)
+  order by t.movedate, t.full_id $$;
+
+-- Sales report (bx529837720): per day, or per document with the detail flag bx529837759; sales (value_debit) against
+-- paid (value_credit).
+create function bx529837720(datestart timestamp, dateend timestamp, bx529837759 boolean default false, userid int default null)
+returns table (day date, full_id text, value_debit numeric, value_credit numeric, value_diff numeric, amount numeric,
+  amount2 numeric, barimt_amount2 numeric) language sql stable as
+$$ select t.movedate::date, case when $3 then t.id end, sum(t.amt), sum(t.paid), sum(t.amt - t.paid), sum(t.amt),
+    sum(t.noncashamount), sum(t.barimt_amt)
+  from move_totals t where t.movedate::date between $1::date and $2::date and t.action_type = 'sale'
+  group by 1, 2 order by 1, 2 $$;
+
+-- Documents of the period taken from a warehouse's stock.
+create function acctrans_select_fromstock(datestart timestamp, dateend timestamp, userid int default null, warehouseid int default null)
+returns table (full_id text, store_name text, action_type text, amount numeric, amount2 numeric) language sql stable as
+$$ select t.id, t.store_name, t.action_type, t.amt, t.paid from move_totals t
+  where t.movedate::date between $1::date and $2::date and ($4 is null or t.from_wh_id = $4) order by t.movedate, t.full_id $$;
+
+-- Customers' documents (cart of_id, document number of_doc_number) with what is still owed.
+create function acctrans_select_customerstock(datestart timestamp, dateend timestamp, userid int default null, warehouseid int default null)
+returns table (of_id int, of_doc_number text, full_id text, amount numeric, amount2 numeric, rest numeric) language sql stable as
+$$ select t.cart_id, t.bill_number, t.id, t.amt, t.paid, t.amt - t.paid from move_totals t
+  where t.cart_id > 0 and t.movedate::date between $1::date and $2::date and ($4 is null or t.from_wh_id = $4)
+  order by t.cart_id, t.movedate $$;
+
+-- Seed: documents of 40 days ago (outside the list's default dates), ids 701..707: a confirmed sale with e-receipt, card
+-- slips and EMD rows; an unconfirmed cash sale; a count; a confirmed return with cash; a closed sale to void; two to delete
+-- (706 with its e-receipt sent).
+insert into d01posmovehead (full_id, movedate, from_wh_id, memo, cashamount, noncashamount, user_id, is_confirmed, tat_emp_id,
+  action_type, cart_id, bill_number, ebarimt_id, ebarimt_number, ebarimt_msg, ebarimt_answer) values
+  (701, current_date - 40 + time '10:00', 1, 'Эмийн сан', 8000, 4500, 1, true, 1, 'sale', 21, 'B-0701', 'EB-701', '000701', 'sent', 'ok'),
+  (702, current_date - 40 + time '11:00', 1, 'Энгийн', 2000, 0, 1, false, 1, 'sale', 0, 'B-0702', null, null, null, null),
+  (703, current_date - 40 + time '12:00', 1, 'Тооллого', 0, 0, 1, false, 1, 'count', 0, null, null, null, null, null),
+  (704, current_date - 40 + time '13:00', 1, 'Буцаалт', 2500, 0, 1, true, 2, 'sale_return', 21, 'B-0704', null, null, null, null),
+  (705, current_date - 40 + time '14:00', 2, 'Хаагдсан', 0, 3000, 1, false, 2, 'sale', 0, 'B-0705', null, null, null, null),
+  (706, current_date - 40 + time '15:00', 1, 'Илгээсэн', 1500, 0, 1, false, 1, 'sale', 0, 'B-0706', 'EB-706', '000706', 'sent', 'ok'),
+  (707, current_date - 40 + time '16:00', 2, 'Устгах', 0, 0, 1, false, 2, 'sale', 0, 'B-0707', null, null, null, null);
+update d01posmovehead set is_locked = 'closed' where full_id = 705;
+insert into d02posmoveline (full_id, product_id, product_name, quantity, price, discount) values
+  (701, 106, 'Парацетамол', 3, 2500, 0), (701, 107, 'Витамин C', 1, 5000, 0), (702, 102, 'Талх', 2, 2500, 0),
+  (703, 106, 'Парацетамол', 40, 2500, 0), (704, 107, 'Витамин C', 1, 2500, 0), (705, 101, 'Сүү 1л', 1, 3000, 0),
+  (706, 104, 'Ус', 1, 1500, 0), (707, 104, 'Ус', 2, 1500, 0);
+insert into m_move_pump_epos (epos_id, full_id, add_amount, urlshlah_dugaar) values (9701, '701', 3000, 'T-111'), (9702, '701', 1500, 'T-112');
+insert into tulluh_ (full_id, tblt_id, tblt_name, quantity, amount, insurance_amount) values
+  ('701', 5001, 'Парацетамол 500мг', 3, 7500, 3750);

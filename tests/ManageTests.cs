@@ -1,0 +1,339 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid.Views.Grid;
+using PluginInterface;
+using Xunit;
+
+namespace Pos_Move.Tests
+{
+    /// <summary>The document editor (Manage) as PMain and other callers open it: open, save, confirm, close.</summary>
+    public class ManageTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        static T F<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
+        static void Set(object o, string name, object v) { o.GetType().GetField(name, Any).SetValue(o, v); }
+        static CalcEdit Calc(Manage m, string name) { return F<CalcEdit>(m, name); }
+        static void Click(Manage m, string button) { F<SimpleButton>(m, button).PerformClick(); }
+
+        /// <summary>Answers the editor once its Shown work is done (it drops its loading panel last); windows that work opens are answered first.</summary>
+        static Action<Form> When(Action<Manage> drive)
+        {
+            return f =>
+            {
+                Timer t = new Timer { Interval = 50 };
+                t.Tick += (s, e) =>
+                {
+                    if (F<Panel>(f, "LoadingPanel") != null) return;
+                    t.Dispose();
+                    drive((Manage)f);
+                };
+                t.Start();
+            };
+        }
+
+        static object Scalar(string sql, params object[] args)
+        {
+            SqlCommand c = new SqlCommand(sql, Host.Conn);
+            for (int i = 0; i < args.Length; i++) c.Parameters.AddWithValue("@p" + i, args[i]);
+            return c.ExecuteScalar();
+        }
+
+        /// <summary>What ManageLine's insert leaves for a new document: a line with no document, stamped with the editor's start time.</summary>
+        static void AddTempLine(Manage m, decimal qty, decimal price)
+        {
+            SqlCommand c = new SqlCommand("INSERT INTO D02PosMoveLine (full_id, systemdate, user_id, product_id, product_name, quantity, price) VALUES (NULL, @t, 1, 101, N'Сүү 1л', @q, @p)", Host.Conn);
+            c.Parameters.Add("@t", SqlDbType.DateTime).Value = F<DateTime>(m, "StartTime");
+            c.Parameters.Add("@q", SqlDbType.Decimal).Value = qty;
+            c.Parameters.Add("@p", SqlDbType.Decimal).Value = price;
+            c.ExecuteNonQuery();
+            m.LoadTable();
+        }
+
+        static PMain OpenList()
+        {
+            PMain p = new PMain { Conn = Host.Conn };
+            p.Show();
+            Application.DoEvents();
+            return p;
+        }
+
+        static void Focus(PMain p, string fullId)
+        {
+            GridView v = F<GridView>(p, "mainView");
+            v.FocusedRowHandle = v.LocateByValue("full_id", fullId);
+        }
+
+        static Manage Editor(string fullId)
+        {
+            return new Manage { Conn = Host.Conn, full_id = fullId, isEditable = true, isBatlah = true, isDeletable = true, is_can_see_cost = true };
+        }
+
+        [Fact]
+        public void P2_NewDocumentFromListIsSavedWithItsLinesAndFocused()
+        {
+            using (PMain p = OpenList())
+            {
+                string id = null;
+                Dialogs.Run(() => F<BarButtonItem>(p, "addItem").PerformClick(), When(m =>
+                {
+                    Assert.Equal("Дотоод хөдөлгөөн нэмэх цонх", m.Text);
+                    Assert.Equal(1, m.bteFromWH._choosed_id);
+                    AddTempLine(m, 2, 3500);
+                    Assert.Equal(7000m, Calc(m, "AmountDue").Value);
+                    Calc(m, "CashAmount").Value = 7000;
+                    Click(m, "BtnDelete");
+                    id = m.full_id;
+                }));
+                Assert.False(string.IsNullOrEmpty(id));
+                Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM D02PosMoveLine WHERE full_id = @p0", int.Parse(id))));
+                Assert.Equal(id, F<GridView>(p, "mainView").GetFocusedDataRow()["full_id"].ToString());
+            }
+        }
+
+        [Fact]
+        public void P3_OpenFromListShowsTheStoredDocument()
+        {
+            using (PMain p = OpenList())
+            {
+                Focus(p, "2");
+                Dialogs.Run(() => F<BarButtonItem>(p, "barButtonItem1").PerformClick(), When(m =>
+                {
+                    Assert.Equal("Дотоод хөдөлгөөн засах цонх", m.Text);
+                    Assert.Equal(1, m.bteFromWH._choosed_id);
+                    Assert.True(m.bteFromWH.Properties.ReadOnly);
+                    Assert.Equal(1, m.gvGrid.RowCount);
+                    Assert.Equal(30000m, Calc(m, "TotalAmount").Value);
+                    Assert.Equal(20000m, Calc(m, "CashAmount").Value);
+                    Assert.Equal(10000m, Calc(m, "CardAmount").Value);
+                    Assert.True(m.is_confirmed);
+                    m.DialogResult = DialogResult.Cancel;
+                }));
+            }
+        }
+
+        [Fact]
+        public void M1_HostCallerGetsIdAndChangeFlagBack()
+        {
+            using (Manage m = Editor(""))
+            {
+                m.paramList = new object[] { "3", true };
+                Dialogs.Run(() => m.ShowDialog(), When(_ => m.DialogResult = DialogResult.Cancel));
+                Assert.Equal("3", m.resultList[0]);
+                Assert.Equal(false, m.resultList[1]);
+                Assert.Equal(2, m.gvGrid.RowCount);
+            }
+        }
+
+        [Fact]
+        public void M2_SaleHandOffInsertsTheLinesAndSavesThemAsCredit()
+        {
+            DataTable sale = new DataTable();
+            foreach (string c in new[] { "IUT", "unit", "npwm", "srok", "date_zahialga", "zahialsan", "comment" }) sale.Columns.Add(c);
+            foreach (string c in new[] { "qty", "cost", "total_cost", "olgogdson_too", "uldegdel_too" }) sale.Columns.Add(c, typeof(decimal));
+            sale.Rows.Add("P102", "ш", "Талх", "", null, null, null, 3m, 2500m, 7500m, null, null);
+            using (Manage m = Editor(""))
+            {
+                m.paramList = new object[] { null, 1, 0, "CARD-7", 12, sale, true };
+                Dialogs.Run(() => m.ShowDialog(), When(_ =>
+                {
+                    Assert.Equal(1, m.gvGrid.RowCount);
+                    Assert.Equal(7500m, Calc(m, "CreditAmount").Value);
+                    Assert.Equal("2659123", F<TextEdit>(m, "RegNoEdit").Text);
+                    Assert.True(m.bteFromWH.Properties.ReadOnly);
+                    F<MemoEdit>(m, "RemarkMemo").Text = "Зээлээр";
+                    Click(m, "BtnDelete");
+                }));
+                Assert.Equal(DialogResult.OK, m.DialogResult);
+                Assert.Equal(7500m, Convert.ToDecimal(Scalar("SELECT credit_amount FROM D01PosMoveHead WHERE full_id = @p0", int.Parse(m.full_id))));
+                Assert.Equal(3m, Convert.ToDecimal(Scalar("SELECT SUM(quantity) FROM D02PosMoveLine WHERE full_id = @p0", int.Parse(m.full_id))));
+            }
+        }
+
+        [Fact]
+        public void M3_WarehousePermissionsAndCardMachinesSetTheLayout()
+        {
+            using (Manage m = Editor(""))
+            {
+                Dialogs.Run(() => m.ShowDialog(), When(_ =>
+                {
+                    Assert.True(F<SimpleButton>(m, "BtnSave").Enabled);
+                    m.bteFromWH._choosed_id = 2;
+                    Assert.False(F<SimpleButton>(m, "BtnSave").Enabled);
+                    Assert.True(Calc(m, "CardAmount").Properties.ReadOnly);
+                    m.bteFromWH._choosed_id = 1;
+                    Assert.True(F<SimpleButton>(m, "BtnSave").Enabled);
+                    Assert.False(Calc(m, "CardAmount").Properties.ReadOnly);
+                    m.DialogResult = DialogResult.Cancel;
+                }));
+            }
+        }
+
+        [Fact]
+        public void M11_PaymentsAndTotalsStayInStepAndComeBackAfterSave()
+        {
+            string id = null;
+            using (Manage m = Editor(""))
+            {
+                Dialogs.Run(() => m.ShowDialog(), When(_ =>
+                {
+                    AddTempLine(m, 4, 2500);
+                    Calc(m, "TaxRatePercent").Value = 10;
+                    Assert.Equal(1000m, Calc(m, "TaxAmount").Value);
+                    Assert.Equal(9000m, Calc(m, "AmountDue").Value);
+                    Calc(m, "TaxAmount").Value = 0;
+                    Assert.Equal(0m, Calc(m, "TaxRatePercent").Value);
+                    Calc(m, "CardAmount").Value = 4000;
+                    Calc(m, "BankAmount").Value = 1000;
+                    Calc(m, "CashAmount").Value = 6000;
+                    Assert.Equal(11000m, Calc(m, "PaymentTotal").Value);
+                    Assert.Equal(1000m, Calc(m, "ChangeAmount").Value);
+                    Click(m, "BtnDelete");
+                    id = m.full_id;
+                }));
+            }
+            using (Manage m = Editor(id))
+            {
+                Dialogs.Run(() => m.ShowDialog(), When(_ =>
+                {
+                    Assert.Equal(10000m, Calc(m, "TotalAmount").Value);
+                    Assert.Equal(6000m, Calc(m, "CashAmount").Value);
+                    Assert.Equal(4000m, Calc(m, "CardAmount").Value);
+                    Assert.Equal(1000m, Calc(m, "BankAmount").Value);
+                    Assert.Equal(1000m, Calc(m, "ChangeAmount").Value);
+                    m.DialogResult = DialogResult.OK;
+                }));
+            }
+        }
+
+        /// <summary>Each rule's message; a failing save leaves no header behind and the document unsaved.</summary>
+        [Fact]
+        public void M15_SaveRulesStopTheSaveWithTheirMessage()
+        {
+            long before = Convert.ToInt64(Scalar("SELECT COUNT(*) FROM D01PosMoveHead"));
+            using (Manage m = Editor(""))
+            {
+                Dialogs.Run(() => m.ShowDialog(), When(_ =>
+                {
+                    AddTempLine(m, 1, 1000);
+                    Action<string> fails = msg =>
+                    {
+                        FormPlugin.LastErrMsg = null;
+                        Click(m, "BtnDelete");
+                        Assert.StartsWith(msg, FormPlugin.LastErrMsg);
+                        Assert.Equal("", m.full_id);
+                    };
+                    m.deDate.EditValue = null;
+                    fails("\n Баримтын огноог сонгоно уу!");
+                    m.deDate.EditValue = DateTime.Now.AddDays(2);
+                    Calc(m, "CashAmount").Value = 1000;
+                    fails("Өмнөх өдрийн баримтаас эхний үлдэгдлийг эхлээд бүртгээд");
+                    m.deDate.EditValue = DateTime.Now;
+                    Calc(m, "CashAmount").Value = 500;
+                    fails("\nТооллогын дүн бодит дүнгээс бага байна.");
+                    Calc(m, "CardAmount").Value = 1500;
+                    fails("\nЗөвхөн НӨАТ үлдэгдлээс  их хэмжээний шилжилт үүсгэхгүй.");
+                    Calc(m, "CardAmount").Value = 0;
+                    Calc(m, "CreditAmount").Value = 500;
+                    fails("\nЗээлийн төрөл сонгоно уу!");
+                    Calc(m, "CreditAmount").Value = 0;
+                    Calc(m, "CashAmount").Value = 1000;
+                    F<TextEdit>(m, "RegNoEdit").Text = "1234567";
+                    fails("\nТөлөвлөсөн огноо сонгоно уу!");
+                    F<ComboBoxEdit>(m, "CompanyNameEdit").Text = "Өөрийн компани";
+                    F<TextEdit>(m, "RegNoEdit").Text = "5317878";
+                    fails("Баримт дээр төлөвлөгөөгөөр төлөгдөх хугацаа шаардлагагүй байна.");
+                    F<TextEdit>(m, "RegNoEdit").Text = "";
+                    fails("\nТөлбөр төлөгдөхөөр төлөвлөсөн мөнгөн дүн ямар ч утгагүй байна.");
+                    F<ComboBoxEdit>(m, "CompanyNameEdit").Text = "";
+                    // the header is written, then storing the payments fails (change too large): all of it is undone
+                    Calc(m, "CashAmount").Value = 100000000000000000m;
+                    fails("\nАгуулах хоорондын шилжүүлэлтийн төлөв уусгэлт үүсгэх явцад алдаа гарлаа: ");
+                    Assert.Equal(before, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM D01PosMoveHead")));
+                    Calc(m, "CashAmount").Value = 1000;
+                    Click(m, "BtnDelete");
+                }));
+                Assert.Equal(DialogResult.OK, m.DialogResult);
+                Assert.Equal(before + 1, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM D01PosMoveHead")));
+            }
+        }
+
+        [Fact]
+        public void M15_CreditBelowTheRepaidAmountIsRefused()
+        {
+            using (Manage m = Editor("3"))
+            {
+                Dialogs.Run(() => m.ShowDialog(), When(_ =>
+                {
+                    Calc(m, "CreditAmount").Value = 2000;
+                    Calc(m, "CashAmount").Value = 3000;
+                    F<MemoEdit>(m, "RemarkMemo").Text = "Зээл";
+                    Click(m, "BtnDelete");
+                    Assert.Equal(DialogResult.OK, m.DialogResult);
+                }));
+            }
+            using (Manage m = Editor("3"))
+            {
+                Dialogs.Run(() => m.ShowDialog(), When(_ =>
+                {
+                    Assert.Equal(2000m, Calc(m, "CreditAmount").Value);
+                    F<TextEdit>(m, "lookupNameEdit").Text = "promo";
+                    Calc(m, "BankAmount").Value = 1000;
+                    Calc(m, "CreditAmount").Value = 1000;
+                    FormPlugin.LastErrMsg = null;
+                    Click(m, "BtnDelete");
+                    Assert.StartsWith("\n Бодит дүн нь цаг үйл явдлын агшинд өөр ажилчны үүсгэсэн зээлийн дүнгээс бага байна: ", FormPlugin.LastErrMsg);
+                    m.DialogResult = DialogResult.OK;
+                }));
+            }
+        }
+
+        [Fact]
+        public void M16_ConfirmAndCancelConfirmationKeepTheLines()
+        {
+            using (Manage m = Editor("3"))
+            {
+                Dialogs.Run(() => m.ShowDialog(), When(_ =>
+                {
+                    Assert.False(m.is_confirmed);
+                    Click(m, "BtnSave");
+                    Assert.True(m.is_confirmed);
+                    Assert.Equal(true, Scalar("SELECT is_confirmed FROM D01PosMoveHead WHERE full_id = 3"));
+                    Click(m, "BtnSave");
+                    Assert.False(m.is_confirmed);
+                    Assert.Equal(false, Scalar("SELECT is_confirmed FROM D01PosMoveHead WHERE full_id = 3"));
+                    m.DialogResult = DialogResult.OK;
+                }));
+                Assert.True(m.IsDBChanged);
+            }
+            Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM D02PosMoveLine WHERE full_id = 3")));
+        }
+
+        [Fact]
+        public void M22_CancelRemovesANewDocumentsLinesAndGuardsAnUnpaidOne()
+        {
+            using (Manage m = Editor(""))
+            {
+                DateTime start = DateTime.MinValue;
+                Dialogs.Run(() => m.ShowDialog(), When(_ =>
+                {
+                    AddTempLine(m, 1, 500);
+                    start = F<DateTime>(m, "StartTime");
+                    m.DialogResult = DialogResult.Cancel;
+                }));
+                Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM D02PosMoveLine WHERE systemdate = @p0", start)));
+            }
+            using (Manage m = Editor("1"))
+            {
+                FormPlugin.LastErrMsg = null;
+                Dialogs.Run(() => m.ShowDialog(), When(_ => m.DialogResult = DialogResult.Cancel));
+                Assert.Equal("Борлуулалтын үнийн дүн, Өртгийн дүн хэт өндөр.", FormPlugin.LastErrMsg);
+            }
+        }
+    }
+}

@@ -1,0 +1,329 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.BandedGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraReports.UI;
+using DevExpress.XtraTab;
+using PluginInterface;
+using Xunit;
+
+namespace Pos_Move.Tests
+{
+    /// <summary>PMain's actions on a document, on the seed documents 701..707 of 40 days ago (src/Database/actions.sql).</summary>
+    public class PMainActionTests : IDisposable
+    {
+        static readonly DateTime Day = DateTime.Today.AddDays(-40);
+        readonly List<string> reports = new List<string>();
+        PMain form;
+
+        public PMainActionTests() { Open(); }
+
+        /// <summary>Opens PMain as the host does and lists the seed day's documents of every warehouse and type.</summary>
+        void Open()
+        {
+            form = new PMain { Conn = Host.Conn };
+            form.Show();
+            Application.DoEvents();
+            XtraReport.Previewer = (r, text) => reports.Add(text);
+            FormPlugin.LastErrMsg = null;
+            Item<BarEditItem>("ReportStartItem").EditValue = Day;
+            Item<BarEditItem>("ReportEndItem").EditValue = Day;
+            Item<BarEditItem>("StatusNameItem").EditValue = null;
+            Item<BarEditItem>("CategoryItem").EditValue = -1;
+            Item<BarItem>("barButtonItem3").PerformClick();
+        }
+
+        public void Dispose()
+        {
+            XtraReport.Previewer = null;
+            FormPlugin.DefaultSettings.is_OF_DB = false;
+            FormPlugin.DefaultSettings.nd_username = "";
+            FormPlugin.DefaultSettings.is_VAT_tulugch = false;
+            form.Dispose();
+        }
+
+        T Item<T>(string name) { return (T)typeof(PMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form); }
+
+        GridView Main { get { return Item<GridView>("mainView"); } }
+
+        void Focus(int fullId)
+        {
+            for (int i = 0; i < Main.RowCount; i++)
+                if (Convert.ToString(Main.GetRowCellValue(i, "full_id")) == fullId.ToString()) { Main.FocusedRowHandle = i; return; }
+            throw new Exception("document not in the list: " + fullId);
+        }
+
+        /// <summary>Brings a report page to the front, as a user does before using its panel.</summary>
+        void Page(string name) { Item<XtraTabControl>("tabControl1").SelectedTabPage = Item<XtraTabPage>(name); }
+
+        /// <summary>Reopens PMain on the OF database layout (checks before a delete; the module, VAT and EMD items enabled).</summary>
+        void OpenOf()
+        {
+            FormPlugin.DefaultSettings.is_OF_DB = true;
+            form.Dispose();
+            Open();
+        }
+
+        void Menu(string name, params Action<Form>[] answers) { Dialogs.Run(() => Item<ToolStripMenuItem>(name).PerformClick(), answers); }
+
+        DataTable Grid(string name) { return (DataTable)Item<GridControl>(name).DataSource; }
+
+        static List<string> Ids(DataTable t) { return t.Rows.Cast<DataRow>().Select(r => Convert.ToString(r["full_id"])).ToList(); }
+
+        void Dates(string from, string to)
+        {
+            Item<BarEditItem>(from).EditValue = Day;
+            Item<BarEditItem>(to).EditValue = Day;
+        }
+
+        static object Scalar(string sql)
+        {
+            using (SqlCommand c = new SqlCommand(sql, Host.Conn)) return c.ExecuteScalar();
+        }
+
+        static Action<Form> Save(string path)
+        {
+            return f =>
+            {
+                List<Control> all = new List<Control>();
+                Action<Control> walk = null;
+                walk = c => { foreach (Control x in c.Controls) { all.Add(x); walk(x); } };
+                walk(f);
+                all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+            };
+        }
+
+        [Fact]
+        public void DeleteFromMenuAsksTwiceAndRemovesDocument()
+        {
+            FormPlugin.DefaultSettings.nd_username = "nd";
+            OpenOf();
+            Focus(706);
+            Menu("editMenuItem", Dialogs.Answer(DialogResult.Yes), Dialogs.Answer(DialogResult.Yes));
+            Assert.Equal(2, Dialogs.Seen.Skip(Dialogs.Seen.Count - 2).Count(s => s.Contains("bz69729112")));
+            Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT count(*) FROM D01PosMoveHead WHERE full_id = 706")));
+            Assert.Equal("perished,delete", Scalar("SELECT string_agg(action, ',' ORDER BY id) FROM move_delete_log WHERE full_id = '706'"));
+            Assert.DoesNotContain(Enumerable.Range(0, Main.RowCount), i => Convert.ToString(Main.GetRowCellValue(i, "full_id")) == "706");
+        }
+
+        [Fact]
+        public void DeleteRefusedWithoutRightOrForCountDocument()
+        {
+            form.isDeletable = false;
+            Focus(702);
+            Menu("editMenuItem", Dialogs.Answer(DialogResult.Yes), Dialogs.Answer(DialogResult.Yes));
+            Focus(703);
+            Dialogs.Run(() => Item<BarItem>("barButtonItem2").PerformClick(), Dialogs.Answer(DialogResult.Yes));
+            Assert.Equal("Тооллогын бичилтийг устгах боломжгүй", FormPlugin.LastErrMsg);
+            Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT count(*) FROM D01PosMoveHead WHERE full_id IN (702, 703)")));
+        }
+
+        [Fact]
+        public void DeleteFromToolbarRunsVerifyAndDelete()
+        {
+            OpenOf();
+            Focus(707);
+            Dialogs.Run(() => Item<BarItem>("barButtonItem2").PerformClick(), Dialogs.Answer(DialogResult.Yes));
+            Assert.Null(FormPlugin.LastErrMsg);
+            Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT count(*) FROM D01PosMoveHead WHERE full_id = 707")));
+            Assert.Equal("verify,delete", Scalar("SELECT string_agg(action, ',' ORDER BY id) FROM move_delete_log WHERE full_id = '707'"));
+        }
+
+        [Fact]
+        public void VoidOfClosedDocumentDeclinedThenAccepted()
+        {
+            Item<BarItem>("IncludeClosedItem").PerformClick();
+            Focus(705);
+            Menu("cancelMenuItem", Dialogs.Answer(DialogResult.No));
+            Assert.Equal("closed", Scalar("SELECT is_locked FROM D01PosMoveHead WHERE full_id = 705"));
+            Menu("cancelMenuItem", Dialogs.Answer(DialogResult.Yes));
+            Assert.Equal("voided", Scalar("SELECT is_locked FROM D01PosMoveHead WHERE full_id = 705"));
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT deleted_user_id FROM D01PosMoveHead WHERE full_id = 705")));
+            Assert.Equal("705", Convert.ToString(Main.GetFocusedRowCellValue("full_id")));
+        }
+
+        [Fact]
+        public void EReceiptShownAndPrintedAfterPaperChoice()
+        {
+            Focus(701);
+            Menu("deleteMenuItem");
+            Menu("menuItem5", Dialogs.Answer(DialogResult.Cancel));
+            Assert.Single(reports);
+            Menu("menuItem5", f => f.AcceptButton.PerformClick());
+            Assert.Equal(2, reports.Count);
+            Assert.All(reports, r => Assert.Contains("Парацетамол", r));
+            Assert.Contains("8000", reports[0]);
+        }
+
+        [Fact]
+        public void BankSlipsOnePerTerminalRecord()
+        {
+            Focus(701);
+            Menu("menuItem7");
+            Assert.Equal(2, reports.Count);
+            Assert.Contains("T-111", reports[0]);
+            Assert.Contains("T-112", reports[1]);
+        }
+
+        [Fact]
+        public void CashOrderIncomeOutgoingAndRefusals()
+        {
+            Focus(701);
+            Menu("menuItem9");
+            Focus(704);
+            Menu("menuItem9");
+            Assert.Equal(2, reports.Count);
+            Assert.Contains("Кассын орлогын баримт", reports[0]);
+            Assert.Contains(8000m.ToString("N2"), reports[0]);
+            Assert.Contains("Кассын зарлагын баримт", reports[1]);
+            Assert.Contains(2500m.ToString("N2"), reports[1]);
+            Focus(703);
+            Menu("menuItem9");
+            Assert.Equal("bx529856336", FormPlugin.LastErrMsg);
+            Focus(702);
+            Menu("menuItem9");
+            Assert.Equal("bx529853106", FormPlugin.LastErrMsg);
+            Assert.Equal(2, reports.Count);
+        }
+
+        [Fact]
+        public void InvoicesA5AndSmallShowTheDocument()
+        {
+            Focus(701);
+            Menu("menuItem10");
+            Menu("menuItem11");
+            Assert.Equal(2, reports.Count);
+            Assert.All(reports, r => { Assert.Contains("Нэхэмжлэх", r); Assert.Contains("Витамин C", r); });
+        }
+
+        [Fact]
+        public void ExpenseSheetShowsEReceiptOnlyForVatPayer()
+        {
+            FormPlugin.DefaultSettings.is_VAT_tulugch = true;
+            Focus(701);
+            Menu("aboutMenuItem");
+            Menu("any");
+            Assert.Equal(2, reports.Count);
+            Assert.Contains("Зарлагын баримт", reports[0]);
+            Assert.Contains("үгүй", reports[0]);
+            Assert.Contains("тийм", reports[1]);
+        }
+
+        [Fact]
+        public void VatFileWritten()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "act-vat-701.json");
+            File.Delete(path);
+            OpenOf();
+            Focus(701);
+            Menu("copyMenuItem", Save(path));
+            string json = File.ReadAllText(path);
+            Assert.Contains("\"billId\": \"701\"", json);
+            Assert.Contains("Парацетамол", json);
+        }
+
+        [Fact]
+        public void EmdFileWrittenOnlyWithOrderRows()
+        {
+            OpenOf();
+            Focus(702);
+            Menu("cutMenuItem");
+            Assert.Equal("Буцаалт гүйлгээг ЕМД-ийн тайланд оруулах боломжгүй!", FormPlugin.LastErrMsg);
+            string path = Path.Combine(Path.GetTempPath(), "act-emd-701.json");
+            File.Delete(path);
+            Focus(701);
+            Menu("cutMenuItem", Save(path));
+            Assert.Contains("Парацетамол 500мг", File.ReadAllText(path));
+        }
+
+        [Fact]
+        public void LinkedModuleMissingIsReported()
+        {
+            OpenOf();
+            Focus(701);
+            Menu("closeMenuItem");
+            Assert.Equal("bx529853427", FormPlugin.LastErrMsg);
+        }
+
+        [Fact]
+        public void GridsExportedToFiles()
+        {
+            string list = Path.Combine(Path.GetTempPath(), "bx529853198.csv"), vat = Path.Combine(Path.GetTempPath(), "bx529852679.csv");
+            File.Delete(list);
+            File.Delete(vat);
+            Item<BarItem>("barButtonItem15").PerformClick();
+            Assert.Contains("B-0701", File.ReadAllText(list));
+            Page("tabPage8");
+            Item<BaseEdit>("StartDateEdit2").EditValue = Day;
+            Item<SimpleButton>("applyButton").PerformClick();
+            Item<SimpleButton>("clearButton").PerformClick();
+            Assert.Contains("\"21\"", File.ReadAllText(vat));
+        }
+
+        [Fact]
+        public void ReportTabsLoadTheirPeriod()
+        {
+            Dates("SecondStartItem", "SecondEndItem");
+            Item<BarEditItem>("SecondCategoryItem").EditValue = -1;
+            Item<BarItem>("barButtonItem4").PerformClick();
+            Assert.Contains("701", Ids(Grid("GridOne")));
+            Assert.Contains("705", Ids(Grid("GridOne")));
+            Assert.DoesNotContain("1", Ids(Grid("GridOne")));
+            Page("tabPage7");
+            Item<BaseEdit>("StartDateEdit").EditValue = Day;
+            Item<BaseEdit>("EndDateEdit").EditValue = Day;
+            Item<BaseEdit>("LookupOne").EditValue = 2;
+            Item<SimpleButton>("firstButton").PerformClick();
+            Assert.Contains("705", Ids(Grid("GridThree")));
+            Assert.All(Ids(Grid("GridThree")), id => Assert.Contains(id, new[] { "705", "707" }));
+            Page("tabPage8");
+            Item<BaseEdit>("StartDateEdit2").EditValue = Day;
+            Item<BaseEdit>("EndDateEdit2").EditValue = Day;
+            Item<SimpleButton>("applyButton").PerformClick();
+            Assert.Equal(new[] { "701", "704" }, Ids(Grid("GridSix")));
+            Assert.Null(FormPlugin.LastErrMsg);
+        }
+
+        [Fact]
+        public void ReportTabFiltersNarrowTheirGrids()
+        {
+            Dates("ThirdStartItem", "ThirdEndItem");
+            Item<BarEditItem>("ThirdLimitItem").EditValue = 1;
+            Item<BarEditItem>("ThirdChoiceItem").EditValue = "bx529840357";
+            Item<BarItem>("barButtonItem8").PerformClick();
+            DataRow counted = Grid("GridTwo").Rows.Cast<DataRow>().Single();
+            Assert.Equal(40m, Convert.ToDecimal(counted["value_debit"]));
+            Assert.Equal(3m, Convert.ToDecimal(counted["value_credit"]));
+            Dates("FourthStartItem", "FourthEndItem");
+            Item<BarEditItem>("FourthChoiceItem").EditValue = "Буцаагдсан";
+            Item<BarItem>("barButtonItem10").PerformClick();
+            Assert.Equal(new[] { "704" }, Ids(Grid("GridFour")));
+            Assert.Null(FormPlugin.LastErrMsg);
+        }
+
+        [Fact]
+        public void ReportTabBandToggleShowsDocuments()
+        {
+            Dates("FifthStartItem", "FifthEndItem");
+            Item<BarItem>("barButtonItem12").PerformClick();
+            Assert.Single(Grid("GridFive").Rows);
+            Item<BarItem>("FifthFlagItem").PerformClick();
+            Assert.True(Item<GridBand>("gridBand25").Visible);
+            Assert.Contains("701", Ids(Grid("GridFive")));
+            Assert.Contains("702", Ids(Grid("GridFive")));
+            Item<BarItem>("FifthFlagItem").PerformClick();
+            Assert.False(Item<GridBand>("gridBand27").Visible);
+            Assert.Single(Grid("GridFive").Rows);
+        }
+    }
+}

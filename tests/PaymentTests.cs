@@ -1,0 +1,244 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraReports.UI;
+using DevExpress.XtraTab;
+using PluginInterface;
+using Xunit;
+
+namespace Pos_Move.Tests
+{
+    /// <summary>The editor's payments, prints, card-terminal and payment-service tabs, receipt rows, and the queued payment.</summary>
+    public class PaymentTests : IDisposable
+    {
+        readonly List<string> printed = new List<string>();
+
+        public PaymentTests()
+        {
+            XtraReport.Previewer = (r, text) => printed.Add(r.GetType().Name + "\n" + ((PluginForms.HostReport)r).PaperWidth + "\n" + text);
+            FormPlugin.LastErrMsg = null;
+            FormPlugin.DefaultSettings.PrinterPaperWidth = 76;
+            FormPlugin.DefaultSettings.IsEPosConnected = true;
+        }
+
+        public void Dispose() { XtraReport.Previewer = null; FormPlugin.DefaultSettings.IsEPosConnected = false; }
+
+        static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                yield return child;
+                foreach (Control d in All(child)) yield return d;
+            }
+        }
+
+        static T Get<T>(Manage m, string name)
+        {
+            return (T)typeof(Manage).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(m);
+        }
+
+        /// <summary>Opens a document as PMain does (shown, so its Shown handler loads it).</summary>
+        static Manage Open(string fullId)
+        {
+            Manage m = new Manage { Conn = Host.Conn, full_id = fullId, isEditable = true, isBatlah = true, isDeletable = true };
+            m.Show();
+            Application.DoEvents();
+            return m;
+        }
+
+        /// <summary>Shows the tab page and clicks its button, as a user does.</summary>
+        static void Click(Manage m, string page, string button)
+        {
+            Get<XtraTabControl>(m, "mainTabControl").SelectedTabPage = Get<XtraTabPage>(m, page);
+            Application.DoEvents();
+            Get<SimpleButton>(m, button).PerformClick();
+        }
+
+        static void Focus(GridView v, string column, object value)
+        {
+            for (int i = 0; i < v.RowCount; i++)
+                if (Convert.ToString(v.GetRowCellValue(i, column)) == Convert.ToString(value)) { v.FocusedRowHandle = i; return; }
+            throw new InvalidOperationException("no row " + column + "=" + value);
+        }
+
+        static object Scalar(string sql)
+        {
+            return new SqlCommand(sql, Host.Conn).ExecuteScalar();
+        }
+
+        [Fact]
+        public void PayInfoShowsTheDocumentsQueuedPayment()
+        {
+            using (Manage m = Open("2"))
+            {
+                List<string> texts = null;
+                Dialogs.Run(() => Click(m, "detailTabPage", "buttonEndRefresh"), f =>
+                {
+                    texts = All(f).OfType<BaseEdit>().Select(e => Convert.ToString(e.EditValue)).ToList();
+                    f.Close();
+                });
+                Assert.Contains("Болд", texts);
+                Assert.Contains("Номин ХХК", texts);
+                Assert.Contains("5001234567", texts);
+                Assert.Contains("30000.00", texts);
+            }
+        }
+
+        [Fact]
+        public void PartnerAndContactPickersShowTheirMessageWhenTheModuleGivesNothing()
+        {
+            using (Manage m = Open("2"))
+            {
+                foreach (string name in new[] { "PartnerLookup", "ContactLookup" })
+                {
+                    FormPlugin.LastErrMsg = null;
+                    LookUpEdit edit = Get<LookUpEdit>(m, name);
+                    edit.PerformButtonClick(edit.Properties.Buttons.Cast<EditorButton>().First(b => b.Kind == ButtonPredefines.Close));
+                    Assert.Equal("Сонгосон утга байхгүй байна.", FormPlugin.LastErrMsg);
+                }
+            }
+        }
+
+        [Fact]
+        public void TypedRegNoFillsCompanyNameAndTinFromTheTaxOfficeDialog()
+        {
+            using (Manage m = Open("2"))
+            {
+                TextEdit regNo = Get<TextEdit>(m, "RegNoEdit");
+                Dialogs.Run(() => regNo.Text = "ab12345", f =>
+                {
+                    List<TextBox> boxes = All(f).OfType<TextBox>().ToList();
+                    Assert.Equal("AB12345", boxes[0].Text);
+                    boxes[1].Text = "Шинэ Од ХХК";
+                    boxes[2].Text = "TIN-77";
+                    f.AcceptButton.PerformClick();
+                });
+                Assert.Equal("Шинэ Од ХХК", Get<ComboBoxEdit>(m, "CompanyNameEdit").Text);
+                Assert.Equal("TIN-77", Convert.ToString(Get<TextEdit>(m, "MerchantTinEdit").EditValue));
+            }
+        }
+
+        [Fact]
+        public void CardAmountSplitOverTheStoresMachinesLocksTheCardField()
+        {
+            using (Manage m = Open("5"))
+            {
+                Get<XtraTabControl>(m, "mainTabControl").SelectedTabPage = Get<XtraTabPage>(m, "detailTabPage");
+                Assert.True(Get<SimpleButton>(m, "btnSplitPayment").Visible);
+                Assert.True(Get<CalcEdit>(m, "CardAmount").Properties.ReadOnly);
+                Assert.Equal(string.Format("Салбар касс А={0:n0}, Салбар касс Б={1:n0}", 4000, 3000), Get<LabelControl>(m, "labelShareSummary").Text);
+            }
+        }
+
+        [Fact]
+        public void PrintsReceiptPaperSizeCopyAndInvoices()
+        {
+            using (Manage m = Open("2"))
+            {
+                Get<BarItem>(m, "BarItemSync").PerformClick();
+                Dialogs.Run(() => Get<BarItem>(m, "BarItemApprove").PerformClick(), f =>
+                {
+                    All(f).OfType<RadioButton>().Single(r => r.Text == "Энгийн").Checked = true;
+                    All(f).OfType<ComboBox>().Single().SelectedIndex = 2;
+                    f.AcceptButton.PerformClick();
+                });
+                Get<BarItem>(m, "BarItemMarkA").PerformClick();
+                Get<BarItem>(m, "BarItemMarkB").PerformClick();
+                Dialogs.Run(() => Get<SimpleButton>(m, "BtnEdit").PerformClick(), Dialogs.Answer(DialogResult.Yes));
+                Assert.Equal(new[] { "DocReport", "DocReport", "repNehemjlehA5", "repNehemjlehSmall", "DocReport" }, printed.Select(p => p.Split('\n')[0]));
+                Assert.All(printed, p => Assert.Contains("Баталгаажсан", p));
+                Assert.StartsWith("DocReport\n76\n", printed[0]);
+                Assert.StartsWith("DocReport\n5\n", printed[1]);
+                Assert.Contains("Баримт (хуулбар)", printed[1]);
+                Assert.Contains("Баримт (хуулбар)", printed[4]);
+                Assert.Contains("Нэхэмжлэх", printed[2]);
+            }
+        }
+
+        [Fact]
+        public void AnUnsavedDocumentIsNotPrinted()
+        {
+            using (Manage m = Open(""))
+            {
+                foreach (string item in new[] { "BarItemSync", "BarItemApprove", "BarItemMarkA", "BarItemMarkB" })
+                {
+                    FormPlugin.LastErrMsg = null;
+                    Get<BarItem>(m, item).PerformClick();
+                    Assert.Equal("bz69696179", FormPlugin.LastErrMsg);
+                }
+                Assert.Empty(printed);
+            }
+        }
+
+        [Fact]
+        public void CardTerminalTabListsVoidsAndPrintsSlips()
+        {
+            using (Manage m = Open("2"))
+            {
+                GridView v = Get<GridView>(m, "LinesGridView");
+                Assert.Equal(2, v.RowCount);
+                Focus(v, "id", 9001);
+                Get<BarItem>(m, "BarItemPosRemove").PerformClick();
+                Assert.Contains("T-201", printed.Single());
+                Dialogs.Run(() => Get<BarItem>(m, "BarItemPosAdd").PerformClick(), Dialogs.Answer(DialogResult.Yes));
+                Assert.StartsWith("EPOS: холболтгүй", FormPlugin.LastErrMsg);
+                Assert.Equal(false, Scalar("SELECT is_void FROM m_move_pump_epos WHERE epos_id = 9001"));
+            }
+        }
+
+        [Fact]
+        public void AVoidedRequestIsRefused()
+        {
+            using (Manage m = Open("2"))
+            using (Manage d = Open("5"))
+            {
+                Focus(Get<GridView>(m, "LinesGridView"), "id", 9002);
+                Focus(Get<GridView>(d, "DigipayGridView"), "bill_type", "S_CASH_V");
+                Dialogs.Seen.Clear();
+                FormPlugin.LastErrMsg = null;
+                Dialogs.Run(() => Get<BarItem>(m, "BarItemPosAdd").PerformClick(), Dialogs.Answer(DialogResult.OK));
+                Dialogs.Run(() => Click(d, "pageExtra", "BtnPrevious"), Dialogs.Answer(DialogResult.OK));
+                Assert.Equal(2, Dialogs.Seen.Count(s => s.Contains("Цуцлагдсан баримт байна!")));
+                Assert.Null(FormPlugin.LastErrMsg);
+            }
+        }
+
+        [Fact]
+        public void PaymentServiceTabListsVoidsAndPrintsSlips()
+        {
+            using (Manage m = Open("5"))
+            {
+                GridView v = Get<GridView>(m, "DigipayGridView");
+                Assert.Equal(2, v.RowCount);
+                Focus(v, "ObjectId", "DG-1");
+                Click(m, "pageExtra", "BtnNext");
+                Assert.StartsWith("repBankTalon75DigiPay", printed.Single());
+                Assert.Contains("DG-1", printed.Single());
+                Dialogs.Run(() => Click(m, "pageExtra", "BtnPrevious"), Dialogs.Answer(DialogResult.Yes));
+                Assert.StartsWith("Digipay: холболтгүй", FormPlugin.LastErrMsg);
+            }
+        }
+
+        [Fact]
+        public void ChoosingAnotherOrderRepricesTheReceiptRowAndStoresIt()
+        {
+            using (Manage m = Open("1"))
+            {
+                GridView v = Get<GridView>(m, "GridReceiptRows");
+                Focus(v, "id", 1);
+                v.SetRowCellValue(v.FocusedRowHandle, "pos_order_id", 2);
+                Assert.Equal(3600m, Convert.ToDecimal(v.GetRowCellValue(v.FocusedRowHandle, "bz69702675")));
+                Assert.Equal(900m, Convert.ToDecimal(v.GetRowCellValue(v.FocusedRowHandle, "discount_amount")));
+                Assert.Equal(1200m, Scalar("SELECT amount FROM pos_move_detail WHERE npmd_id = 1 AND pos_order_id = 2"));
+                Assert.True(m.IsDBChanged);
+            }
+        }
+    }
+}
