@@ -62,7 +62,10 @@ language sql stable as $$
   order by s."index"
 $$;
 
--- The header as the editor reads it back (names as the caller reads them).
+-- The header as the editor reads it back (names as the caller reads them); the receipt number comes from the
+-- receipt import (document 1 of the seed has one).
+alter table d01posmovehead add column if not exists nd_receipt_number varchar(50);
+update d01posmovehead set nd_receipt_number = 'ND-1' where full_id = 1;
 create or replace function callasp21bill_select(main_id text)
 returns table (from_wh int, descr text, transaction_date timestamp, srok text, comment text, ndatnnumber text, tran_note text,
   printout_alldrug_sum text, internal_note text, total_shipment_cost text, subsidy_sum_print text, return_value_margin text,
@@ -72,7 +75,7 @@ returns table (from_wh int, descr text, transaction_date timestamp, srok text, c
   date_zahialga timestamp, "FORMREPORTNUMB" text, "INVOICENO" text, description text, access_role_id timestamp, "isPromo" text,
   "isConfirmed" int, editor_emp_id int)
 language sql stable as $$
-  select h.accuser_id, h.acccardnumber, h.movedate, h.memo, h.refcompanyname, null, null, null, null, null, null, null, null, null::timestamp,
+  select h.accuser_id, h.acccardnumber, h.movedate, h.memo, h.refcompanyname, h.nd_receipt_number, null, null, null, null, null, null, null, null::timestamp,
     null::int, null, h.from_wh_id, null::int, h.tat_emp_id, nullif(h.cart_id, 0), null, null, null, null, 0::numeric, 0::numeric,
     h.cashamount, h.noncashamount, h.bank_amount, h.credit_amount, h.change_amount, h.acc_emp_id, h.cost_center_id, null::int,
     h.credit_due_date, h.bill_number, null, null, null::timestamp, null, h.is_confirmed::int, null::int
