@@ -33,6 +33,12 @@ namespace Pos_Move.Tests
             return Enumerable.Range(0, view.RowCount).Select(i => Convert.ToString(view.GetRowCellValue(i, field))).ToList();
         }
 
+        // The seed's documents in the list (other test classes add documents of their own today).
+        static List<string> Seed(GridView view)
+        {
+            return Column(view, "full_id").Where(id => int.Parse(id) <= 6).ToList();
+        }
+
         static PMain Open(params string[] roles)
         {
             PMain form = new PMain { Conn = Host.Conn };
@@ -52,27 +58,27 @@ namespace Pos_Move.Tests
                 GridView lines = Field<GridView>(form, "bandedGridView1");
                 BarItem refresh = Field<BarItem>(form, "barButtonItem3");
                 // Load: today, the active warehouse 1, closed ones left out.
-                Assert.Equal(new[] { "4" }, Column(list, "full_id"));
+                Assert.Equal(new[] { "4" }, Seed(list));
                 Enter(Field<BarEditItem>(form, "StatusNameItem"), "sale");
                 refresh.PerformClick();
-                Assert.Equal(new[] { "1", "2" }, Column(list, "full_id"));
+                Assert.Equal(new[] { "1", "2" }, Seed(list));
 
                 Enter(Field<BarEditItem>(form, "ReportStartItem"), DateTime.Today.AddDays(-1));
                 refresh.PerformClick();
-                Assert.Equal(new[] { "3", "1", "2" }, Column(list, "full_id"));
+                Assert.Equal(new[] { "3", "1", "2" }, Seed(list));
 
                 Enter(Field<BarEditItem>(form, "CategoryItem"), 2);
                 refresh.PerformClick();
-                Assert.Equal(new[] { "5" }, Column(list, "full_id"));
+                Assert.Equal(new[] { "5" }, Seed(list));
                 Assert.Equal(new[] { "Будаа" }, Column(lines, "product_name"));
 
                 Enter(Field<BarEditItem>(form, "CategoryItem"), 1);
                 Field<BarItem>(form, "IncludeClosedItem").PerformClick();
-                Assert.Equal(new[] { "3", "1", "2", "6" }, Column(list, "full_id"));
+                Assert.Equal(new[] { "3", "1", "2", "6" }, Seed(list));
 
-                list.FocusedRowHandle = 0;
+                list.FocusedRowHandle = Column(list, "full_id").IndexOf("3");
                 Assert.Equal(new[] { "Сүү 1л", "Ус" }, Column(lines, "product_name"));
-                list.FocusedRowHandle = 3;
+                list.FocusedRowHandle = Column(list, "full_id").IndexOf("6");
                 Assert.Equal(new[] { "Талх" }, Column(lines, "product_name"));
             }
         }
@@ -119,7 +125,7 @@ namespace Pos_Move.Tests
                 Dialogs.Run(() => form.ShowDialog(), f =>
                 {
                     GridView list = Field<GridView>(f, "mainView");
-                    shown = Column(list, "full_id");
+                    shown = Seed(list);
                     focused = Convert.ToString(list.GetFocusedRowCellValue("full_id"));
                     Field<BarItem>(f, "barButtonItem16").PerformClick();
                 });
