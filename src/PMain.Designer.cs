@@ -369,11 +369,11 @@ namespace Pos_Move
             bandedColumn127 = NewColumn(StringDecoder.Decode(529903896) + "3", false);
             bandedColumn128 = NewColumn(StringDecoder.Decode(529903896) + "4", false);
             bandedColumn129 = NewColumn(StringDecoder.Decode(529903896) + "5", false);
-            bandedColumn130 = NewColumn("bandedColumn130", false);
-            bandedColumn131 = NewColumn("bandedColumn131", false);
-            bandedColumn132 = NewColumn("bandedColumn132", false);
-            bandedColumn133 = NewColumn("bandedColumn133", false);
-            bandedColumn134 = NewColumn("bandedColumn134", false);
+            bandedColumn130 = NewColumn("full_id", true);
+            bandedColumn131 = NewColumn("store_name", true);
+            bandedColumn132 = NewColumn("action_type", true);
+            bandedColumn133 = NewColumn("amount", true);
+            bandedColumn134 = NewColumn("amount2", true);
             bandedColumn135 = NewColumn("bandedColumn135", false);
             bandedColumn136 = NewColumn("bandedColumn136", false);
             bandedColumn137 = NewColumn("bandedColumn137", false);
