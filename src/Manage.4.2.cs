@@ -552,7 +552,7 @@ namespace Pos_Move
                 catch { }
                 object[] methodArgs = new object[] { staff_id, FormPlugin.UserID };
                 Object[] result =
-                    FormPlugin.ShowModule("EMD_Staffs", methodArgs)?.resultList;
+                    FormPlugin.ShowModule("EMD_Staffs", methodArgs).resultList;
                 if (result == null)
                 {
                     FormPlugin.SetOrShowErrMsg("Ажилтан сонгогдоогүй байна.");
@@ -621,7 +621,7 @@ namespace Pos_Move
                 }
                 catch { }
                 object[] methodArgs = new object[] { state_hj_id, FormPlugin.UserID };
-                Object[] result = FormPlugin.ShowModule("EMD_Staffs", methodArgs)?.resultList;
+                Object[] result = FormPlugin.ShowModule("EMD_Staffs", methodArgs).resultList;
                 if (result == null)
                 {
                     FormPlugin.SetOrShowErrMsg("Ажилтан сонгогдоогүй байна.");

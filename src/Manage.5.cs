@@ -469,7 +469,7 @@ namespace Pos_Move
                 }
 
                 object[] args = new object[] {selectedId, UserID};
-                object[] result = (object[])ShowModule("FCartRefAU", args)?.resultList;
+                object[] result = (object[])ShowModule("FCartRefAU", args).resultList;
                 // A null result shows a message. A result with only one element is ignored without
                 // a message.
                 if (result == null)
@@ -546,7 +546,7 @@ namespace Pos_Move
                 }
 
                 object[] args = new object[] { selectedId, UserID };
-                object[] result = (object[])ShowModule("FCartRefAU", args)?.resultList;
+                object[] result = (object[])ShowModule("FCartRefAU", args).resultList;
                 if (result == null)
                 {
                     SetOrShowErrMsg("Сонгосон утга байхгүй байна.");

@@ -35,7 +35,7 @@ namespace Pos_Move
 
             // The widget's first result value is read back as the edited batch in the same JSON
             // shape. A null or empty result leaves the table and the labels unchanged.
-            object[] retVal = ShowModule("pos.pay2.widget", new object[] { json })?.resultList;
+            object[] retVal = ShowModule("pos.pay2.widget", new object[] { json }).resultList;
             if (retVal != null && retVal.Length > 0)
             {
                 PosPayBatch r = Newtonsoft.Json.JsonConvert.DeserializeObject<PosPayBatch>(retVal[0].ToString());

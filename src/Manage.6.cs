@@ -500,7 +500,7 @@ namespace Pos_Move
             object[] args = new object[] { JsonConvert.SerializeObject(pps) };
             pps.shares.Clear();
             pps = null;
-            object[] mta = ShowModule(StringLookup.bz(-69695660), args)?.resultList;
+            object[] mta = ShowModule(StringLookup.bz(-69695660), args).resultList;
             // A null or empty result means the module returned nothing, and the table is left
             // unchanged.
             if (mta != null)

@@ -125,17 +125,19 @@ namespace Pos_Move
         }
 
         /// <summary>
-        /// Set A's save behind the loading window (RunSaveProcess). Succeeded is what the caller
-        /// reads after ShowLoading returns.
+        /// The save behind the loading window (set A's RunSaveProcess; set B's RunWithLoading as
+        /// LoadingState). Succeeded is what the caller reads after ShowLoading returns.
         /// </summary>
         private class SaveContext
         {
             public Manage Owner;
             public bool Succeeded;
+            /// <summary>The save's steps; set A's SaveDocument when none are given.</summary>
+            public Func<SqlTransaction, bool> Steps;
 
             public void Process()
             {
-                Succeeded = Owner.InTransaction(Owner.SaveDocument);
+                Succeeded = Owner.InTransaction(Steps ?? Owner.SaveDocument);
             }
 
             public void OnSucceeded()
@@ -150,26 +152,14 @@ namespace Pos_Move
             }
         }
 
-        /// <summary>Set B's twin of SaveContext (RunWithLoading): SaveDetails, SaveSummary, SaveHeader.</summary>
-        private class LoadingState
+        /// <summary>Set B's name for SaveContext: SaveDetails, SaveSummary, SaveHeader.</summary>
+        private class LoadingState : SaveContext
         {
-            public Manage Owner;
-            public bool Result;
+            public bool Result { get { return Succeeded; } set { Succeeded = value; } }
 
-            public void Process()
+            public LoadingState()
             {
-                Result = Owner.InTransaction(t => Owner.SaveDetails(t) && Owner.SaveSummary(t) && Owner.SaveHeader(t));
-            }
-
-            public void OnSucceeded()
-            {
-                if (Result) Owner.IsDBChanged = true;
-            }
-
-            public void OnError(Exception ex)
-            {
-                Result = false;
-                SetOrShowErrMsg(ex.Message);
+                Steps = t => Owner.SaveDetails(t) && Owner.SaveSummary(t) && Owner.SaveHeader(t);
             }
         }
     }

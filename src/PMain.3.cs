@@ -35,7 +35,7 @@ namespace Pos_Move
             // check skips the clear when no list exists yet.
             if (DBRes.Params != null) DBRes.Params.Clear();
 
-            // The start date comes from act and the end date from ReportEndItem, and both are sent
+            // The start date comes from ReportStartItem and the end date from ReportEndItem, and both are sent
             // as DateTime.
             DBRes.AddParam(new SqlParameter(StringLookup.bz(-69652847), SqlDbType.DateTime)).Value =
                 ReportStartItem.EditValue;

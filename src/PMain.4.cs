@@ -268,7 +268,7 @@ namespace Pos_Move
             object[] args = new object[] { full_id, UserID };
             // A null result list means the module did not run or returned nothing, and the user is
             // told.
-            if (ShowModule(StringDecoder.bx(529853354), args)?.resultList == null) {
+            if (ShowModule(StringDecoder.bx(529853354), args).resultList == null) {
                 SetOrShowErrMsg(StringDecoder.bx(529853427));
             }
         }

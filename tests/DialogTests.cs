@@ -109,7 +109,7 @@ namespace Pos_Move.Tests
         {
             using (PMain m = OpenMain())
             {
-                Dialogs.Run(() => Menu(m, "Repayment", "2"), Repayment(DateTime.Today.AddDays(3), 7000m, "P12 нэмэлт"));
+                Dialogs.Run(() => Menu(m, "Зээл төлөх", "2"), Repayment(DateTime.Today.AddDays(3), 7000m, "P12 нэмэлт"));
                 Assert.Equal(7000m, Scalar("SELECT amount FROM acc_move WHERE main_id = @p0 AND note = @p1", "2", "P12 нэмэлт"));
                 Assert.True(m.IsDBChanged);
             }
@@ -140,7 +140,7 @@ namespace Pos_Move.Tests
             using (PMain m = OpenMain())
             {
                 DataTable t = null;
-                Dialogs.Run(() => Menu(m, "Repayments", "1"), f =>
+                Dialogs.Run(() => Menu(m, "Зээлийн төлөлтүүд", "1"), f =>
                 {
                     Pump();
                     t = (DataTable)F<GridControl>(f, "gridControl1").DataSource;
@@ -159,7 +159,7 @@ namespace Pos_Move.Tests
             using (PMain m = OpenMain())
             {
                 object focused = null;
-                Dialogs.Run(() => Menu(m, "Repayments", "2"), f =>
+                Dialogs.Run(() => Menu(m, "Зээлийн төлөлтүүд", "2"), f =>
                 {
                     Pump();
                     Click(F<SimpleButton>(f, "simpleButton3"), Repayment(DateTime.Today.AddDays(10), 1500m, "Z2 нэмэлт"));
@@ -178,7 +178,7 @@ namespace Pos_Move.Tests
             using (PMain m = OpenMain())
             {
                 decimal loaded = 0;
-                Dialogs.Run(() => Menu(m, "Repayments", "2"), f =>
+                Dialogs.Run(() => Menu(m, "Зээлийн төлөлтүүд", "2"), f =>
                 {
                     Pump();
                     Focus(f, paid);
@@ -206,7 +206,7 @@ namespace Pos_Move.Tests
             {
                 string gate = null, sqlError = null;
                 bool changed = false;
-                Dialogs.Run(() => Menu(m, "Repayments", "2"), f =>
+                Dialogs.Run(() => Menu(m, "Зээлийн төлөлтүүд", "2"), f =>
                 {
                     Pump();
                     FormPlugin.LastErrMsg = null;
@@ -253,7 +253,7 @@ namespace Pos_Move.Tests
             {
                 using (PMain m = OpenMain())
                 {
-                    Dialogs.Run(() => Button(m, "Day totals").PerformClick(), f =>
+                    Dialogs.Run(() => Button(m, "Өдрийн тайлан").PerformClick(), f =>
                     {
                         FPrintDayTotals d = (FPrintDayTotals)f;
                         LookUpEdit cashier = F<LookUpEdit>(d, "lkCashier");
@@ -322,7 +322,7 @@ namespace Pos_Move.Tests
 
         static void PullBack(PMain m, params Action<Form>[] answers)
         {
-            Dialogs.Run(() => Button(m, "Pull back").PerformClick(), answers);
+            Dialogs.Run(() => Button(m, "Тат алт хийх").PerformClick(), answers);
         }
 
         static PMain OpenMainStrict()
@@ -338,7 +338,7 @@ namespace Pos_Move.Tests
             object runs = Scalar("SELECT count(*) FROM Pos_Move_tatalt");
             using (PMain m = OpenMainStrict())
             {
-                Assert.Equal(BarItemVisibility.Always, Button(m, "Pull back").Visibility);
+                Assert.Equal(BarItemVisibility.Always, Button(m, "Тат алт хийх").Visibility);
                 List<bool> all = null, none = null;
                 bool bound = false;
                 PullBack(m, f =>

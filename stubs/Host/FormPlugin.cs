@@ -149,8 +149,8 @@ namespace PluginInterface
             else SetOrShowErrMsg(error.Message);
         }
 
-        /// <summary>Opens a host module; this host has no modules, so nothing opens.</summary>
-        public static FormPlugin ShowModule(string module, object[] args) { return null; }
+        /// <summary>Opens a host module; this host has no modules, so each answers nothing: its resultList stays null.</summary>
+        public static FormPlugin ShowModule(string module, object[] args) { return new FormPlugin { paramList = args }; }
 
         public static void ShowPrint(XtraReport r) { r.ShowPreview(); }
 

@@ -23,6 +23,9 @@ namespace EBarimt_Staffs
         /// <summary>The last receipt built by PUT_VAT.</summary>
         public static object vatDataResult;
 
+        /// <summary>The ids of the receipts PUT_VAT issued and nothing has returned yet.</summary>
+        static readonly HashSet<string> issued = new HashSet<string>();
+
         /// <summary>Builds the e-receipt JSON of a movement from its header and lines (D01PosMoveHead, D02PosMoveLine).</summary>
         public static VAT_Common_Output PUT_VAT(string fullId, SqlConnection c, SqlTransaction t, string s1, bool b1, string s2, bool b2, string accessToken = null)
         {
@@ -43,15 +46,16 @@ namespace EBarimt_Staffs
                 };
                 if (accessToken != null) receipt["accessToken"] = accessToken;
                 vatDataResult = receipt;
+                issued.Add(fullId);
                 return new VAT_Common_Output { is_succeeded = true, msg = JsonConvert.SerializeObject(receipt) };
             }
             catch (SqlException ex) { return new VAT_Common_Output { msg = ex.Message }; }
         }
 
-        /// <summary>Reverses a receipt: answered locally from the id it is given.</summary>
+        /// <summary>Reverses a receipt that PUT_VAT issued; any other id is declined.</summary>
         public static VAT_Common_Output ReturnBill(string fullId, SqlConnection c, SqlTransaction t)
         {
-            if (string.IsNullOrEmpty(fullId)) return new VAT_Common_Output { msg = "billId хоосон" };
+            if (fullId == null || !issued.Remove(fullId)) return new VAT_Common_Output { msg = "Баримт олдсонгүй: " + fullId };
             return new VAT_Common_Output { is_succeeded = true, msg = JsonConvert.SerializeObject(new { returnBillId = fullId, date = DateTime.Now }) };
         }
 
