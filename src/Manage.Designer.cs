@@ -278,6 +278,8 @@ namespace Pos_Move
 
             // handlers (set A where both sets have the job)
             Load += LoadForm; Shown += InitializeForm; FormClosed += ValidateOnClose;
+            // The close box gives a modal editor Cancel before FormClosed, as WinForms does on .NET.
+            FormClosing += (s, e) => { if (Modal && DialogResult == DialogResult.None) DialogResult = DialogResult.Cancel; };
             BtnDelete.Click += SaveAndClose; BtnSave.Click += ConfirmDocument; BtnEdit.Click += ConfirmAndRunFirst;
             BtnAdd.Click += ImportReceiptDetails; BtnClose.Click += ConfirmAndRunSecond; BtnDropDown.DropDownControl = popupExport;
             buttonPick.Click += LookupCompany; btnSplitPayment.Click += SplitPayment; buttonEndApply.Click += OnAmountChanged;

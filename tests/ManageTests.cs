@@ -315,7 +315,7 @@ namespace Pos_Move.Tests
         }
 
         [Fact]
-        public void M22_CancelRemovesANewDocumentsLinesAndGuardsAnUnpaidOne()
+        public void M22_ClosingRemovesANewDocumentsLinesAndGuardsAnUnpaidOne()
         {
             using (Manage m = Editor(""))
             {
@@ -324,14 +324,14 @@ namespace Pos_Move.Tests
                 {
                     AddTempLine(m, 1, 500);
                     start = F<DateTime>(m, "StartTime");
-                    m.DialogResult = DialogResult.Cancel;
+                    m.Close();
                 }));
                 Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM D02PosMoveLine WHERE systemdate = @p0", start)));
             }
             using (Manage m = Editor("1"))
             {
                 FormPlugin.LastErrMsg = null;
-                Dialogs.Run(() => m.ShowDialog(), When(_ => m.DialogResult = DialogResult.Cancel));
+                Dialogs.Run(() => m.ShowDialog(), When(_ => m.Close()));
                 Assert.Equal("Борлуулалтын үнийн дүн, Өртгийн дүн хэт өндөр.", FormPlugin.LastErrMsg);
             }
         }

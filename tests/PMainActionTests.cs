@@ -77,6 +77,13 @@ namespace Pos_Move.Tests
 
         DataTable Grid(string name) { return (DataTable)Item<GridControl>(name).DataSource; }
 
+        /// <summary>The fields of the columns a user sees in a grid.</summary>
+        HashSet<string> Shown(string grid)
+        {
+            return new HashSet<string>(Item<GridControl>(grid).Controls.OfType<DataGridView>().Single().Columns.Cast<DataGridViewColumn>()
+                .Where(c => c.Visible).Select(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName));
+        }
+
         static List<string> Ids(DataTable t) { return t.Rows.Cast<DataRow>().Select(r => Convert.ToString(r["full_id"])).ToList(); }
 
         void Dates(string from, string to)
@@ -271,6 +278,12 @@ namespace Pos_Move.Tests
         }
 
         [Fact]
+        public void ContextMenuHasNoBlankEntry()
+        {
+            Assert.DoesNotContain(Item<ContextMenuStrip>("contextMenu").Items.OfType<ToolStripMenuItem>(), i => i.Available && string.IsNullOrEmpty(i.Text));
+        }
+
+        [Fact]
         public void ReportTabsLoadTheirPeriod()
         {
             Dates("SecondStartItem", "SecondEndItem");
@@ -279,6 +292,7 @@ namespace Pos_Move.Tests
             Assert.Contains("701", Ids(Grid("GridOne")));
             Assert.Contains("705", Ids(Grid("GridOne")));
             Assert.DoesNotContain("1", Ids(Grid("GridOne")));
+            Assert.Superset(new HashSet<string> { "full_id", "store_name", "amount", "amount2", "barimt_amount", "barimt_amount2" }, Shown("GridOne"));
             Page("tabPage7");
             Item<BaseEdit>("StartDateEdit").EditValue = Day;
             Item<BaseEdit>("EndDateEdit").EditValue = Day;
@@ -291,6 +305,7 @@ namespace Pos_Move.Tests
             Item<BaseEdit>("EndDateEdit2").EditValue = Day;
             Item<SimpleButton>("applyButton").PerformClick();
             Assert.Equal(new[] { "701", "704" }, Ids(Grid("GridSix")));
+            Assert.Superset(new HashSet<string> { "full_id", "amount", "amount2", "rest" }, Shown("GridSix"));
             Assert.Null(FormPlugin.LastErrMsg);
         }
 
@@ -304,10 +319,12 @@ namespace Pos_Move.Tests
             DataRow counted = Grid("GridTwo").Rows.Cast<DataRow>().Single();
             Assert.Equal(40m, Convert.ToDecimal(counted["value_debit"]));
             Assert.Equal(3m, Convert.ToDecimal(counted["value_credit"]));
+            Assert.Superset(new HashSet<string> { "product_id", "product_name" }, Shown("GridTwo"));
             Dates("FourthStartItem", "FourthEndItem");
             Item<BarEditItem>("FourthChoiceItem").EditValue = "Буцаагдсан";
             Item<BarItem>("barButtonItem10").PerformClick();
             Assert.Equal(new[] { "704" }, Ids(Grid("GridFour")));
+            Assert.Contains("full_id", Shown("GridFour"));
             Assert.Null(FormPlugin.LastErrMsg);
         }
 
@@ -317,8 +334,10 @@ namespace Pos_Move.Tests
             Dates("FifthStartItem", "FifthEndItem");
             Item<BarItem>("barButtonItem12").PerformClick();
             Assert.Single(Grid("GridFive").Rows);
+            Assert.Contains("day", Shown("GridFive"));
             Item<BarItem>("FifthFlagItem").PerformClick();
             Assert.True(Item<GridBand>("gridBand25").Visible);
+            Assert.Contains("full_id", Shown("GridFive"));
             Assert.Contains("701", Ids(Grid("GridFive")));
             Assert.Contains("702", Ids(Grid("GridFive")));
             Item<BarItem>("FifthFlagItem").PerformClick();
