@@ -197,6 +197,8 @@ namespace Pos_Move.Tests
                     id = m.full_id;
                 }));
             }
+            // the card amount is the store's one card machine's cost-centre line
+            Assert.Equal(4000m, Convert.ToDecimal(Scalar("SELECT amount FROM D02PosMoveLine WHERE full_id = @p0 AND product_id IS NULL", int.Parse(id))));
             using (Manage m = Editor(id))
             {
                 Dialogs.Run(() => m.ShowDialog(), When(_ =>

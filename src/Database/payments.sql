@@ -13,8 +13,8 @@ $$ select * from pay_queue q where q.queue_id = $1 $$;
 create table if not exists pos_machine (id int primary key, store_id int references store_info, name varchar(100) not null);
 create or replace function pos_getpayinfo(npcb_id int, full_id text default null)
 returns table (pos_machine_id int, name text, amt numeric, ndvat_amt_addtional numeric, is_deleted boolean, "diffLineID" int,
-  "costCenterLineID" int, "mgrCashPrice2" numeric) language sql stable as
-$$ select m.id, m.name, a.amt, a.amt, false, m.id, null::int, a.amt from pos_machine m
+  "costCenterLineID" int) language sql stable as
+$$ select m.id, m.name, a.amt, a.amt, false, m.id, null::int from pos_machine m
   cross join lateral (select coalesce(sum(l.amount), 0) as amt from d02posmoveline l where l.full_id::text = $2 and l.difflineid = m.id) a
   where m.store_id = $1 order by m.id $$;
 
