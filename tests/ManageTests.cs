@@ -186,12 +186,13 @@ namespace Pos_Move.Tests
                     Calc(m, "TaxRatePercent").Value = 10;
                     Assert.Equal(1000m, Calc(m, "TaxAmount").Value);
                     Assert.Equal(9000m, Calc(m, "AmountDue").Value);
-                    Calc(m, "TaxAmount").Value = 0;
-                    Assert.Equal(0m, Calc(m, "TaxRatePercent").Value);
+                    Calc(m, "TaxAmount").Value = 500;
+                    Assert.Equal(5m, Calc(m, "TaxRatePercent").Value);
+                    Calc(m, "DeductionAmount").Value = 500;
                     Calc(m, "CardAmount").Value = 4000;
                     Calc(m, "BankAmount").Value = 1000;
-                    Calc(m, "CashAmount").Value = 6000;
-                    Assert.Equal(11000m, Calc(m, "PaymentTotal").Value);
+                    Calc(m, "CashAmount").Value = 5000;
+                    Assert.Equal(10000m, Calc(m, "PaymentTotal").Value);
                     Assert.Equal(1000m, Calc(m, "ChangeAmount").Value);
                     Click(m, "BtnDelete");
                     id = m.full_id;
@@ -204,7 +205,10 @@ namespace Pos_Move.Tests
                 Dialogs.Run(() => m.ShowDialog(), When(_ =>
                 {
                     Assert.Equal(10000m, Calc(m, "TotalAmount").Value);
-                    Assert.Equal(6000m, Calc(m, "CashAmount").Value);
+                    Assert.Equal(500m, Calc(m, "TaxAmount").Value);
+                    Assert.Equal(500m, Calc(m, "DeductionAmount").Value);
+                    Assert.Equal(9000m, Calc(m, "AmountDue").Value);
+                    Assert.Equal(5000m, Calc(m, "CashAmount").Value);
                     Assert.Equal(4000m, Calc(m, "CardAmount").Value);
                     Assert.Equal(1000m, Calc(m, "BankAmount").Value);
                     Assert.Equal(1000m, Calc(m, "ChangeAmount").Value);

@@ -57,13 +57,13 @@ $$ select e.epos_id, e.add_amount, e.urlshlah_dugaar::text from m_move_pump_epos
 create function bx529855629(bx529911184 text) returns table (bx529899805 text, bx529915154 int, bx529895044 int,
   bx529852985 numeric, bx529852965 numeric, bx529895138 text, bx529913039 timestamp) language sql stable as
 $$ select case when h.is_confirmed then 'bx529899789' else 'pending' end, h.full_id, h.from_wh_id,
-    case when h.action_type <> 'sale_return' then h.cashamount end, case when h.action_type = 'sale_return' then h.cashamount end,
+    case when h.action_type <> 'sale_return' then h.cash_paid end, case when h.action_type = 'sale_return' then h.cash_paid end,
     coalesce(h.memo, ''), h.movedate
-  from d01posmovehead h where h.full_id::text = $1 and h.cashamount <> 0 $$;
+  from d01posmovehead h where h.full_id::text = $1 and h.cash_paid <> 0 $$;
 
 -- Report tabs. Per document: total, paid, e-receipt amount.
 create view move_totals as
-select h.*, h.full_id::text as id, s.name as store_name, a.amt, h.cashamount + h.noncashamount as paid,
+select h.*, h.full_id::text as id, s.name as store_name, a.amt, h.cash_paid + h.card_paid as paid,
   case when h.ebarimt_id is not null then a.amt else 0 end as barimt_amt
 from d01posmovehead h join store_info s on s.store_id = h.from_wh_id
 cross join lateral (select round(coalesce(sum(l.quantity * (l.price - l.discount)), 0), 2) as amt from d02posmoveline l where l.full_id = h.full_id) a;
@@ -97,7 +97,7 @@ $$ select * from (
 create function acctrans_select_queryorder(datestart timestamp, dateend timestamp, stockorder text default null, userid int default null)
 returns table (full_id text, bill_number text, action_type text, value_debit numeric, value_credit numeric, value_diff numeric,
   amount numeric, amount2 numeric, barimt_amount2 numeric) language sql stable as
-$$ select t.id, t.bill_number, t.action_type, t.cashamount, t.noncashamount, t.amt - t.paid, t.amt, t.paid, t.barimt_amt
+$$ select t.id, t.bill_number, t.action_type, t.cash_paid, t.card_paid, t.amt - t.paid, t.amt, t.paid, t.barimt_amt
   from move_totals t where t.movedate::date between $1::date and $2::date
     and ($3 is null or $3 = 'BackState' and t.action_type = 'sale_return' or $3 = 'CloseState' and t.is_confirmed)
   order by t.movedate, t.full_id $$;
@@ -108,7 +108,7 @@ create function bx529837720(datestart timestamp, dateend timestamp, bx529837759 
 returns table (day date, full_id text, value_debit numeric, value_credit numeric, value_diff numeric, amount numeric,
   amount2 numeric, barimt_amount2 numeric) language sql stable as
 $$ select t.movedate::date, case when $3 then t.id end, sum(t.amt), sum(t.paid), sum(t.amt - t.paid), sum(t.amt),
-    sum(t.noncashamount), sum(t.barimt_amt)
+    sum(t.card_paid), sum(t.barimt_amt)
   from move_totals t where t.movedate::date between $1::date and $2::date and t.action_type = 'sale'
   group by 1, 2 order by 1, 2 $$;
 
@@ -128,7 +128,7 @@ $$ select t.cart_id, t.bill_number, t.id, t.amt, t.paid, t.amt - t.paid from mov
 -- Seed: documents of 40 days ago (outside the list's default dates), ids 701..707: a confirmed sale with e-receipt, card
 -- slips and EMD rows; an unconfirmed cash sale; a count; a confirmed return with cash; a closed sale to void; two to delete
 -- (706 with its e-receipt sent).
-insert into d01posmovehead (full_id, movedate, from_wh_id, memo, cashamount, noncashamount, user_id, is_confirmed, tat_emp_id,
+insert into d01posmovehead (full_id, movedate, from_wh_id, memo, cash_paid, card_paid, user_id, is_confirmed, tat_emp_id,
   action_type, cart_id, bill_number, ebarimt_id, ebarimt_number, ebarimt_msg, ebarimt_answer) values
   (701, current_date - 40 + time '10:00', 1, 'Эмийн сан', 8000, 4500, 1, true, 1, 'sale', 21, 'B-0701', 'EB-701', '000701', 'sent', 'ok'),
   (702, current_date - 40 + time '11:00', 1, 'Энгийн', 2000, 0, 1, false, 1, 'sale', 0, 'B-0702', null, null, null, null),

@@ -45,7 +45,7 @@ language sql stable as $$
   select s.gross, round(s.net / 11, 2), s.disc, s.net, s.net - round(s.net / 11, 2), s.net, s.cash, s.card, s.bank, s.credit,
     s.net - s.cash - s.card - s.bank - s.credit
   from (select coalesce(sum(a.gross), 0) as gross, coalesce(sum(a.disc), 0) as disc, coalesce(sum(a.gross - a.disc), 0) as net,
-          coalesce(sum(h.cashamount), 0) as cash, coalesce(sum(h.noncashamount), 0) as card,
+          coalesce(sum(h.cash_paid), 0) as cash, coalesce(sum(h.card_paid), 0) as card,
           coalesce(sum(h.bank_amount), 0) as bank, coalesce(sum(h.credit_amount), 0) as credit
         from d01posmovehead h
         cross join lateral (select coalesce(sum(round(l.quantity * l.price, 2)), 0) as gross,

@@ -34,14 +34,14 @@ returns table (full_id text, bz69708009 text, bx529909805 text, bx529909771 text
   bx529856352 numeric, bx529911245 int)
 language sql stable as $$
   select d.id, d.id, d.id, d.id, d.movedate, d.st, d.st, d.bill_number, d.action_type, d.st, d.cart_id, d.amt,
-    d.noncashamount, d.noncashamount, d.rest, d.rest, d.amt, d.amt, d.of_full_id, d.request_perished_movement_id,
+    d.card_paid, d.card_paid, d.rest, d.rest, d.amt, d.amt, d.of_full_id, d.request_perished_movement_id,
     d.request_transfer_id, d.is_locked, d.new_device, d.paid, d.ebarimt_id, d.ebarimt_number, d.ebarimt_msg,
     d.ebarimt_answer, d.memo, d.paid, d.paid,
     case when d.is_confirmed then 'bz69715392' else d.st end, case when d.is_confirmed then 'bx529899789' else d.st end,
     d.is_locked is null, d.is_locked is null, d.is_locked, d.is_locked, d.ebarimt_id, d.ebarimt_id, d.ebarimt_msg,
-    d.ebarimt_number, d.ebarimt_answer, nullif(d.cashamount, 0), d.cart_id
-  from (select h.*, h.full_id::text as id, a.amt, a.amt - h.cashamount - h.noncashamount as rest,
-          h.cashamount + h.noncashamount >= a.amt as paid, case when h.is_confirmed then 'approved' else 'pending' end as st
+    d.ebarimt_number, d.ebarimt_answer, nullif(d.cash_paid, 0), d.cart_id
+  from (select h.*, h.full_id::text as id, a.amt, a.amt - h.cash_paid - h.card_paid as rest,
+          h.cash_paid + h.card_paid >= a.amt as paid, case when h.is_confirmed then 'approved' else 'pending' end as st
         from d01posmovehead h
         cross join lateral (select round(coalesce(sum(l.quantity * (l.price - l.discount)), 0), 2) as amt from d02posmoveline l where l.full_id = h.full_id) a
         where h.movedate::date between $1::date and $2::date and ($3 or h.is_locked is null)

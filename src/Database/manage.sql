@@ -76,8 +76,8 @@ returns table (from_wh int, descr text, transaction_date timestamp, srok text, c
   "isConfirmed" int, editor_emp_id int)
 language sql stable as $$
   select h.accuser_id, h.acccardnumber, h.movedate, h.memo, h.refcompanyname, h.nd_receipt_number, null, null, null, null, null, null, null, null::timestamp,
-    null::int, null, h.from_wh_id, null::int, h.tat_emp_id, nullif(h.cart_id, 0), null, null, null, null, 0::numeric, 0::numeric,
-    h.cashamount, h.noncashamount, h.bank_amount, h.credit_amount, h.change_amount, h.acc_emp_id, h.cost_center_id, null::int,
+    null::int, null, h.from_wh_id, null::int, h.tat_emp_id, nullif(h.cart_id, 0), null, null, null, null, h.noncashamount, h.cashamount,
+    h.cash_paid, h.card_paid, h.bank_amount, h.credit_amount, h.change_amount, h.acc_emp_id, h.cost_center_id, null::int,
     h.credit_due_date, h.bill_number, null, null, null::timestamp, null, h.is_confirmed::int, null::int
   from d01posmovehead h where h.full_id::text = $1
 $$;
@@ -131,7 +131,7 @@ create or replace function pos_move_uzuulelt_uurchloh(cashamount numeric, noncas
   firstremainder_zeelus numeric, full_id text, user_id int, delete_line_cos_name boolean) returns void language sql as $$
   update d02posmoveline l set full_id = h.full_id from d01posmovehead h
     where h.full_id::text = $6 and l.full_id is null and l.systemdate = h.systemdate;
-  update d01posmovehead set cashamount = $1, noncashamount = $2, bank_amount = $3, credit_amount = $4, change_amount = $5
+  update d01posmovehead set cash_paid = $1, card_paid = $2, bank_amount = $3, credit_amount = $4, change_amount = $5
     where d01posmovehead.full_id::text = $6;
 $$;
 

@@ -8,7 +8,7 @@ insert into details.move_permission values ('Pos_Move', 2, true);
 insert into com.move_filter_device values (1, 'POS-01', 'Касс 1'), (2, 'POS-02', 'Касс 2');
 insert into pos_move_columns values (1, 'Багц'), (2, 'Дуусах хугацаа');
 
-insert into d01posmovehead (movedate, from_wh_id, memo, cashamount, noncashamount, user_id, is_confirmed, tat_emp_id,
+insert into d01posmovehead (movedate, from_wh_id, memo, cash_paid, card_paid, user_id, is_confirmed, tat_emp_id,
   action_type, cart_id, bill_number, is_locked, ebarimt_id, ebarimt_number, ebarimt_answer) values
   (current_date + time '09:15', 1, 'Төлөгдөөгүй', 0, 0, 1, false, 1, 'sale', 11, 'B-0001', null, null, null, null),
   (current_date + time '10:30', 1, 'Баталгаажсан', 20000, 10000, 1, true, 2, 'sale', 12, 'B-0002', null, 'EB-2', '000002', 'ok'),

@@ -31,7 +31,7 @@ namespace EBarimt_Staffs
                 DataTable head = Read(c, t, "SELECT * FROM D01PosMoveHead WHERE full_id = @full_id", fullId);
                 if (head.Rows.Count == 0) return new VAT_Common_Output { msg = "Баримт олдсонгүй: " + fullId };
                 DataRow h = head.Rows[0];
-                decimal cash = Num(h, "cashAmount"), nonCash = Num(h, "nonCashAmount");
+                decimal cash = Num(h, "cash_paid"), nonCash = Num(h, "card_paid");
                 var receipt = new Dictionary<string, object>
                 {
                     { "billId", fullId },
