@@ -113,7 +113,10 @@ namespace Pos_Move.Tests
             Assert.Equal(2, Dialogs.Seen.Skip(Dialogs.Seen.Count - 2).Count(s => s.Contains("bz69729112")));
             Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT count(*) FROM D01PosMoveHead WHERE full_id = 706")));
             Assert.Equal("perished,delete", Scalar("SELECT string_agg(action, ',' ORDER BY id) FROM move_delete_log WHERE full_id = '706'"));
-            Assert.DoesNotContain(Enumerable.Range(0, Main.RowCount), i => Convert.ToString(Main.GetRowCellValue(i, "full_id")) == "706");
+            Assert.Null(FormPlugin.LastErrMsg);
+            List<string> listed = Enumerable.Range(0, Main.RowCount).Select(i => Convert.ToString(Main.GetRowCellValue(i, "full_id"))).ToList();
+            Assert.Contains("701", listed);
+            Assert.DoesNotContain("706", listed);
         }
 
         [Fact]
