@@ -149,7 +149,7 @@ namespace Pos_Move.Tests
             Focus(705);
             Menu("cancelMenuItem", Dialogs.Answer(DialogResult.No));
             Assert.Equal("closed", Scalar("SELECT is_locked FROM D01PosMoveHead WHERE full_id = 705"));
-            Menu("cancelMenuItem", Dialogs.Answer(DialogResult.Yes));
+            Dialogs.Run(() => Item<BarItem>("barButtonItem9").PerformClick(), Dialogs.Answer(DialogResult.Yes));
             Assert.Equal("voided", Scalar("SELECT is_locked FROM D01PosMoveHead WHERE full_id = 705"));
             Assert.Equal(1, Convert.ToInt32(Scalar("SELECT deleted_user_id FROM D01PosMoveHead WHERE full_id = 705")));
             Assert.Equal("705", Convert.ToString(Main.GetFocusedRowCellValue("full_id")));

@@ -38,7 +38,7 @@ language sql stable as $$
     d.request_transfer_id, d.is_locked, d.new_device, d.paid, d.ebarimt_id, d.ebarimt_number, d.ebarimt_msg,
     d.ebarimt_answer, d.memo, d.paid, d.paid,
     case when d.is_confirmed then 'bz69715392' else d.st end, case when d.is_confirmed then 'bx529899789' else d.st end,
-    d.is_locked is null, d.is_locked is null, d.is_locked, d.is_locked, d.ebarimt_id, d.ebarimt_id, d.ebarimt_msg,
+    d.is_editable, d.is_editable, d.is_locked, d.is_locked, d.ebarimt_id, d.ebarimt_id, d.ebarimt_msg,
     d.ebarimt_number, d.ebarimt_answer, nullif(d.cash_paid, 0), d.cart_id
   from (select h.*, h.full_id::text as id, a.amt, a.amt - h.cash_paid - h.card_paid as rest,
           h.cash_paid + h.card_paid >= a.amt as paid, case when h.is_confirmed then 'approved' else 'pending' end as st

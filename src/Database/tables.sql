@@ -25,6 +25,7 @@ create table d01posmovehead (
   wrong_confirmed boolean not null default false, wrong_dsc varchar(500), wrong_confirmed_user_id int, wrong_confirmed_time timestamp,
   action_type varchar(20) not null default 'sale', cart_id int not null default 0, bill_number varchar(50),
   is_locked varchar(100), new_device varchar(50), of_full_id varchar(50), request_transfer_id int, request_perished_movement_id int,
+  is_editable boolean not null default true, -- PMain's row flag for edit, delete and void
   ebarimt_id varchar(50), ebarimt_number varchar(50), ebarimt_msg varchar(500), ebarimt_answer varchar(500));
 
 -- Document lines.
