@@ -120,7 +120,10 @@ namespace Pos_Move.Tests
             Assert.Equal(2, Dialogs.Seen.Skip(Dialogs.Seen.Count - 2).Count(s => s.Contains("bz69729112")));
             Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT count(*) FROM D01PosMoveHead WHERE full_id = 706")));
             Assert.Equal("perished,delete", Scalar("SELECT string_agg(action, ',' ORDER BY id) FROM move_delete_log WHERE full_id = '706'"));
-            Assert.DoesNotContain(Enumerable.Range(0, Main.RowCount), i => Convert.ToString(Main.GetRowCellValue(i, "full_id")) == "706");
+            Assert.Null(FormPlugin.LastErrMsg);
+            List<string> listed = Enumerable.Range(0, Main.RowCount).Select(i => Convert.ToString(Main.GetRowCellValue(i, "full_id"))).ToList();
+            Assert.Contains("701", listed);
+            Assert.DoesNotContain("706", listed);
         }
 
         [Fact]
@@ -153,7 +156,7 @@ namespace Pos_Move.Tests
             Focus(705);
             Menu("cancelMenuItem", Dialogs.Answer(DialogResult.No));
             Assert.Equal("closed", Scalar("SELECT is_locked FROM D01PosMoveHead WHERE full_id = 705"));
-            Menu("cancelMenuItem", Dialogs.Answer(DialogResult.Yes));
+            Dialogs.Run(() => Item<BarItem>("barButtonItem9").PerformClick(), Dialogs.Answer(DialogResult.Yes));
             Assert.Equal("voided", Scalar("SELECT is_locked FROM D01PosMoveHead WHERE full_id = 705"));
             Assert.Equal(1, Convert.ToInt32(Scalar("SELECT deleted_user_id FROM D01PosMoveHead WHERE full_id = 705")));
             Assert.Equal("705", Convert.ToString(Main.GetFocusedRowCellValue("full_id")));

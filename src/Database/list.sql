@@ -34,14 +34,14 @@ returns table (full_id text, bz69708009 text, bx529909805 text, bx529909771 text
   bx529856352 numeric, bx529911245 int)
 language sql stable as $$
   select d.id, d.id, d.id, d.id, d.movedate, d.st, d.st, d.bill_number, d.action_type, d.st, d.cart_id, d.amt,
-    d.noncashamount, d.noncashamount, d.rest, d.rest, d.amt, d.amt, d.of_full_id, d.request_perished_movement_id,
+    d.card_paid, d.card_paid, d.rest, d.rest, d.amt, d.amt, d.of_full_id, d.request_perished_movement_id,
     d.request_transfer_id, d.is_locked, d.new_device, d.paid, d.ebarimt_id, d.ebarimt_number, d.ebarimt_msg,
     d.ebarimt_answer, d.memo, d.paid, d.paid,
     case when d.is_confirmed then 'bz69715392' else d.st end, case when d.is_confirmed then 'bx529899789' else d.st end,
-    d.is_locked is null, d.is_locked is null, d.is_locked, d.is_locked, d.ebarimt_id, d.ebarimt_id, d.ebarimt_msg,
-    d.ebarimt_number, d.ebarimt_answer, nullif(d.cashamount, 0), d.cart_id
-  from (select h.*, h.full_id::text as id, a.amt, a.amt - h.cashamount - h.noncashamount as rest,
-          h.cashamount + h.noncashamount >= a.amt as paid, case when h.is_confirmed then 'approved' else 'pending' end as st
+    d.is_editable, d.is_editable, d.is_locked, d.is_locked, d.ebarimt_id, d.ebarimt_id, d.ebarimt_msg,
+    d.ebarimt_number, d.ebarimt_answer, nullif(d.cash_paid, 0), d.cart_id
+  from (select h.*, h.full_id::text as id, a.amt, a.amt - h.cash_paid - h.card_paid as rest,
+          h.cash_paid + h.card_paid >= a.amt as paid, case when h.is_confirmed then 'approved' else 'pending' end as st
         from d01posmovehead h
         cross join lateral (select round(coalesce(sum(l.quantity * (l.price - l.discount)), 0), 2) as amt from d02posmoveline l where l.full_id = h.full_id) a
         where h.movedate::date between $1::date and $2::date and ($3 or h.is_locked is null)
@@ -65,3 +65,17 @@ create function bz69718237(bz69709106 text, bz69699064 timestamp default null, b
   bz69711102 int default null, bz69712427 timestamp default null, bz69718198 boolean default null)
 returns setof pos_move_line_list language sql stable as
 $$ select * from pos_move_line_list v where v.full_id = $1 order by v."ID" $$;
+
+-- Family A's list (PMain.3 LoadFirstReport, run by the refresh after a delete): the rows of family B's list above, given
+-- A's parameters in the order LoadFirstReport sends them, which is the order B's LoadMoveList sends its own.
+create function bz69652771(bz69652847 timestamp, bz69726638 timestamp, bz69652825 boolean default false,
+  bz69711724 int default null, bz69711102 int default null, bz69675292 int default null, bz69652790 text default null)
+returns table (full_id text, bz69708009 text, bx529909805 text, bx529909771 text, bx529913039 timestamp, bz69638857 text,
+  bx529844100 text, bill_number text, action_type text, state text, cart_id int, amount numeric, bz69638828 numeric,
+  bx529844201 numeric, bz69638812 numeric, bx529844185 numeric, bz69715321 numeric, bx529899596 numeric, of_full_id text,
+  request_perished_movement_id int, request_transfer_id int, is_locked text, new_device text, is_paid_show boolean,
+  ebarimt_id text, ebarimt_number text, ebarimt_msg text, ebarimt_answer text, bz69636951 text, bz69638841 boolean,
+  bx529844212 boolean, bz69715408 text, bx529899805 text, bz69665504 boolean, bx529883818 boolean, bz69715422 text,
+  bx529899819 text, bz69715814 text, bx529900467 text, bz69715455 text, bz69715376 text, bx529899728 text,
+  bx529856352 numeric, bx529911245 int)
+language sql stable as $$ select * from acctrans_select_place_downloadjournal($1, $2, $3, $4, $5, $6, $7) $$;
