@@ -27,21 +27,11 @@ class PgStatement
 static class Dialect
 {
     static readonly HashSet<string> Schemas = new() { "dbo", "details", "phrase", "com" };
-    static readonly HashSet<string> Starts = new() { "select", "insert", "update", "delete", "exec", "execute", "set", "declare", "if", "truncate", "use", "begin", "commit", "rollback", "create", "alter", "drop", "print", "return" };
-    static readonly HashSet<string> NotProcs = new() { "with", "do", "grant", "revoke", "values", "call", "explain", "savepoint", "release", "end" };
-    static readonly HashSet<string> Hints = new() { "nolock", "readpast", "rowlock", "updlock", "holdlock", "readuncommitted" };
+    static readonly HashSet<string> Starts = new() { "select", "insert", "update", "delete", "exec" };
     // T-SQL function -> PostgreSQL text; "()" entries replace the whole empty call.
     static readonly Dictionary<string, string> Funcs = new()
     {
-        ["isnull"] = "coalesce", ["len"] = "length", ["replicate"] = "repeat", ["getdate()"] = "clock_timestamp()::timestamp(3)",
-        ["sysdatetime()"] = "clock_timestamp()::timestamp", ["scope_identity()"] = "lastval()", ["newid()"] = "gen_random_uuid()",
-    };
-    // T-SQL type -> PostgreSQL type; a trailing '!' drops the (length) that follows.
-    static readonly Dictionary<string, string> Types = new()
-    {
-        ["nvarchar"] = "varchar", ["nchar"] = "char", ["ntext"] = "text!", ["datetime"] = "timestamp!", ["datetime2"] = "timestamp!",
-        ["smalldatetime"] = "timestamp!", ["bit"] = "boolean!", ["tinyint"] = "smallint", ["uniqueidentifier"] = "uuid!",
-        ["varbinary"] = "bytea!", ["image"] = "bytea!", ["money"] = "numeric(19,4)!",
+        ["isnull"] = "coalesce", ["getdate()"] = "clock_timestamp()::timestamp(3)",
     };
 
     public static List<Tok> Lex(string s)
@@ -51,8 +41,6 @@ static class Dialect
         {
             char c = s[i], d = i + 1 < n ? s[i + 1] : '\0'; int st = i;
             if (char.IsWhiteSpace(c)) i++;
-            else if (c == '-' && d == '-') { while (i < n && s[i] != '\n') i++; }
-            else if (c == '/' && d == '*') { int e = s.IndexOf("*/", i + 2); i = e < 0 ? n : e + 2; }
             else if (c == '\'' || ((c == 'N' || c == 'n') && d == '\''))
             {
                 if (c != '\'') st = ++i;
@@ -63,22 +51,16 @@ static class Dialect
                 }
                 t.Add(new Tok(K.Str, s.Substring(st, i - st)));
             }
-            else if (c == '[' || c == '"')
+            else if (c == '[')
             {
-                char close = c == '[' ? ']' : '"'; var b = new StringBuilder();
+                var b = new StringBuilder();
                 for (i++; ; i++)
                 {
                     if (i >= n) throw new TsqlError(105, "Unclosed quotation mark after the character string '" + s.Substring(st + 1) + "'.");
-                    if (s[i] == close) { if (i + 1 < n && s[i + 1] == close) i++; else { i++; break; } }
+                    if (s[i] == ']') { if (i + 1 < n && s[i + 1] == ']') i++; else { i++; break; } }
                     b.Append(s[i]);
                 }
                 t.Add(new Tok(K.Quoted, b.ToString()));
-            }
-            else if (c == '$' && (d == '$' || char.IsLetter(d)) && s.IndexOf('$', i + 1) is int q && q > 0 && s.Substring(i + 1, q - i - 1).All(ch => char.IsLetterOrDigit(ch) || ch == '_'))
-            {
-                string tag = s.Substring(i, q - i + 1); int e = s.IndexOf(tag, q + 1);
-                if (e < 0) throw new TsqlError(105, "Unclosed dollar quote " + tag);
-                i = e + tag.Length; t.Add(new Tok(K.Str, s.Substring(st, i - st)));
             }
             else if (c == '@')
             {
@@ -86,7 +68,7 @@ static class Dialect
                 while (i < n && IsWordChar(s[i])) i++;
                 t.Add(new Tok(sys ? K.Sys : K.Var, s.Substring(st + (sys ? 2 : 1), i - st - (sys ? 2 : 1))));
             }
-            else if (char.IsLetter(c) || c == '_' || c == '#')
+            else if (char.IsLetter(c) || c == '_')
             {
                 while (i < n && IsWordChar(s[i])) i++;
                 t.Add(new Tok(K.Word, s.Substring(st, i - st)));
@@ -94,64 +76,47 @@ static class Dialect
             else if (char.IsDigit(c) || (c == '.' && char.IsDigit(d)))
             {
                 while (i < n && (char.IsDigit(s[i]) || s[i] == '.')) i++;
-                if (i < n && (s[i] == 'e' || s[i] == 'E')) { i++; if (i < n && (s[i] == '+' || s[i] == '-')) i++; while (i < n && char.IsDigit(s[i])) i++; }
                 t.Add(new Tok(K.Num, s.Substring(st, i - st)));
             }
             else
             {
                 string two = s.Substring(i, Math.Min(2, n - i));
-                i += two is "<>" or "<=" or ">=" or "!=" or "::" or "||" or "=>" or "!<" or "!>" ? 2 : 1;
+                i += two is "<>" or "<=" or ">=" or "||" ? 2 : 1;
                 t.Add(new Tok(K.Op, s.Substring(st, i - st)));
             }
         }
         return t;
     }
 
-    static bool IsWordChar(char c) => char.IsLetterOrDigit(c) || c == '_' || c == '#' || c == '$' || c == '@';
+    static bool IsWordChar(char c) => char.IsLetterOrDigit(c) || c == '_';
 
     // Splits a batch into statements the way SQL Server reads them: at ';' or where a new statement keyword begins.
     public static List<List<Tok>> Split(List<Tok> all)
     {
-        var res = new List<List<Tok>>(); var cur = new List<Tok>(); int depth = 0; bool values = false;
+        var res = new List<List<Tok>>(); var cur = new List<Tok>(); int depth = 0;
         foreach (var t in all)
         {
             if (t.Is("(")) depth++; else if (t.Is(")")) depth--;
-            if (t.Is(";") && depth == 0) { if (cur.Count > 0) res.Add(cur); cur = new(); values = false; continue; }
-            if (depth == 0 && cur.Count > 0 && t.Kind == K.Word && Starts.Contains(t.Lower) && Splits(t.Lower, cur, values)) { res.Add(cur); cur = new(); values = false; }
-            if (t.Is("values") || t.Is("select")) values = true;
+            if (t.Is(";") && depth == 0) { if (cur.Count > 0) res.Add(cur); cur = new(); continue; }
+            if (depth == 0 && cur.Count > 0 && t.Kind == K.Word && Starts.Contains(t.Lower) && !(t.Is("select") && cur[^1].Lower is "union" or "all")) { res.Add(cur); cur = new(); }
             cur.Add(t);
         }
         if (cur.Count > 0) res.Add(cur);
         return res;
     }
 
-    static bool Splits(string w, List<Tok> cur, bool values)
-    {
-        string first = cur[0].Lower, prev = cur[^1].Lower;
-        if (first is "create" or "alter" or "drop" or "with" or "declare" or "do") return false;
-        if (prev is "on" or "for" or "after" or "of" or "instead") return false;
-        return w switch
-        {
-            "select" => !(prev is "union" or "all" or "except" or "intersect" or "(" or "as") && !(first == "insert" && !values),
-            "set" => first != "update",
-            _ => true,
-        };
-    }
-
-    // Translates one T-SQL statement; returns null for statements SQL Server takes as session settings.
+    // Translates one T-SQL statement.
     public static PgStatement Translate(List<Tok> st, bool firstOfBatch, Func<string, bool> declared)
     {
-        if (st[0].Is("set") && st.Count > 1 && st[1].Kind == K.Word) return null;   // SET NOCOUNT ON and the like
-        if (st[0].Is("use")) return null;
         var t = Chains(st);
         var ps = new PgStatement { Verb = t[0].Lower };
-        bool exec = t[0].Is("exec") || t[0].Is("execute") || firstOfBatch && (t[0].Kind == K.Quoted || t[0].Kind == K.Word && !Starts.Contains(t[0].Lower) && !NotProcs.Contains(t[0].Lower));
+        bool exec = t[0].Is("exec") || firstOfBatch && t[0].Kind == K.Word && !Starts.Contains(t[0].Lower);
         if (exec) { t = Exec(t); ps.Call = true; }
         var o = new List<Tok>();
         for (int i = 0; i < t.Count; i++)
         {
             var k = t[i]; Tok next = i + 1 < t.Count ? t[i + 1] : null, prev = o.Count > 0 ? o[^1] : null;
-            if (k.Is("(") && next != null && next.Kind == K.Word && Hints.Contains(next.Lower))
+            if (k.Is("(") && next != null && next.Is("nolock"))
             {   // table hints: [WITH] (NOLOCK)
                 int e = i; while (e < t.Count && !t[e].Is(")")) e++;
                 if (prev != null && prev.Is("with")) o.RemoveAt(o.Count - 1);
@@ -159,11 +124,9 @@ static class Dialect
             }
             if (k.Kind == K.Str && k.Text[0] == '\'' && prev != null && prev.Is("as")) { o.Add(new Tok(K.Quoted, k.Text.Substring(1, k.Text.Length - 2).Replace("''", "'"))); continue; }
             if (k.Kind == K.Word && i == 0 && k.Is("delete") && next != null && !next.Is("from")) { o.Add(k); o.Add(new Tok(K.Word, "from")); continue; }
-            if (k.Kind == K.Word && i == 0 && k.Is("insert") && next != null && !next.Is("into")) { o.Add(k); o.Add(new Tok(K.Word, "into")); continue; }
-            if (k.Is("top") && prev != null && (prev.Is("select") || prev.Is("distinct")))
-            {   // TOP n / TOP (n) -> LIMIT at the end of this query level
-                int e = i + 1; if (t[e].Is("(")) { while (!t[e].Is(")")) e++; }
-                var lim = t.GetRange(i + 1, e - i); t.RemoveRange(i, e - i + 1);
+            if (k.Is("top") && prev != null && prev.Is("select"))
+            {   // TOP n -> LIMIT at the end of this query level
+                var lim = t.GetRange(i + 1, 1); t.RemoveRange(i, 2);
                 int d = 0, end = i; for (; end < t.Count; end++) { if (t[end].Is("(")) d++; else if (t[end].Is(")") && --d < 0) break; }
                 t.InsertRange(end, lim.Prepend(new Tok(K.Word, "limit")));
                 i--; continue;
@@ -173,13 +136,6 @@ static class Dialect
                 if (i + 2 < t.Count && t[i + 2].Is(")") && Funcs.TryGetValue(k.Lower + "()", out var f0)) { o.Add(new Tok(K.Raw, f0)); i += 2; continue; }
                 if (Funcs.TryGetValue(k.Lower, out var f1)) { o.Add(new Tok(K.Raw, f1)); continue; }
             }
-            if (k.Kind == K.Word && Types.TryGetValue(k.Lower, out var ty) && (ps.Verb is "create" or "alter" || prev != null && prev.Is("as") && next != null && (next.Is(")") || next.Is("("))))
-            {
-                o.Add(new Tok(K.Raw, ty.TrimEnd('!')));
-                if (next != null && next.Is("(") && (ty.EndsWith("!") || t[i + 2].Is("max"))) { while (!t[i].Is(")")) i++; }
-                continue;
-            }
-            if (k.Is("max") && prev != null && prev.Is("(") && next != null && next.Is(")")) { o.RemoveAt(o.Count - 1); i++; continue; }   // varchar(max)
             if (k.Kind == K.Sys)
             {
                 if (k.Lower == "identity") { o.Add(new Tok(K.Raw, "lastval()")); continue; }
@@ -203,16 +159,11 @@ static class Dialect
         var o = new List<Tok>();
         for (int i = 0; i < t.Count; i++)
         {
-            if (!t[i].IsName || (t[i].Kind == K.Word && t[i].Text.StartsWith("#"))) { o.Add(t[i]); continue; }
+            if (!t[i].IsName) { o.Add(t[i]); continue; }
             var parts = new List<Tok> { t[i] };
-            while (i + 1 < t.Count && t[i + 1].Is("."))
-            {
-                if (i + 2 < t.Count && t[i + 2].IsName) { parts.Add(t[i + 2]); i += 2; }
-                else if (i + 2 < t.Count && t[i + 2].Is(".")) { parts.Add(null); i++; }
-                else break;
-            }
-            if (parts.Count >= 3 && (parts[1] == null || Schemas.Contains(parts[1].Lower))) parts.RemoveAt(0);
-            if (parts.Count >= 2 && (parts[0] == null || parts[0].Lower == "dbo")) parts.RemoveAt(0);
+            while (i + 2 < t.Count && t[i + 1].Is(".") && t[i + 2].IsName) { parts.Add(t[i + 2]); i += 2; }
+            if (parts.Count >= 3 && Schemas.Contains(parts[1].Lower)) parts.RemoveAt(0);
+            if (parts.Count >= 2 && parts[0].Lower == "dbo") parts.RemoveAt(0);
             for (int j = 0; j < parts.Count; j++) { if (j > 0) o.Add(new Tok(K.Op, ".")); o.Add(parts[j]); }
         }
         return o;
@@ -221,8 +172,7 @@ static class Dialect
     // EXEC proc a, @b = x  ->  select * from proc(a, "b" => x)
     static List<Tok> Exec(List<Tok> t)
     {
-        int i = t[0].Is("exec") || t[0].Is("execute") ? 1 : 0;
-        if (i < t.Count && t[i].Kind == K.Var && i + 1 < t.Count && t[i + 1].Is("=")) throw new TsqlError(102, "EXEC @status = proc is not supported by this server.");
+        int i = t[0].Is("exec") ? 1 : 0;
         var o = new List<Tok> { new Tok(K.Raw, "select * from") };
         if (i >= t.Count || !t[i].IsName) throw new TsqlError(102, "Incorrect syntax near 'EXEC'.");
         o.Add(t[i++]);
@@ -233,7 +183,6 @@ static class Dialect
         {
             var k = t[i];
             if (k.Is("(")) depth++; else if (k.Is(")")) depth--;
-            if (depth == 0 && (k.Is("output") || k.Is("out"))) continue;
             if (depth == 0 && k.Is(",")) { start = true; o.Add(k); continue; }
             if (start && k.Kind == K.Var && i + 1 < t.Count && t[i + 1].Is("=")) { o.Add(new Tok(K.Raw, "\"" + k.Lower + "\" =>")); i++; start = false; continue; }
             start = false; o.Add(k);

@@ -14,10 +14,10 @@
 //   text gives it (SELECT 0 AS ID returns "ID"). A function may quote mixed-case names in RETURNS TABLE.
 // - bit is boolean. The stand-in installs, once per database: an implicit cast int -> boolean (so is_x = 1 and
 //   SET is_x = 0 work) and an operator + (text, text) for T-SQL string concatenation.
-// - Parameters: int/bigint/smallint/decimal/float values are bound with their types in plain statements; strings,
-//   datetimes, bits and guids (and every argument of a procedure call) are bound untyped, so PostgreSQL takes them
-//   as the type the context wants (an nvarchar parameter compared with an int column works).
-// - @@IDENTITY / SCOPE_IDENTITY() are lastval(); GETDATE() is clock_timestamp(); ISNULL is coalesce.
+// - Parameters: int/decimal values are bound with their types in plain statements; strings, datetimes and bits
+//   (and every argument of a procedure call) are bound untyped, so PostgreSQL takes them as the type the context
+//   wants (an nvarchar parameter compared with an int column works).
+// - @@IDENTITY is lastval(); GETDATE() is clock_timestamp(); ISNULL is coalesce.
 // - A function raising an exception is an error the client sees as a SqlException with the exception's message.
 using System.Net;
 using System.Net.Sockets;

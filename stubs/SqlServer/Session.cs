@@ -218,17 +218,15 @@ END IF; END$$",
         w.Message(0xAA, number, 16, message);
     }
 
-    // Strings, dates, bits and guids (and all procedure arguments) go untyped, so PostgreSQL converts them as the context needs.
+    // Strings, dates and bits (and all procedure arguments) go untyped, so PostgreSQL converts them as the context needs.
     static NpgsqlParameter Param(object v, bool untyped)
     {
         if (v == null) return new NpgsqlParameter { Value = DBNull.Value, NpgsqlDbType = NpgsqlDbType.Unknown };
-        if (v is byte[]) return new NpgsqlParameter { Value = v, NpgsqlDbType = NpgsqlDbType.Bytea };
-        if (!untyped && v is int or short or long or decimal or double or float) return new NpgsqlParameter { Value = v };
+        if (!untyped && v is int or decimal) return new NpgsqlParameter { Value = v };
         string s = v switch
         {
             DateTime t => t.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture),
             bool b => b ? "1" : "0",
-            double f => f.ToString("R", CultureInfo.InvariantCulture),
             IFormattable f => f.ToString(null, CultureInfo.InvariantCulture),
             _ => v.ToString(),
         };
@@ -252,10 +250,9 @@ END IF; END$$",
             int scale = 0;
             Col c = Type.GetTypeCode(t) switch
             {
-                TypeCode.Int32 => Col.Int, TypeCode.Int64 or TypeCode.UInt32 => Col.BigInt, TypeCode.Int16 => Col.SmallInt, TypeCode.Byte => Col.TinyInt,
-                TypeCode.Boolean => Col.Bit, TypeCode.Double => Col.Float, TypeCode.Single => Col.Real, TypeCode.Decimal => Col.Decimal, TypeCode.DateTime => Col.DateTime,
-                _ => t == typeof(Guid) ? Col.Guid : t == typeof(byte[]) ? (vals.Any(v => ((byte[])v).Length > 8000) ? Col.VarBinaryMax : Col.VarBinary)
-                   : t == typeof(TimeSpan) || t == typeof(DateOnly) || t == typeof(DateTimeOffset) ? Col.DateTime : Col.NVarChar,
+                TypeCode.Int32 => Col.Int, TypeCode.Int64 => Col.BigInt,
+                TypeCode.Boolean => Col.Bit, TypeCode.Decimal => Col.Decimal, TypeCode.DateTime => Col.DateTime,
+                _ => t == typeof(DateOnly) ? Col.DateTime : Col.NVarChar,
             };
             if (c == Col.Decimal) scale = Math.Min(28, schema[i].NumericScale ?? vals.Select(v => (decimal.GetBits((decimal)v)[3] >> 16) & 0xFF).DefaultIfEmpty(0).Max());
             if (c == Col.NVarChar)
@@ -272,10 +269,7 @@ END IF; END$$",
 
     static object Plain(object v) => v switch
     {
-        DateTime t when t.Kind == DateTimeKind.Utc => t.ToLocalTime(),
         DateOnly d => d.ToDateTime(TimeOnly.MinValue),
-        TimeSpan s => new DateTime(1900, 1, 1) + s,
-        DateTimeOffset o => o.LocalDateTime,
         _ => v,
     };
 }

@@ -45,7 +45,7 @@ class Packets
     }
 }
 
-enum Col { Int, BigInt, SmallInt, TinyInt, Bit, Decimal, Float, Real, DateTime, NVarChar, NVarCharMax, Guid, VarBinary, VarBinaryMax }
+enum Col { Int, BigInt, Bit, Decimal, DateTime, NVarChar, NVarCharMax }
 
 class TdsWriter
 {
@@ -103,18 +103,11 @@ class TdsWriter
             {
                 case Col.Int: B(0x26); B(4); break;
                 case Col.BigInt: B(0x26); B(8); break;
-                case Col.SmallInt: B(0x26); B(2); break;
-                case Col.TinyInt: B(0x26); B(1); break;
                 case Col.Bit: B(0x68); B(1); break;
                 case Col.Decimal: B(0x6A); B(17); B(38); B(scale); break;
-                case Col.Float: B(0x6D); B(8); break;
-                case Col.Real: B(0x6D); B(4); break;
                 case Col.DateTime: B(0x6F); B(8); break;
                 case Col.NVarChar: B(0xE7); U16(8000); Bytes(Collation); break;
                 case Col.NVarCharMax: B(0xE7); U16(0xFFFF); Bytes(Collation); break;
-                case Col.Guid: B(0x24); B(16); break;
-                case Col.VarBinary: B(0xA5); U16(8000); break;
-                case Col.VarBinaryMax: B(0xA5); U16(0xFFFF); break;
             }
             BVar(name);
         }
@@ -127,11 +120,7 @@ class TdsWriter
         {
             case Col.Int: if (nul) B(0); else { B(4); U32(Convert.ToInt32(v)); } break;
             case Col.BigInt: if (nul) B(0); else { B(8); U64(Convert.ToInt64(v)); } break;
-            case Col.SmallInt: if (nul) B(0); else { B(2); U16(Convert.ToInt16(v)); } break;
-            case Col.TinyInt: if (nul) B(0); else { B(1); B(Convert.ToByte(v)); } break;
             case Col.Bit: if (nul) B(0); else { B(1); B((bool)v ? 1 : 0); } break;
-            case Col.Float: if (nul) B(0); else { B(8); U64(BitConverter.DoubleToInt64Bits(Convert.ToDouble(v))); } break;
-            case Col.Real: if (nul) B(0); else { B(4); U32(BitConverter.SingleToInt32Bits((float)v)); } break;
             case Col.Decimal:
                 if (nul) { B(0); break; }
                 var d = Math.Round((decimal)v, scale); int[] bits = decimal.GetBits(d); int sc = (bits[3] >> 16) & 0xFF;
@@ -145,15 +134,11 @@ class TdsWriter
             case Col.NVarChar:
                 if (nul) U16(0xFFFF); else { var b = Encoding.Unicode.GetBytes((string)v); U16(b.Length); Bytes(b); }
                 break;
-            case Col.VarBinary:
-                if (nul) U16(0xFFFF); else { U16(((byte[])v).Length); Bytes((byte[])v); }
-                break;
-            case Col.NVarCharMax: case Col.VarBinaryMax:
+            case Col.NVarCharMax:
                 if (nul) { U64(-1); break; }
-                var p = v is string s ? Encoding.Unicode.GetBytes(s) : (byte[])v;
+                var p = Encoding.Unicode.GetBytes((string)v);
                 U64(p.Length); if (p.Length > 0) { U32(p.Length); Bytes(p); }
                 U32(0); break;
-            case Col.Guid: if (nul) B(0); else { B(16); Bytes(((Guid)v).ToByteArray()); } break;
         }
     }
 }
@@ -178,38 +163,32 @@ class TdsReader
         int type = B();
         switch (type)
         {
-            case 0x26: case 0x68: case 0x6D: case 0x6F: case 0x24: case 0x6E:
+            case 0x26: case 0x68: case 0x6F:
                 {
                     B(); int n = B(); if (n == 0) return null;
                     var b = Take(n);
                     return type switch
                     {
-                        0x26 => n switch { 1 => (object)(int)b[0], 2 => BitConverter.ToInt16(b), 4 => BitConverter.ToInt32(b), _ => BitConverter.ToInt64(b) },
+                        0x26 => (object)BitConverter.ToInt32(b),
                         0x68 => b[0] != 0,
-                        0x6D => n == 4 ? BitConverter.ToSingle(b) : BitConverter.ToDouble(b),
-                        0x24 => new Guid(b),
-                        0x6E => n == 4 ? BitConverter.ToInt32(b) / 10000m : ((long)BitConverter.ToInt32(b) << 32 | BitConverter.ToUInt32(b, 4)) / 10000m,
-                        _ => n == 4 ? new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(b)).AddMinutes(BitConverter.ToUInt16(b, 2))
-                                    : new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(b)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(b, 4) / 0.3)),
+                        _ => new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(b)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(b, 4) / 0.3)),
                     };
                 }
-            case 0x6A: case 0x6C:
+            case 0x6C:
                 {
                     B(); B(); int scale = B(); int n = B(); if (n == 0) return null;
                     int sign = B(); var mag = new BigInteger(Take(n - 1), isUnsigned: true);
                     var v = (decimal)mag / (decimal)BigInteger.Pow(10, scale);
                     return sign == 0 ? -v : v;
                 }
-            case 0xE7: case 0xEF: case 0xA7: case 0xAF:
+            case 0xE7: case 0xA7:
                 {
                     int max = U16(); var coll = Take(5);
                     var b = max == 0xFFFF ? Plp() : Short();
                     if (b == null) return null;
-                    if (type is 0xE7 or 0xEF) return Encoding.Unicode.GetString(b);
+                    if (type == 0xE7) return Encoding.Unicode.GetString(b);
                     return ((coll[3] & 0x04) != 0 ? Encoding.UTF8 : Encoding.GetEncoding((coll[0] | coll[1] << 8) is 0x419 or 0x450 or 0x402 or 0x422 or 0x423 ? 1251 : 1252)).GetString(b);
                 }
-            case 0xA5: case 0xAD:
-                return U16() == 0xFFFF ? Plp() : Short();
             default:
                 throw new TsqlError(8016, "The incoming parameter type 0x" + type.ToString("X2") + " is not supported by this server.");
         }
