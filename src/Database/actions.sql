@@ -51,9 +51,7 @@ create function sp_get_rec_prefix_data(full_id text) returns table (epos_id int,
 language sql stable as
 $$ select e.epos_id, e.add_amount, e.urlshlah_dugaar::text from m_move_pump_epos e where e.full_id = $1 order by e.epos_id $$;
 
--- Cash order of a sale (bx529855629 @bx529911184): state (approved = bx529899789), line id bx529915154, cash account
--- bx529895044 (the warehouse's cash desk), amount in bx529852985 (sale) or out bx529852965 (return), note bx529895138,
--- date bx529913039. Only documents with cash.
+-- Read by PMain.4.cs for the focused document; only documents with cash.
 create function bx529855629(bx529911184 text) returns table (bx529899805 text, bx529915154 int, bx529895044 int,
   bx529852985 numeric, bx529852965 numeric, bx529895138 text, bx529913039 timestamp) language sql stable as
 $$ select case when h.is_confirmed then 'bx529899789' else 'pending' end, h.full_id, h.from_wh_id,
@@ -68,7 +66,7 @@ select h.*, h.full_id::text as id, s.name as store_name, a.amt, h.cashamount + h
 from d01posmovehead h join store_info s on s.store_id = h.from_wh_id
 cross join lateral (select round(coalesce(sum(l.quantity * (l.price - l.discount)), 0), 2) as amt from d02posmoveline l where l.full_id = h.full_id) a;
 
--- Branch tab: the documents of the period (key bx529909805, e-receipt id bx529900467).
+-- Branch tab: the documents of the period.
 create function acctrans_detail_for_place_downloadjournal(datestart timestamp, dateend timestamp, userid int default null,
   warehouseid int default null) returns table (full_id text, bx529909805 text, store_name text, bill_number text,
   is_paid_show boolean, amount numeric, amount2 numeric, barimt_amount numeric, barimt_amount2 numeric, bx529900467 text)
@@ -77,8 +75,7 @@ $$ select t.id, t.id, t.store_name, t.bill_number, t.paid >= t.amt, t.amt, t.pai
   from move_totals t where t.movedate::date between $1::date and $2::date and ($4 is null or t.from_wh_id = $4)
   order by t.movedate, t.full_id $$;
 
--- Stock-count check: per product of the warehouse, counted (value_debit) and sold (value_credit) quantities;
--- option 1 = counted products, 2 = products not counted, otherwise all.
+-- Stock-count check: per product of the warehouse, counted (value_debit) and sold (value_credit) quantities.
 create function acctrans_select_stockmovementresult(datestart timestamp, dateend timestamp, warehouseid int default null,
   bx529838769 int default null, userid int default null, compid int default null)
 returns table (product_id int, product_name text, value_debit numeric, value_credit numeric, amount2 numeric, barimt_amount numeric)
@@ -102,7 +99,7 @@ $$ select t.id, t.bill_number, t.action_type, t.cashamount, t.noncashamount, t.a
     and ($3 is null or $3 = 'BackState' and t.action_type = 'sale_return' or $3 = 'CloseState' and t.is_confirmed)
   order by t.movedate, t.full_id $$;
 
--- Sales report (bx529837720): per day, or per document with the detail flag bx529837759; sales (value_debit) against
+-- Read by PMain.5.cs (LoadSixthList): per day, or per document when bx529837759 is true; sales (value_debit) against
 -- paid (value_credit).
 create function bx529837720(datestart timestamp, dateend timestamp, bx529837759 boolean default false, userid int default null)
 returns table (day date, full_id text, value_debit numeric, value_credit numeric, value_diff numeric, amount numeric,

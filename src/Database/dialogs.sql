@@ -1,13 +1,12 @@
 -- PMain's dialogs: loan repayments of a document (FZeelTulultuud/FZeelTuluh), the day totals report
 -- (FPrintDayTotals/repDayTotals*), the tat-alt run (FDoTatalt/FDoTatalt_Loading).
 
--- Repayments of a document (main_id = full_id). status 2 = planned; a repayment may be changed or removed
--- only while it is planned and nothing is paid on it.
+-- Repayments of a document (main_id = full_id); a repayment may be changed or removed only while its status is 2
+-- and nothing is paid on it.
 create table acc_move (acc_move_id serial primary key, main_id varchar(50) not null, move_date timestamp not null,
   amount numeric(18,2) not null, note varchar(500), user_id int, paid numeric(18,2) not null default 0, status int not null default 2);
 
--- Row number bx529895151, date bx529913039, user bx529907683, note bx529895138, the rest to pay bx529906223
--- (equal to the amount too_dun_api while nothing is paid), status bx529906177.
+-- Read by FZeelTulultuud.
 create function pro_orlogo_zeel_tuluvluguu(main_id text) returns table (acc_move_id int, bx529895151 bigint,
   bx529913039 timestamp, bx529907683 text, too_dun_api numeric, bx529895138 text, bx529906223 numeric, bx529906177 int)
 language sql stable as
@@ -34,9 +33,8 @@ alter table d01posmovehead add column if not exists bank_amount numeric(18,2) no
   add column if not exists credit_amount numeric(18,2) not null default 0;
 
 -- The sales of one sales point (and cashier = the document's employee, if given) over whole days (isfullday) or
--- the exact date-times: gross, VAT inside the net (10%), discount, net and net without VAT; then the net again
--- (bx529837259), paid in cash (bx529899618), card (bx529899600), bank (bx529899614), credit (bx529899596) and the
--- rest unpaid (bx529837111). tt is taken as sent: nothing tells what its three values select.
+-- the exact date-times: gross, VAT inside the net (10%), discount, net and net without VAT; then the columns the
+-- reports read under tokens. tt is taken as sent: nothing tells what its three values select.
 create function repdaytotals(date_start timestamp, date_end timestamp, warehouse_id int, cr_id int default null,
   tt int default 0, isfullday boolean default true)
 returns table ("Subtotal_Med" numeric, "Tax_Med" numeric, "Discount_Med" numeric, "Total_Med" numeric, "Med_Med" numeric,
@@ -76,7 +74,7 @@ begin
   if not found then raise exception 'line % is not in the run of %', $3, $1; end if;
 end $$;
 
--- Seed: the merchant; two repayments of document 1 (9 000): one planned, one paid.
+-- Seed: the merchant; two repayments of document 1 (9 000): one of status 2, one paid.
 insert into net_base_info values ('Эмийн сан ХХК', 'Улаанбаатар, СБД 1-р хороо', '1234567');
 insert into acc_move (main_id, move_date, amount, note, user_id, paid, status) values
   ('1', current_date + 7, 5000, 'Эхний төлөлт', 1, 0, 2), ('1', current_date + 14, 4000, 'Төлөгдсөн', 2, 4000, 3);

@@ -4,13 +4,13 @@
 -- Products (ids 101..105 are the seeded lines' products), their barcodes, stock per batch and quantity offers.
 create table t_products (id serial primary key, code varchar(50) not null, name varchar(200) not null, warehouse_id int,
   price numeric(18,2) not null default 0, unit varchar(20) not null default 'ш', unit_rate numeric(18,3) not null default 1,
-  is_active boolean not null default true, created_by int);
+  bz69643461 boolean not null default true, created_by int);
 create table t_product_barcodes (product_id int not null references t_products, barcode varchar(50) primary key);
 create table product_stock (product_id int references t_products, warehouse_id int, series_no varchar(50) not null default '',
   series_qty numeric(18,3) not null default 0, exp_date timestamp, qty numeric(18,3) not null,
   primary key (product_id, warehouse_id, series_no, series_qty));
--- From min_qty on, the product sells at event_price (the line editor's automatic discount).
-create table product_offer (product_id int primary key references t_products, rule varchar(100) not null, min_qty numeric(18,3) not null,
+-- A product's offer: the event_price and note the line editor's automatic discount reads (ManageLine.cs).
+create table product_offer (product_id int primary key references t_products, bz69641108 varchar(100) not null, bz69641089 numeric(18,3) not null,
   event_price numeric(18,2) not null, note varchar(200));
 
 -- The document lines get the line editor's columns, and the line id under the name Manage deletes by.
@@ -20,30 +20,29 @@ alter table d02posmoveline add column if not exists barcode varchar(50), add col
   add column if not exists joritem_id varchar(100), add column if not exists workstation varchar(500),
   add column if not exists d02posmoveline_id int generated always as (id) stored;
 
--- Products of a warehouse: id bz69713368, code bz69707956, barcode bz69717582, sellable flag bz69643461.
+-- Products of a warehouse (ManageLine.LoadProducts).
 create function bz69642415(bz69711102 int) returns table (bz69713368 int, bz69707956 text, name text, bz69717582 text, bz69643461 boolean)
 language sql stable as $$
-  select p.id, p.code, p.name, b.barcode, p.is_active from t_products p left join t_product_barcodes b on b.product_id = p.id
+  select p.id, p.code, p.name, b.barcode, p.bz69643461 from t_products p left join t_product_barcodes b on b.product_id = p.id
   where p.warehouse_id is null or p.warehouse_id = $1 order by p.id $$;
 
--- The document's last line as "name;code" (narrows the product lookups).
+-- The product name of the document's last line (ManageLine reads it as its first field, productName).
 create function bx529849448(bx529911270 text) returns table (bx529849366 text) language sql stable as
-$$ select coalesce((select l.product_name || ';' || p.code from d02posmoveline l join t_products p on p.id = l.product_id
+$$ select coalesce((select l.product_name from d02posmoveline l join t_products p on p.id = l.product_id
    where l.full_id::text = $1 order by l.id desc limit 1), '') $$;
 
--- Remainder of a product (by code) in a warehouse: bz69709261, with its offer (rule, threshold, price, note).
+-- A product (by code): its stock in a warehouse and its offer (ManageLine.cs).
 create function bz69648062(bz69707450 text, bz69712427 timestamp, bz69711102 int)
 returns table (bz69709261 numeric, bz69641108 text, bz69641089 numeric, bz69640308 numeric, bz69640297 text) language sql stable as $$
-  select coalesce((select sum(s.qty) from product_stock s where s.product_id = p.id and s.warehouse_id = $3), 0), o.rule, o.min_qty,
+  select coalesce((select sum(s.qty) from product_stock s where s.product_id = p.id and s.warehouse_id = $3), 0), o.bz69641108, o.bz69641089,
     o.event_price, o.note
   from t_products p left join product_offer o on o.product_id = p.id where p.code = $1 $$;
 
--- Batches of a product in a warehouse (the host's series chooser): check bz69713369, series bz69717726, batch qty bz69717706,
--- expiry bz69713008, remainder bz69709261, offer columns, and the used-quantity columns bz69640261/bz69640247.
+-- Batches of a product in a warehouse with the product's offer (read by the host's series chooser and ManageLine.cs).
 create function fn_product_series(group_num text, warehouse_id int, date_end timestamp)
 returns table (bz69713369 boolean, bz69717726 text, bz69717706 numeric, bz69713008 timestamp, bz69709261 numeric, bz69641108 text,
   bz69641089 numeric, bz69640308 numeric, bz69640297 text, bz69640261 numeric, bz69640247 text) language sql stable as $$
-  select false, s.series_no, s.series_qty, s.exp_date, s.qty, o.rule, o.min_qty, o.event_price, o.note, 0::numeric, null::text
+  select false, s.series_no, s.series_qty, s.exp_date, s.qty, o.bz69641108, o.bz69641089, o.event_price, o.note, 0::numeric, null::text
   from product_stock s join t_products p on p.id = s.product_id left join product_offer o on o.product_id = p.id
   where p.code = $1 and s.warehouse_id = $2 and s.qty > 0 and (s.exp_date is null or s.exp_date >= $3::date)
   order by s.exp_date nulls last, s.series_no $$;
@@ -70,7 +69,7 @@ language sql stable as $$ select f.id, f.nomlolt_id, f.tuhai, f.quantity, f.pric
   where f.full_id::text = $1 and f.o_dtl_id is null order by f.id $$;
 create function bz69648181(bz69709106 text) returns table (bz69713368 int) language sql stable as
 $$ select c.id from fnd_choose_line($1) c $$;
--- One receipt line: quantity bz69644820, per-unit discount bz69702874, per-unit price bz69702675.
+-- One receipt line (ManageLine.cs).
 create function bz69647794(bz69670890 int) returns table (bz69644820 int, bz69702874 numeric, bz69702675 numeric) language sql stable as
 $$ select f.quantity::int, f.discount, f.price from fnd_line f where f.id = $1 $$;
 
@@ -120,8 +119,8 @@ $$ select b.barcode from t_product_barcodes b where b.product_id::text = $1 and 
 create function price_check(product_id text, whid int) returns table (price numeric) language sql stable as
 $$ select p.price from t_products p where p.id::text = $1 and p.price > 0 $$;
 
--- EMD receipt import: the receipt JSON of a document; the order prices (pos_order of payments.sql: price bz69702675, main
--- amount bz69702874); the details already imported; the insert, which adds the detail as a receipt row (pos_move_nd, pos_move_detail).
+-- EMD receipt import: the receipt JSON of a document; the orders (pos_order of payments.sql); the details already
+-- imported; the insert, which adds the detail as a receipt row (pos_move_nd, pos_move_detail).
 create table emd_receipt (full_id int primary key, receipt_json text not null);
 create table emd_receipt_detail (full_id int, pos_move_detail_id int, receipt_id varchar(200), coty_id int, summary varchar(500),
   is_discount_item boolean, movement_datetime timestamp, nd_id int);
@@ -141,13 +140,13 @@ begin
   insert into emd_receipt_detail values ($1::int, $8, $2, $4, $7, $9, $12, nd);
 end $$;
 
--- Seed: the seeded lines' products with barcodes, stock in store 1 (store 2 checks stock), one offer, receipt lines and journal items of document 1,
--- a bundle of store 1, EMD order prices and document 1's receipt.
+-- Seed: the seeded lines' products with barcodes, stock in store 1, one offer, receipt lines and journal items of document 100,
+-- a bundle of store 1 and document 100's receipt.
 insert into t_products (id, code, name, price, unit_rate) values (101, 'P101', 'Сүү 1л', 3500, 1), (102, 'P102', 'Талх', 2500, 1),
   (103, 'P103', 'Гурил 5кг', 15000, 1), (104, 'P104', 'Ус', 1500, 1), (105, 'P105', 'Будаа', 3500, 12);
 alter sequence t_products_id_seq restart with 106;
--- Store 2 checks the stock of a line (manage.sql's flag).
-update store_info set check_stock = true where store_id = 2;
+-- Store 2 has manage.sql's flag bz69644604 set.
+update store_info set bz69644604 = true where store_id = 2;
 insert into t_product_barcodes values (101, '8650001010'), (102, '8650001020'), (103, '8650001030');
 insert into product_stock values (101, 1, '', 0, null, 20), (102, 1, '', 0, null, 5), (103, 1, 'L-103', 10, '2027-03-01', 8);
 insert into product_offer values (101, 'Бөөний үнэ', 10, 3200, '10-аас дээш 3200');

@@ -12,16 +12,11 @@ $$ select coalesce((select p.is_view_only from details.move_permission p where p
 create function com.get_com_move_filter_device_id() returns table (store_id int, device_id text, name text) language sql stable as
 $$ select d.store_id, d.device_id, d.name from com.move_filter_device d order by d.store_id $$;
 
--- Captions of the extra line columns (bx529909862 = caption).
+-- Read by PMain.2.2.cs (ConfigureGridColumns): the names of pos_move_columns, in order.
 create function bx529903880() returns table (bx529909862 text) language sql stable as
 $$ select c.name from pos_move_columns c order by c.id $$;
 
--- One row per document header. A/B twins of a hidden column carry the same value:
--- key bz69708009/bx529909805, status cell bz69638857/bx529844100, paid bz69638841/bx529844212,
--- state bz69715408/bx529899805 (approved = bz69715392/bx529899789), non-cash bz69638828/bx529844201,
--- unpaid rest bz69638812/bx529844185, total bz69715321/bx529899596, editable bz69665504/bx529883818,
--- lock marker bz69715422/bx529899819, e-receipt id bz69715814/bx529900467, msg bz69715455, number bz69715376,
--- memo bz69636951, doc number bx529909771, date bx529913039, answer bx529899728, cash bx529856352, customer bx529911245.
+-- One row per document header. A column family A reads (bz…) and its family-B twin (bx…) carry the same value.
 create function acctrans_select_place_downloadjournal(datestart timestamp, dateend timestamp, abbrev boolean default false,
   userid int default null, warehouseid int default null, compid int default null, closefilter text default null)
 returns table (full_id text, bz69708009 text, bx529909805 text, bx529909771 text, bx529913039 timestamp, bz69638857 text,
@@ -49,7 +44,7 @@ language sql stable as $$
   order by d.movedate, d.full_id
 $$;
 
--- A document's lines. Price/quantity/discount also under family A's tokens; ArchiveNo1..5 under family B's prefix.
+-- A document's lines, some columns also under the tokens families A and B read.
 create view pos_move_line_list as
 select l.full_id::text as full_id, l.id as "ID", l.product_id, l.product_name, l.quantity, l.price, l.price - l.discount as real_price,
   round(l.quantity * (l.price - l.discount), 2) as amount, l.price as bz69718189, l.quantity as bz69707927, l.discount as bz69718161,

@@ -1,14 +1,13 @@
 -- The document editor (Manage): warehouse picker, partners and carts, the document's header load, save
 -- (payments, terms, cost-centre lines), the date/number checks, and removing a new document's lines on cancel.
 
--- Warehouse permissions the picker (__wh_secure_info) returns; the hidden flags are the line editor's
--- (bz69718270 project only, bz69648066 series tracked, bz69644399, bz69644604 check stock).
+-- Warehouse permissions the picker (__wh_secure_info) returns; the flags named by tokens are read by Manage and the line editor.
 alter table store_info add column if not exists regno varchar(20), add column if not exists is_preparation_wh boolean not null default false,
   add column if not exists is_complex_partner boolean not null default false, add column if not exists can_edit boolean not null default true,
   add column if not exists can_confirm boolean not null default true, add column if not exists can_partner boolean not null default true,
   add column if not exists can_report boolean not null default true, add column if not exists can_base_amount boolean not null default false,
-  add column if not exists project_only boolean not null default false, add column if not exists series_tracked boolean not null default false,
-  add column if not exists check_rest boolean not null default false, add column if not exists check_stock boolean not null default false;
+  add column if not exists bz69718270 boolean not null default false, add column if not exists bz69648066 boolean not null default false,
+  add column if not exists bz69644399 boolean not null default false, add column if not exists bz69644604 boolean not null default false;
 create table if not exists user_warehouse (user_id int, store_id int references store_info, primary key (user_id, store_id));
 
 -- Header: the payments (Save_Tulult) and terms (SaveTerms) the editor stores besides the INSERT's columns.
@@ -55,7 +54,7 @@ returns table (id int, "ViewValue" text, is_preparation_wh boolean, is_complex_p
   bz69718270 boolean, bz69648066 boolean, bz69644399 boolean, bz69644604 boolean)
 language sql stable as $$
   select s.store_id, s.name, s.is_preparation_wh, s.is_complex_partner, s.can_edit, s.can_confirm, s.can_partner, s.can_report,
-    s.can_base_amount, s.project_only, s.series_tracked, s.check_rest, s.check_stock
+    s.can_base_amount, s.bz69718270, s.bz69648066, s.bz69644399, s.bz69644604
   from store_info s
   where s.is_active and s.name like $3 and (s.store_id in (select w.store_id from user_warehouse w where w.user_id = $1)
     or not exists (select 1 from user_warehouse w where w.user_id = $1))
@@ -95,7 +94,7 @@ begin
   from t_products p where p.code = iut_hodolgoon;
 end $$;
 
--- The header info block (journal number: none; creator, cashier and confirmer as login + name; their logins).
+-- Read by Manage.2.cs into its headerTable.
 create or replace function bz69718328(bz69709106 text)
 returns table (bz69718431 text, bz69718416 text, bz69719649 text, bz69719633 text, bz69719629 text, bz69719610 text, bz69719596 text,
   bz69719559 text, bz69719795 text, bz69719788 text, bz69719748 text)
@@ -107,7 +106,7 @@ language sql stable as $$
   where h.full_id::text = $1
 $$;
 
--- Captions of the lines' extra columns (family A's twin of bx529903880).
+-- Family A's twin of bx529903880 (Manage.2.cs and PMain.cs read it).
 create or replace function bz69719207() returns table (bz69707940 text) language sql stable as
 $$ select c.name from pos_move_columns c order by c.id $$;
 

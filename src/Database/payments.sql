@@ -37,7 +37,7 @@ select e.epos_id as id, e.doc_date, not e.is_block as is_success, e.is_block, ca
   e.add_amount as amount, case when e.is_block then 0 else e.add_amount end as payed_amount, e.client_desc, e.void_desc, e.txt_response,
   e.txt_response as txt_dump, e.customer_tin as customer_vat_no, e.full_id as t1_full_id, e.txt_uuid, e.is_void, e.bill_type
 from m_move_pump_epos e;
--- A terminal void: a new record (S_CASH_V) of the voided one (bx529886366 = merchant id).
+-- A terminal void: a new record (S_CASH_V) of the voided one.
 create function pr_m_move_pump_epos_insert(epos_id int, forder_id int, urlshlah_dugaar text, ddtd text, lottery text, tin text,
   org_reg_no text, bx529886366 text, org_name text, customer_tin text, customer_name text, is_org text, original_id text,
   allorun_dugaar text, easy_receipt_id text, full_id text, taxpayer_office text, add_amount numeric, ebarimteposid text)
@@ -53,22 +53,22 @@ create table dgpy_request_v (id serial primary key, t1_full_id varchar(50) not n
   total_vat numeric(18,2) default 0, total_city_tax numeric(18,2) default 0, client_desc varchar(200), is_void boolean not null default false,
   bill_type varchar(20) not null default 'TRANSFER');
 
--- Receipt rows of a document (grid bz69702557): type bz69695508 (1 = fixed), order, quantity; pos_move_detail keeps each row's
--- unit prices per order (sale amount, main amount); the orders' own prices are the lookup (bz69718961).
+-- Receipt rows of a document (Manage.2.cs reads them into NdJorTable, the orders into LookUpTable); pos_move_detail keeps
+-- each row's amount and amount_main per order.
 create table pos_order (pos_order_id int primary key, pos_ajiltan_kod varchar(50), bz69695508 int not null default 0, order_quantity_id int,
   bz69702675 numeric(18,2) not null, bz69702874 numeric(18,2) not null);
 create table pos_move_nd (id serial primary key, full_id int not null, pos_order_id int references pos_order, pos_ajiltan_kod varchar(50),
   bz69695508 int not null default 0, quantity numeric(18,3) not null);
 create table pos_move_detail (npmd_id int references pos_move_nd on delete cascade, pos_order_id int references pos_order,
   amount numeric(18,2) not null, amount_main numeric(18,2) not null, primary key (npmd_id, pos_order_id));
--- Unit prices bz69696329/bz69696293 and amounts bz69702675/bz69702874 of the row's order.
+-- Read by Manage.2.cs (NdJorTable).
 create function bz69718152(bz69709106 text) returns table (id int, pos_order_id int, pos_ajiltan_kod text, bz69695508 int, quantity numeric,
   bz69696329 numeric, bz69696293 numeric, bz69702675 numeric, bz69702874 numeric, discount_amount numeric) language sql stable as
 $$ select n.id, n.pos_order_id, n.pos_ajiltan_kod, n.bz69695508, n.quantity, d.amount, d.amount_main, d.amount * n.quantity,
     d.amount_main * n.quantity, (d.amount - d.amount_main) * n.quantity
   from pos_move_nd n left join pos_move_detail d on d.npmd_id = n.id and d.pos_order_id = n.pos_order_id
   where n.full_id::text = $1 order by n.id $$;
--- Set B's twin of the editor's re-price: the unit prices (debit = sale, credit = main) of a row (epos_id) under an order (row_id).
+-- Set B's twin of the editor's re-price: a row's (epos_id) amount and amount_main under an order (row_id).
 create function pr_m_move_invoice_update_row_update(epos_id int, row_id int, amount_debit numeric, amount_credit numeric) returns void
 language sql as $$ update pos_move_detail set amount = $3, amount_main = $4 where npmd_id = $1 and pos_order_id = $2 $$;
 create function bz69718381(bz69709106 text) returns setof pos_order language sql stable as
