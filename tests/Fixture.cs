@@ -1,9 +1,10 @@
 using System.Data.SqlClient;
+using System.IO;
 using PluginInterface;
 
 namespace Pos_Move.Tests
 {
-    /// <summary>Does the host's part as the start program does: one open connection, the host's statics set.</summary>
+    /// <summary>Does the host's part as the start program does: one open connection, the host's statics set; loads the tests' rows.</summary>
     public static class Host
     {
         static SqlConnection conn;
@@ -16,6 +17,9 @@ namespace Pos_Move.Tests
                 {
                     FormPlugin.NoDialogs = true;
                     conn = HostStart.Connect(HostStart.ConnectionString());
+                    // The tests' own rows (Data/seed.sql), once, next to the shipped seed.
+                    using (SqlCommand load = new SqlCommand(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "Data", "seed.sql")), conn))
+                        load.ExecuteNonQuery();
                 }
                 return conn;
             }

@@ -18,7 +18,7 @@ using Xunit;
 
 namespace Pos_Move.Tests
 {
-    /// <summary>PMain's actions on a document, on the seed documents 701..707 of 40 days ago (src/Database/actions.sql).</summary>
+    /// <summary>PMain's actions on a document, on the tests' documents 701..707 of 40 days ago (tests/Data/seed.sql).</summary>
     public class PMainActionTests : IDisposable
     {
         static readonly DateTime Day = DateTime.Today.AddDays(-40);

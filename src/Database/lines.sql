@@ -140,8 +140,7 @@ begin
   insert into emd_receipt_detail values ($1::int, $8, $2, $4, $7, $9, $12, nd);
 end $$;
 
--- Seed: the seeded lines' products with barcodes, stock in store 1, one offer, receipt lines and journal items of document 100,
--- a bundle of store 1 and document 100's receipt.
+-- Seed: the seeded lines' products with barcodes, stock in store 1, one offer.
 insert into t_products (id, code, name, price, unit_rate) values (101, 'P101', 'Сүү 1л', 3500, 1), (102, 'P102', 'Талх', 2500, 1),
   (103, 'P103', 'Гурил 5кг', 15000, 1), (104, 'P104', 'Ус', 1500, 1), (105, 'P105', 'Будаа', 3500, 12);
 alter sequence t_products_id_seq restart with 106;
@@ -150,12 +149,3 @@ update store_info set bz69644604 = true where store_id = 2;
 insert into t_product_barcodes values (101, '8650001010'), (102, '8650001020'), (103, '8650001030');
 insert into product_stock values (101, 1, '', 0, null, 20), (102, 1, '', 0, null, 5), (103, 1, 'L-103', 10, '2027-03-01', 8);
 insert into product_offer values (101, 'Бөөний үнэ', 10, 3200, '10-аас дээш 3200');
-insert into d01posmovehead (full_id, movedate, from_wh_id, memo, user_id, tat_emp_id) values (100, '2020-01-15 10:00', 1, 'Мөрийн жишээ', 1, 1);
-insert into d02posmoveline (full_id, product_id, product_name, quantity, price, discount) values (100, 101, 'Сүү 1л', 2, 3500, 0), (100, 102, 'Талх', 1, 2500, 0);
-insert into fnd_line (full_id, nomlolt_id, tuhai, quantity, price, amount, discount) values
-  (100, '101', 'Сүү 1л', 3, 3400, 10200, 100), (100, '102', 'Талх', 2, 2400, 4800, 0);
-insert into journal_item (full_id, print_id, aa, journal_item) values (100, 1, 7000, 'Сүү 1л x2'), (100, 2, 2000, 'Талх x1');
-insert into bagts (code, name, warehouse_id, start_date, end_date) values ('B1', 'Өглөөний багц', 1, '2020-01-01', current_date + 365);
-insert into bagts_item (bagts_id, product_id, product_name, product_code, qty, unit_qty, amount, vat_amount) values
-  (1, 101, 'Сүү 1л', 'P101', 2, 1, 7000, 636.36), (1, 105, 'Будаа', 'P105', 1, 12, 3500, 318.18), (1, 104, 'Ус', 'P104', 0, 1, 0, 0);
-insert into emd_receipt values (100, '{"result":{"receiptDetails":[{"id":501,"tbltId":1,"tbltSize":2,"tbltDesc":"Эм","tbltName":"A01","isDiscount":true},{"id":502,"tbltId":99,"tbltSize":1}]}}');

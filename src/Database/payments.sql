@@ -89,4 +89,4 @@ insert into dgpy_request_v (t1_full_id, objectid, message, total_amount, client_
   ('5', 'DG-1', 'Амжилттай', 5000, 'Digipay 8811', false, 'TRANSFER'), ('5', 'DG-2', 'Буцаасан', 1000, 'Digipay 8811', true, 'S_CASH_V');
 insert into pos_order values (1, 'K1', 0, 1, 1000, 800), (2, 'K1', 0, 1, 1200, 900), (3, 'K2', 1, 2, 500, 500);
 insert into pos_move_nd (full_id, pos_order_id, pos_ajiltan_kod, bz69695508, quantity) values (1, 1, 'K1', 0, 3), (1, 3, 'K2', 1, 1);
-insert into pos_move_detail values (1, 1, 1000, 800), (1, 2, 1000, 800), (2, 3, 500, 500);
+insert into pos_move_detail values (1, 1, 1000, 800), (2, 3, 500, 500);
