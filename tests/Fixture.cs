@@ -1,5 +1,6 @@
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using PluginInterface;
 
 namespace Pos_Move.Tests
@@ -17,8 +18,9 @@ namespace Pos_Move.Tests
                 {
                     FormPlugin.NoDialogs = true;
                     conn = HostStart.Connect(HostStart.ConnectionString());
-                    // The tests' own rows (Data/seed.sql), once, next to the shipped seed.
-                    using (SqlCommand load = new SqlCommand(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "Data", "seed.sql")), conn))
+                    // The tests' own rows (Data/seed.sql, its comment lines left out), once, next to the shipped seed.
+                    string[] seed = File.ReadAllLines(Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "Data", "seed.sql"));
+                    using (SqlCommand load = new SqlCommand(string.Join("\n", seed.Where(l => !l.StartsWith("--"))), conn))
                         load.ExecuteNonQuery();
                 }
                 return conn;
