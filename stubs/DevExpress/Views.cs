@@ -42,12 +42,6 @@ namespace DevExpress.XtraGrid.Views.Base
         bool editable = true;
         public bool Editable { get { return editable; } set { editable = value; Changed?.Invoke(); } }
         public bool ReadOnly { get; set; }
-        public bool AllowIncrementalSearch { get; set; }
-        public bool AutoSelectAllInEditor { get; set; } = true;
-        public DefaultBoolean AllowAddRows { get; set; }
-        public DefaultBoolean AllowDeleteRows { get; set; }
-        public bool FocusLeaveOnTab { get; set; }
-        public bool ImmediateUpdateRowPosition { get; set; } = true;
     }
 
     public class BaseView : Component, ISupportInitialize
@@ -61,7 +55,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public event EventHandler Click;
         public event EventHandler DoubleClick;
         public string Name { get; set; }
-        public string ViewCaption { get; set; }
         public object Tag { get; set; }
         public GridControl GridControl { get { return gc; } set { SetGrid(value); } }
         internal virtual void SetGrid(GridControl g)
@@ -95,11 +88,8 @@ namespace DevExpress.XtraGrid.Views.Base
         protected int lockCount;
         public void BeginUpdate() { lockCount++; }
         public void EndUpdate() { if (lockCount > 0 && --lockCount == 0) LayoutChanged(); }
-        public void BeginDataUpdate() { BeginUpdate(); }
-        public void EndDataUpdate() { EndUpdate(); }
         public void BeginInit() { lockCount++; }
         public void EndInit() { EndUpdate(); }
-        public bool IsFocusedView { get { return gc != null && gc.ContainsFocus; } }
         public void Focus() { gc?.grid.Focus(); }
     }
 
@@ -275,7 +265,6 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         public int RowCount { get { return dv == null ? 0 : dv.Count; } }
-        public int DataRowCount { get { return RowCount; } }
         public int FocusedRowHandle
         {
             get { return focused; }
@@ -293,22 +282,12 @@ namespace DevExpress.XtraGrid.Views.Base
             set { if (focusedCol == value) return; focusedCol = value; SyncCurrent(); FocusedColumnChanged?.Invoke(this, EventArgs.Empty); }
         }
         public bool IsValidRowHandle(int h) { return h >= 0 && h < RowCount; }
-        public bool IsDataRow(int h) { return IsValidRowHandle(h); }
         public DataRow GetDataRow(int rowHandle) { return IsValidRowHandle(rowHandle) ? dv[rowHandle].Row : null; }
         public DataRow GetFocusedDataRow() { return GetDataRow(focused); }
-        public object GetRow(int rowHandle) { return IsValidRowHandle(rowHandle) ? dv[rowHandle] : null; }
-        public object GetFocusedRow() { return GetRow(focused); }
         public int GetDataSourceRowIndex(int rowHandle)
         {
             var r = GetDataRow(rowHandle);
             return r == null ? -1 : r.Table.Rows.IndexOf(r);
-        }
-        public int GetRowHandle(int dataSourceIndex)
-        {
-            if (dv == null || dataSourceIndex < 0 || dataSourceIndex >= dv.Table.Rows.Count) return GridControl.InvalidRowHandle;
-            var row = dv.Table.Rows[dataSourceIndex];
-            for (int i = 0; i < dv.Count; i++) if (dv[i].Row == row) return i;
-            return GridControl.InvalidRowHandle;
         }
         public int LocateByValue(string fieldName, object value)
         {
@@ -327,7 +306,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public object GetFocusedRowCellValue(GridColumn column) { return GetRowCellValue(focused, column); }
         public string GetRowCellDisplayText(int rowHandle, GridColumn column) { return column == null ? "" : column.DisplayText(GetRowCellValue(rowHandle, column.FieldName)); }
         public string GetRowCellDisplayText(int rowHandle, string fieldName) { return GetRowCellDisplayText(rowHandle, Columns[fieldName] ?? new GridColumn { FieldName = fieldName }); }
-        public string GetFocusedDisplayText() { return GetRowCellDisplayText(focused, FocusedColumn); }
         public void SetRowCellValue(int rowHandle, string fieldName, object value) { SetRowCellValue(rowHandle, Columns[fieldName] ?? new GridColumn { FieldName = fieldName }, value); }
         public void SetRowCellValue(int rowHandle, GridColumn column, object value)
         {
@@ -344,15 +322,8 @@ namespace DevExpress.XtraGrid.Views.Base
             r[dc] = v;
             CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, v));
         }
-        public void SetFocusedRowCellValue(string fieldName, object value) { SetRowCellValue(focused, fieldName, value); }
-        public void DeleteRow(int rowHandle) { var r = GetDataRow(rowHandle); if (r != null) r.Delete(); }
-        public void DeleteSelectedRows() { foreach (var r in GetSelectedRows().Select(GetDataRow).Where(r => r != null).ToList()) r.Delete(); }
         public virtual int[] GetSelectedRows() { return focused >= 0 ? new[] { focused } : new int[0]; }
         public int SelectedRowsCount { get { return GetSelectedRows().Length; } }
-        public void MoveFirst() { FocusedRowHandle = 0; }
-        public void MoveLast() { FocusedRowHandle = RowCount - 1; }
-        public void MoveNext() { if (focused + 1 < RowCount) FocusedRowHandle = focused + 1; }
-        public void MovePrev() { if (focused > 0) FocusedRowHandle = focused - 1; }
         public string ActiveFilterString
         {
             get { return filter; }
@@ -363,8 +334,6 @@ namespace DevExpress.XtraGrid.Views.Base
                 ColumnFilterChanged?.Invoke(this, EventArgs.Empty);
             }
         }
-        public bool ActiveFilterEnabled { get { return filter != ""; } set { } }
-        public void ClearColumnsFilter() { ActiveFilterString = ""; }
         public virtual void UpdateSummary() { }
 
         bool CanEdit(GridColumn c)
@@ -374,7 +343,6 @@ namespace DevExpress.XtraGrid.Views.Base
         }
         public override bool IsEditing { get { return editor != null; } }
         public override BaseEdit ActiveEditor { get { return editor; } }
-        public object EditingValue { get { return editor?.EditValue; } set { if (editor != null) editor.EditValue = value; } }
         public override void ShowEditor()
         {
             var c = FocusedColumn;
@@ -458,9 +426,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public bool InRow { get; internal set; }
         public bool InRowCell { get; internal set; }
         public bool InColumn { get; internal set; }
-        public bool InColumnPanel { get { return InColumn; } }
-        public bool InDataRow { get { return InRow; } }
-        public bool IsValid { get { return true; } }
     }
 }
 
@@ -483,11 +448,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         bool multi; GridMultiSelectMode mode;
         public bool MultiSelect { get { return multi; } set { multi = value; Changed?.Invoke(); } }
         public GridMultiSelectMode MultiSelectMode { get { return mode; } set { mode = value; Changed?.Invoke(); } }
-        public bool EnableAppearanceFocusedCell { get; set; } = true;
-        public bool EnableAppearanceFocusedRow { get; set; } = true;
-        public bool EnableAppearanceHideSelection { get; set; } = true;
-        public bool InvertSelection { get; set; }
-        public bool UseIndicatorForSelection { get; set; } = true;
     }
 
     public class GridOptionsView
@@ -500,15 +460,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool ShowColumnHeaders { get { return headers; } set { headers = value; Changed?.Invoke(); } }
         public bool ShowGroupPanel { get; set; } = true;
         public bool EnableAppearanceOddRow { get; set; }
-        public bool EnableAppearanceEvenRow { get; set; }
         public GridAnimationType AnimationType { get; set; }
         public bool RowAutoHeight { get; set; }
         public bool ShowAutoFilterRow { get; set; }
-        public bool ShowDetailButtons { get; set; } = true;
-        public bool ShowViewCaption { get; set; }
-        public DefaultBoolean ShowHorizontalLines { get; set; }
-        public DefaultBoolean ShowVerticalLines { get; set; }
-        public bool ShowBands { get; set; } = true;
     }
 
     public class GridOptionsMenu
@@ -516,40 +470,18 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool EnableColumnMenu { get; set; } = true;
         public bool EnableFooterMenu { get; set; } = true;
         public bool EnableGroupPanelMenu { get; set; } = true;
-        public bool ShowGroupSortSummaryItems { get; set; } = true;
     }
 
     public class GridOptionsPrint
     {
         public bool AutoWidth { get; set; } = true;
-        public bool PrintHeader { get; set; } = true;
-        public bool PrintFooter { get; set; } = true;
-        public bool UsePrintStyles { get; set; }
-    }
-
-    public class GridOptionsCustomization
-    {
-        public bool AllowColumnMoving { get; set; } = true;
-        public bool AllowColumnResizing { get; set; } = true;
-        public bool AllowFilter { get; set; } = true;
-        public bool AllowGroup { get; set; } = true;
-        public bool AllowSort { get; set; } = true;
-        public bool AllowBandMoving { get; set; } = true;
-        public bool AllowQuickHideColumns { get; set; } = true;
     }
 
     public class GridViewAppearances
     {
         public AppearanceObject FooterPanel { get; } = new AppearanceObject();
         public AppearanceObject OddRow { get; } = new AppearanceObject();
-        public AppearanceObject EvenRow { get; } = new AppearanceObject();
         public AppearanceObject Row { get; } = new AppearanceObject();
-        public AppearanceObject HeaderPanel { get; } = new AppearanceObject();
-        public AppearanceObject FocusedRow { get; } = new AppearanceObject();
-        public AppearanceObject FocusedCell { get; } = new AppearanceObject();
-        public AppearanceObject SelectedRow { get; } = new AppearanceObject();
-        public AppearanceObject BandPanel { get; } = new AppearanceObject();
-        public AppearanceObject GroupPanel { get; } = new AppearanceObject();
     }
 
     public class GridView : DevExpress.XtraGrid.Views.Base.ColumnView
@@ -571,15 +503,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
         public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
         public GridOptionsPrint OptionsPrint { get; } = new GridOptionsPrint();
-        public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
         public OptionsLayoutGrid OptionsLayout { get; } = new OptionsLayoutGrid();
         public GridViewAppearances Appearance { get; } = new GridViewAppearances();
         public int ColumnPanelRowHeight { get { return panelHeight; } set { panelHeight = value; LayoutChanged(); } }
-        public int RowHeight { get; set; } = -1;
-        public string GroupPanelText { get; set; }
-        public void BestFitColumns() { if (gc != null) gc.grid.AutoResizeColumns(); }
-        public void ExpandAllGroups() { }
-        public void CollapseAllGroups() { }
 
         protected override void Hook(DataGridView d)
         {
@@ -630,8 +556,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             foreach (DataGridViewCell c in g.Rows[rowHandle].Cells) if (c.OwningColumn.Tag == column) return c.Selected;
             return false;
         }
-        public bool IsRowSelected(int rowHandle) { return GetSelectedRows().Contains(rowHandle); }
-        public void SelectRow(int rowHandle) { DataGridView g; if (Grid(out g) && rowHandle >= 0 && rowHandle < g.Rows.Count) g.Rows[rowHandle].Selected = true; }
         public void ClearSelection() { DataGridView g; if (Grid(out g)) g.ClearSelection(); }
         public void SelectAll() { DataGridView g; if (Grid(out g)) g.SelectAll(); }
         public GridHitInfo CalcHitInfo(Point pt)
@@ -717,7 +641,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
             item.parent = parent; item.SetView(view ?? parent?.View);
             base.InsertItem(index, item);
         }
-        public GridBand AddBand(string caption) { var b = new GridBand { Caption = caption }; Add(b); return b; }
     }
 
     public class GridBandColumnCollection : NotifyCollection<BandedGridColumn>
@@ -736,11 +659,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
     public class OptionsBand
     {
         public bool AllowMove { get; set; } = true;
-        public bool AllowSize { get; set; } = true;
-        public bool AllowHotTrack { get; set; } = true;
-        public bool AllowPress { get; set; } = true;
-        public bool FixedWidth { get; set; }
-        public bool ShowCaption { get; set; } = true;
     }
 
     public class GridBand
@@ -761,7 +679,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
             if (v != null) foreach (var c in Columns) if (!v.Columns.Contains(c)) v.Columns.Add(c);
         }
         public BandedGridView View { get { return view; } }
-        public GridBand ParentBand { get { return parent; } }
         public string Caption { get; set; } = "";
         public string Name { get; set; }
         public object Tag { get; set; }
@@ -780,14 +697,7 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
     public class BandedGridColumn : GridColumn
     {
         internal GridBand owner;
-        public GridBand OwnerBand
-        {
-            get { return owner; }
-            set { if (owner == value) return; if (value == null) owner?.Columns.Remove(this); else value.Columns.Add(this); }
-        }
         public int RowIndex { get; set; }
-        public int ColVIndex { get { return VisibleIndex; } set { VisibleIndex = value; } }
-        public bool AutoFillDown { get; set; }
         internal override bool Shown { get { return base.Shown && (owner == null || owner.IsShown); } }
     }
 
