@@ -13,7 +13,6 @@ namespace DevExpress.XtraBars
 {
     public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
     public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
-    public enum BarItemPaintStyle { Standard, Caption, CaptionGlyph, CaptionInMenu }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
     public class ItemClickEventArgs : EventArgs
@@ -32,12 +31,8 @@ namespace DevExpress.XtraBars
         public string Name { get; set; }
         public int Id { get; set; }
         public object Tag { get; set; }
-        public BarItemPaintStyle PaintStyle { get; set; }
-        public Keys ItemShortcut { get; set; }
         public string Caption { get { return caption; } set { caption = value ?? ""; Refresh(); } }
-        public string Hint { get { return hint; } set { hint = value; Refresh(); } }
         public Image Glyph { get { return glyph; } set { glyph = value; Refresh(); } }
-        public Image LargeGlyph { get; set; }
         public bool Enabled { get { return enabled; } set { enabled = value; Refresh(); } }
         public BarItemVisibility Visibility { get { return visibility; } set { visibility = value; Refresh(); } }
         public IEnumerable<ToolStripItem> Views { get { return views; } }
@@ -82,7 +77,6 @@ namespace DevExpress.XtraBars
         public BarButtonItem() { }
         public BarButtonItem(BarManager manager, string caption) { Caption = caption; manager?.Items.Add(this); }
         public object DropDownControl { get; set; }
-        public bool ActAsDropDown { get; set; }
         protected internal override void OnClick(BarItemLink link)
         {
             base.OnClick(link);
@@ -138,7 +132,6 @@ namespace DevExpress.XtraBars
             }
         }
         public int Width { get { return width; } set { width = value; foreach (var v in views) v.Width = value; } }
-        public int EditWidth { get { return Width; } set { Width = value; } }
         public object EditValue
         {
             get { return value; }
@@ -187,7 +180,6 @@ namespace DevExpress.XtraBars
         readonly List<BarItemLink> links = new List<BarItemLink>();
         public BarLinksHolder() { LinksPersistInfo.Changed += (s, e) => { links.Clear(); foreach (var l in LinksPersistInfo) links.Add(new BarItemLink(l.Item, l.BeginGroup)); Rebuild(); }; }
         public LinksInfo LinksPersistInfo { get; } = new LinksInfo();
-        public IList<BarItemLink> ItemLinks { get { return links.AsReadOnly(); } }
         public BarManager Manager { get; set; }
         public BarItemLink AddItem(BarItem item) { return AddItem(item, false); }
         public BarItemLink AddItem(BarItem item, bool beginGroup)
@@ -199,8 +191,6 @@ namespace DevExpress.XtraBars
             return l;
         }
         public void AddItems(BarItem[] items) { foreach (var i in items) AddItem(i); }
-        public void RemoveLink(BarItemLink link) { links.Remove(link); Rebuild(); }
-        public void ClearLinks() { links.Clear(); Rebuild(); }
         protected virtual ToolStrip Strip { get { return null; } }
         protected virtual bool IsMenu { get { return false; } }
         protected void Rebuild()
@@ -218,17 +208,6 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class BarOptions
-    {
-        public bool AllowQuickCustomization { get; set; } = true;
-        public bool DrawDragBorder { get; set; } = true;
-        public bool UseWholeRow { get; set; }
-        public bool MultiLine { get; set; }
-        public bool DrawSizeGrip { get; set; }
-        public bool AllowDelete { get; set; }
-        public bool DisableCustomization { get; set; }
-    }
-
     public class Bar : BarLinksHolder
     {
         internal readonly ToolStrip strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden };
@@ -238,11 +217,6 @@ namespace DevExpress.XtraBars
         protected override ToolStrip Strip { get { return strip; } }
         public string BarName { get; set; }
         public string Text { get { return strip.Text; } set { strip.Text = value; } }
-        public int DockCol { get; set; }
-        public int DockRow { get; set; }
-        public Point FloatLocation { get; set; }
-        public Point Offset { get; set; }
-        public BarOptions OptionsBar { get; } = new BarOptions();
         public bool Visible { get { return visible; } set { visible = value; strip.Visible = value; Manager?.Sync(); } }
         public ToolStrip ToolStrip { get { return strip; } }
         public BarDockStyle DockStyle { get { return dock; } set { dock = value; Manager?.Sync(); } }
@@ -292,14 +266,6 @@ namespace DevExpress.XtraBars
         public BarItems Items { get; }
         public BarDockControls DockControls { get; }
         public Control Form { get { return form; } set { form = value; Sync(); } }
-        public int MaxItemId { get; set; }
-        public Bar MainMenu { get; set; }
-        public Bar StatusBar { get; set; }
-        public bool AllowCustomization { get; set; } = true;
-        public bool AllowQuickCustomization { get; set; } = true;
-        public bool AllowShowToolbarsPopup { get; set; } = true;
-        public object Images { get; set; }
-        public bool ShowFullMenus { get; set; }
         public void BeginInit() { init++; }
         public void EndInit() { if (init > 0) init--; Sync(); }
         internal void RaiseItemClick(BarItem item, ItemClickEventArgs e) { ItemClick?.Invoke(this, e); }
@@ -339,6 +305,5 @@ namespace DevExpress.XtraBars
         public bool Visible { get { return menu.Visible; } }
         public void ShowPopup(Point screenPoint) { Popup?.Invoke(this, EventArgs.Empty); menu.Show(screenPoint); }
         public void ShowPopup(BarManager manager, Point screenPoint) { ShowPopup(screenPoint); }
-        public void HidePopup() { menu.Close(); }
     }
 }
