@@ -62,7 +62,6 @@ namespace DevExpress.XtraEditors
         protected virtual void UpdateDisplay() { }
         protected virtual void ApplyProperties() { UpdateDisplay(); }
         public virtual void SelectAll() { }
-        public bool IsModified { get; set; }
         public string ToolTip { get; set; }
         public new BorderStyles BorderStyle { get; set; }
         public override RightToLeft RightToLeft { get { return RightToLeft.No; } set { } }
@@ -341,7 +340,6 @@ namespace DevExpress.XtraEditors
             get { return editValue == null ? -1 : Properties.Items.IndexOf(editValue); }
             set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value] : null; CheckIndex(); }
         }
-        public object SelectedItem { get { return SelectedIndex >= 0 ? editValue : null; } set { EditValue = value; } }
         protected override void OnEditValueChanged() { base.OnEditValueChanged(); CheckIndex(); }
         void CheckIndex()
         {
@@ -371,7 +369,6 @@ namespace DevExpress.XtraEditors
             var r = Properties.FindRow(editValue);
             return r != null && r.Row.Table.Columns.Contains(fieldName) ? r[fieldName] : null;
         }
-        public DataRowView GetSelectedDataRow() { return Properties.FindRow(editValue); }
         protected override string FormatValue(object v)
         {
             var r = Properties.FindRow(v);
@@ -450,7 +447,6 @@ namespace DevExpress.XtraEditors
             set { mode = value; AutoSize = value == LabelAutoSizeMode.Default || value == LabelAutoSizeMode.Horizontal; }
         }
         public new BorderStyles BorderStyle { get; set; }
-        public bool AllowHtmlString { get; set; }
         void Apply()
         {
             if (Appearance.Options.UseForeColor && !Appearance.ForeColor.IsEmpty) ForeColor = Appearance.ForeColor;
@@ -473,7 +469,6 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public BorderStyles ButtonStyle { get; set; }
         public string ToolTip { get { return tip; } set { tip = value; tips.SetToolTip(this, value); } }
-        public bool AllowFocus { get { return TabStop; } set { TabStop = value; } }
         void Apply()
         {
             if (Appearance.Options.UseForeColor && !Appearance.ForeColor.IsEmpty) ForeColor = Appearance.ForeColor;
