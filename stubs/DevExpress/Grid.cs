@@ -57,12 +57,11 @@ namespace DevExpress.XtraGrid
 
     public class BaseViewCollection : NotifyCollection<BaseView> { }
 
-    public class OptionsLayoutColumns { public bool StoreAllOptions { get; set; } public bool StoreAppearance { get; set; } public bool StoreLayout { get; set; } = true; }
+    public class OptionsLayoutColumns { public bool StoreAllOptions { get; set; } public bool StoreAppearance { get; set; } }
     public class OptionsLayoutGrid
     {
         public bool StoreAllOptions { get; set; }
         public bool StoreAppearance { get; set; }
-        public bool StoreDataSettings { get; set; } = true;
         public OptionsLayoutColumns Columns { get; } = new OptionsLayoutColumns();
     }
 
@@ -101,10 +100,7 @@ namespace DevExpress.XtraGrid
             Size = new Size(400, 200);
         }
         MouseEventArgs Shift(MouseEventArgs e) { return new MouseEventArgs(e.Button, e.Clicks, e.X + grid.Left, e.Y + grid.Top, e.Delta); }
-        public DataGridView InnerGrid { get { return grid; } }
-        public string FooterText { get { return footer.Visible ? footer.Text : ""; } }
         public object DataSource { get { return dataSource; } set { dataSource = value; Bind(); } }
-        public string DataMember { get { return dataMember; } set { dataMember = value ?? ""; Bind(); } }
         public BaseView MainView
         {
             get { return main; }
@@ -117,12 +113,9 @@ namespace DevExpress.XtraGrid
             }
         }
         public BaseView DefaultView { get { return main; } }
-        public BaseView FocusedView { get { return main; } set { } }
         public BaseViewCollection ViewCollection { get; } = new BaseViewCollection();
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
-        public bool UseEmbeddedNavigator { get; set; }
-        public bool ShowOnlyPredefinedDetails { get; set; }
         internal DataView ResolveSource()
         {
             object s = dataSource;
@@ -133,8 +126,6 @@ namespace DevExpress.XtraGrid
             return s as DataView;
         }
         void Bind() { if (main != null && !initializing) main.Bind(); }
-        public void RefreshDataSource() { Bind(); }
-        public void ForceInitialize() { }
         public void BeginUpdate() { }
         public void EndUpdate() { }
         bool initializing;
@@ -162,13 +153,9 @@ namespace DevExpress.XtraGrid.Columns
         public bool AllowEdit { get { return allowEdit; } set { allowEdit = value; Changed?.Invoke(); } }
         public bool ReadOnly { get { return readOnly; } set { readOnly = value; Changed?.Invoke(); } }
         public bool AllowMove { get; set; } = true;
-        public bool AllowSize { get; set; } = true;
-        public bool AllowFocus { get; set; } = true;
-        public bool FixedWidth { get; set; }
         public DefaultBoolean AllowMerge { get; set; }
         public DefaultBoolean AllowGroup { get; set; }
         public DefaultBoolean AllowSort { get; set; }
-        public bool ShowInCustomizationForm { get; set; } = true;
     }
 
     public class OptionsColumnFilter
@@ -209,22 +196,17 @@ namespace DevExpress.XtraGrid.Columns
             set { visibleIndex = value; visible = value >= 0; Changed(); }
         }
         public int Width { get { return width; } set { width = value; Changed(); } }
-        public int AbsoluteIndex { get { return view == null ? -1 : view.Columns.IndexOf(this); } }
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
         public RepositoryItem ColumnEdit { get { return edit; } set { edit = value; Changed(); } }
-        public RepositoryItem RealColumnEdit { get { return edit; } }
         public ColumnFilterMode FilterMode { get; set; }
         public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
         public GridColumnSummaryItemCollection Summary { get; } = new GridColumnSummaryItemCollection();
-        public GridSummaryItem SummaryItem { get { if (Summary.Count == 0) Summary.Add(new GridColumnSummaryItem()); return Summary[0]; } }
         public object Tag { get; set; }
         public ColumnView View { get { return view; } }
         public string ToolTip { get; set; }
-        public ColumnSortOrder SortOrder { get; set; }
-        public void BestFit() { }
         internal virtual bool Shown { get { return visible; } }
         internal string DisplayText(object raw)
         {
@@ -237,8 +219,6 @@ namespace DevExpress.XtraGrid.Columns
         public override string ToString() { return GetCaption(); }
     }
 
-    public enum ColumnSortOrder { None, Ascending, Descending }
-
     public class GridColumnCollection : NotifyCollection<GridColumn>
     {
         readonly ColumnView view;
@@ -247,10 +227,6 @@ namespace DevExpress.XtraGrid.Columns
         {
             get { return this.FirstOrDefault(c => c.FieldName == fieldName) ?? this.FirstOrDefault(c => c.Name == fieldName); }
         }
-        public GridColumn ColumnByFieldName(string fieldName) { return this.FirstOrDefault(c => c.FieldName == fieldName); }
-        public GridColumn ColumnByName(string name) { return this.FirstOrDefault(c => c.Name == name); }
-        public GridColumn AddField(string fieldName) { var c = new GridColumn { FieldName = fieldName }; Add(c); return c; }
-        public GridColumn AddVisible(string fieldName, string caption = null) { var c = AddField(fieldName); c.Caption = caption ?? fieldName; c.Visible = true; return c; }
         protected override void InsertItem(int index, GridColumn item) { item.view = view; base.InsertItem(index, item); }
     }
 }
