@@ -23,7 +23,6 @@ namespace DevExpress.XtraReports.UI
         public bool UsePadding { get; set; } = true;
         public bool UseBorderDashStyle { get; set; } = true;
         public bool UseBorderColor { get; set; } = true;
-        public bool UseBorderWidth { get; set; } = true;
         public bool UseForeColor { get; set; } = true;
         public bool UseBackColor { get; set; } = true;
     }
@@ -46,7 +45,6 @@ namespace DevExpress.XtraReports.UI
         public Color ForeColor { get; set; }
         public Color BackColor { get; set; }
         public Color BorderColor { get; set; }
-        public float BorderWidth { get; set; } = 1f;
         public BorderSide Borders { get; set; }
         public BorderDashStyle BorderDashStyle { get; set; }
         public TextAlignment TextAlignment { get; set; }
@@ -54,10 +52,7 @@ namespace DevExpress.XtraReports.UI
         public PointFloat LocationFloat { get; set; }
         public SizeF SizeF { get; set; }
         public virtual float HeightF { get { return SizeF.Height; } set { SizeF = new SizeF(SizeF.Width, value); } }
-        public float WidthF { get { return SizeF.Width; } set { SizeF = new SizeF(value, SizeF.Height); } }
         public bool Visible { get; set; } = true;
-        public bool CanGrow { get; set; } = true;
-        public bool CanShrink { get; set; }
         public bool Multiline { get; set; }
         public bool WordWrap { get; set; } = true;
         public object Tag { get; set; }
@@ -186,7 +181,6 @@ namespace DevExpress.XtraReports.UI
         public int PageHeight { get; set; } = 1100;
         public PaperKind PaperKind { get; set; } = PaperKind.Letter;
         public string PaperName { get; set; }
-        public bool Landscape { get; set; }
         public ReportUnit ReportUnit { get; set; }
         public bool RequestParameters { get; set; } = true;
         public bool ShowPreviewMarginLines { get; set; } = true;
@@ -198,7 +192,6 @@ namespace DevExpress.XtraReports.UI
         public string DisplayName { get; set; }
         public string PrinterName { get; set; }
         public object DataSource { get; set; }
-        public string DataMember { get; set; }
         public string DocumentText { get; private set; }
         public void BeginInit() { }
         public void EndInit() { }
@@ -219,14 +212,9 @@ namespace DevExpress.XtraReports.UI
         {
             foreach (var x in c.Controls) { var t = x as XRTable; if (t != null) t.RunRows(e); else RunTables(x, e); }
         }
-        public string RenderText() { CreateDocument(); return DocumentText; }
         public void ShowPreview() { Show(false); }
-        public void ShowPreviewDialog() { Show(true); }
-        public void ShowRibbonPreview() { Show(false); }
-        public void ShowRibbonPreviewDialog() { Show(true); }
         public void Print() { Show(false); }
         public void Print(string printerName) { PrinterName = printerName; Show(false); }
-        public DialogResult PrintDialog() { Show(true); return DialogResult.OK; }
         void Show(bool modal)
         {
             CreateDocument();
