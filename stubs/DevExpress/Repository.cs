@@ -77,10 +77,6 @@ namespace DevExpress.XtraEditors.Mask
         public string EditMask { get; set; } = "";
         public MaskType MaskType { get; set; }
         public bool UseMaskAsDisplayFormat { get; set; }
-        public bool IgnoreMaskBlank { get; set; } = true;
-        public char PlaceHolder { get; set; } = '_';
-        public bool SaveLiteral { get; set; } = true;
-        public bool ShowPlaceHolders { get; set; } = true;
     }
 }
 
@@ -120,7 +116,6 @@ namespace DevExpress.XtraEditors.Repository
         public MaskProperties Mask { get; } = new MaskProperties();
         public string NullText { get { return nullText; } set { nullText = value ?? ""; OnChanged(); } }
         public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceFocused { get; } = new AppearanceObject();
         public int MaxLength { get; set; }
         public System.Windows.Forms.CharacterCasing CharacterCasing { get; set; }
         public override BaseEdit CreateEditor() { var e = new TextEdit(); CopyTo(e.Properties); return e; }
@@ -168,14 +163,11 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemPopupBase : RepositoryItemButtonEdit
     {
         public ShowDropDown ShowDropDown { get; set; } = ShowDropDown.SingleClick;
-        public bool PopupSizeable { get; set; } = true;
-        public System.Drawing.Size PopupFormMinSize { get; set; }
         internal override void CopyTo(RepositoryItem t) { base.CopyTo(t); var x = t as RepositoryItemPopupBase; if (x != null) x.ShowDropDown = ShowDropDown; }
     }
 
     public class RepositoryItemCalcEdit : RepositoryItemPopupBase
     {
-        public int Precision { get; set; } = 6;
         public override BaseEdit CreateEditor() { var e = new CalcEdit(); CopyTo(e.Properties); return e; }
     }
 
@@ -213,9 +205,6 @@ namespace DevExpress.XtraEditors.Repository
         public LookUpColumnInfoCollection Columns { get; } = new LookUpColumnInfoCollection();
         public bool ShowHeader { get; set; } = true;
         public bool ShowFooter { get; set; } = true;
-        public bool ShowLines { get; set; } = true;
-        public int PopupWidth { get; set; }
-        public int DropDownRows { get; set; } = 7;
         public override BaseEdit CreateEditor() { var e = new LookUpEdit(); CopyTo(e.Properties); return e; }
         internal override void CopyTo(RepositoryItem t)
         {
@@ -281,8 +270,6 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemCheckEdit : RepositoryItem
     {
         public string Caption { get; set; } = "";
-        public object ValueChecked { get; set; } = true;
-        public object ValueUnchecked { get; set; } = false;
         public override string GetDisplayText(object value) { return value is bool && (bool)value ? "✓" : ""; }
         public override BaseEdit CreateEditor() { var e = new CheckEdit(); CopyTo(e.Properties); return e; }
     }
