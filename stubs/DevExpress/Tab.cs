@@ -25,7 +25,6 @@ namespace DevExpress.XtraTab
             get { return SelectedTab as XtraTabPage; }
             set { if (value != null && TabPages.Contains(value)) SelectedTab = value; }
         }
-        public int SelectedTabPageIndex { get { return SelectedIndex; } set { SelectedIndex = value; } }
         protected override void OnControlAdded(ControlEventArgs e)
         {
             base.OnControlAdded(e);
@@ -65,7 +64,6 @@ namespace DevExpress.XtraTab
             get { return visible; }
             set { visible = value; if (owner != null) owner.SetVisible(this, value); }
         }
-        public bool PageEnabled { get { return Enabled; } set { Enabled = value; } }
         public System.Drawing.Image Image { get; set; }
     }
 }
