@@ -274,19 +274,40 @@ namespace PluginInterface
             }
             FormPlugin.DBRes.Connection = conn;
             FormPlugin.is_db_online = conn.State == ConnectionState.Open;
-            FormPlugin.UserID = EnvInt("POS_MOVE_USER_ID", 1);
-            FormPlugin.DefaultSettings.active_warehouse_id = EnvInt("POS_MOVE_WAREHOUSE_ID", 1);
-            FormPlugin.DefaultSettings.PrinterPaperWidth = 76;
+            Env("POS_MOVE_USER_ID", ref FormPlugin.UserID);
+            Env("POS_MOVE_WAREHOUSE_ID", ref FormPlugin.DefaultSettings.active_warehouse_id);
+            Env("POS_MOVE_PAPER_WIDTH", ref FormPlugin.DefaultSettings.PrinterPaperWidth);
+            Env("POS_MOVE_BARIMT_MARGIN_LEFT", ref FormPlugin.DefaultSettings.BarimtMarginLeft);
+            Env("POS_MOVE_BARIMT_MARGIN_RIGHT", ref FormPlugin.DefaultSettings.BarimtMarginRight);
+            Env("POS_MOVE_SUULGATS_ID", ref FormPlugin.DefaultSettings.suulgats_id);
+            Env("POS_MOVE_IS_OF_DB", ref FormPlugin.DefaultSettings.is_OF_DB);
+            Env("POS_MOVE_IS_NO_HASAH_STRICT", ref FormPlugin.DefaultSettings.is_no_hasah_strict);
+            Env("POS_MOVE_IS_ENABLE_VAT", ref FormPlugin.DefaultSettings.is_enable_VAT);
+            Env("POS_MOVE_IS_VAT_TULUGCH", ref FormPlugin.DefaultSettings.is_VAT_tulugch);
+            Env("POS_MOVE_IS_JOR_BARIGCH_CAN_EDIT_TSAHIM", ref FormPlugin.DefaultSettings.IsJorBarigchCanEditTsahim);
+            Env("POS_MOVE_IS_REQUIRE_PARTNER_ON_ZEELEER", ref FormPlugin.DefaultSettings.IsRequirePartnerOnZeeleer);
+            Env("POS_MOVE_IS_ONLY_IMPORT_PRICE_FROM_0", ref FormPlugin.DefaultSettings.is_only_import_price_from_0);
+            Env("POS_MOVE_IS_EPOS_CONNECTED", ref FormPlugin.DefaultSettings.IsEPosConnected);
+            Env("POS_MOVE_POSAPI_VERSION", ref FormPlugin.DefaultSettings.posapi_Version);
+            Env("POS_MOVE_EMDJOR_VERSION", ref FormPlugin.DefaultSettings.emdjor_Version);
+            Env("POS_MOVE_PRINTER_NAME", ref FormPlugin.DefaultSettings.printer_name);
+            Env("POS_MOVE_ND_USERNAME", ref FormPlugin.DefaultSettings.nd_username);
+            Env("POS_MOVE_ND_PASSWORD", ref FormPlugin.DefaultSettings.nd_password);
             FormPlugin.local_macAddress = NetworkInterface.GetAllNetworkInterfaces()
                 .Where(n => n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
                 .Select(n => n.GetPhysicalAddress().ToString()).FirstOrDefault(a => a != "") ?? "000000000000";
             return conn;
         }
 
-        static int EnvInt(string name, int def)
+        /// <summary>Sets field from the setting of that name (a number, 1 for true, an enum name or number, or text);
+        /// leaves the field as it is when the setting is unset or unreadable.</summary>
+        static void Env<T>(string name, ref T field)
         {
-            int v;
-            return int.TryParse(Environment.GetEnvironmentVariable(name), out v) ? v : def;
+            string s = Environment.GetEnvironmentVariable(name);
+            if (string.IsNullOrEmpty(s)) return;
+            if (typeof(T) == typeof(bool)) { field = (T)(object)(s == "1"); return; }
+            try { field = typeof(T).IsEnum ? (T)Enum.Parse(typeof(T), s, true) : (T)Convert.ChangeType(s, typeof(T), CultureInfo.InvariantCulture); }
+            catch (Exception ex) when (ex is FormatException || ex is ArgumentException || ex is OverflowException) { }
         }
     }
 }
