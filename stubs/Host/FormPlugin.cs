@@ -262,6 +262,12 @@ namespace PluginInterface
             return "Data Source=127.0.0.1," + (string.IsNullOrEmpty(port) ? "11433" : port) + ";Initial Catalog=Pos_Move;User ID=sa;Password=sa;Encrypt=False";
         }
 
+        /// <summary>Shows an exception that an event handler let out, as WinForms does on .NET, and lets the program go on.</summary>
+        public static void ShowHandlerErrors()
+        {
+            Application.ThreadException += (s, e) => { Console.Error.WriteLine(e.Exception); FormPlugin.SetOrShowErrMsg(e.Exception.Message); };
+        }
+
         /// <summary>Opens the connection and sets the statics; returns the connection (open, or closed when the open failed).</summary>
         public static SqlConnection Connect(string connStr)
         {
