@@ -143,6 +143,18 @@ namespace Pos_Move.Tests
         }
 
         [Fact]
+        public void AfterAToolbarReloadTheListTakesKeysAgain()
+        {
+            using (PMain form = Open())
+            {
+                DataGridView g = Dgv(Field<GridControl>(form, "mainGrid"));
+                g.Focus();
+                Field<BarItem>(form, "barButtonItem3").PerformClick();
+                Assert.True(g.Focused);
+            }
+        }
+
+        [Fact]
         public void CtrlCCopiesTheSelectedCellsTextEscCancels()
         {
             using (PMain form = Open())

@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Globalization;
+using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
@@ -11,12 +12,23 @@ using DevExpress.XtraGrid.Views.Grid;
 
 namespace PluginInterface
 {
-    /// <summary>The small window shown while ShowLoading runs its process.</summary>
+    /// <summary>The small window shown while ShowLoading runs its process; when it closes, the form that was active gets the focus back.</summary>
     public class FLoadingForm : Form
     {
         public delegate void TheProcess();
         public delegate void TheActionIfSucceed();
         public delegate void TheActionIfErrorOccured(Exception ex);
+
+        // Without a window manager Mono keeps no active form; the form holding the focus stands for it.
+        readonly Form active = ActiveForm ?? Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.ContainsFocus);
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            base.OnFormClosed(e);
+            if (active == null || active.IsDisposed) return;
+            active.Activate();
+            active.ActiveControl?.Focus();
+        }
 
         public FLoadingForm(string msg)
         {
