@@ -69,8 +69,11 @@ case "${1:-}" in
     packages; build; services; display
     trap 'kill ${XVFB_PID:-} "$(cat "$STATE/sqlserver.pid" 2>/dev/null)" 2>/dev/null || true' EXIT
     runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
+    # The runner runs from the tests' folder, so the program's folder (Application.StartupPath) holds Template.xls.
+    tests=$(out Pos_Move.Tests tests net48)
+    cp "$(dirname "$runner")"/* "$tests/"
     set +e
-    mono "$runner" "$(out Pos_Move.Tests tests net48)/Pos_Move.Tests.dll" "${@:2}" -noshadow -parallel none -xml "$STATE/results.xml"
+    mono "$tests/xunit.console.exe" "$tests/Pos_Move.Tests.dll" "${@:2}" -noshadow -parallel none -xml "$STATE/results.xml"
     rc=$?
     set -e
     python3 - "$STATE/results.xml" <<'EOF'

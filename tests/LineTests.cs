@@ -126,7 +126,7 @@ namespace Pos_Move.Tests
         }
 
         [Fact]
-        public void ExcelTemplateIsMissingAndThePrintShowsTheGrid()
+        public void ExcelTemplateOpensAndThePrintShowsTheGrid()
         {
             using (FReadExcel form = new FReadExcel { Conn = Host.Conn, isEditable = false })
             {
@@ -134,8 +134,17 @@ namespace Pos_Move.Tests
                 Assert.False(F<SimpleButton>(form, "barbtnSave").Enabled);
                 F<SimpleButton>(form, "btnView").PerformClick();
                 Assert.Equal("Хөрвүүлэх төрөл сонгоогүй байна !", FormPlugin.LastErrMsg);
-                F<SimpleButton>(form, "barbtnClear").PerformClick();
-                Assert.Equal("Файл олдсонгүй.", FormPlugin.LastErrMsg);
+                // The shipped template is found and handed to the desktop (with no program for .xls, as here, the desktop refuses it),
+                // and the import reads its header row.
+                FormPlugin.LastErrMsg = null;
+                try { F<SimpleButton>(form, "barbtnClear").PerformClick(); } catch (System.ComponentModel.Win32Exception) { }
+                Assert.Null(FormPlugin.LastErrMsg);
+                Dialogs.Run(() => F<SimpleButton>(form, "btnChoseFile").PerformClick(), PickFile(Path.Combine(Application.StartupPath, "Template.xls")));
+                form.tbSheetName.Text = "Sheet1";
+                F<SimpleButton>(form, "btnView").PerformClick();
+                DataTable t = F<DataSet>(form, "ds").Tables["Table1"];
+                Assert.Equal(new[] { "id", "barcode", "quantity", "price", "serial", "expiry date", "Алдаа" }, t.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+                Assert.Equal(0, t.Rows.Count);
                 F<SimpleButton>(form, "btnPrint").PerformClick();
                 Form print = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Формат Excel");
                 print.Close();
