@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -125,7 +126,7 @@ namespace Pos_Move.Tests
         }
 
         [Fact]
-        public void ExcelTemplateIsMissingAndThePrintShowsTheGrid()
+        public void ExcelTemplateOpensAndThePrintShowsTheGrid()
         {
             using (FReadExcel form = new FReadExcel { Conn = Host.Conn, isEditable = false })
             {
@@ -133,8 +134,17 @@ namespace Pos_Move.Tests
                 Assert.False(F<SimpleButton>(form, "barbtnSave").Enabled);
                 F<SimpleButton>(form, "btnView").PerformClick();
                 Assert.Equal("Хөрвүүлэх төрөл сонгоогүй байна !", FormPlugin.LastErrMsg);
-                F<SimpleButton>(form, "barbtnClear").PerformClick();
-                Assert.Equal("Файл олдсонгүй.", FormPlugin.LastErrMsg);
+                // The shipped template is found and handed to the desktop (with no program for .xls, as here, the desktop refuses it),
+                // and the import reads its header row.
+                FormPlugin.LastErrMsg = null;
+                try { F<SimpleButton>(form, "barbtnClear").PerformClick(); } catch (System.ComponentModel.Win32Exception) { }
+                Assert.Null(FormPlugin.LastErrMsg);
+                Dialogs.Run(() => F<SimpleButton>(form, "btnChoseFile").PerformClick(), PickFile(Path.Combine(Application.StartupPath, "Template.xls")));
+                form.tbSheetName.Text = "Sheet1";
+                F<SimpleButton>(form, "btnView").PerformClick();
+                DataTable t = F<DataSet>(form, "ds").Tables["Table1"];
+                Assert.Equal(new[] { "id", "barcode", "quantity", "price", "serial", "expiry date", "Алдаа" }, t.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+                Assert.Equal(0, t.Rows.Count);
                 F<SimpleButton>(form, "btnPrint").PerformClick();
                 Form print = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Формат Excel");
                 print.Close();
@@ -193,6 +203,27 @@ namespace Pos_Move.Tests
                 });
                 Assert.NotNull(line);
                 Assert.False(line.IsDBChanged);
+            });
+        }
+
+        [Fact]
+        public void AnErrorInAClickHandlerIsShownAndTheLineEditorGoesOn()
+        {
+            HostStart.ShowHandlerErrors();
+            WithManage("", m =>
+            {
+                m.bteFromWH._choosed_id = 1;
+                Dialogs.Run(() => F<BarItem>(m, "BarItemExport").PerformClick(), f =>
+                {
+                    // The series button, with no product chosen, clicked on the screen: the click comes through the dialog's message loop.
+                    FormPlugin.LastErrMsg = null;
+                    Point at = F<SimpleButton>(f, "btChooseSeries").PointToScreen(new Point(5, 5));
+                    System.Diagnostics.Process.Start("xdotool", "mousemove " + at.X + " " + at.Y + " click 1").WaitForExit();
+                    Until(() => FormPlugin.LastErrMsg != null);
+                    Assert.StartsWith("Object reference not set", FormPlugin.LastErrMsg);
+                    Assert.True(f.Visible);
+                    f.DialogResult = DialogResult.Cancel;
+                });
             });
         }
 
