@@ -48,8 +48,8 @@ $$;
 create view pos_move_line_list as
 select l.full_id::text as full_id, l.id as "ID", l.product_id, l.product_name, l.quantity, l.price, l.price - l.discount as real_price,
   round(l.quantity * (l.price - l.discount), 2) as amount, l.price as bz69718189, l.quantity as bz69707927, l.discount as bz69718161,
-  l.archive_no1 as bx5299038961, l.archive_no2 as bx5299038962, l.archive_no3 as bx5299038963, l.archive_no4 as bx5299038964,
-  l.archive_no5 as bx5299038965
+  l.bx5299038961, l.bx5299038962, l.bx5299038963, l.bx5299038964,
+  l.bx5299038965
 from d02posmoveline l;
 
 create function bx529907097(bx529911184 text) returns setof pos_move_line_list language sql stable as

@@ -25,8 +25,8 @@ alter table d02posmoveline alter column full_id drop not null, alter column quan
 create or replace view pos_move_line_list as
 select l.full_id::text as full_id, l.id as "ID", l.product_id, l.product_name, l.quantity, l.price, l.price - l.discount as real_price,
   round(l.quantity * (l.price - l.discount), 2) as amount, l.price as bz69718189, l.quantity as bz69707927, l.discount as bz69718161,
-  l.archive_no1 as bx5299038961, l.archive_no2 as bx5299038962, l.archive_no3 as bx5299038963, l.archive_no4 as bx5299038964,
-  l.archive_no5 as bx5299038965, l.id as d02posmoveline_id, l.systemdate, l.user_id
+  l.bx5299038961, l.bx5299038962, l.bx5299038963, l.bx5299038964,
+  l.bx5299038965, l.id as d02posmoveline_id, l.systemdate, l.user_id
 from d02posmoveline l where l.product_id is not null;
 
 -- The lines: by document, or for a new document (no id) the lines made since the editor opened (its start time).

@@ -17,7 +17,7 @@ insert into d01posmovehead (movedate, from_wh_id, memo, cash_paid, card_paid, us
   (current_date + time '12:00', 2, 'Салбарын', 0, 7000, 1, true, 2, 'sale', 13, 'B-0005', null, 'EB-5', '000005', 'ok'),
   (current_date + time '13:00', 1, 'Хаагдсан', 3000, 0, 1, false, 1, 'sale', 12, 'B-0006', 'closed', null, null, null);
 
-insert into d02posmoveline (full_id, product_id, product_name, quantity, price, discount, archive_no1, archive_no2) values
+insert into d02posmoveline (full_id, product_id, product_name, quantity, price, discount, bx5299038961, bx5299038962) values
   (1, 101, 'Сүү 1л', 2, 3500, 0, 'L-101', '2026-12-01'), (1, 102, 'Талх', 1, 2500, 500, null, null),
   (2, 103, 'Гурил 5кг', 2, 15000, 0, 'L-103', '2027-03-01'),
   (3, 101, 'Сүү 1л', 1, 3500, 0, 'L-101', '2026-12-01'), (3, 104, 'Ус', 1, 1500, 0, null, null),

@@ -32,6 +32,6 @@ create table d01posmovehead (
 create table d02posmoveline (
   id serial primary key, full_id int not null references d01posmovehead on delete cascade, product_id int,
   product_name varchar(200), quantity numeric(18,3) not null, price numeric(18,2) not null, discount numeric(18,2) not null default 0,
-  archive_no1 varchar(50), archive_no2 varchar(50), archive_no3 varchar(50), archive_no4 varchar(50), archive_no5 varchar(50));
+  bx5299038961 varchar(50), bx5299038962 varchar(50), bx5299038963 varchar(50), bx5299038964 varchar(50), bx5299038965 varchar(50));
 
 create view doc_move_into as select full_id::varchar(50) as full_id, movedate as doc_date from d01posmovehead;

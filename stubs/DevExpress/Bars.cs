@@ -85,11 +85,6 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class BarStaticItem : BarItem
-    {
-        protected override ToolStripItem MakeView(bool menu) { return new ToolStripLabel(); }
-    }
-
     public class BarCheckItem : BarItem
     {
         bool check;

@@ -502,8 +502,6 @@ namespace DevExpress.XtraEditors
         public void EndInit() { }
     }
 
-    public class GroupControl : PanelControl { }
-
     public class SplitterControl : Splitter { }
 
     public class XtraForm : Form

@@ -158,9 +158,7 @@ namespace DevExpress.XtraReports.UI
     }
     public class TopMarginBand : Band { internal override int Order { get { return 0; } } }
     public class ReportHeaderBand : Band { internal override int Order { get { return 1; } } }
-    public class PageHeaderBand : Band { internal override int Order { get { return 2; } } }
     public class DetailBand : Band { internal override int Order { get { return 3; } } }
-    public class PageFooterBand : Band { internal override int Order { get { return 4; } } }
     public class ReportFooterBand : Band { internal override int Order { get { return 5; } } }
     public class BottomMarginBand : Band { internal override int Order { get { return 6; } } }
 
