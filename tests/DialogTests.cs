@@ -13,52 +13,17 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraReports.UI;
 using PluginInterface;
 using Xunit;
+using static Pos_Move.Tests.Shared;
 
 namespace Pos_Move.Tests
 {
     /// <summary>PMain's dialogs: repayments (P12, Z1-Z4), day totals (P18, D1), tat-alt (T1-T2).</summary>
     public class DialogTests
     {
-        static T F<T>(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null) return (T)f.GetValue(o);
-            }
-            throw new MissingFieldException(name);
-        }
-
-        static object Scalar(string sql, params object[] args)
-        {
-            using (SqlCommand c = new SqlCommand(sql, Host.Conn))
-            {
-                for (int i = 0; i < args.Length; i++) c.Parameters.AddWithValue("@p" + i, args[i]);
-                return c.ExecuteScalar();
-            }
-        }
-
         /// <summary>Lets the shown dialog run its Shown handler (the lists load there).</summary>
         static void Pump()
         {
             for (int i = 0; i < 5; i++) { Application.DoEvents(); Thread.Sleep(20); }
-        }
-
-        static IEnumerable<Control> All(Control c)
-        {
-            foreach (Control child in c.Controls)
-            {
-                yield return child;
-                foreach (Control d in All(child)) yield return d;
-            }
-        }
-
-        static PMain OpenMain()
-        {
-            PMain m = new PMain { Conn = Host.Conn };
-            m.Show();
-            Application.DoEvents();
-            return m;
         }
 
         static BarItem Button(PMain m, string caption)

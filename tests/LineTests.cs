@@ -14,21 +14,12 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using PluginInterface;
 using Xunit;
+using static Pos_Move.Tests.Shared;
 
 namespace Pos_Move.Tests
 {
     public class LineTests
     {
-        static T F<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-        }
-
-        static object Scalar(string sql)
-        {
-            return new SqlCommand(sql, Host.Conn).ExecuteScalar();
-        }
-
         /// <summary>A minimal .xlsx with one sheet of inline-string and number cells (the first row is the header).</summary>
         static string Workbook(string sheet, params object[][] rows)
         {
@@ -67,15 +58,6 @@ namespace Pos_Move.Tests
                 foreach (ComboBox box in All(f).OfType<ComboBox>().Where(c => c.DropDownStyle == ComboBoxStyle.DropDown)) box.Text = path;
                 All(f).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
             };
-        }
-
-        static System.Collections.Generic.IEnumerable<Control> All(Control c)
-        {
-            foreach (Control child in c.Controls)
-            {
-                yield return child;
-                foreach (Control d in All(child)) yield return d;
-            }
         }
 
         static void Until(Func<bool> done)

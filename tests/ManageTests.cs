@@ -8,6 +8,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using PluginInterface;
 using Xunit;
+using static Pos_Move.Tests.Shared;
 
 namespace Pos_Move.Tests
 {
@@ -16,7 +17,6 @@ namespace Pos_Move.Tests
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        static T F<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
         static void Set(object o, string name, object v) { o.GetType().GetField(name, Any).SetValue(o, v); }
         static CalcEdit Calc(Manage m, string name) { return F<CalcEdit>(m, name); }
         static void Click(Manage m, string button) { F<SimpleButton>(m, button).PerformClick(); }
@@ -37,13 +37,6 @@ namespace Pos_Move.Tests
             };
         }
 
-        static object Scalar(string sql, params object[] args)
-        {
-            SqlCommand c = new SqlCommand(sql, Host.Conn);
-            for (int i = 0; i < args.Length; i++) c.Parameters.AddWithValue("@p" + i, args[i]);
-            return c.ExecuteScalar();
-        }
-
         /// <summary>What ManageLine's insert leaves for a new document: a line with no document, stamped with the editor's start time.</summary>
         static void AddTempLine(Manage m, decimal qty, decimal price)
         {
@@ -53,14 +46,6 @@ namespace Pos_Move.Tests
             c.Parameters.Add("@p", SqlDbType.Decimal).Value = price;
             c.ExecuteNonQuery();
             m.LoadTable();
-        }
-
-        static PMain OpenList()
-        {
-            PMain p = new PMain { Conn = Host.Conn };
-            p.Show();
-            Application.DoEvents();
-            return p;
         }
 
         static void Focus(PMain p, string fullId)
@@ -77,7 +62,7 @@ namespace Pos_Move.Tests
         [Fact]
         public void P2_NewDocumentFromListIsSavedWithItsLinesAndFocused()
         {
-            using (PMain p = OpenList())
+            using (PMain p = OpenMain())
             {
                 string id = null;
                 Dialogs.Run(() => F<BarButtonItem>(p, "addItem").PerformClick(), When(m =>
@@ -99,7 +84,7 @@ namespace Pos_Move.Tests
         [Fact]
         public void P3_OpenFromListShowsTheStoredDocument()
         {
-            using (PMain p = OpenList())
+            using (PMain p = OpenMain())
             {
                 Focus(p, "2");
                 Dialogs.Run(() => F<BarButtonItem>(p, "barButtonItem1").PerformClick(), When(m =>

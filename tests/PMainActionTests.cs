@@ -15,6 +15,7 @@ using DevExpress.XtraReports.UI;
 using DevExpress.XtraTab;
 using PluginInterface;
 using Xunit;
+using static Pos_Move.Tests.Shared;
 
 namespace Pos_Move.Tests
 {
@@ -90,11 +91,6 @@ namespace Pos_Move.Tests
         {
             Item<BarEditItem>(from).EditValue = Day;
             Item<BarEditItem>(to).EditValue = Day;
-        }
-
-        static object Scalar(string sql)
-        {
-            using (SqlCommand c = new SqlCommand(sql, Host.Conn)) return c.ExecuteScalar();
         }
 
         static Action<Form> Save(string path)

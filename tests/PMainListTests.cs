@@ -9,17 +9,13 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
+using static Pos_Move.Tests.Shared;
 
 namespace Pos_Move.Tests
 {
     /// <summary>PMain's list jobs on the seed: P1 load/filter with the lines grid, P6 picker mode, P19 copy cells.</summary>
     public class PMainListTests
     {
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
         // Sets a toolbar editor as the user does: through the editor shown on the bar.
         static void Enter(BarEditItem item, object value)
         {
@@ -39,41 +35,32 @@ namespace Pos_Move.Tests
             return Column(view, "full_id").Where(id => int.Parse(id) <= 6).ToList();
         }
 
-        static PMain Open(params string[] roles)
-        {
-            PMain form = new PMain { Conn = Host.Conn };
-            form.UserRole.AddRange(roles);
-            form.Show();
-            Application.DoEvents();
-            return form;
-        }
-
         [Fact]
         public void DatesWarehouseAndClosedFilterTheListAndLinesFollowFocus()
         {
             // A storekeeper on a warehouse gets the type filter, set to stock counts.
-            using (PMain form = Open("storekeeper"))
+            using (PMain form = OpenMain("storekeeper"))
             {
-                GridView list = Field<GridView>(form, "mainView");
-                GridView lines = Field<GridView>(form, "bandedGridView1");
-                BarItem refresh = Field<BarItem>(form, "barButtonItem3");
+                GridView list = F<GridView>(form, "mainView");
+                GridView lines = F<GridView>(form, "bandedGridView1");
+                BarItem refresh = F<BarItem>(form, "barButtonItem3");
                 // Load: today, the active warehouse 1, closed ones left out.
                 Assert.Equal(new[] { "4" }, Seed(list));
-                Enter(Field<BarEditItem>(form, "StatusNameItem"), "sale");
+                Enter(F<BarEditItem>(form, "StatusNameItem"), "sale");
                 refresh.PerformClick();
                 Assert.Equal(new[] { "1", "2" }, Seed(list));
 
-                Enter(Field<BarEditItem>(form, "ReportStartItem"), DateTime.Today.AddDays(-1));
+                Enter(F<BarEditItem>(form, "ReportStartItem"), DateTime.Today.AddDays(-1));
                 refresh.PerformClick();
                 Assert.Equal(new[] { "3", "1", "2" }, Seed(list));
 
-                Enter(Field<BarEditItem>(form, "CategoryItem"), 2);
+                Enter(F<BarEditItem>(form, "CategoryItem"), 2);
                 refresh.PerformClick();
                 Assert.Equal(new[] { "5" }, Seed(list));
                 Assert.Equal(new[] { "Будаа" }, Column(lines, "product_name"));
 
-                Enter(Field<BarEditItem>(form, "CategoryItem"), 1);
-                Field<BarItem>(form, "IncludeClosedItem").PerformClick();
+                Enter(F<BarEditItem>(form, "CategoryItem"), 1);
+                F<BarItem>(form, "IncludeClosedItem").PerformClick();
                 Assert.Equal(new[] { "3", "1", "2", "6" }, Seed(list));
 
                 list.FocusedRowHandle = Column(list, "full_id").IndexOf("3");
@@ -102,9 +89,9 @@ namespace Pos_Move.Tests
         [Fact]
         public void StatusCellIsRedWhenUnpaidGreenWhenPaidAndApprovedBlueWhenSelected()
         {
-            using (PMain form = Open())
+            using (PMain form = OpenMain())
             {
-                DataGridView g = Dgv(Field<GridControl>(form, "mainGrid"));
+                DataGridView g = Dgv(F<GridControl>(form, "mainGrid"));
                 string status = "bz69638857";
                 g.ClearSelection();
                 // Row 0 is document 1 (unpaid), row 1 document 2 (paid and approved).
@@ -124,10 +111,10 @@ namespace Pos_Move.Tests
                 List<string> shown = null; string focused = null;
                 Dialogs.Run(() => form.ShowDialog(), f =>
                 {
-                    GridView list = Field<GridView>(f, "mainView");
+                    GridView list = F<GridView>(f, "mainView");
                     shown = Seed(list);
                     focused = Convert.ToString(list.GetFocusedRowCellValue("full_id"));
-                    Field<BarItem>(f, "barButtonItem16").PerformClick();
+                    F<BarItem>(f, "barButtonItem16").PerformClick();
                 });
                 Assert.Equal(new[] { "1", "2" }, shown);
                 Assert.Equal("2", focused);
@@ -136,7 +123,7 @@ namespace Pos_Move.Tests
             }
             using (PMain form = new PMain { Conn = Host.Conn, paramList = new object[] { "3" } })
             {
-                Dialogs.Run(() => form.ShowDialog(), f => Field<BarItem>(f, "barButtonItem17").PerformClick());
+                Dialogs.Run(() => form.ShowDialog(), f => F<BarItem>(f, "barButtonItem17").PerformClick());
                 Assert.Equal(DialogResult.Cancel, form.DialogResult);
                 Assert.Equal(new object[] { string.Empty, false }, form.resultList);
             }
@@ -145,11 +132,11 @@ namespace Pos_Move.Tests
         [Fact]
         public void AfterAToolbarReloadTheListTakesKeysAgain()
         {
-            using (PMain form = Open())
+            using (PMain form = OpenMain())
             {
-                DataGridView g = Dgv(Field<GridControl>(form, "mainGrid"));
+                DataGridView g = Dgv(F<GridControl>(form, "mainGrid"));
                 g.Focus();
-                Field<BarItem>(form, "barButtonItem3").PerformClick();
+                F<BarItem>(form, "barButtonItem3").PerformClick();
                 Assert.True(g.Focused);
             }
         }
@@ -157,9 +144,9 @@ namespace Pos_Move.Tests
         [Fact]
         public void CtrlCCopiesTheSelectedCellsTextEscCancels()
         {
-            using (PMain form = Open())
+            using (PMain form = OpenMain())
             {
-                DataGridView g = Dgv(Field<GridControl>(form, "mainGrid"));
+                DataGridView g = Dgv(F<GridControl>(form, "mainGrid"));
                 g.ClearSelection();
                 foreach (int row in new[] { 0, 1 })
                     foreach (string field in new[] { "full_id", "bill_number" })

@@ -12,6 +12,7 @@ using DevExpress.XtraReports.UI;
 using DevExpress.XtraTab;
 using PluginInterface;
 using Xunit;
+using static Pos_Move.Tests.Shared;
 
 namespace Pos_Move.Tests
 {
@@ -30,20 +31,6 @@ namespace Pos_Move.Tests
 
         public void Dispose() { XtraReport.Previewer = null; FormPlugin.DefaultSettings.IsEPosConnected = false; }
 
-        static IEnumerable<Control> All(Control c)
-        {
-            foreach (Control child in c.Controls)
-            {
-                yield return child;
-                foreach (Control d in All(child)) yield return d;
-            }
-        }
-
-        static T Get<T>(Manage m, string name)
-        {
-            return (T)typeof(Manage).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(m);
-        }
-
         /// <summary>Opens a document as PMain does (shown, so its Shown handler loads it).</summary>
         static Manage Open(string fullId)
         {
@@ -56,9 +43,9 @@ namespace Pos_Move.Tests
         /// <summary>Shows the tab page and clicks its button, as a user does.</summary>
         static void Click(Manage m, string page, string button)
         {
-            Get<XtraTabControl>(m, "mainTabControl").SelectedTabPage = Get<XtraTabPage>(m, page);
+            F<XtraTabControl>(m, "mainTabControl").SelectedTabPage = F<XtraTabPage>(m, page);
             Application.DoEvents();
-            Get<SimpleButton>(m, button).PerformClick();
+            F<SimpleButton>(m, button).PerformClick();
         }
 
         static void Focus(GridView v, string column, object value)
@@ -66,11 +53,6 @@ namespace Pos_Move.Tests
             for (int i = 0; i < v.RowCount; i++)
                 if (Convert.ToString(v.GetRowCellValue(i, column)) == Convert.ToString(value)) { v.FocusedRowHandle = i; return; }
             throw new InvalidOperationException("no row " + column + "=" + value);
-        }
-
-        static object Scalar(string sql)
-        {
-            return new SqlCommand(sql, Host.Conn).ExecuteScalar();
         }
 
         [Fact]
@@ -99,7 +81,7 @@ namespace Pos_Move.Tests
                 foreach (string name in new[] { "PartnerLookup", "ContactLookup" })
                 {
                     FormPlugin.LastErrMsg = null;
-                    LookUpEdit edit = Get<LookUpEdit>(m, name);
+                    LookUpEdit edit = F<LookUpEdit>(m, name);
                     edit.PerformButtonClick(edit.Properties.Buttons.Cast<EditorButton>().First(b => b.Kind == ButtonPredefines.Close));
                     Assert.Equal("Сонгосон утга байхгүй байна.", FormPlugin.LastErrMsg);
                 }
@@ -111,7 +93,7 @@ namespace Pos_Move.Tests
         {
             using (Manage m = Open("2"))
             {
-                TextEdit regNo = Get<TextEdit>(m, "RegNoEdit");
+                TextEdit regNo = F<TextEdit>(m, "RegNoEdit");
                 Dialogs.Run(() => regNo.Text = "ab12345", f =>
                 {
                     List<TextBox> boxes = All(f).OfType<TextBox>().ToList();
@@ -120,8 +102,8 @@ namespace Pos_Move.Tests
                     boxes[2].Text = "TIN-77";
                     f.AcceptButton.PerformClick();
                 });
-                Assert.Equal("Шинэ Од ХХК", Get<ComboBoxEdit>(m, "CompanyNameEdit").Text);
-                Assert.Equal("TIN-77", Convert.ToString(Get<TextEdit>(m, "MerchantTinEdit").EditValue));
+                Assert.Equal("Шинэ Од ХХК", F<ComboBoxEdit>(m, "CompanyNameEdit").Text);
+                Assert.Equal("TIN-77", Convert.ToString(F<TextEdit>(m, "MerchantTinEdit").EditValue));
             }
         }
 
@@ -130,10 +112,10 @@ namespace Pos_Move.Tests
         {
             using (Manage m = Open("5"))
             {
-                Get<XtraTabControl>(m, "mainTabControl").SelectedTabPage = Get<XtraTabPage>(m, "detailTabPage");
-                Assert.True(Get<SimpleButton>(m, "btnSplitPayment").Visible);
-                Assert.True(Get<CalcEdit>(m, "CardAmount").Properties.ReadOnly);
-                Assert.Equal(string.Format("Салбар касс А={0:n0}, Салбар касс Б={1:n0}", 4000, 3000), Get<LabelControl>(m, "labelShareSummary").Text);
+                F<XtraTabControl>(m, "mainTabControl").SelectedTabPage = F<XtraTabPage>(m, "detailTabPage");
+                Assert.True(F<SimpleButton>(m, "btnSplitPayment").Visible);
+                Assert.True(F<CalcEdit>(m, "CardAmount").Properties.ReadOnly);
+                Assert.Equal(string.Format("Салбар касс А={0:n0}, Салбар касс Б={1:n0}", 4000, 3000), F<LabelControl>(m, "labelShareSummary").Text);
             }
         }
 
@@ -142,16 +124,16 @@ namespace Pos_Move.Tests
         {
             using (Manage m = Open("2"))
             {
-                Get<BarItem>(m, "BarItemSync").PerformClick();
-                Dialogs.Run(() => Get<BarItem>(m, "BarItemApprove").PerformClick(), f =>
+                F<BarItem>(m, "BarItemSync").PerformClick();
+                Dialogs.Run(() => F<BarItem>(m, "BarItemApprove").PerformClick(), f =>
                 {
                     All(f).OfType<RadioButton>().Single(r => r.Text == "Энгийн").Checked = true;
                     All(f).OfType<ComboBox>().Single().SelectedIndex = 2;
                     f.AcceptButton.PerformClick();
                 });
-                Get<BarItem>(m, "BarItemMarkA").PerformClick();
-                Get<BarItem>(m, "BarItemMarkB").PerformClick();
-                Dialogs.Run(() => Get<SimpleButton>(m, "BtnEdit").PerformClick(), Dialogs.Answer(DialogResult.Yes));
+                F<BarItem>(m, "BarItemMarkA").PerformClick();
+                F<BarItem>(m, "BarItemMarkB").PerformClick();
+                Dialogs.Run(() => F<SimpleButton>(m, "BtnEdit").PerformClick(), Dialogs.Answer(DialogResult.Yes));
                 Assert.Equal(new[] { "DocReport", "DocReport", "repNehemjlehA5", "repNehemjlehSmall", "DocReport" }, printed.Select(p => p.Split('\n')[0]));
                 Assert.All(printed, p => Assert.Contains("Баталгаажсан", p));
                 Assert.StartsWith("DocReport\n76\n", printed[0]);
@@ -170,7 +152,7 @@ namespace Pos_Move.Tests
                 foreach (string item in new[] { "BarItemSync", "BarItemApprove", "BarItemMarkA", "BarItemMarkB" })
                 {
                     FormPlugin.LastErrMsg = null;
-                    Get<BarItem>(m, item).PerformClick();
+                    F<BarItem>(m, item).PerformClick();
                     Assert.Equal("bz69696179", FormPlugin.LastErrMsg);
                 }
                 Assert.Empty(printed);
@@ -182,12 +164,12 @@ namespace Pos_Move.Tests
         {
             using (Manage m = Open("2"))
             {
-                GridView v = Get<GridView>(m, "LinesGridView");
+                GridView v = F<GridView>(m, "LinesGridView");
                 Assert.Equal(2, v.RowCount);
                 Focus(v, "id", 9001);
-                Get<BarItem>(m, "BarItemPosRemove").PerformClick();
+                F<BarItem>(m, "BarItemPosRemove").PerformClick();
                 Assert.Contains("T-201", printed.Single());
-                Dialogs.Run(() => Get<BarItem>(m, "BarItemPosAdd").PerformClick(), Dialogs.Answer(DialogResult.Yes));
+                Dialogs.Run(() => F<BarItem>(m, "BarItemPosAdd").PerformClick(), Dialogs.Answer(DialogResult.Yes));
                 Assert.StartsWith("EPOS: холболтгүй", FormPlugin.LastErrMsg);
                 Assert.Equal(false, Scalar("SELECT is_void FROM m_move_pump_epos WHERE epos_id = 9001"));
             }
@@ -199,11 +181,11 @@ namespace Pos_Move.Tests
             using (Manage m = Open("2"))
             using (Manage d = Open("5"))
             {
-                Focus(Get<GridView>(m, "LinesGridView"), "id", 9002);
-                Focus(Get<GridView>(d, "DigipayGridView"), "bill_type", "S_CASH_V");
+                Focus(F<GridView>(m, "LinesGridView"), "id", 9002);
+                Focus(F<GridView>(d, "DigipayGridView"), "bill_type", "S_CASH_V");
                 Dialogs.Seen.Clear();
                 FormPlugin.LastErrMsg = null;
-                Dialogs.Run(() => Get<BarItem>(m, "BarItemPosAdd").PerformClick(), Dialogs.Answer(DialogResult.OK));
+                Dialogs.Run(() => F<BarItem>(m, "BarItemPosAdd").PerformClick(), Dialogs.Answer(DialogResult.OK));
                 Dialogs.Run(() => Click(d, "pageExtra", "BtnPrevious"), Dialogs.Answer(DialogResult.OK));
                 Assert.Equal(2, Dialogs.Seen.Count(s => s.Contains("Цуцлагдсан баримт байна!")));
                 Assert.Null(FormPlugin.LastErrMsg);
@@ -215,7 +197,7 @@ namespace Pos_Move.Tests
         {
             using (Manage m = Open("5"))
             {
-                GridView v = Get<GridView>(m, "DigipayGridView");
+                GridView v = F<GridView>(m, "DigipayGridView");
                 Assert.Equal(2, v.RowCount);
                 Focus(v, "ObjectId", "DG-1");
                 Click(m, "pageExtra", "BtnNext");
@@ -231,7 +213,7 @@ namespace Pos_Move.Tests
         {
             using (Manage m = Open("1"))
             {
-                GridView v = Get<GridView>(m, "GridReceiptRows");
+                GridView v = F<GridView>(m, "GridReceiptRows");
                 Focus(v, "id", 1);
                 v.SetRowCellValue(v.FocusedRowHandle, "pos_order_id", 2);
                 Assert.Equal(3600m, Convert.ToDecimal(v.GetRowCellValue(v.FocusedRowHandle, "bz69702675")));
