@@ -45,7 +45,7 @@ namespace Pos_Move
         {
             dansView.CloseEditor();
             dans_ids.Clear();
-            // The account id is this family's hidden id column, as in the caller's other tables.
+            // The ids come from the column the caller's other tables are read by.
             foreach (DataRow row in dt.Select("selected = true"))
                 dans_ids.Add(Convert.ToInt32(row[StringDecoder.bx(529915154)]));
             if (dans_ids.Count == 0)
