@@ -277,9 +277,15 @@ namespace Pos_Move
             AddBar(itemsBarManager, itemsBar, tabPageItems, new[] { itemsDockTop, itemsDockBottom, itemsDockLeft }, itemsAddItem, itemsRemoveItem);
 
             // handlers (set A where both sets have the job)
-            Load += LoadForm; Shown += InitializeForm; FormClosed += ValidateOnClose;
-            // The close box gives a modal editor Cancel before FormClosed, as WinForms does on .NET.
-            FormClosing += (s, e) => { if (Modal && DialogResult == DialogResult.None) DialogResult = DialogResult.Cancel; };
+            Load += LoadForm; Shown += InitializeForm;
+            // The close box gives a modal editor Cancel, as WinForms does on .NET; ValidateOnClose runs while the close
+            // can still be stopped, and a DialogResult it sets back to None keeps the editor open (Mono would close it).
+            FormClosing += (s, e) =>
+            {
+                if (Modal && DialogResult == DialogResult.None) DialogResult = DialogResult.Cancel;
+                ValidateOnClose(s, null);
+                if (Modal && DialogResult == DialogResult.None) e.Cancel = true;
+            };
             BtnDelete.Click += SaveAndClose; BtnSave.Click += ConfirmDocument; BtnEdit.Click += ConfirmAndRunFirst;
             BtnAdd.Click += ImportReceiptDetails; BtnClose.Click += ConfirmAndRunSecond; BtnDropDown.DropDownControl = popupExport;
             buttonPick.Click += LookupCompany; btnSplitPayment.Click += SplitPayment; buttonEndApply.Click += OnAmountChanged;

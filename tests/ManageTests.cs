@@ -321,9 +321,14 @@ namespace Pos_Move.Tests
             }
             using (Manage m = Editor("1"))
             {
-                FormPlugin.LastErrMsg = null;
-                Dialogs.Run(() => m.ShowDialog(), When(_ => m.Close()));
-                Assert.Equal("Борлуулалтын үнийн дүн, Өртгийн дүн хэт өндөр.", FormPlugin.LastErrMsg);
+                // The warning shows once as a message box, and the editor stays open until it is closed with OK.
+                bool open = false;
+                Dialogs.Seen.Clear();
+                FormPlugin.NoDialogs = false;
+                try { Dialogs.Run(() => m.ShowDialog(), When(_ => { m.Close(); open = m.Visible; m.DialogResult = DialogResult.OK; })); }
+                finally { FormPlugin.NoDialogs = true; }
+                Assert.Single(Dialogs.Seen, s => s.EndsWith("Борлуулалтын үнийн дүн, Өртгийн дүн хэт өндөр."));
+                Assert.True(open);
             }
         }
     }
