@@ -241,9 +241,9 @@ namespace Pos_Move
             bandedGridView7 = new BandedGridView();
             gridView1 = new GridView();
             bandedColumn1 = NewColumn("ID", true);
-            bandedColumn2 = NewColumn("price", true);
-            bandedColumn3 = NewColumn("quantity", true);
-            bandedColumn4 = NewColumn("real_price", true);
+            bandedColumn2 = NewColumn("price", true, "Үнэ");
+            bandedColumn3 = NewColumn("quantity", true, "Тоо ширхэг");
+            bandedColumn4 = NewColumn("real_price", true, "Цэвэр үнэ");
             bandedColumn5 = NewColumn(StringLookup.bz(-69718189), true);
             bandedColumn6 = NewColumn(StringLookup.bz(-69707927), true);
             bandedColumn7 = NewColumn(StringLookup.bz(-69718161), true);
@@ -258,15 +258,15 @@ namespace Pos_Move
             bandedColumn16 = NewColumn("bandedColumn16", false);
             bandedColumn17 = NewColumn("bandedColumn17", false);
             bandedColumn18 = NewColumn(StringDecoder.bx(529909805), true);
-            bandedColumn19 = NewColumn("bill_number", true);
-            bandedColumn20 = NewColumn("is_paid_show", true);
+            bandedColumn19 = NewColumn("bill_number", true, "Биллийн дугаар");
+            bandedColumn20 = NewColumn("is_paid_show", true, "Төлөгдсөн");
             bandedColumn21 = NewColumn(StringDecoder.bx(529900467), true);
-            bandedColumn22 = NewColumn("full_id", true);
-            bandedColumn23 = NewColumn("store_name", true);
-            bandedColumn24 = NewColumn("amount", true);
-            bandedColumn25 = NewColumn("amount2", true);
-            bandedColumn26 = NewColumn("barimt_amount", true);
-            bandedColumn27 = NewColumn("barimt_amount2", true);
+            bandedColumn22 = NewColumn("full_id", true, "Баримт");
+            bandedColumn23 = NewColumn("store_name", true, "Агуулах");
+            bandedColumn24 = NewColumn("amount", true, "Дүн");
+            bandedColumn25 = NewColumn("amount2", true, "Төлсөн");
+            bandedColumn26 = NewColumn("barimt_amount", true, "И-Баримтын дүн");
+            bandedColumn27 = NewColumn("barimt_amount2", true, "Төлсөн ба И-Баримтын зөрүү");
             bandedColumn28 = NewColumn("bandedColumn28", false);
             bandedColumn29 = NewColumn("bandedColumn29", false);
             bandedColumn30 = NewColumn("bandedColumn30", false);
@@ -280,13 +280,13 @@ namespace Pos_Move
             bandedColumn38 = NewColumn("bandedColumn38", false);
             bandedColumn39 = NewColumn("bandedColumn39", false);
             bandedColumn40 = NewColumn("bandedColumn40", false);
-            bandedColumn41 = NewColumn("value_debit", true);
-            bandedColumn42 = NewColumn("value_credit", true);
-            bandedColumn43 = NewColumn("value_diff", true);
-            bandedColumn44 = NewColumn("amount2", true);
-            bandedColumn45 = NewColumn("amount", true);
-            bandedColumn46 = NewColumn("barimt_amount2", true);
-            bandedColumn47 = NewColumn("full_id", true);
+            bandedColumn41 = NewColumn("value_debit", true, "Борлуулалт");
+            bandedColumn42 = NewColumn("value_credit", true, "Төлсөн");
+            bandedColumn43 = NewColumn("value_diff", true, "Үлдэгдэл");
+            bandedColumn44 = NewColumn("amount2", true, "Картаар төлсөн");
+            bandedColumn45 = NewColumn("amount", true, "Дүн");
+            bandedColumn46 = NewColumn("barimt_amount2", true, "И-Баримтын дүн");
+            bandedColumn47 = NewColumn("full_id", true, "Баримт");
             bandedColumn48 = NewColumn("bandedColumn48", false);
             bandedColumn49 = NewColumn("bandedColumn49", false);
             bandedColumn50 = NewColumn("bandedColumn50", false);
@@ -294,7 +294,7 @@ namespace Pos_Move
             bandedColumn52 = NewColumn("bandedColumn52", false);
             bandedColumn53 = NewColumn("bandedColumn53", false);
             bandedColumn54 = NewColumn("bandedColumn54", false);
-            bandedColumn55 = NewColumn("day", true);
+            bandedColumn55 = NewColumn("day", true, "Өдөр");
             bandedColumn56 = NewColumn("bandedColumn56", false);
             bandedColumn57 = NewColumn("bandedColumn57", false);
             bandedColumn58 = NewColumn("bandedColumn58", false);
@@ -307,25 +307,25 @@ namespace Pos_Move
             bandedColumn65 = NewColumn("bandedColumn65", false);
             bandedColumn66 = NewColumn(StringDecoder.bx(529909771), true);
             bandedColumn67 = NewColumn(StringDecoder.bx(529913039), true);
-            bandedColumn68 = NewColumn("full_id", true);
+            bandedColumn68 = NewColumn("full_id", true, "Баримт");
             bandedColumn69 = NewColumn(StringLookup.bz(-69638857), true);
-            bandedColumn70 = NewColumn("bill_number", true);
-            bandedColumn71 = NewColumn("action_type", true);
-            bandedColumn72 = NewColumn("state", true);
-            bandedColumn73 = NewColumn("cart_id", true);
-            bandedColumn74 = NewColumn("amount", true);
+            bandedColumn70 = NewColumn("bill_number", true, "Биллийн дугаар");
+            bandedColumn71 = NewColumn("action_type", true, "Төрөл");
+            bandedColumn72 = NewColumn("state", true, "Төлөв");
+            bandedColumn73 = NewColumn("cart_id", true, "Харилцагч");
+            bandedColumn74 = NewColumn("amount", true, "Дүн");
             bandedColumn75 = NewColumn(StringLookup.bz(-69638828), true);
             bandedColumn76 = NewColumn(StringLookup.bz(-69638812), true);
-            bandedColumn77 = NewColumn("of_full_id", true);
-            bandedColumn78 = NewColumn("request_perished_movement_id", true);
-            bandedColumn79 = NewColumn("request_transfer_id", true);
-            bandedColumn80 = NewColumn("is_locked", true);
-            bandedColumn81 = NewColumn("new_device", true);
-            bandedColumn82 = NewColumn("is_paid_show", true);
-            bandedColumn83 = NewColumn("ebarimt_id", true);
-            bandedColumn84 = NewColumn("ebarimt_number", true);
-            bandedColumn85 = NewColumn("ebarimt_msg", true);
-            bandedColumn86 = NewColumn("ebarimt_answer", true);
+            bandedColumn77 = NewColumn("of_full_id", true, "OF баримт");
+            bandedColumn78 = NewColumn("request_perished_movement_id", true, "Хорогдлын хүсэлт");
+            bandedColumn79 = NewColumn("request_transfer_id", true, "Шилжүүлгийн хүсэлт");
+            bandedColumn80 = NewColumn("is_locked", true, "Түгжээ");
+            bandedColumn81 = NewColumn("new_device", true, "Шинэ төхөөрөмж");
+            bandedColumn82 = NewColumn("is_paid_show", true, "Төлөгдсөн");
+            bandedColumn83 = NewColumn("ebarimt_id", true, "И-Баримт ID");
+            bandedColumn84 = NewColumn("ebarimt_number", true, "И-Баримтын дугаар");
+            bandedColumn85 = NewColumn("ebarimt_msg", true, "И-Баримтын мессеж");
+            bandedColumn86 = NewColumn("ebarimt_answer", true, "И-Баримтын хариу");
             bandedColumn87 = NewColumn(StringLookup.bz(-69636951), true);
             bandedColumn88 = NewColumn(StringLookup.bz(-69638841), true);
             bandedColumn89 = NewColumn(StringLookup.bz(-69715408), true);
@@ -369,11 +369,11 @@ namespace Pos_Move
             bandedColumn127 = NewColumn(StringDecoder.Decode(529903896) + "3", false);
             bandedColumn128 = NewColumn(StringDecoder.Decode(529903896) + "4", false);
             bandedColumn129 = NewColumn(StringDecoder.Decode(529903896) + "5", false);
-            bandedColumn130 = NewColumn("full_id", true);
-            bandedColumn131 = NewColumn("store_name", true);
-            bandedColumn132 = NewColumn("action_type", true);
-            bandedColumn133 = NewColumn("amount", true);
-            bandedColumn134 = NewColumn("amount2", true);
+            bandedColumn130 = NewColumn("full_id", true, "Баримт");
+            bandedColumn131 = NewColumn("store_name", true, "Агуулах");
+            bandedColumn132 = NewColumn("action_type", true, "Төрөл");
+            bandedColumn133 = NewColumn("amount", true, "Дүн");
+            bandedColumn134 = NewColumn("amount2", true, "Төлсөн");
             bandedColumn135 = NewColumn("bandedColumn135", false);
             bandedColumn136 = NewColumn("bandedColumn136", false);
             bandedColumn137 = NewColumn("bandedColumn137", false);
@@ -399,16 +399,16 @@ namespace Pos_Move
             bandedColumn157 = NewColumn("bandedColumn157", false);
             bandedColumn158 = NewColumn("bandedColumn158", false);
             bandedColumn159 = NewColumn("bandedColumn159", false);
-            bandedColumn160 = NewColumn("of_doc_number", true);
-            bandedColumn161 = NewColumn("of_id", true);
+            bandedColumn160 = NewColumn("of_doc_number", true, "Биллийн дугаар");
+            bandedColumn161 = NewColumn("of_id", true, "Харилцагч");
             bandedColumn162 = NewColumn("bandedColumn162", false);
             bandedColumn163 = NewColumn("bandedColumn163", false);
             bandedColumn164 = NewColumn("bandedColumn164", false);
             bandedColumn165 = NewColumn("bandedColumn165", false);
-            bandedColumn166 = NewColumn("full_id", true);
-            bandedColumn167 = NewColumn("amount", true);
-            bandedColumn168 = NewColumn("amount2", true);
-            bandedColumn169 = NewColumn("rest", true);
+            bandedColumn166 = NewColumn("full_id", true, "Баримт");
+            bandedColumn167 = NewColumn("amount", true, "Дүн");
+            bandedColumn168 = NewColumn("amount2", true, "Төлсөн");
+            bandedColumn169 = NewColumn("rest", true, "Үлдэгдэл");
             bandedColumn170 = NewColumn("bandedColumn170", false);
             bandedColumn171 = NewColumn("bandedColumn171", false);
             bandedColumn172 = NewColumn("bandedColumn172", false);
@@ -419,12 +419,12 @@ namespace Pos_Move
             bandedColumn177 = NewColumn("bandedColumn177", false);
             bandedColumn178 = NewColumn("bandedColumn178", false);
             bandedColumn179 = NewColumn("bandedColumn179", false);
-            bandedColumn180 = NewColumn("value_debit", true);
-            bandedColumn181 = NewColumn("value_credit", true);
-            bandedColumn182 = NewColumn("amount2", true);
-            bandedColumn183 = NewColumn("barimt_amount", true);
-            bandedColumn184 = NewColumn("product_id", true);
-            bandedColumn185 = NewColumn("product_name", true);
+            bandedColumn180 = NewColumn("value_debit", true, "Тоолсон тоо");
+            bandedColumn181 = NewColumn("value_credit", true, "Зарсан тоо");
+            bandedColumn182 = NewColumn("amount2", true, "Борлуулалт");
+            bandedColumn183 = NewColumn("barimt_amount", true, "И-Баримтын дүн");
+            bandedColumn184 = NewColumn("product_id", true, "Код");
+            bandedColumn185 = NewColumn("product_name", true, "Нэр");
             bandedColumn186 = NewColumn("bandedColumn186", false);
             bandedColumn187 = NewColumn("bandedColumn187", false);
             bandedColumn188 = NewColumn("bandedColumn188", false);
@@ -438,15 +438,15 @@ namespace Pos_Move
             bandedColumn196 = NewColumn("bandedColumn196", false);
             bandedColumn197 = NewColumn("bandedColumn197", false);
             bandedColumn198 = NewColumn("bandedColumn198", false);
-            gridColumn1 = NewGridColumn("value_debit", true);
-            gridColumn2 = NewGridColumn("value_credit", true);
-            gridColumn3 = NewGridColumn("value_diff", true);
-            gridColumn4 = NewGridColumn("amount2", true);
-            gridColumn5 = NewGridColumn("amount", true);
-            gridColumn6 = NewGridColumn("barimt_amount2", true);
-            gridColumn7 = NewGridColumn("full_id", true);
-            gridColumn8 = NewGridColumn("bill_number", true);
-            gridColumn9 = NewGridColumn("action_type", true);
+            gridColumn1 = NewGridColumn("value_debit", true, "Бэлнээр төлсөн");
+            gridColumn2 = NewGridColumn("value_credit", true, "Картаар төлсөн");
+            gridColumn3 = NewGridColumn("value_diff", true, "Үлдэгдэл");
+            gridColumn4 = NewGridColumn("amount2", true, "Төлсөн");
+            gridColumn5 = NewGridColumn("amount", true, "Дүн");
+            gridColumn6 = NewGridColumn("barimt_amount2", true, "И-Баримтын дүн");
+            gridColumn7 = NewGridColumn("full_id", true, "Баримт");
+            gridColumn8 = NewGridColumn("bill_number", true, "Биллийн дугаар");
+            gridColumn9 = NewGridColumn("action_type", true, "Төрөл");
             gridColumn10 = NewGridColumn("gridColumn10", false);
             gridColumn11 = NewGridColumn("gridColumn11", false);
             gridColumn12 = NewGridColumn("gridColumn12", false);
@@ -660,20 +660,20 @@ namespace Pos_Move
             return item;
         }
 
-        private static BandedGridColumn NewColumn(string fieldName, bool visible)
+        private static BandedGridColumn NewColumn(string fieldName, bool visible, string caption = null)
         {
             BandedGridColumn column = new BandedGridColumn();
             column.FieldName = fieldName;
-            column.Caption = fieldName;
+            column.Caption = caption ?? fieldName;
             column.Visible = visible;
             return column;
         }
 
-        private static GridColumn NewGridColumn(string fieldName, bool visible)
+        private static GridColumn NewGridColumn(string fieldName, bool visible, string caption = null)
         {
             GridColumn column = new GridColumn();
             column.FieldName = fieldName;
-            column.Caption = fieldName;
+            column.Caption = caption ?? fieldName;
             column.Visible = visible;
             return column;
         }
