@@ -198,11 +198,11 @@ namespace Pos_Move
             LinesGrid = Grid(pageHistory, LinesGridView = new GridView(), contextMenuHistory);
             colHistoryDate = Col(LinesGridView, null, new GridColumn(), "doc_date", "Огноо");
             colHistoryStatus = Col(LinesGridView, null, new GridColumn(), "status_name", "Төлөв");
-            colHistoryAction = Col(LinesGridView, null, new GridColumn(), "is_m_cb", "Төлөв");
+            colHistoryAction = Col(LinesGridView, null, new GridColumn(), "is_m_cb", "Явц");
             colHistoryAmount = Col(LinesGridView, null, new GridColumn(), "amount", "Дүн");
             colHistoryRef = Col(LinesGridView, null, new GridColumn(), "payed_amount", "Төлсөн");
             colHistoryNote = Col(LinesGridView, null, new GridColumn(), "client_desc", "Харилцагч");
-            colHistoryUser = Col(LinesGridView, null, new GridColumn(), "void_desc", "Цуцлах");
+            colHistoryUser = Col(LinesGridView, null, new GridColumn(), "void_desc", "Цуцлалтын тайлбар");
 
             // header info (A, hidden at load)
             panelNotes = new Panel { Dock = DockStyle.Top, Height = 110 };
