@@ -125,7 +125,7 @@ namespace Pos_Move.Tests
                 form.tbSheetName.Text = "Sheet1";
                 F<SimpleButton>(form, "btnView").PerformClick();
                 DataTable t = F<DataSet>(form, "ds").Tables["Table1"];
-                Assert.Equal(new[] { "id", "barcode", "quantity", "price", "serial", "expiry date", "Алдаа" }, t.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+                Assert.Equal(new[] { "Барааны ID", "Баркод", "Тоо ширхэг", "Үнэ", "Цуваа №", "Дууссан огноо", "Алдаа" }, t.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
                 Assert.Equal(0, t.Rows.Count);
                 F<SimpleButton>(form, "btnPrint").PerformClick();
                 Form print = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Формат Excel");
