@@ -28,8 +28,8 @@ language sql stable as $$
 
 -- The product name of the document's last line (ManageLine reads it as its first field, productName).
 create function bx529849448(bx529911270 text) returns table (bx529849366 text) language sql stable as
-$$ select coalesce((select l.product_name from d02posmoveline l join t_products p on p.id = l.product_id
-   where l.full_id::text = $1 order by l.id desc limit 1), '') $$;
+$$ select coalesce((select l.product_name from d02posmoveline l
+   where l.full_id::text = $1 and l.product_id is not null order by l.id desc limit 1), '') $$;
 
 -- A product (by code): its stock in a warehouse and its offer (ManageLine.cs).
 create function bz69648062(bz69707450 text, bz69712427 timestamp, bz69711102 int)

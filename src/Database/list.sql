@@ -17,17 +17,17 @@ create function bx529903880() returns table (bx529909862 text) language sql stab
 $$ select c.name from pos_move_columns c order by c.id $$;
 
 -- One row per document header. A column family A reads (bz…) and its family-B twin (bx…) carry the same value.
-create function acctrans_select_place_downloadjournal(datestart timestamp, dateend timestamp, abbrev boolean default false,
-  userid int default null, warehouseid int default null, compid int default null, closefilter text default null)
-returns table (full_id text, bz69708009 text, bx529909805 text, bx529909771 text, bx529913039 timestamp, bz69638857 text,
+create type pos_move_list_row as (full_id text, bz69708009 text, bx529909805 text, bx529909771 text, bx529913039 timestamp, bz69638857 text,
   bx529844100 text, bill_number text, action_type text, state text, cart_id int, amount numeric, bz69638828 numeric,
   bx529844201 numeric, bz69638812 numeric, bx529844185 numeric, bz69715321 numeric, bx529899596 numeric, of_full_id text,
   request_perished_movement_id int, request_transfer_id int, is_locked text, new_device text, is_paid_show boolean,
   ebarimt_id text, ebarimt_number text, ebarimt_msg text, ebarimt_answer text, bz69636951 text, bz69638841 boolean,
   bx529844212 boolean, bz69715408 text, bx529899805 text, bz69665504 boolean, bx529883818 boolean, bz69715422 text,
   bx529899819 text, bz69715814 text, bx529900467 text, bz69715455 text, bz69715376 text, bx529899728 text,
-  bx529856352 numeric, bx529911245 int)
-language sql stable as $$
+  bx529856352 numeric, bx529911245 int);
+create function acctrans_select_place_downloadjournal(datestart timestamp, dateend timestamp, abbrev boolean default false,
+  userid int default null, warehouseid int default null, compid int default null, closefilter text default null)
+returns setof pos_move_list_row language sql stable as $$
   select d.id, d.id, d.id, d.id, d.movedate, d.st, d.st, d.bill_number, d.action_type, d.st, d.cart_id, d.amt,
     d.card_paid, d.card_paid, d.rest, d.rest, d.amt, d.amt, d.of_full_id, d.request_perished_movement_id,
     d.request_transfer_id, d.is_locked, d.new_device, d.paid, d.ebarimt_id, d.ebarimt_number, d.ebarimt_msg,
@@ -65,12 +65,4 @@ $$ select * from pos_move_line_list v where v.full_id = $1 order by v."ID" $$;
 -- A's parameters in the order LoadFirstReport sends them, which is the order B's LoadMoveList sends its own.
 create function bz69652771(bz69652847 timestamp, bz69726638 timestamp, bz69652825 boolean default false,
   bz69711724 int default null, bz69711102 int default null, bz69675292 int default null, bz69652790 text default null)
-returns table (full_id text, bz69708009 text, bx529909805 text, bx529909771 text, bx529913039 timestamp, bz69638857 text,
-  bx529844100 text, bill_number text, action_type text, state text, cart_id int, amount numeric, bz69638828 numeric,
-  bx529844201 numeric, bz69638812 numeric, bx529844185 numeric, bz69715321 numeric, bx529899596 numeric, of_full_id text,
-  request_perished_movement_id int, request_transfer_id int, is_locked text, new_device text, is_paid_show boolean,
-  ebarimt_id text, ebarimt_number text, ebarimt_msg text, ebarimt_answer text, bz69636951 text, bz69638841 boolean,
-  bx529844212 boolean, bz69715408 text, bx529899805 text, bz69665504 boolean, bx529883818 boolean, bz69715422 text,
-  bx529899819 text, bz69715814 text, bx529900467 text, bz69715455 text, bz69715376 text, bx529899728 text,
-  bx529856352 numeric, bx529911245 int)
-language sql stable as $$ select * from acctrans_select_place_downloadjournal($1, $2, $3, $4, $5, $6, $7) $$;
+returns setof pos_move_list_row language sql stable as $$ select * from acctrans_select_place_downloadjournal($1, $2, $3, $4, $5, $6, $7) $$;
