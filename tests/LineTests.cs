@@ -269,6 +269,8 @@ namespace Pos_Move.Tests
                     f => { F<GridView>(f, "lineView").FocusedRowHandle = 1; F<SimpleButton>(f, "btnProceed").PerformClick(); });
                 Assert.Equal("2.000:2400.00", Scalar("SELECT quantity || ':' || price FROM d02posmoveline WHERE id = " + target));
                 Assert.Equal(target.ToString(), Scalar("SELECT o_dtl_id FROM fnd_line WHERE id = 2"));
+                // the unpaid document's payments stay as they were: no cash, no change
+                Assert.Equal("0.00:0.00", Scalar("SELECT cash_paid || ':' || change_amount FROM d01posmovehead WHERE full_id = 100"));
             });
         }
 

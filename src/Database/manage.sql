@@ -125,13 +125,14 @@ create or replace function kernelgetmaxmoveid(wh int) returns text language sql 
 create or replace function pos_move_last_zeelusd(full_id text) returns table (zeel_usd numeric) language sql stable as
 $$ select h.credit_amount from d01posmovehead h where h.full_id::text = $1 and h.credit_amount > 0 $$;
 
--- Save_Tulult: the payments; on the first save it also takes over the lines made since the editor opened.
+-- Save_Tulult: the payments, cash net of the change given back (a shortfall is no change); on the first save it also
+-- takes over the lines made since the editor opened.
 create or replace function pos_move_uzuulelt_uurchloh(cashamount numeric, noncashamount numeric, cashamountnovat numeric, zeel_usd numeric,
   firstremainder_zeelus numeric, full_id text, user_id int, delete_line_cos_name boolean) returns void language sql as $$
   update d02posmoveline l set full_id = h.full_id from d01posmovehead h
     where h.full_id::text = $6 and l.full_id is null and l.systemdate = h.systemdate;
-  update d01posmovehead set cash_paid = $1, card_paid = $2, bank_amount = $3, credit_amount = $4, change_amount = $5
-    where d01posmovehead.full_id::text = $6;
+  update d01posmovehead set cash_paid = $1 + least($5, 0), card_paid = $2, bank_amount = $3, credit_amount = $4,
+    change_amount = greatest($5, 0) where d01posmovehead.full_id::text = $6;
 $$;
 
 -- SaveTerms: cashier, cost centre and the credit's due date.
