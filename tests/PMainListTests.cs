@@ -94,10 +94,11 @@ namespace Pos_Move.Tests
                 DataGridView g = Dgv(F<GridControl>(form, "mainGrid"));
                 string status = "bz69638857";
                 g.ClearSelection();
-                // Row 0 is document 1 (unpaid), row 1 document 2 (paid and approved).
+                // Row 0 is document 1 (unpaid), row 1 document 2 (paid and confirmed); 708 is paid by bank, less its tax.
                 Assert.Equal(Color.Red, Painted(g, 0, status).BackColor);
                 Assert.Equal(Color.White, Painted(g, 0, status).ForeColor);
                 Assert.Equal(Color.FromArgb(192, 255, 192), Painted(g, 1, status).BackColor);
+                Assert.Equal(Color.FromArgb(192, 255, 192), Painted(g, F<GridView>(form, "mainView").LocateByValue("full_id", "708"), status).BackColor);
                 g.Rows[1].Cells[Cell(g, status)].Selected = true;
                 Assert.Equal(Color.Blue, Painted(g, 1, status).BackColor);
             }

@@ -29,9 +29,6 @@ $$ select e.emp_id, e.emp::text from db_emp_id_vs_emp_name e where e.is_active o
 create function sp_report_warehouses(user_id int) returns table (warehouse_id int, warehouse_name text) language sql stable as
 $$ select s.store_id, s.name::text from store_info s where s.is_active order by s."index", s.store_id $$;
 
-alter table d01posmovehead add column if not exists bank_amount numeric(18,2) not null default 0,
-  add column if not exists credit_amount numeric(18,2) not null default 0;
-
 -- The sales of one sales point (and cashier = the document's employee, if given) over whole days (isfullday) or
 -- the exact date-times: gross, VAT inside the net (10%), discount, net and net without VAT; then the columns the
 -- reports read under tokens. tt is taken as sent: nothing tells what its three values select.

@@ -16,7 +16,9 @@ $$ select d.store_id, d.device_id, d.name from com.move_filter_device d order by
 create function bx529903880() returns table (bx529909862 text) language sql stable as
 $$ select c.name from pos_move_columns c order by c.id $$;
 
--- One row per document header. A column family A reads (bz…) and its family-B twin (bx…) carry the same value.
+-- One row per document header. A column family A reads (bz…) and its family-B twin (bx…) carry the same value. Paid and
+-- the rest as the editor counts them (Manage.5.cs RecalcTotals): the lines less the header's cashamount and
+-- noncashamount, against the four payments.
 create type pos_move_list_row as (full_id text, bz69708009 text, bx529909805 text, bx529909771 text, bx529913039 timestamp, bz69638857 text,
   bx529844100 text, bill_number text, action_type text, state text, cart_id int, amount numeric, bz69638828 numeric,
   bx529844201 numeric, bz69638812 numeric, bx529844185 numeric, bz69715321 numeric, bx529899596 numeric, of_full_id text,
@@ -35,10 +37,10 @@ returns setof pos_move_list_row language sql stable as $$
     case when d.is_confirmed then 'bz69715392' else d.st end, case when d.is_confirmed then 'bx529899789' else d.st end,
     d.is_editable, d.is_editable, d.is_locked, d.is_locked, d.ebarimt_id, d.ebarimt_id, d.ebarimt_msg,
     d.ebarimt_number, d.ebarimt_answer, nullif(d.cash_paid, 0), d.cart_id
-  from (select h.*, h.full_id::text as id, a.amt, a.amt - h.cash_paid - h.card_paid as rest,
-          h.cash_paid + h.card_paid >= a.amt as paid, case when h.is_confirmed then 'approved' else 'pending' end as st
+  from (select h.*, h.full_id::text as id, a.amt, r.rest, r.rest <= 0 as paid, case when h.is_confirmed then 'approved' else 'pending' end as st
         from d01posmovehead h
         cross join lateral (select round(coalesce(sum(l.quantity * (l.price - l.discount)), 0), 2) as amt from d02posmoveline l where l.full_id = h.full_id) a
+        cross join lateral (select a.amt - h.cashamount - h.noncashamount - h.cash_paid - h.card_paid - h.bank_amount - h.credit_amount as rest) r
         where h.movedate::date between $1::date and $2::date and ($3 or h.is_locked is null)
           and ($5 is null or h.from_wh_id = $5) and ($6 is null or h.tat_emp_id = $6) and ($7 is null or h.action_type = $7)) d
   order by d.movedate, d.full_id

@@ -11,8 +11,7 @@ alter table store_info add column if not exists regno varchar(20), add column if
 create table if not exists user_warehouse (user_id int, store_id int references store_info, primary key (user_id, store_id));
 
 -- Header: the payments (Save_Tulult) and terms (SaveTerms) the editor stores besides the INSERT's columns.
-alter table d01posmovehead add column if not exists bank_amount numeric(18,2) not null default 0,
-  add column if not exists credit_amount numeric(18,2) not null default 0, add column if not exists change_amount numeric(18,2) not null default 0,
+alter table d01posmovehead add column if not exists change_amount numeric(18,2) not null default 0,
   add column if not exists acc_emp_id int, add column if not exists cost_center_id int, add column if not exists credit_due_date timestamp;
 
 -- Lines: a product line has a product; the save's cost-centre/debt lines (no product) share the table.

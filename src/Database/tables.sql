@@ -19,8 +19,9 @@ create table d01posmovehead (
   full_id serial primary key, systemdate timestamp not null default localtimestamp, movedate timestamp not null,
   from_wh_id int not null, memo varchar(200), refcompanyname varchar(200), cashamount numeric(18,2) not null default 0,
   noncashamount numeric(18,2) not null default 0, user_id int, deleted_user_id int, is_confirmed boolean not null default false,
-  -- paid in cash and by card (the payments procedure); cashamount and noncashamount keep what the header's save sends
-  cash_paid numeric(18,2) not null default 0, card_paid numeric(18,2) not null default 0,
+  -- paid in cash, by card, by bank and on credit (the payments procedure); cashamount and noncashamount keep what the header's save sends
+  cash_paid numeric(18,2) not null default 0, card_paid numeric(18,2) not null default 0, bank_amount numeric(18,2) not null default 0,
+  credit_amount numeric(18,2) not null default 0,
   accuser_id int, acccardnumber varchar(20), suulgats_id int, tat_emp_id int, last_upd_by varchar(500),
   wrong_confirmed boolean not null default false, wrong_dsc varchar(500), wrong_confirmed_user_id int, wrong_confirmed_time timestamp,
   action_type varchar(20) not null default 'sale', cart_id int not null default 0, bill_number varchar(50),

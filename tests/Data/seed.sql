@@ -22,6 +22,11 @@ insert into m_move_pump_epos (epos_id, full_id, add_amount, urlshlah_dugaar) val
 insert into tulluh_ (full_id, tblt_id, tblt_name, quantity, amount, insurance_amount) values
   ('701', 5001, 'Парацетамол 500мг', 3, 7500, 3750);
 
+-- The list's paid rule (PMainListTests): a confirmed sale of today with tax (cashamount), paid by bank.
+insert into d01posmovehead (full_id, movedate, from_wh_id, memo, cashamount, bank_amount, user_id, is_confirmed, tat_emp_id, bill_number) values
+  (708, current_date + time '10:45', 1, 'Банкаар', 1000, 9000, 1, true, 1, 'B-0708');
+insert into d02posmoveline (full_id, product_id, product_name, quantity, price) values (708, 103, 'Гурил 5кг', 1, 10000);
+
 -- The line editor and its choosers (LineTests): document 100 with two lines, its receipt lines and journal items,
 -- a bundle of store 1 and its EMD receipt.
 insert into d01posmovehead (full_id, movedate, from_wh_id, memo, user_id, tat_emp_id) values (100, '2020-01-15 10:00', 1, 'Мөрийн жишээ', 1, 1);
