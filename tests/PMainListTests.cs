@@ -99,6 +99,8 @@ namespace Pos_Move.Tests
                 Assert.Equal(Color.White, Painted(g, 0, status).ForeColor);
                 Assert.Equal(Color.FromArgb(192, 255, 192), Painted(g, 1, status).BackColor);
                 Assert.Equal(Color.FromArgb(192, 255, 192), Painted(g, F<GridView>(form, "mainView").LocateByValue("full_id", "708"), status).BackColor);
+                // the cell shows its colour alone: no word is served in it
+                Assert.Equal("", g.Rows[0].Cells[Cell(g, status)].FormattedValue);
                 g.Rows[1].Cells[Cell(g, status)].Selected = true;
                 Assert.Equal(Color.Blue, Painted(g, 1, status).BackColor);
             }

@@ -54,7 +54,7 @@ $$ select e.epos_id, e.add_amount, e.urlshlah_dugaar::text from m_move_pump_epos
 -- Read by PMain.4.cs for the focused document; only documents with cash.
 create function bx529855629(bx529911184 text) returns table (bx529899805 text, bx529915154 int, bx529895044 int,
   bx529852985 numeric, bx529852965 numeric, bx529895138 text, bx529913039 timestamp) language sql stable as
-$$ select case when h.is_confirmed then 'bx529899789' else 'pending' end, h.full_id, h.from_wh_id,
+$$ select case when h.is_confirmed then 'bx529899789' end, h.full_id, h.from_wh_id,
     case when h.action_type <> 'sale_return' then h.cash_paid end, case when h.action_type = 'sale_return' then h.cash_paid end,
     coalesce(h.memo, ''), h.movedate
   from d01posmovehead h where h.full_id::text = $1 and h.cash_paid <> 0 $$;

@@ -30,14 +30,14 @@ create type pos_move_list_row as (full_id text, bz69708009 text, bx529909805 tex
 create function acctrans_select_place_downloadjournal(datestart timestamp, dateend timestamp, abbrev boolean default false,
   userid int default null, warehouseid int default null, compid int default null, closefilter text default null)
 returns setof pos_move_list_row language sql stable as $$
-  select d.id, d.id, d.id, d.id, d.movedate, d.st, d.st, d.bill_number, d.action_type, d.st, d.cart_id, d.amt,
+  select d.id, d.id, d.id, d.id, d.movedate, null, null, d.bill_number, d.action_type, null, d.cart_id, d.amt,
     d.card_paid, d.card_paid, d.rest, d.rest, d.amt, d.amt, d.of_full_id, d.request_perished_movement_id,
     d.request_transfer_id, d.is_locked, d.new_device, d.paid, d.ebarimt_id, d.ebarimt_number, d.ebarimt_msg,
     d.ebarimt_answer, d.memo, d.paid, d.paid,
-    case when d.is_confirmed then 'bz69715392' else d.st end, case when d.is_confirmed then 'bx529899789' else d.st end,
+    case when d.is_confirmed then 'bz69715392' end, case when d.is_confirmed then 'bx529899789' end,
     d.is_editable, d.is_editable, d.is_locked, d.is_locked, d.ebarimt_id, d.ebarimt_id, d.ebarimt_msg,
     d.ebarimt_number, d.ebarimt_answer, nullif(d.cash_paid, 0), d.cart_id
-  from (select h.*, h.full_id::text as id, a.amt, r.rest, r.rest <= 0 as paid, case when h.is_confirmed then 'approved' else 'pending' end as st
+  from (select h.*, h.full_id::text as id, a.amt, r.rest, r.rest <= 0 as paid
         from d01posmovehead h
         cross join lateral (select round(coalesce(sum(l.quantity * (l.price - l.discount)), 0), 2) as amt from d02posmoveline l where l.full_id = h.full_id) a
         cross join lateral (select a.amt - h.cashamount - h.noncashamount - h.cash_paid - h.card_paid - h.bank_amount - h.credit_amount as rest) r

@@ -1,5 +1,5 @@
 -- Seed: stores (1 is the active warehouse), employees (1 is the default user), settings, and six documents
--- of today and yesterday in two stores, in different states (unpaid, paid, approved, closed, count);
+-- of today and yesterday in two stores, in different states (unpaid, paid, confirmed, closed, count);
 -- on a fresh database the headers get full_id 1..6 in this order.
 insert into store_info values (1, 'Төв агуулах', true, true, 1), (2, 'Салбар 2', true, false, 2), (3, 'Хуучин салбар', false, false, 3);
 insert into db_emp_id_vs_emp_name values (1, 'Бат', true, 1, 1), (2, 'Дорж', true, 1, 2), (3, 'Сараа', false, 2, 1);
