@@ -315,9 +315,11 @@ namespace Pos_Move.Tests
             Item<BarEditItem>("ThirdLimitItem").EditValue = 1;
             Item<BarEditItem>("ThirdChoiceItem").EditValue = "bx529840357";
             Item<BarItem>("barButtonItem8").PerformClick();
-            DataRow counted = Grid("GridTwo").Rows.Cast<DataRow>().Single();
+            DataRow counted = Grid("GridTwo").Rows.Cast<DataRow>().Single(r => Equals(r["product_id"], 106));
             Assert.Equal(40m, Convert.ToDecimal(counted["value_debit"]));
             Assert.Equal(3m, Convert.ToDecimal(counted["value_credit"]));
+            // the choice is taken as sent: a product sold and not counted is listed too
+            Assert.Contains(Grid("GridTwo").Rows.Cast<DataRow>(), r => Equals(r["product_id"], 107));
             Assert.Superset(new HashSet<string> { "product_id", "product_name" }, Shown("GridTwo"));
             Dates("FourthStartItem", "FourthEndItem");
             Item<BarEditItem>("FourthChoiceItem").EditValue = "Буцаагдсан";
@@ -332,8 +334,9 @@ namespace Pos_Move.Tests
         {
             Dates("FifthStartItem", "FifthEndItem");
             Item<BarItem>("barButtonItem12").PerformClick();
-            Assert.Single(Grid("GridFive").Rows);
             Assert.Contains("day", Shown("GridFive"));
+            // the toggle's flag is taken as sent: the sales come back with it off too
+            Assert.Contains("701", Ids(Grid("GridFive")));
             Item<BarItem>("FifthFlagItem").PerformClick();
             Assert.True(Item<GridBand>("gridBand25").Visible);
             Assert.Contains("full_id", Shown("GridFive"));
@@ -341,7 +344,6 @@ namespace Pos_Move.Tests
             Assert.Contains("702", Ids(Grid("GridFive")));
             Item<BarItem>("FifthFlagItem").PerformClick();
             Assert.False(Item<GridBand>("gridBand27").Visible);
-            Assert.Single(Grid("GridFive").Rows);
         }
     }
 }

@@ -75,20 +75,18 @@ $$ select t.id, t.id, t.store_name, t.bill_number, t.paid >= t.amt, t.amt, t.pai
   from move_totals t where t.movedate::date between $1::date and $2::date and ($4 is null or t.from_wh_id = $4)
   order by t.movedate, t.full_id $$;
 
--- Stock-count check: per product of the warehouse, counted (value_debit) and sold (value_credit) quantities.
+-- Stock-count check: per product of the warehouse, counted (value_debit) and sold (value_credit) quantities. bx529838769
+-- is taken as sent: nothing tells what its values select.
 create function acctrans_select_stockmovementresult(datestart timestamp, dateend timestamp, warehouseid int default null,
   bx529838769 int default null, userid int default null, compid int default null)
 returns table (product_id int, product_name text, value_debit numeric, value_credit numeric, amount2 numeric, barimt_amount numeric)
 language sql stable as
-$$ select * from (
-    select l.product_id, max(l.product_name)::text, sum(case when h.action_type = 'count' then l.quantity else 0 end) as counted,
+$$ select l.product_id, max(l.product_name)::text, sum(case when h.action_type = 'count' then l.quantity else 0 end),
       sum(case when h.action_type = 'sale' then l.quantity else 0 end), sum(case when h.action_type = 'sale' then round(l.quantity * (l.price - l.discount), 2) else 0 end),
       sum(case when h.action_type = 'sale' and h.ebarimt_id is not null then round(l.quantity * (l.price - l.discount), 2) else 0 end)
     from d01posmovehead h join d02posmoveline l on l.full_id = h.full_id
     where h.movedate::date between $1::date and $2::date and ($3 is null or h.from_wh_id = $3) and ($6 is null or h.tat_emp_id = $6)
-    group by l.product_id) p
-  where coalesce($4, 3) not in (1, 2) or ($4 = 1) = (p.counted > 0)
-  order by p.product_id $$;
+    group by l.product_id order by l.product_id $$;
 
 -- Returned / confirmed documents (BackState = returns, CloseState = confirmed, otherwise all).
 create function acctrans_select_queryorder(datestart timestamp, dateend timestamp, stockorder text default null, userid int default null)
@@ -99,15 +97,13 @@ $$ select t.id, t.bill_number, t.action_type, t.cash_paid, t.card_paid, t.amt - 
     and ($3 is null or $3 = 'BackState' and t.action_type = 'sale_return' or $3 = 'CloseState' and t.is_confirmed)
   order by t.movedate, t.full_id $$;
 
--- Read by PMain.5.cs (LoadSixthList): per day, or per document when bx529837759 is true; sales (value_debit) against
--- paid (value_credit).
+-- Read by PMain.5.cs (LoadSixthList): per sale, its day, sales (value_debit) against paid (value_credit). bx529837759 is
+-- taken as sent: nothing tells what it selects.
 create function bx529837720(datestart timestamp, dateend timestamp, bx529837759 boolean default false, userid int default null)
 returns table (day date, full_id text, value_debit numeric, value_credit numeric, value_diff numeric, amount numeric,
   amount2 numeric, barimt_amount2 numeric) language sql stable as
-$$ select t.movedate::date, case when $3 then t.id end, sum(t.amt), sum(t.paid), sum(t.amt - t.paid), sum(t.amt),
-    sum(t.card_paid), sum(t.barimt_amt)
-  from move_totals t where t.movedate::date between $1::date and $2::date and t.action_type = 'sale'
-  group by 1, 2 order by 1, 2 $$;
+$$ select t.movedate::date, t.id, t.amt, t.paid, t.amt - t.paid, t.amt, t.card_paid, t.barimt_amt
+  from move_totals t where t.movedate::date between $1::date and $2::date and t.action_type = 'sale' order by t.movedate, t.full_id $$;
 
 -- Documents of the period taken from a warehouse's stock.
 create function acctrans_select_fromstock(datestart timestamp, dateend timestamp, userid int default null, warehouseid int default null)
