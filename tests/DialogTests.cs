@@ -305,6 +305,7 @@ namespace Pos_Move.Tests
             {
                 Assert.Equal(BarItemVisibility.Always, Button(m, "Тат алт хийх").Visibility);
                 List<bool> all = null, none = null;
+                List<string> codes = null;
                 bool bound = false;
                 PullBack(m, f =>
                 {
@@ -312,6 +313,7 @@ namespace Pos_Move.Tests
                     FDoTatalt d = (FDoTatalt)f;
                     DataTable t = d.dataSet.Tables[d.tMainTable];
                     bound = t.Rows.Count > 0 && F<GridControl>(d, "gridControl_List").DataSource == t;
+                    codes = t.Rows.Cast<DataRow>().Select(r => Convert.ToString(r["goods_code"])).ToList();
                     F<SimpleButton>(d, "BtnCheckAll").PerformClick();
                     all = t.Rows.Cast<DataRow>().Select(r => (bool)r["selected"]).Distinct().ToList();
                     F<SimpleButton>(d, "BtnUnCheckAll").PerformClick();
@@ -320,6 +322,8 @@ namespace Pos_Move.Tests
                     f.DialogResult = DialogResult.Cancel;
                 });
                 Assert.True(bound);
+                // a line with no product (the save's cost-centre lines) is not a candidate
+                Assert.DoesNotContain("", codes);
                 Assert.Equal(new[] { true }, all);
                 Assert.Equal(new[] { false }, none);
                 Assert.Equal("Та тат алт хийх барааг сонгоно уу!", FormPlugin.LastErrMsg);

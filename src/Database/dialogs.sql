@@ -58,7 +58,7 @@ create table pos_move_tatalt_detail (tatalt_date timestamp references pos_move_t
 create function sp_posmove_select() returns table (selected boolean, goods_code text, doc_date timestamp, orgprice numeric,
   quantity numeric, doc_id int) language sql stable as
 $$ select false, l.product_id::text, h.movedate, l.price, l.quantity, l.id from d02posmoveline l join d01posmovehead h on h.full_id = l.full_id
-  where h.action_type = 'sale' and not exists (select from pos_move_tatalt_detail d where d.doc_id = l.id and d.done_by is not null)
+  where h.action_type = 'sale' and l.product_id is not null and not exists (select from pos_move_tatalt_detail d where d.doc_id = l.id and d.done_by is not null)
   order by h.movedate, l.id $$;
 
 create function sp_posmove_tatalt(tatalt_date timestamp, doc_date timestamp, doc_id int, employee_id int) returns void
