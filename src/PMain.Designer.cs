@@ -599,7 +599,7 @@ namespace Pos_Move
             // The documents' right-click menu.
             contextMenu = new ContextMenuStrip(components);
             addMenuItem = NewMenuItem("Нээх", RefreshItems);
-            editMenuItem = NewMenuItem("Устгах", DeleteIfAllowed);
+            editMenuItem = NewMenuItem("Устгах", OnDeleteClick);
             deleteMenuItem = NewMenuItem("Баримт", ShowBarimtReceipt);
             menuItem4 = NewMenuItem("Баримтын хуулбар", ShowBarimtForNew);
             menuItem5 = NewMenuItem("Баримт хэвлэх", PrintPosMoveBarimt);

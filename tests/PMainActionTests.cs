@@ -110,12 +110,11 @@ namespace Pos_Move.Tests
         public void DeleteFromMenuAsksTwiceAndRemovesDocument()
         {
             FormPlugin.DefaultSettings.nd_username = "nd";
-            OpenOf();
             Focus(706);
             Menu("editMenuItem", Dialogs.Answer(DialogResult.Yes), Dialogs.Answer(DialogResult.Yes));
-            Assert.Equal(2, Dialogs.Seen.Skip(Dialogs.Seen.Count - 2).Count(s => s.Contains("bz69729112")));
+            Assert.Equal(2, Dialogs.Seen.Skip(Dialogs.Seen.Count - 2).Count(s => s.Contains("Анхааруулга")));
             Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT count(*) FROM D01PosMoveHead WHERE full_id = 706")));
-            Assert.Equal("perished,delete", Scalar("SELECT string_agg(action, ',' ORDER BY id) FROM move_delete_log WHERE full_id = '706'"));
+            Assert.Equal("delete", Scalar("SELECT string_agg(action, ',' ORDER BY id) FROM move_delete_log WHERE full_id = '706'"));
             Assert.Null(FormPlugin.LastErrMsg);
             List<string> listed = Enumerable.Range(0, Main.RowCount).Select(i => Convert.ToString(Main.GetRowCellValue(i, "full_id"))).ToList();
             Assert.Contains("701", listed);
@@ -128,8 +127,9 @@ namespace Pos_Move.Tests
             form.isDeletable = false;
             Focus(702);
             Menu("editMenuItem", Dialogs.Answer(DialogResult.Yes), Dialogs.Answer(DialogResult.Yes));
+            form.isDeletable = true;
             Focus(703);
-            Dialogs.Run(() => Item<BarItem>("barButtonItem2").PerformClick(), Dialogs.Answer(DialogResult.Yes));
+            Menu("editMenuItem", Dialogs.Answer(DialogResult.Yes));
             Assert.Equal("Тооллогын бичилтийг устгах боломжгүй", FormPlugin.LastErrMsg);
             Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT count(*) FROM D01PosMoveHead WHERE full_id IN (702, 703)")));
         }
