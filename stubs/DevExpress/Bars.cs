@@ -88,13 +88,12 @@ namespace DevExpress.XtraBars
     public class BarCheckItem : BarItem
     {
         bool check;
-        public event ItemClickEventHandler CheckedChanged;
         public BarCheckItem() { }
         public BarCheckItem(BarManager manager, bool check) { this.check = check; manager?.Items.Add(this); }
         public bool Checked
         {
             get { return check; }
-            set { if (check == value) return; check = value; Refresh(); CheckedChanged?.Invoke(this, new ItemClickEventArgs(this, null)); }
+            set { if (check == value) return; check = value; Refresh(); }
         }
         protected internal override void OnClick(BarItemLink link) { Checked = !Checked; base.OnClick(link); }
         protected override void RefreshView(ToolStripItem v)
@@ -288,9 +287,7 @@ namespace DevExpress.XtraBars
     public class PopupMenu : BarLinksHolder
     {
         readonly ContextMenuStrip menu = new ContextMenuStrip();
-        public event EventHandler Popup;
-        public event EventHandler CloseUp;
-        public PopupMenu() { menu.Closed += (s, e) => CloseUp?.Invoke(this, EventArgs.Empty); }
+        public PopupMenu() { }
         public PopupMenu(IContainer container) : this() { container?.Add(this); }
         public PopupMenu(BarManager manager) : this() { Manager = manager; }
         protected override ToolStrip Strip { get { return menu; } }
@@ -298,7 +295,6 @@ namespace DevExpress.XtraBars
         public ContextMenuStrip Menu { get { return menu; } }
         public string Name { get; set; }
         public bool Visible { get { return menu.Visible; } }
-        public void ShowPopup(Point screenPoint) { Popup?.Invoke(this, EventArgs.Empty); menu.Show(screenPoint); }
-        public void ShowPopup(BarManager manager, Point screenPoint) { ShowPopup(screenPoint); }
+        public void ShowPopup(Point screenPoint) { menu.Show(screenPoint); }
     }
 }

@@ -139,10 +139,7 @@ namespace DevExpress.XtraEditors
         protected virtual bool TextDisabled { get { return false; } }
         protected virtual HorizontalAlignment DefaultAlign { get { return HorizontalAlignment.Left; } }
         public override void SelectAll() { box.SelectAll(); }
-        public void DeselectAll() { box.DeselectAll(); }
         public int SelectionStart { get { return box.SelectionStart; } set { box.SelectionStart = value; } }
-        public int SelectionLength { get { return box.SelectionLength; } set { box.SelectionLength = value; } }
-        public string SelectedText { get { return box.SelectedText; } set { box.SelectedText = value; } }
     }
 
     public class MemoEdit : TextEdit
@@ -186,7 +183,6 @@ namespace DevExpress.XtraEditors
     public class ButtonEdit : TextEdit
     {
         readonly FlowLayoutPanel strip = new FlowLayoutPanel();
-        public event ButtonPressedEventHandler ButtonClick;
         public event ButtonPressedEventHandler ButtonPressed;
 
         public ButtonEdit()
@@ -237,9 +233,7 @@ namespace DevExpress.XtraEditors
         {
             var e = new ButtonPressedEventArgs(b);
             ButtonPressed?.Invoke(this, e);
-            Properties.RaiseButton(this, b, true);
-            ButtonClick?.Invoke(this, e);
-            Properties.RaiseButton(this, b, false);
+            Properties.RaiseButton(this, b);
             if (b.Kind == ButtonPredefines.Combo || b.Kind == ButtonPredefines.DropDown) OnDropKey();
         }
         protected virtual void OnDropKey() { }
@@ -248,7 +242,6 @@ namespace DevExpress.XtraEditors
     public class PopupBaseEdit : ButtonEdit
     {
         ToolStripDropDown drop;
-        public event EventHandler Popup;
         public event EventHandler Closed;
 
         public PopupBaseEdit()
@@ -273,7 +266,6 @@ namespace DevExpress.XtraEditors
             drop.Items.Add(host);
             drop.Closed += (s, e) => Closed?.Invoke(this, EventArgs.Empty);
             drop.Show(this, new Point(0, Height));
-            Popup?.Invoke(this, EventArgs.Empty);
         }
         public void ClosePopup() { if (drop != null) { var d = drop; drop = null; d.Close(); } }
         protected ListBox MakeList(System.Collections.IList items, int selected, Action<int> pick)
@@ -332,7 +324,6 @@ namespace DevExpress.XtraEditors
     {
         int lastIndex = -1;
         public event EventHandler SelectedIndexChanged;
-        public event EventHandler SelectedValueChanged;
         protected override RepositoryItem CreateProperties() { return new RepositoryItemComboBox(); }
         public new RepositoryItemComboBox Properties { get { return (RepositoryItemComboBox)props; } }
         public int SelectedIndex
@@ -347,7 +338,6 @@ namespace DevExpress.XtraEditors
             if (i == lastIndex) return;
             lastIndex = i;
             SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
-            SelectedValueChanged?.Invoke(this, EventArgs.Empty);
         }
         protected override Control CreatePopupControl()
         {
@@ -420,10 +410,9 @@ namespace DevExpress.XtraEditors
         public CheckEdit()
         {
             chk.Dock = DockStyle.Fill; Controls.Add(chk); Hook(chk);
-            chk.CheckedChanged += (s, e) => { if (!updating) { SetValueFromUser(chk.Checked); CheckedChanged?.Invoke(this, e); } };
+            chk.CheckedChanged += (s, e) => { if (!updating) SetValueFromUser(chk.Checked); };
             editValue = false;
         }
-        public event EventHandler CheckedChanged;
         protected override RepositoryItem CreateProperties() { return new RepositoryItemCheckEdit(); }
         public new RepositoryItemCheckEdit Properties { get { return (RepositoryItemCheckEdit)props; } }
         public bool Checked { get { return editValue is bool && (bool)editValue; } set { EditValue = value; } }

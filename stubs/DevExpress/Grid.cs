@@ -112,7 +112,6 @@ namespace DevExpress.XtraGrid
                 Bind();
             }
         }
-        public BaseView DefaultView { get { return main; } }
         public BaseViewCollection ViewCollection { get; } = new BaseViewCollection();
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();

@@ -37,7 +37,6 @@ namespace DevExpress.XtraReports.UI
     {
         public XRControl() { Controls = new XRControlCollection { owner = this }; }
         public event PrintEventHandler BeforePrint;
-        public event EventHandler AfterPrint;
         public string Name { get; set; }
         public virtual string Text { get; set; } = "";
         public float Dpi { get; set; } = 100f;
@@ -64,7 +63,6 @@ namespace DevExpress.XtraReports.UI
             BeforePrint?.Invoke(this, e);
             foreach (var c in Controls.ToList()) c.RunBeforePrint(e);
         }
-        internal void RunAfterPrint() { AfterPrint?.Invoke(this, EventArgs.Empty); foreach (var c in Controls.ToList()) c.RunAfterPrint(); }
         internal virtual void Render(List<string> lines)
         {
             var items = Controls.Where(c => c.Visible).OrderBy(c => c.LocationFloat.Y).ThenBy(c => c.LocationFloat.X).ToList();
@@ -202,7 +200,6 @@ namespace DevExpress.XtraReports.UI
             foreach (var b in bands) { b.RunBeforePrint(e); RunTables(b, e); }
             var lines = new List<string>();
             foreach (var b in bands.Where(b => b.Visible)) b.Render(lines);
-            foreach (var b in bands) b.RunAfterPrint();
             DocumentText = string.Join(Environment.NewLine, lines);
             LastRenderedText = DocumentText;
         }

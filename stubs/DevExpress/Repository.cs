@@ -117,7 +117,6 @@ namespace DevExpress.XtraEditors.Repository
         public string NullText { get { return nullText; } set { nullText = value ?? ""; OnChanged(); } }
         public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
         public int MaxLength { get; set; }
-        public System.Windows.Forms.CharacterCasing CharacterCasing { get; set; }
         public override BaseEdit CreateEditor() { var e = new TextEdit(); CopyTo(e.Properties); return e; }
         public override string GetDisplayText(object value) { return DisplayFormat.GetDisplayText(value); }
         internal override void CopyTo(RepositoryItem t)
@@ -141,15 +140,14 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
     {
         TextEditStyles style;
-        public event ButtonPressedEventHandler ButtonClick;
         public event ButtonPressedEventHandler ButtonPressed;
         public RepositoryItemButtonEdit() { Buttons.Changed += (s, e) => OnChanged(); }
         public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
         public TextEditStyles TextEditStyle { get { return style; } set { style = value; OnChanged(); } }
-        internal void RaiseButton(object editor, EditorButton b, bool pressed)
+        internal void RaiseButton(object editor, EditorButton b)
         {
             var e = new ButtonPressedEventArgs(b);
-            if (pressed) ButtonPressed?.Invoke(editor, e); else ButtonClick?.Invoke(editor, e);
+            ButtonPressed?.Invoke(editor, e);
         }
         public override BaseEdit CreateEditor() { var e = new ButtonEdit(); CopyTo(e.Properties); return e; }
         internal override void CopyTo(RepositoryItem t)
@@ -178,7 +176,6 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItemTimeEdit CalendarTimeProperties { get; } = new RepositoryItemTimeEdit();
         public string EditMask { get { return Mask.EditMask; } set { Mask.EditMask = value; OnChanged(); } }
         public DateTime MinValue { get; set; }
-        public DateTime MaxValue { get; set; }
         public override BaseEdit CreateEditor() { var e = new DateEdit(); CopyTo(e.Properties); return e; }
     }
 
