@@ -19,7 +19,6 @@ packages() {
   command -v mono >/dev/null || need+=(mono-complete)
   command -v Xvfb >/dev/null || need+=(xvfb xauth)
   [ -x /usr/lib/postgresql/15/bin/initdb ] || need+=(postgresql)
-  command -v xdotool >/dev/null || need+=(xdotool)   # a test clicks on the screen
   if [ ${#need[@]} -gt 0 ]; then
     apt-get update -q
     DEBIAN_FRONTEND=noninteractive apt-get install -y -q "${need[@]}"

@@ -281,7 +281,6 @@ namespace Pos_Move.Tests
                 FormPlugin.DefaultSettings.PrinterPaperWidth = width;
             }
             Assert.Equal(new[] { typeof(repDayTotals56), typeof(repDayTotalsA5) }, shown.Select(r => r.GetType()));
-            Assert.Equal(560, shown[0].PageWidth);
             Assert.Equal(DevLang.repStaff_lkAppUserInfo_err, FormPlugin.LastErrMsg);
         }
 

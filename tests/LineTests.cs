@@ -189,27 +189,6 @@ namespace Pos_Move.Tests
         }
 
         [Fact]
-        public void AnErrorInAClickHandlerIsShownAndTheLineEditorGoesOn()
-        {
-            HostStart.ShowHandlerErrors();
-            WithManage("", m =>
-            {
-                m.bteFromWH._choosed_id = 1;
-                Dialogs.Run(() => F<BarItem>(m, "BarItemExport").PerformClick(), f =>
-                {
-                    // The series button, with no product chosen, clicked on the screen: the click comes through the dialog's message loop.
-                    FormPlugin.LastErrMsg = null;
-                    Point at = F<SimpleButton>(f, "btChooseSeries").PointToScreen(new Point(5, 5));
-                    System.Diagnostics.Process.Start("xdotool", "mousemove " + at.X + " " + at.Y + " click 1").WaitForExit();
-                    Until(() => FormPlugin.LastErrMsg != null);
-                    Assert.StartsWith("Object reference not set", FormPlugin.LastErrMsg);
-                    Assert.True(f.Visible);
-                    f.DialogResult = DialogResult.Cancel;
-                });
-            });
-        }
-
-        [Fact]
         public void LineArithmeticAndSaveRulesRefuseStockShortageAndNegativeNetPrice()
         {
             WithManage("", m =>

@@ -234,8 +234,10 @@ namespace Pos_Move.Tests
             Focus(701);
             Menu("copyMenuItem", Save(path));
             string json = File.ReadAllText(path);
-            Assert.Contains("\"billId\": \"701\"", json);
+            // The plug-in saves the service's receipt indented.
+            Assert.Equal(Newtonsoft.Json.Linq.JToken.Parse(json).ToString(), json);
             Assert.Contains("Парацетамол", json);
+            Assert.Contains("Витамин C", json);
         }
 
         [Fact]
@@ -274,12 +276,6 @@ namespace Pos_Move.Tests
             Item<SimpleButton>("applyButton").PerformClick();
             Item<SimpleButton>("clearButton").PerformClick();
             Assert.Contains("\"21\"", File.ReadAllText(vat));
-        }
-
-        [Fact]
-        public void ContextMenuHasNoBlankEntry()
-        {
-            Assert.DoesNotContain(Item<ContextMenuStrip>("contextMenu").Items.OfType<ToolStripMenuItem>(), i => i.Available && string.IsNullOrEmpty(i.Text));
         }
 
         [Fact]

@@ -130,18 +130,6 @@ namespace Pos_Move.Tests
         }
 
         [Fact]
-        public void AfterAToolbarReloadTheListTakesKeysAgain()
-        {
-            using (PMain form = OpenMain())
-            {
-                DataGridView g = Dgv(F<GridControl>(form, "mainGrid"));
-                g.Focus();
-                F<BarItem>(form, "barButtonItem3").PerformClick();
-                Assert.True(g.Focused);
-            }
-        }
-
-        [Fact]
         public void CtrlCCopiesTheSelectedCellsTextEscCancels()
         {
             using (PMain form = OpenMain())

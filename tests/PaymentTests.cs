@@ -138,8 +138,10 @@ namespace Pos_Move.Tests
                 Assert.All(printed, p => Assert.Contains("Баталгаажсан", p));
                 Assert.StartsWith("DocReport\n76\n", printed[0]);
                 Assert.StartsWith("DocReport\n5\n", printed[1]);
-                Assert.Contains("Баримт (хуулбар)", printed[1]);
-                Assert.Contains("Баримт (хуулбар)", printed[4]);
+                // The dialog's plain choice and the print button both print the plain copy, not BarItemSync's e-receipt.
+                Func<int, string> title = i => printed[i].Split('\n')[2];
+                Assert.NotEqual(title(0), title(1));
+                Assert.Equal(title(1), title(4));
                 Assert.Contains("Нэхэмжлэх", printed[2]);
             }
         }
@@ -169,8 +171,9 @@ namespace Pos_Move.Tests
                 Focus(v, "id", 9001);
                 F<BarItem>(m, "BarItemPosRemove").PerformClick();
                 Assert.Contains("T-201", printed.Single());
+                Dialogs.Seen.Clear();
                 Dialogs.Run(() => F<BarItem>(m, "BarItemPosAdd").PerformClick(), Dialogs.Answer(DialogResult.Yes));
-                Assert.StartsWith("EPOS: холболтгүй", FormPlugin.LastErrMsg);
+                Assert.Contains(Dialogs.Seen, s => s.EndsWith("Сонгосон гүйлгээг И-Баримт системээс цуцлах уу?"));
                 Assert.Equal(false, Scalar("SELECT is_void FROM m_move_pump_epos WHERE epos_id = 9001"));
             }
         }
@@ -203,8 +206,10 @@ namespace Pos_Move.Tests
                 Click(m, "pageExtra", "BtnNext");
                 Assert.StartsWith("repBankTalon75DigiPay", printed.Single());
                 Assert.Contains("DG-1", printed.Single());
+                Dialogs.Seen.Clear();
                 Dialogs.Run(() => Click(m, "pageExtra", "BtnPrevious"), Dialogs.Answer(DialogResult.Yes));
-                Assert.StartsWith("Digipay: холболтгүй", FormPlugin.LastErrMsg);
+                Assert.Contains(Dialogs.Seen, s => s.EndsWith("Сонгосон гүйлгээг И-Баримт системээс цуцлах уу?"));
+                Assert.Equal(false, Scalar("SELECT is_void FROM dgpy_request_v WHERE objectid = 'DG-1'"));
             }
         }
 
