@@ -173,12 +173,12 @@ namespace Pos_Move.Tests
                     Assert.Equal(9000m, Calc(m, "AmountDue").Value);
                     Calc(m, "TaxAmount").Value = 500;
                     Assert.Equal(5m, Calc(m, "TaxRatePercent").Value);
-                    Calc(m, "DeductionAmount").Value = 500;
+                    Calc(m, "DeductionAmount").Value = 300;
                     Calc(m, "CardAmount").Value = 4000;
                     Calc(m, "BankAmount").Value = 1000;
                     Calc(m, "CashAmount").Value = 5000;
                     Assert.Equal(10000m, Calc(m, "PaymentTotal").Value);
-                    Assert.Equal(1000m, Calc(m, "ChangeAmount").Value);
+                    Assert.Equal(800m, Calc(m, "ChangeAmount").Value);
                     Click(m, "BtnDelete");
                     id = m.full_id;
                 }));
@@ -191,12 +191,12 @@ namespace Pos_Move.Tests
                 {
                     Assert.Equal(10000m, Calc(m, "TotalAmount").Value);
                     Assert.Equal(500m, Calc(m, "TaxAmount").Value);
-                    Assert.Equal(500m, Calc(m, "DeductionAmount").Value);
-                    Assert.Equal(9000m, Calc(m, "AmountDue").Value);
+                    Assert.Equal(300m, Calc(m, "DeductionAmount").Value);
+                    Assert.Equal(9200m, Calc(m, "AmountDue").Value);
                     Assert.Equal(5000m, Calc(m, "CashAmount").Value);
                     Assert.Equal(4000m, Calc(m, "CardAmount").Value);
                     Assert.Equal(1000m, Calc(m, "BankAmount").Value);
-                    Assert.Equal(1000m, Calc(m, "ChangeAmount").Value);
+                    Assert.Equal(800m, Calc(m, "ChangeAmount").Value);
                     m.DialogResult = DialogResult.OK;
                 }));
             }
