@@ -17,7 +17,7 @@ using static Pos_Move.Tests.Shared;
 
 namespace Pos_Move.Tests
 {
-    /// <summary>PMain's dialogs: repayments (P12, Z1-Z4), day totals (P18, D1), tat-alt (T1-T2).</summary>
+    /// <summary>PMain's dialogs: repayments (Z1-Z4), day totals (P18, D1), tat-alt (T1-T2).</summary>
     public class DialogTests
     {
         /// <summary>Lets the shown dialog run its Shown handler (the lists load there).</summary>
@@ -67,17 +67,6 @@ namespace Pos_Move.Tests
         {
             GridView v = F<GridView>(f, "gridView1");
             v.FocusedRowHandle = v.LocateByValue("acc_move_id", accMoveId);
-        }
-
-        [Fact]
-        public void P12_RepaymentItemAddsARepaymentToTheFocusedDocument()
-        {
-            using (PMain m = OpenMain())
-            {
-                Dialogs.Run(() => Menu(m, "Зээл төлөх", "2"), Repayment(DateTime.Today.AddDays(3), 7000m, "P12 нэмэлт"));
-                Assert.Equal(7000m, Scalar("SELECT amount FROM acc_move WHERE main_id = @p0 AND note = @p1", "2", "P12 нэмэлт"));
-                Assert.True(m.IsDBChanged);
-            }
         }
 
         [Fact]

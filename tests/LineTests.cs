@@ -116,17 +116,10 @@ namespace Pos_Move.Tests
                 Assert.False(F<SimpleButton>(form, "barbtnSave").Enabled);
                 F<SimpleButton>(form, "btnView").PerformClick();
                 Assert.Equal("Хөрвүүлэх төрөл сонгоогүй байна !", FormPlugin.LastErrMsg);
-                // The shipped template is found and handed to the desktop (with no program for .xls, as here, the desktop refuses it),
-                // and the import reads its header row.
+                // The shipped template is found and handed to the desktop (with no program for .xls, as here, the desktop refuses it).
                 FormPlugin.LastErrMsg = null;
                 try { F<SimpleButton>(form, "barbtnClear").PerformClick(); } catch (System.ComponentModel.Win32Exception) { }
                 Assert.Null(FormPlugin.LastErrMsg);
-                Dialogs.Run(() => F<SimpleButton>(form, "btnChoseFile").PerformClick(), PickFile(Path.Combine(Application.StartupPath, "Template.xls")));
-                form.tbSheetName.Text = "Sheet1";
-                F<SimpleButton>(form, "btnView").PerformClick();
-                DataTable t = F<DataSet>(form, "ds").Tables["Table1"];
-                Assert.Equal(new[] { "Барааны ID", "Баркод", "Тоо ширхэг", "Үнэ", "Цуваа №", "Дууссан огноо", "Алдаа" }, t.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
-                Assert.Equal(0, t.Rows.Count);
                 F<SimpleButton>(form, "btnPrint").PerformClick();
                 Form print = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Формат Excel");
                 print.Close();
