@@ -1,11 +1,8 @@
 using System;
 using System.Data;
-using System.Data.SqlClient;
-using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
@@ -150,10 +147,8 @@ namespace Pos_Move.Tests
         /// <summary>Opens Manage (a new document, or full_id) as PMain does and runs act on it.</summary>
         static void WithManage(string fullId, Action<Manage> act)
         {
-            using (Manage m = new Manage { Conn = Host.Conn, full_id = fullId })
+            using (Manage m = OpenManage(fullId))
             {
-                m.Show();
-                Application.DoEvents();
                 act(m);
                 m.IsDBChanged = false;
                 m.DialogResult = DialogResult.Cancel;
@@ -223,7 +218,7 @@ namespace Pos_Move.Tests
                 int id = Convert.ToInt32(m.gvGrid.GetRowCellValue(1, "ID"));
                 m.gvGrid.FocusedRowHandle = 1;
                 Dialogs.Run(() => F<BarItem>(m, "BarItemUnlink").PerformClick(), Dialogs.Answer(DialogResult.Yes));
-                Assert.Equal(0L, Scalar("SELECT count(*) FROM d02posmoveline WHERE id = " + id));
+                Assert.Equal(0L, Scalar("SELECT count(*) FROM d02posmoveline WHERE id = @p0", id));
                 Assert.Equal(1, m.gvGrid.RowCount);
             });
         }
@@ -239,7 +234,7 @@ namespace Pos_Move.Tests
                 int target = Convert.ToInt32(receipt.GetFocusedDataRow()["id"]);
                 Dialogs.Run(() => F<BarItem>(m, "BarItemFirst").PerformClick(), Dialogs.Answer(DialogResult.Yes),
                     f => { F<GridView>(f, "lineView").FocusedRowHandle = 1; F<SimpleButton>(f, "btnProceed").PerformClick(); });
-                Assert.Equal("2.000:2400.00", Scalar("SELECT quantity || ':' || price FROM d02posmoveline WHERE id = " + target));
+                Assert.Equal("2.000:2400.00", Scalar("SELECT quantity || ':' || price FROM d02posmoveline WHERE id = @p0", target));
                 Assert.Equal(target.ToString(), Scalar("SELECT o_dtl_id FROM fnd_line WHERE id = 2"));
             });
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
@@ -15,9 +14,6 @@ namespace Pos_Move.Tests
     /// <summary>The document editor (Manage) as PMain and other callers open it: open, save, confirm, close.</summary>
     public class ManageTests
     {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        static void Set(object o, string name, object v) { o.GetType().GetField(name, Any).SetValue(o, v); }
         static CalcEdit Calc(Manage m, string name) { return F<CalcEdit>(m, name); }
         static void Click(Manage m, string button) { F<SimpleButton>(m, button).PerformClick(); }
 
@@ -52,11 +48,6 @@ namespace Pos_Move.Tests
         {
             GridView v = F<GridView>(p, "mainView");
             v.FocusedRowHandle = v.LocateByValue("full_id", fullId);
-        }
-
-        static Manage Editor(string fullId)
-        {
-            return new Manage { Conn = Host.Conn, full_id = fullId, isEditable = true, isBatlah = true, isDeletable = true, is_can_see_cost = true };
         }
 
         [Fact]

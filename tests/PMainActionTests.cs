@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
@@ -52,7 +50,7 @@ namespace Pos_Move.Tests
             form.Dispose();
         }
 
-        T Item<T>(string name) { return (T)typeof(PMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form); }
+        T Item<T>(string name) { return F<T>(form, name); }
 
         GridView Main { get { return Item<GridView>("mainView"); } }
 
@@ -97,12 +95,8 @@ namespace Pos_Move.Tests
         {
             return f =>
             {
-                List<Control> all = new List<Control>();
-                Action<Control> walk = null;
-                walk = c => { foreach (Control x in c.Controls) { all.Add(x); walk(x); } };
-                walk(f);
-                all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                All(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                All(f).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
             };
         }
 

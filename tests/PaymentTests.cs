@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
@@ -31,15 +29,6 @@ namespace Pos_Move.Tests
 
         public void Dispose() { XtraReport.Previewer = null; FormPlugin.DefaultSettings.IsEPosConnected = false; }
 
-        /// <summary>Opens a document as PMain does (shown, so its Shown handler loads it).</summary>
-        static Manage Open(string fullId)
-        {
-            Manage m = new Manage { Conn = Host.Conn, full_id = fullId, isEditable = true, isBatlah = true, isDeletable = true };
-            m.Show();
-            Application.DoEvents();
-            return m;
-        }
-
         /// <summary>Shows the tab page and clicks its button, as a user does.</summary>
         static void Click(Manage m, string page, string button)
         {
@@ -58,7 +47,7 @@ namespace Pos_Move.Tests
         [Fact]
         public void PayInfoShowsTheDocumentsQueuedPayment()
         {
-            using (Manage m = Open("2"))
+            using (Manage m = OpenManage("2"))
             {
                 List<string> texts = null;
                 Dialogs.Run(() => Click(m, "detailTabPage", "buttonEndRefresh"), f =>
@@ -76,7 +65,7 @@ namespace Pos_Move.Tests
         [Fact]
         public void PartnerAndContactPickersShowTheirMessageWhenTheModuleGivesNothing()
         {
-            using (Manage m = Open("2"))
+            using (Manage m = OpenManage("2"))
             {
                 foreach (string name in new[] { "PartnerLookup", "ContactLookup" })
                 {
@@ -91,7 +80,7 @@ namespace Pos_Move.Tests
         [Fact]
         public void TypedRegNoFillsCompanyNameAndTinFromTheTaxOfficeDialog()
         {
-            using (Manage m = Open("2"))
+            using (Manage m = OpenManage("2"))
             {
                 TextEdit regNo = F<TextEdit>(m, "RegNoEdit");
                 Dialogs.Run(() => regNo.Text = "ab12345", f =>
@@ -110,7 +99,7 @@ namespace Pos_Move.Tests
         [Fact]
         public void CardAmountSplitOverTheStoresMachinesLocksTheCardField()
         {
-            using (Manage m = Open("5"))
+            using (Manage m = OpenManage("5"))
             {
                 F<XtraTabControl>(m, "mainTabControl").SelectedTabPage = F<XtraTabPage>(m, "detailTabPage");
                 Assert.True(F<SimpleButton>(m, "btnSplitPayment").Visible);
@@ -122,7 +111,7 @@ namespace Pos_Move.Tests
         [Fact]
         public void PrintsReceiptPaperSizeCopyAndInvoices()
         {
-            using (Manage m = Open("2"))
+            using (Manage m = OpenManage("2"))
             {
                 F<BarItem>(m, "BarItemSync").PerformClick();
                 Dialogs.Run(() => F<BarItem>(m, "BarItemApprove").PerformClick(), f =>
@@ -149,7 +138,7 @@ namespace Pos_Move.Tests
         [Fact]
         public void AnUnsavedDocumentIsNotPrinted()
         {
-            using (Manage m = Open(""))
+            using (Manage m = OpenManage(""))
             {
                 foreach (string item in new[] { "BarItemSync", "BarItemApprove", "BarItemMarkA", "BarItemMarkB" })
                 {
@@ -164,7 +153,7 @@ namespace Pos_Move.Tests
         [Fact]
         public void CardTerminalTabListsVoidsAndPrintsSlips()
         {
-            using (Manage m = Open("2"))
+            using (Manage m = OpenManage("2"))
             {
                 GridView v = F<GridView>(m, "LinesGridView");
                 Assert.Equal(2, v.RowCount);
@@ -181,8 +170,8 @@ namespace Pos_Move.Tests
         [Fact]
         public void AVoidedRequestIsRefused()
         {
-            using (Manage m = Open("2"))
-            using (Manage d = Open("5"))
+            using (Manage m = OpenManage("2"))
+            using (Manage d = OpenManage("5"))
             {
                 Focus(F<GridView>(m, "LinesGridView"), "id", 9002);
                 Focus(F<GridView>(d, "DigipayGridView"), "bill_type", "S_CASH_V");
@@ -198,7 +187,7 @@ namespace Pos_Move.Tests
         [Fact]
         public void PaymentServiceTabListsVoidsAndPrintsSlips()
         {
-            using (Manage m = Open("5"))
+            using (Manage m = OpenManage("5"))
             {
                 GridView v = F<GridView>(m, "DigipayGridView");
                 Assert.Equal(2, v.RowCount);
@@ -216,7 +205,7 @@ namespace Pos_Move.Tests
         [Fact]
         public void ChoosingAnotherOrderRepricesTheReceiptRowAndStoresIt()
         {
-            using (Manage m = Open("1"))
+            using (Manage m = OpenManage("1"))
             {
                 GridView v = F<GridView>(m, "GridReceiptRows");
                 Focus(v, "id", 1);

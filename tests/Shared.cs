@@ -40,6 +40,21 @@ namespace Pos_Move.Tests
             }
         }
 
+        /// <summary>Manage on the document full_id ("" for a new one) as PMain makes it for a user with every right; not yet shown.</summary>
+        public static Manage Editor(string fullId)
+        {
+            return new Manage { Conn = Host.Conn, full_id = fullId, isEditable = true, isBatlah = true, isDeletable = true, is_can_see_cost = true };
+        }
+
+        /// <summary>Editor(fullId) shown as PMain shows it, so its Shown handler loads the document.</summary>
+        public static Manage OpenManage(string fullId)
+        {
+            Manage m = Editor(fullId);
+            m.Show();
+            Application.DoEvents();
+            return m;
+        }
+
         /// <summary>Opens PMain as the host does, for a user with the given roles.</summary>
         public static PMain OpenMain(params string[] roles)
         {
