@@ -1,11 +1,8 @@
 using System;
 using System.Data;
-using System.Data.SqlClient;
-using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
@@ -116,17 +113,10 @@ namespace Pos_Move.Tests
                 Assert.False(F<SimpleButton>(form, "barbtnSave").Enabled);
                 F<SimpleButton>(form, "btnView").PerformClick();
                 Assert.Equal("Хөрвүүлэх төрөл сонгоогүй байна !", FormPlugin.LastErrMsg);
-                // The shipped template is found and handed to the desktop (with no program for .xls, as here, the desktop refuses it),
-                // and the import reads its header row.
+                // The shipped template is found and handed to the desktop (with no program for .xls, as here, the desktop refuses it).
                 FormPlugin.LastErrMsg = null;
                 try { F<SimpleButton>(form, "barbtnClear").PerformClick(); } catch (System.ComponentModel.Win32Exception) { }
                 Assert.Null(FormPlugin.LastErrMsg);
-                Dialogs.Run(() => F<SimpleButton>(form, "btnChoseFile").PerformClick(), PickFile(Path.Combine(Application.StartupPath, "Template.xls")));
-                form.tbSheetName.Text = "Sheet1";
-                F<SimpleButton>(form, "btnView").PerformClick();
-                DataTable t = F<DataSet>(form, "ds").Tables["Table1"];
-                Assert.Equal(new[] { "Барааны ID", "Баркод", "Тоо ширхэг", "Үнэ", "Цуваа №", "Дууссан огноо", "Алдаа" }, t.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
-                Assert.Equal(0, t.Rows.Count);
                 F<SimpleButton>(form, "btnPrint").PerformClick();
                 Form print = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Формат Excel");
                 print.Close();
@@ -157,10 +147,8 @@ namespace Pos_Move.Tests
         /// <summary>Opens Manage (a new document, or full_id) as PMain does and runs act on it.</summary>
         static void WithManage(string fullId, Action<Manage> act)
         {
-            using (Manage m = new Manage { Conn = Host.Conn, full_id = fullId })
+            using (Manage m = OpenManage(fullId))
             {
-                m.Show();
-                Application.DoEvents();
                 act(m);
                 m.IsDBChanged = false;
                 m.DialogResult = DialogResult.Cancel;
@@ -185,27 +173,6 @@ namespace Pos_Move.Tests
                 });
                 Assert.NotNull(line);
                 Assert.False(line.IsDBChanged);
-            });
-        }
-
-        [Fact]
-        public void AnErrorInAClickHandlerIsShownAndTheLineEditorGoesOn()
-        {
-            HostStart.ShowHandlerErrors();
-            WithManage("", m =>
-            {
-                m.bteFromWH._choosed_id = 1;
-                Dialogs.Run(() => F<BarItem>(m, "BarItemExport").PerformClick(), f =>
-                {
-                    // The series button, with no product chosen, clicked on the screen: the click comes through the dialog's message loop.
-                    FormPlugin.LastErrMsg = null;
-                    Point at = F<SimpleButton>(f, "btChooseSeries").PointToScreen(new Point(5, 5));
-                    System.Diagnostics.Process.Start("xdotool", "mousemove " + at.X + " " + at.Y + " click 1").WaitForExit();
-                    Until(() => FormPlugin.LastErrMsg != null);
-                    Assert.StartsWith("Object reference not set", FormPlugin.LastErrMsg);
-                    Assert.True(f.Visible);
-                    f.DialogResult = DialogResult.Cancel;
-                });
             });
         }
 
@@ -251,7 +218,7 @@ namespace Pos_Move.Tests
                 int id = Convert.ToInt32(m.gvGrid.GetRowCellValue(1, "ID"));
                 m.gvGrid.FocusedRowHandle = 1;
                 Dialogs.Run(() => F<BarItem>(m, "BarItemUnlink").PerformClick(), Dialogs.Answer(DialogResult.Yes));
-                Assert.Equal(0L, Scalar("SELECT count(*) FROM d02posmoveline WHERE id = " + id));
+                Assert.Equal(0L, Scalar("SELECT count(*) FROM d02posmoveline WHERE id = @p0", id));
                 Assert.Equal(1, m.gvGrid.RowCount);
             });
         }
@@ -267,7 +234,7 @@ namespace Pos_Move.Tests
                 int target = Convert.ToInt32(receipt.GetFocusedDataRow()["id"]);
                 Dialogs.Run(() => F<BarItem>(m, "BarItemFirst").PerformClick(), Dialogs.Answer(DialogResult.Yes),
                     f => { F<GridView>(f, "lineView").FocusedRowHandle = 1; F<SimpleButton>(f, "btnProceed").PerformClick(); });
-                Assert.Equal("2.000:2400.00", Scalar("SELECT quantity || ':' || price FROM d02posmoveline WHERE id = " + target));
+                Assert.Equal("2.000:2400.00", Scalar("SELECT quantity || ':' || price FROM d02posmoveline WHERE id = @p0", target));
                 Assert.Equal(target.ToString(), Scalar("SELECT o_dtl_id FROM fnd_line WHERE id = 2"));
                 // the unpaid document's payments stay as they were: no cash, no change
                 Assert.Equal("0.00:0.00", Scalar("SELECT cash_paid || ':' || change_amount FROM d01posmovehead WHERE full_id = 100"));

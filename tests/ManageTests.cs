@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
@@ -15,9 +14,6 @@ namespace Pos_Move.Tests
     /// <summary>The document editor (Manage) as PMain and other callers open it: open, save, confirm, close.</summary>
     public class ManageTests
     {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        static void Set(object o, string name, object v) { o.GetType().GetField(name, Any).SetValue(o, v); }
         static CalcEdit Calc(Manage m, string name) { return F<CalcEdit>(m, name); }
         static void Click(Manage m, string button) { F<SimpleButton>(m, button).PerformClick(); }
 
@@ -52,11 +48,6 @@ namespace Pos_Move.Tests
         {
             GridView v = F<GridView>(p, "mainView");
             v.FocusedRowHandle = v.LocateByValue("full_id", fullId);
-        }
-
-        static Manage Editor(string fullId)
-        {
-            return new Manage { Conn = Host.Conn, full_id = fullId, isEditable = true, isBatlah = true, isDeletable = true, is_can_see_cost = true };
         }
 
         [Fact]
@@ -173,12 +164,12 @@ namespace Pos_Move.Tests
                     Assert.Equal(9000m, Calc(m, "AmountDue").Value);
                     Calc(m, "TaxAmount").Value = 500;
                     Assert.Equal(5m, Calc(m, "TaxRatePercent").Value);
-                    Calc(m, "DeductionAmount").Value = 500;
+                    Calc(m, "DeductionAmount").Value = 300;
                     Calc(m, "CardAmount").Value = 4000;
                     Calc(m, "BankAmount").Value = 1000;
                     Calc(m, "CashAmount").Value = 5000;
                     Assert.Equal(10000m, Calc(m, "PaymentTotal").Value);
-                    Assert.Equal(1000m, Calc(m, "ChangeAmount").Value);
+                    Assert.Equal(800m, Calc(m, "ChangeAmount").Value);
                     Click(m, "BtnDelete");
                     id = m.full_id;
                 }));
@@ -191,12 +182,12 @@ namespace Pos_Move.Tests
                 {
                     Assert.Equal(10000m, Calc(m, "TotalAmount").Value);
                     Assert.Equal(500m, Calc(m, "TaxAmount").Value);
-                    Assert.Equal(500m, Calc(m, "DeductionAmount").Value);
-                    Assert.Equal(9000m, Calc(m, "AmountDue").Value);
+                    Assert.Equal(300m, Calc(m, "DeductionAmount").Value);
+                    Assert.Equal(9200m, Calc(m, "AmountDue").Value);
                     Assert.Equal(5000m, Calc(m, "CashAmount").Value);
                     Assert.Equal(4000m, Calc(m, "CardAmount").Value);
                     Assert.Equal(1000m, Calc(m, "BankAmount").Value);
-                    Assert.Equal(1000m, Calc(m, "ChangeAmount").Value);
+                    Assert.Equal(800m, Calc(m, "ChangeAmount").Value);
                     m.DialogResult = DialogResult.OK;
                 }));
             }
