@@ -278,8 +278,9 @@ namespace Pos_Move.Tests
             Dates("SecondStartItem", "SecondEndItem");
             Item<BarEditItem>("SecondCategoryItem").EditValue = -1;
             Item<BarItem>("barButtonItem4").PerformClick();
-            Assert.Contains("701", Ids(Grid("GridOne")));
             Assert.Contains("705", Ids(Grid("GridOne")));
+            // 701 is paid in cash, by card and on credit
+            Assert.True((bool)Grid("GridOne").Rows.Cast<DataRow>().Single(r => Equals(r["full_id"], "701"))["is_paid_show"]);
             Assert.DoesNotContain("1", Ids(Grid("GridOne")));
             Assert.Superset(new HashSet<string> { "full_id", "store_name", "amount", "amount2", "barimt_amount", "barimt_amount2" }, Shown("GridOne"));
             Page("tabPage7");
@@ -294,6 +295,7 @@ namespace Pos_Move.Tests
             Item<BaseEdit>("EndDateEdit2").EditValue = Day;
             Item<SimpleButton>("applyButton").PerformClick();
             Assert.Equal(new[] { "701", "704" }, Ids(Grid("GridSix")));
+            Assert.Equal(0m, Convert.ToDecimal(Grid("GridSix").Rows[0]["rest"]));
             Assert.Superset(new HashSet<string> { "full_id", "amount", "amount2", "rest" }, Shown("GridSix"));
             Assert.Null(FormPlugin.LastErrMsg);
         }
@@ -310,6 +312,7 @@ namespace Pos_Move.Tests
             Assert.Equal(3m, Convert.ToDecimal(counted["value_credit"]));
             // the choice is taken as sent: a product sold and not counted is listed too
             Assert.Contains(Grid("GridTwo").Rows.Cast<DataRow>(), r => Equals(r["product_id"], 107));
+            Assert.DoesNotContain(Grid("GridTwo").Rows.Cast<DataRow>(), r => r["product_id"] is DBNull);
             Assert.Superset(new HashSet<string> { "product_id", "product_name" }, Shown("GridTwo"));
             Dates("FourthStartItem", "FourthEndItem");
             Item<BarEditItem>("FourthChoiceItem").EditValue = "Буцаагдсан";

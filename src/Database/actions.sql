@@ -59,19 +59,20 @@ $$ select case when h.is_confirmed then 'bx529899789' end, h.full_id, h.from_wh_
     coalesce(h.memo, ''), h.movedate
   from d01posmovehead h where h.full_id::text = $1 and h.cash_paid <> 0 $$;
 
--- Report tabs. Per document: total, paid, e-receipt amount.
+-- Report tabs. Per document: total, paid, the rest as the list counts it (list.sql), e-receipt amount.
 create view move_totals as
-select h.*, h.full_id::text as id, s.name as store_name, a.amt, h.cash_paid + h.card_paid as paid,
+select h.*, h.full_id::text as id, s.name as store_name, a.amt, p.paid, a.amt - h.cashamount - h.noncashamount - p.paid as rest,
   case when h.ebarimt_id is not null then a.amt else 0 end as barimt_amt
 from d01posmovehead h join store_info s on s.store_id = h.from_wh_id
-cross join lateral (select round(coalesce(sum(l.quantity * (l.price - l.discount)), 0), 2) as amt from d02posmoveline l where l.full_id = h.full_id) a;
+cross join lateral (select round(coalesce(sum(l.quantity * (l.price - l.discount)), 0), 2) as amt from d02posmoveline l where l.full_id = h.full_id) a
+cross join lateral (select h.cash_paid + h.card_paid + h.bank_amount + h.credit_amount as paid) p;
 
 -- Branch tab: the documents of the period.
 create function acctrans_detail_for_place_downloadjournal(datestart timestamp, dateend timestamp, userid int default null,
   warehouseid int default null) returns table (full_id text, bx529909805 text, store_name text, bill_number text,
   is_paid_show boolean, amount numeric, amount2 numeric, barimt_amount numeric, barimt_amount2 numeric, bx529900467 text)
 language sql stable as
-$$ select t.id, t.id, t.store_name, t.bill_number, t.paid >= t.amt, t.amt, t.paid, t.barimt_amt, t.paid - t.barimt_amt, t.ebarimt_id
+$$ select t.id, t.id, t.store_name, t.bill_number, t.rest <= 0, t.amt, t.paid, t.barimt_amt, t.paid - t.barimt_amt, t.ebarimt_id
   from move_totals t where t.movedate::date between $1::date and $2::date and ($4 is null or t.from_wh_id = $4)
   order by t.movedate, t.full_id $$;
 
@@ -86,13 +87,14 @@ $$ select l.product_id, max(l.product_name)::text, sum(case when h.action_type =
       sum(case when h.action_type = 'sale' and h.ebarimt_id is not null then round(l.quantity * (l.price - l.discount), 2) else 0 end)
     from d01posmovehead h join d02posmoveline l on l.full_id = h.full_id
     where h.movedate::date between $1::date and $2::date and ($3 is null or h.from_wh_id = $3) and ($6 is null or h.tat_emp_id = $6)
+      and l.product_id is not null
     group by l.product_id order by l.product_id $$;
 
 -- Returned / confirmed documents (BackState = returns, CloseState = confirmed, otherwise all).
 create function acctrans_select_queryorder(datestart timestamp, dateend timestamp, stockorder text default null, userid int default null)
 returns table (full_id text, bill_number text, action_type text, value_debit numeric, value_credit numeric, value_diff numeric,
   amount numeric, amount2 numeric, barimt_amount2 numeric) language sql stable as
-$$ select t.id, t.bill_number, t.action_type, t.cash_paid, t.card_paid, t.amt - t.paid, t.amt, t.paid, t.barimt_amt
+$$ select t.id, t.bill_number, t.action_type, t.cash_paid, t.card_paid, t.rest, t.amt, t.paid, t.barimt_amt
   from move_totals t where t.movedate::date between $1::date and $2::date
     and ($3 is null or $3 = 'BackState' and t.action_type = 'sale_return' or $3 = 'CloseState' and t.is_confirmed)
   order by t.movedate, t.full_id $$;
@@ -102,7 +104,7 @@ $$ select t.id, t.bill_number, t.action_type, t.cash_paid, t.card_paid, t.amt - 
 create function bx529837720(datestart timestamp, dateend timestamp, bx529837759 boolean default false, userid int default null)
 returns table (day date, full_id text, value_debit numeric, value_credit numeric, value_diff numeric, amount numeric,
   amount2 numeric, barimt_amount2 numeric) language sql stable as
-$$ select t.movedate::date, t.id, t.amt, t.paid, t.amt - t.paid, t.amt, t.card_paid, t.barimt_amt
+$$ select t.movedate::date, t.id, t.amt, t.paid, t.rest, t.amt, t.card_paid, t.barimt_amt
   from move_totals t where t.movedate::date between $1::date and $2::date and t.action_type = 'sale' order by t.movedate, t.full_id $$;
 
 -- Documents of the period taken from a warehouse's stock.
@@ -114,6 +116,6 @@ $$ select t.id, t.store_name, t.action_type, t.amt, t.paid from move_totals t
 -- Customers' documents (cart of_id, document number of_doc_number) with what is still owed.
 create function acctrans_select_customerstock(datestart timestamp, dateend timestamp, userid int default null, warehouseid int default null)
 returns table (of_id int, of_doc_number text, full_id text, amount numeric, amount2 numeric, rest numeric) language sql stable as
-$$ select t.cart_id, t.bill_number, t.id, t.amt, t.paid, t.amt - t.paid from move_totals t
+$$ select t.cart_id, t.bill_number, t.id, t.amt, t.paid, t.rest from move_totals t
   where t.cart_id > 0 and t.movedate::date between $1::date and $2::date and ($4 is null or t.from_wh_id = $4)
   order by t.cart_id, t.movedate $$;

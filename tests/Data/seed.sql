@@ -2,8 +2,8 @@
 -- connection the tests share (the SQL Server stand-in hands it to PostgreSQL).
 
 -- PMain's actions (PMainActionTests): documents of 40 days ago (outside the list's default dates), ids 701..707: a
--- confirmed sale with e-receipt, card slips and EMD rows; an unconfirmed cash sale; a count; a confirmed return with cash;
--- a closed sale to void; two to delete (706 with its e-receipt sent).
+-- confirmed sale with e-receipt, card slips and EMD rows, part on credit; an unconfirmed cash sale; a count; a confirmed return with cash;
+-- a closed sale to void; two to delete (706 with its e-receipt sent). The count keeps a line with no product, as the save leaves one.
 insert into d01posmovehead (full_id, movedate, from_wh_id, memo, cash_paid, card_paid, user_id, is_confirmed, tat_emp_id,
   action_type, cart_id, bill_number, ebarimt_id, ebarimt_number, ebarimt_msg, ebarimt_answer) values
   (701, current_date - 40 + time '10:00', 1, 'Эмийн сан', 8000, 4500, 1, true, 1, 'sale', 21, 'B-0701', 'EB-701', '000701', 'sent', 'ok'),
@@ -14,10 +14,11 @@ insert into d01posmovehead (full_id, movedate, from_wh_id, memo, cash_paid, card
   (706, current_date - 40 + time '15:00', 1, 'Илгээсэн', 1500, 0, 1, false, 1, 'sale', 0, 'B-0706', 'EB-706', '000706', 'sent', 'ok'),
   (707, current_date - 40 + time '16:00', 2, 'Устгах', 0, 0, 1, false, 2, 'sale', 0, 'B-0707', null, null, null, null);
 update d01posmovehead set is_locked = 'closed' where full_id = 705;
+update d01posmovehead set card_paid = 2500, credit_amount = 2000 where full_id = 701;
 insert into d02posmoveline (full_id, product_id, product_name, quantity, price, discount) values
   (701, 106, 'Парацетамол', 3, 2500, 0), (701, 107, 'Витамин C', 1, 5000, 0), (702, 102, 'Талх', 2, 2500, 0),
   (703, 106, 'Парацетамол', 40, 2500, 0), (704, 107, 'Витамин C', 1, 2500, 0), (705, 101, 'Сүү 1л', 1, 3000, 0),
-  (706, 104, 'Ус', 1, 1500, 0), (707, 104, 'Ус', 2, 1500, 0);
+  (706, 104, 'Ус', 1, 1500, 0), (707, 104, 'Ус', 2, 1500, 0), (703, null, null, 0, 0, 0);
 insert into m_move_pump_epos (epos_id, full_id, add_amount, urlshlah_dugaar) values (9701, '701', 3000, 'T-111'), (9702, '701', 1500, 'T-112');
 insert into tulluh_ (full_id, tblt_id, tblt_name, quantity, amount, insurance_amount) values
   ('701', 5001, 'Парацетамол 500мг', 3, 7500, 3750);
