@@ -73,9 +73,10 @@ namespace Pos_Move
             DBRes.Fill(ds, "sp_delivery_employee_for_report", "EmployeesTBL");
 
             lkCashier.Properties.DataSource = ds.Tables["EmployeesTBL"];
-            // Preselects the first returned row, so the procedure must return at least one row or
-            // Rows[0] throws.
-            lkCashier.EditValue = ds.Tables["EmployeesTBL"].Rows[0]["user_id"];
+            // Preselects the first returned row. With no shift open no row returns and the cashier
+            // stays empty.
+            if (ds.Tables["EmployeesTBL"].Rows.Count > 0)
+                lkCashier.EditValue = ds.Tables["EmployeesTBL"].Rows[0]["user_id"];
 
             //Хэрэглэгчийг дамжуулж өгөв
             DBRes.AddParam(new SqlParameter("@user_id", System.Data.SqlDbType.Int)).Value = UserID;
@@ -92,7 +93,7 @@ namespace Pos_Move
             {
                 lkReportFace.EditValue = DefaultSettings.active_warehouse_id;
             }
-            else
+            else if (this.ds.Tables["warehousesTBL"].Rows.Count > 0)
             {
                 lkReportFace.EditValue = this.ds.Tables["warehousesTBL"].Rows[0]["warehouse_id"];
             }
@@ -107,6 +108,12 @@ namespace Pos_Move
             if (NULL.Contains(lkReportFace.EditValue))
             {
                 SetOrShowErrMsg(DevLang.repStaff_lkAppUserInfo_err);
+                return;
+            }
+            // Nor without a cashier, as when no shift is open and the cashier list is empty.
+            if (NULL.Contains(lkCashier.EditValue))
+            {
+                SetOrShowErrMsg(lng.no_data);
                 return;
             }
             // Only widths 76, 56 and 5 print anything, and any other width silently does nothing.

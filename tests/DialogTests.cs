@@ -241,7 +241,8 @@ namespace Pos_Move.Tests
         public void DayTotalsReportFollowsThePaperWidthAndNeedsASalesPoint()
         {
             List<XtraReport> shown = new List<XtraReport>();
-            XtraReport.Previewer = (r, text) => shown.Add(r);
+            List<string> texts = new List<string>();
+            XtraReport.Previewer = (r, text) => { shown.Add(r); texts.Add(text); };
             int width = FormPlugin.DefaultSettings.PrinterPaperWidth;
             try
             {
@@ -261,14 +262,25 @@ namespace Pos_Move.Tests
                         d.DialogResult = DialogResult.Cancel;
                     });
                 }
+                Assert.Equal(DevLang.repStaff_lkAppUserInfo_err, FormPlugin.LastErrMsg);
+                // With no shift open the cashier list is empty: the dialog opens, and printing asks for a cashier.
+                Scalar("UPDATE db_emp_id_vs_emp_name SET is_active = false WHERE emp_id IN (1, 2)");
+                using (FPrintDayTotals f = new FPrintDayTotals { Conn = Host.Conn })
+                    Dialogs.Run(() => f.ShowDialog(), d =>
+                    {
+                        F<SimpleButton>(d, "simpleButton2").PerformClick();
+                        d.DialogResult = DialogResult.Cancel;
+                    });
             }
             finally
             {
+                Scalar("UPDATE db_emp_id_vs_emp_name SET is_active = true WHERE emp_id IN (1, 2)");
                 XtraReport.Previewer = null;
                 FormPlugin.DefaultSettings.PrinterPaperWidth = width;
             }
             Assert.Equal(new[] { typeof(repDayTotals56), typeof(repDayTotalsA5) }, shown.Select(r => r.GetType()));
-            Assert.Equal(DevLang.repStaff_lkAppUserInfo_err, FormPlugin.LastErrMsg);
+            Assert.Contains("Агуулах: Төв агуулах", texts[1]);
+            Assert.Equal(lng.no_data, FormPlugin.LastErrMsg);
         }
 
         static void PullBack(PMain m, params Action<Form>[] answers)
