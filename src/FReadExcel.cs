@@ -58,15 +58,16 @@ namespace Pos_Move {
         }
 
         /// <summary>
-        /// Closing while a save runs only raises the cancel flag and resets DialogResult to None.
-        /// The completion handler then decides the final result.
+        /// Closing while a save runs only raises the cancel flag, resets DialogResult to None and
+        /// keeps the form open. The completion handler then decides the final result.
         /// </summary>
-        private void FormPlugin_FormClosed(object sender, FormClosedEventArgs e) {
+        private void FormPlugin_FormClosed(object sender, FormClosingEventArgs e) {
             is_Closing = true;
             if (this.DialogResult != System.Windows.Forms.DialogResult.OK) {
                 if (backgroundWorker.IsBusy) {
                     closewithcancel = true;
                     this.DialogResult = System.Windows.Forms.DialogResult.None;
+                    e.Cancel = true;
                 }
             }
         }
@@ -94,17 +95,20 @@ namespace Pos_Move {
 
             // The first sheet row holds the column headers, so data starts on the second row.
             try {
-                using (ExcelDataReader.IExcelDataReader reader = ExcelDataReader.ExcelReaderFactory.CreateReader(File.OpenRead(excel_path))) {
+                using (FileStream stream = File.OpenRead(excel_path))
+                using (ExcelDataReader.IExcelDataReader reader = ExcelDataReader.ExcelReaderFactory.CreateReader(stream)) {
                     while (reader.Name != excelSheet)
                         if (!reader.NextResult()) throw new Exception("'" + excelSheet + "$' хүснэгт олдсонгүй.");
-                    // Rows are appended to "Table1" in the shared DataSet.
-                    DataTable table = ds.Tables["Table1"] ?? ds.Tables.Add("Table1");
+                    // The sheet is read into a new "Table1", which replaces the one read before.
+                    DataTable table = new DataTable("Table1");
                     for (bool header = true; reader.Read(); header = false) {
                         object[] values = new object[reader.FieldCount];
                         reader.GetValues(values);
                         if (!header) table.Rows.Add(values);
                         else for (int i = table.Columns.Count; i < values.Length; i++) table.Columns.Add(Convert.ToString(values[i]) != string.Empty ? Convert.ToString(values[i]) : "F" + (i + 1));
                     }
+                    if (ds.Tables.Contains("Table1")) ds.Tables.Remove("Table1");
+                    ds.Tables.Add(table);
                 }
             } catch (Exception ex) {
                 SetOrShowErrMsg(ex.Message);
@@ -120,6 +124,12 @@ namespace Pos_Move {
         }
 
         private void barbtnSave_Click(object sender, EventArgs e) {
+            // Nothing can be saved until a sheet has been read.
+            if (ds.Tables["Table1"] == null) {
+                SetOrShowErrMsg("Хөрвүүлэх төрөл сонгоогүй байна !");
+                return;
+            }
+
             // The grid's bound table is written from the background thread in Save, so DevExpress
             // cross-thread detection is turned off before the worker starts.
             DevExpress.Data.CurrencyDataController.DisableThreadingProblemsDetection = true;
@@ -161,9 +171,10 @@ namespace Pos_Move {
         }
 
         DataRow row;
+        SqlTransaction trans;
         private void Save() {
             SqlCommand command;
-            SqlTransaction trans = null;
+            trans = null;
 
             string prod_id = string.Empty;
 
@@ -193,7 +204,7 @@ namespace Pos_Move {
             }
 
 
-            // closewithcancel is set by FormClosed on the UI thread. It is polled between steps so
+            // closewithcancel is set by FormClosing on the UI thread. It is polled between steps so
             // a close stops the loop, and an open row transaction is rolled back first.
             if (closewithcancel) {
                 return;
@@ -207,8 +218,8 @@ namespace Pos_Move {
                 cost_price = 0;
 
                 // The bar steps once per row, skipped rows included, so it ends at the Maximum set
-                // to the row count.
-                progressBar.PerformStep();
+                // to the row count. The step runs on the UI thread.
+                progressBar.Invoke(new MethodInvoker(progressBar.PerformStep));
 
                 if (closewithcancel) {
                     return;
@@ -396,6 +407,14 @@ namespace Pos_Move {
             btnView.Enabled = true;
             barbtnSave.Enabled = true;
             gridControl1.Enabled = true;
+
+            // A failure that Save does not catch ends the run: the row's open transaction is
+            // rolled back and the failure is written to that row.
+            if (e.Error != null) {
+                if (trans != null && trans.Connection != null) trans.Rollback();
+                is_HaveError = true;
+                row[ds.Tables["Table1"].Columns.Count - 1] = e.Error.Message;
+            }
 
             if (IsDBChanged) {
                 if (is_HaveError) {
@@ -600,7 +619,7 @@ namespace Pos_Move {
             this.Name = "FReadExcel";
             this.ShowIcon = false;
             this.Text = StringDecoder.bx(529897405);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormPlugin_FormClosed);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormPlugin_FormClosed);
             this.Load += new System.EventHandler(this.FReadExcel_Load);
             ((System.ComponentModel.ISupportInitialize)(this.gridControl1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.gridView1)).EndInit();

@@ -75,33 +75,60 @@ namespace Pos_Move.Tests
                 new object[] { 102, null, "x" },
                 new object[] { 103, null, 1, "abc" },
                 new object[] { 103, null, 1, null, null, "not a date" },
-                new object[] { 104, null, 1, null, "S-2" });
+                new object[] { 104, null, 1, null, "S-2" },
+                new object[] { 103, null, 1, "1e3" });
+            string text = Path.ChangeExtension(file, ".xls");
+            File.WriteAllText(text, "not a workbook");
             using (FReadExcel form = new FReadExcel { Conn = Host.Conn, full_id = "1", systemdate = DateTime.Today.AddHours(9), warehouse_id = 1, isEditable = true })
             {
                 form.Show();
+                F<SimpleButton>(form, "barbtnSave").PerformClick();
+                Assert.Equal("Хөрвүүлэх төрөл сонгоогүй байна !", FormPlugin.LastErrMsg);
+                // A file that is no workbook is refused and let go.
+                Dialogs.Run(() => F<SimpleButton>(form, "btnChoseFile").PerformClick(), PickFile(text));
+                FormPlugin.LastErrMsg = null;
+                F<SimpleButton>(form, "btnView").PerformClick();
+                Assert.NotNull(FormPlugin.LastErrMsg);
+                File.Open(text, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
                 Dialogs.Run(() => F<SimpleButton>(form, "btnChoseFile").PerformClick(), PickFile(file));
                 form.tbSheetName.Text = "Sheet1";
                 F<SimpleButton>(form, "btnView").PerformClick();
+                F<SimpleButton>(form, "btnView").PerformClick();
+                File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
                 DataTable t = F<DataSet>(form, "ds").Tables["Table1"];
                 Assert.Equal(new[] { "id", "barcode", "qty", "price", "serial", "expiry", "Алдаа" }, t.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
-                Assert.Equal(9, t.Rows.Count);
+                Assert.Equal(10, t.Rows.Count);
                 Assert.Same(t, F<GridControl>(form, "gridControl1").DataSource);
 
-                F<SimpleButton>(form, "barbtnSave").PerformClick();
-                Until(() => F<SimpleButton>(form, "barbtnSave").Enabled);
+                // The save steps its progress bar from the worker through the UI thread.
+                Control.CheckForIllegalCrossThreadCalls = true;
+                try
+                {
+                    F<SimpleButton>(form, "barbtnSave").PerformClick();
+                    Until(() => F<SimpleButton>(form, "barbtnSave").Enabled);
+                }
+                finally { Control.CheckForIllegalCrossThreadCalls = false; }
+                // The price 1e3 is no decimal: the run stops at that row, which shows why, and rolls it back.
                 Assert.Equal(new[] { "", "", "", "Бараа сонгоогүй байна!", "Тухайн ID-тай бараа байхгүй байна!", "Тоо ширхэг хоосон байна!",
-                    "Зарах үнэ буруу байна!", "Дууссан огноо буруу байна!", "Цуваа № буруу байна!" }, t.Rows.Cast<DataRow>().Select(r => r["Алдаа"].ToString()));
+                    "Зарах үнэ буруу байна!", "Дууссан огноо буруу байна!", "Цуваа № буруу байна!", "Input string was not in a correct format." }, t.Rows.Cast<DataRow>().Select(r => r["Алдаа"].ToString()));
                 Assert.True(form.IsDBChanged);
                 Assert.NotEqual(DialogResult.OK, form.DialogResult);
                 Assert.Equal("[Алдаа] <> ''", F<GridView>(form, "gridView1").ActiveFilterString);
-                Assert.Equal("101:3000.00:2.000|102:2500.00:1.000|104:1500.00:3.000", Scalar("SELECT string_agg(product_id || ':' || cost_price || ':' || quantity, '|' ORDER BY id) FROM POS_STD_HEADER WHERE posID = '1'"));
+                Assert.Equal("101:3000.00:3000.00:2.000|102:2500.00:2500.00:1.000|104:1500.00:1500.00:3.000", Scalar("SELECT string_agg(product_id || ':' || cost_price || ':' || unit_price || ':' || quantity, '|' ORDER BY id) FROM POS_STD_HEADER WHERE posID = '1'"));
                 Assert.Equal(104, Scalar("SELECT product_id FROM T_PRODUCT_BARCODES WHERE barcode = '8650001040'"));
 
                 // A second save finds the day's report: answering No leaves it as it is.
                 Dialogs.Run(() => F<SimpleButton>(form, "barbtnSave").PerformClick(), Dialogs.Answer(DialogResult.No));
                 Assert.Equal(3L, Scalar("SELECT count(*) FROM POS_STD_HEADER WHERE posID = '1'"));
+
+                // Closing while a save runs keeps the form open until the run has stopped.
+                Dialogs.Run(() => F<SimpleButton>(form, "barbtnSave").PerformClick(), Dialogs.Answer(DialogResult.Yes));
+                form.Close();
+                Assert.True(form.Visible);
+                Until(() => F<SimpleButton>(form, "barbtnSave").Enabled);
             }
             File.Delete(file);
+            File.Delete(text);
         }
 
         [Fact]
