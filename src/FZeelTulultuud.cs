@@ -52,13 +52,13 @@ namespace Pos_Move
 
         /// <summary>
         /// The returned text is built from the selected cells row by row. Cells within a row are
-        /// joined with "\r\n" and rows with "\r". If no cells are selected, an empty string is
+        /// joined with a tab and rows with "\r\n". If no cells are selected, an empty string is
         /// returned.
         /// </summary>
         private string copy_gridView(DevExpress.XtraGrid.Views.Grid.GridView gridView1)
         {
             string temp;
-            string temp1 = "\r\n", temp2 = "\r";
+            string temp1 = "\t", temp2 = "\r\n";
             temp = string.Empty;
 
             for (int i = 0; i < gridView1.SelectedRowsCount; ++i)
@@ -288,14 +288,17 @@ namespace Pos_Move
                 // swallowed so the original SQL error message is the one shown.
                 try { transaction.Rollback(); }
                 catch { }
+                transaction.Dispose();
+                comm.Dispose();
                 SetOrShowErrMsg("үйлдэл амжилтгүй боллоо: " + ee.Message);
                 return;
             }
 
-            // Commit and Dispose run only on the success path, because the catch block returns.
-            // Only a SqlException is caught here; any other exception leaves the method without a
+            // Commit runs only on the success path, because the catch block returns. Only a
+            // SqlException is caught here; any other exception leaves the method without a
             // rollback.
             transaction.Commit();
+            transaction.Dispose();
             comm.Dispose();
 
             IsDBChanged = true;

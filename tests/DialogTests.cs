@@ -96,8 +96,15 @@ namespace Pos_Move.Tests
                 {
                     Pump();
                     t = (DataTable)F<GridControl>(f, "gridControl1").DataSource;
+                    // Ctrl+C copies the selected cells of both rows: a tab between cells, a line break between rows.
+                    DataGridView g = F<GridControl>(f, "gridControl1").Controls.OfType<DataGridView>().Single();
+                    g.ClearSelection();
+                    foreach (DataGridViewCell c in g.Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>()))
+                        c.Selected = new[] { "bx529895151", "bx529907683" }.Contains(((DevExpress.XtraGrid.Columns.GridColumn)c.OwningColumn.Tag).FieldName);
+                    typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(g, new object[] { new KeyEventArgs(Keys.Control | Keys.C) });
                     f.DialogResult = DialogResult.Cancel;
                 });
+                Assert.Equal("1\tБат\r\n2\tДорж", Clipboard.GetText());
                 Assert.Equal(new[] { 5000m, 4000m }, t.Rows.Cast<DataRow>().Select(r => (decimal)r["too_dun_api"]));
                 Assert.Equal(new[] { "Бат", "Дорж" }, t.Rows.Cast<DataRow>().Select(r => r["bx529907683"].ToString()));
                 Assert.Equal(DateTime.Today.AddDays(7), t.Rows[0]["bx529913039"]);
