@@ -278,7 +278,9 @@ namespace Pos_Move
             // One timestamp is shared by the header, every detail row and the progress dialog, so
             // all rows of one run carry the same tatalt_date.
             DateTime tatalt_date  = System.DateTime.Now;
-            cmd = new System.Data.SqlClient.SqlCommand("INSERT INTO Pos_Move.dbo.Pos_Move_tatalt (tatalt_date,employee_id) values(@tatalt_date,@employee_id)", base.Conn);
+            // The header and its detail rows are written in one transaction.
+            System.Data.SqlClient.SqlTransaction tran = base.Conn.BeginTransaction();
+            cmd = new System.Data.SqlClient.SqlCommand("INSERT INTO Pos_Move.dbo.Pos_Move_tatalt (tatalt_date,employee_id) values(@tatalt_date,@employee_id)", base.Conn, tran);
             cmd.Parameters.Add("@tatalt_date", System.Data.SqlDbType.DateTime).Value = tatalt_date;
             cmd.Parameters.Add("@employee_id", System.Data.SqlDbType.Int).Value = FormPlugin.UserID;
 
@@ -288,6 +290,7 @@ namespace Pos_Move
             }
             catch (System.Data.SqlClient.SqlException exception)
             {
+                tran.Rollback();
                 FormPlugin.SetOrShowErrMsg("Pos_Move.dbo.Post_Move_tatalt cannot be inserted operation fail: " + exception.Message);
                 // If the header insert fails, no detail rows are written.
                 return;
@@ -311,12 +314,14 @@ namespace Pos_Move
                 }
                 catch (System.Data.SqlClient.SqlException exception)
                 {
+                    tran.Rollback();
                     FormPlugin.SetOrShowErrMsg("Pos_Move.dbo.Pos_Move_tatalt_detail cannot be inserted operation fail: " + exception.Message);
-                    // A failure stops the loop and skips the progress dialog. Detail rows already
-                    // inserted in this run stay in the table.
+                    // A failure stops the loop and skips the progress dialog. The header and the
+                    // detail rows inserted before it are rolled back.
                     return;
                 }
             }
+            tran.Commit();
 
             FDoTatalt_Loading form = new FDoTatalt_Loading();
             form.Conn = base.Conn;
