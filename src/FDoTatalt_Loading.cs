@@ -28,8 +28,8 @@ namespace Pos_Move
 
         /// <summary>
         /// Runs on Shown so the window is painted before the work starts. Each document is its own
-        /// call outside any transaction, like the inserts before it: the first SQL error shows a
-        /// message and stops, and the documents already processed stay processed.
+        /// call outside any transaction: the first SQL error shows a message and stops, and the
+        /// documents already processed stay processed.
         /// </summary>
         private void frm_Shown(object sender, EventArgs e)
         {
