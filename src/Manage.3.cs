@@ -62,7 +62,7 @@ namespace Pos_Move
                 // Sale hand-off mode needs paramList slots 1 to 6 all non-null: source warehouse,
                 // active row index, title, partner, the DataTable of sale lines, and the keep-open
                 // flag.
-                if ((paramList != null) && (paramList.Length > 3) && (!NULL.Contains(paramList[1])) && (!NULL.Contains(paramList[2])) && (!NULL.Contains(paramList[3]))
+                if ((paramList != null) && (paramList.Length > 6) && (!NULL.Contains(paramList[1])) && (!NULL.Contains(paramList[2])) && (!NULL.Contains(paramList[3]))
                     && (!NULL.Contains(paramList[4])) && (!NULL.Contains(paramList[5])) && (!NULL.Contains(paramList[6])))
                 {
                     from_wh_id = Convert.ToInt32(paramList[1]);

@@ -129,6 +129,14 @@ namespace Pos_Move.Tests
                 Assert.Equal(7500m, Convert.ToDecimal(Scalar("SELECT credit_amount FROM D01PosMoveHead WHERE full_id = @p0", int.Parse(m.full_id))));
                 Assert.Equal(3m, Convert.ToDecimal(Scalar("SELECT SUM(quantity) FROM D02PosMoveLine WHERE full_id = @p0", int.Parse(m.full_id))));
             }
+            // A list too short for the hand-off opens a plain new document.
+            using (Manage m = Editor(""))
+            {
+                m.paramList = new object[] { null, 1, 0, "CARD-7" };
+                Dialogs.Run(() => m.ShowDialog(), When(_ => m.DialogResult = DialogResult.Cancel));
+                Assert.False(m.bteFromWH.Properties.ReadOnly);
+                Assert.Equal(1, m.bteFromWH._choosed_id);
+            }
         }
 
         [Fact]
