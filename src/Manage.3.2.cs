@@ -20,7 +20,7 @@ namespace Pos_Move
         /// Each slot is written only if the array is long enough, so a shorter or null array is
         /// accepted.
         /// </summary>
-        private void OnFormClosed(object sender, FormClosedEventArgs e)
+        private void OnFormClosed(object sender, FormClosingEventArgs e)
         {
             if (resultList != null)
             {
@@ -61,9 +61,10 @@ namespace Pos_Move
                     // close goes ahead, while 10.2 against 10.6 (10 vs 11) is blocked.
                     if (quantity.Value < maxQuantity.Value && Convert.ToInt32(quantity.Value) != Convert.ToInt32(maxQuantity.Value))
                     {
-                        // Setting DialogResult to None marks the close as refused for the caller,
-                        // and the message explains why.
+                        // Setting DialogResult to None and cancelling the close keeps the form
+                        // open, and the message explains why.
                         this.DialogResult = DialogResult.None;
+                        e.Cancel = true;
                         SetOrShowErrMsg(Resources.EnoughDaratiLong);
                         
                         return;
@@ -74,6 +75,7 @@ namespace Pos_Move
                     if (IsDBChanged)
                     {
                         this.DialogResult = DialogResult.None;
+                        e.Cancel = true;
                         SetOrShowErrMsg(Resources.DBHasChangedPleaseRefresh);
 
                         return;
