@@ -443,7 +443,7 @@ namespace Pos_Move
                 // field empty.
                 try
                 {
-                    SqlDataAdapter sda = new SqlDataAdapter("sp_get_pos_total_qnt", Conn);
+                    SqlDataAdapter sda = new SqlDataAdapter("sp_get_pos_total_qnt @pos_id", Conn);
                     sda.SelectCommand.Parameters.Add("@pos_id", SqlDbType.NVarChar, 50).Value = full_id;
                     DataTable get_pos_info = new DataTable();
                     sda.Fill(get_pos_info);
