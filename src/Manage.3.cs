@@ -163,6 +163,7 @@ namespace Pos_Move
                         catch (SqlException ex)
                         {
                             SetOrShowErrMsg("Уг дотоод хөдөлгөөний форм хадгалахад алдаа гарлаа. Алдаа: " + ex.Message);
+                            command.Dispose();
                             return;
                         }
                     }
@@ -477,6 +478,7 @@ namespace Pos_Move
                     {
                         SetOrShowErrMsg(ex.Message);
                     }
+                    command.Dispose();
                 }
                 else
                 {
