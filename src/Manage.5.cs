@@ -225,7 +225,7 @@ namespace Pos_Move
                             // unit_amount is the amount without VAT. For example, tot_price 1120
                             // and vat_amt 120 give 1000.
                             cmd.Parameters.Add("@unit_amount", SqlDbType.Decimal).Value = (amount - vatAmount);
-                            cmd.Parameters.Add("@vat_amount", SqlDbType.NVarChar, 200).Value = description;
+                            cmd.Parameters.Add("@vat_amount", SqlDbType.Decimal).Value = vatAmount;
                             cmd.Parameters.Add("@user_id", SqlDbType.Int).Value = UserID;
                             cmd.Parameters.Add("@o_dtl_id", SqlDbType.NVarChar, 100).Value = DBNull.Value;
                             cmd.Parameters.Add("@is_grouped_item", SqlDbType.Decimal).Value = DBNull.Value;

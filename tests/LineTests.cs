@@ -248,7 +248,7 @@ namespace Pos_Move.Tests
             {
                 Dialogs.Run(() => F<BarItem>(m, "BarItemRefresh").PerformClick(), f => F<SimpleButton>(f, "btnProceed").PerformClick());
                 Assert.Equal("101:2.000:1.00|105:12.000:12.00", Scalar("SELECT string_agg(nomlolt_id || ':' || quantity || ':' || price, '|' ORDER BY id) FROM fnd_line WHERE client_desc IS NOT NULL"));
-                Assert.Equal("P105-Будаа（P105", Scalar("SELECT vat_amount FROM fnd_line WHERE nomlolt_id = '105'"));
+                Assert.Equal(318.18m, Scalar("SELECT vat_amount FROM fnd_line WHERE nomlolt_id = '105'"));
             });
         }
 

@@ -60,7 +60,7 @@ create function bz69645864(bz69709106 text, bz69699064 timestamp, bz69730132 tex
 
 -- Receipt lines (the goods received that a document's lines are filled from).
 create table fnd_line (id serial primary key, full_id int, doc_date timestamp, nomlolt_id varchar(200), tuhai varchar(200),
-  quantity numeric(18,3), price numeric(18,2), amount numeric(18,2), unit_amount numeric(18,2), vat_amount varchar(200),
+  quantity numeric(18,3), price numeric(18,2), amount numeric(18,2), unit_amount numeric(18,2), vat_amount numeric(18,2),
   discount numeric(18,2) not null default 0, client_desc varchar(500), user_id int, o_dtl_id varchar(100), is_grouped_item numeric);
 
 -- The document's receipt lines not yet used.
