@@ -237,7 +237,7 @@ namespace Pos_Move
 
                             // The first SQL error shows a message and returns. Rows inserted
                             // before it stay in the database, because no transaction wraps the
-                            // loop.
+                            // loop, so the grid is reloaded when there are any.
                             try
                             {
                                 cmd.ExecuteNonQuery();
@@ -245,6 +245,10 @@ namespace Pos_Move
                             catch (SqlException ex)
                             {
                                 SetOrShowErrMsg("INSERT_FND_Line error: " + ex.Message);
+                                cmd.Dispose();
+                                bagForm.Dispose();
+                                if (inserted)
+                                    LoadTable();
                                 return;
                             }
                             IsDBChanged = true;
