@@ -485,10 +485,10 @@ namespace Pos_Move
                 {
                     if (!NULL.Contains(result[1]) && Convert.ToBoolean(result[1]))
                     {
-                        DBRes.AddParam(new SqlParameter("@full_id", SqlDbType.NVarChar, 50)).Value = full_id;
+                        DBRes.AddParam(new SqlParameter("@warehouse_id", SqlDbType.NVarChar, 50)).Value = bteFromWH._choosed_id;
                         // The list is reloaded before EditValue is set, so the returned id can
                         // already be found in the new data source.
-                        DBRes.Fill(Data, "SELECT a.id,a.name,a.rest_amount FROM ACC_CART_Ref_v a WHERE a.warehouse_id=@full_id ORDER BY a.name", PartnerTableName);
+                        DBRes.Fill(Data, "SELECT a.id,a.name,a.rest_amount FROM ACC_CART_Ref_v a WHERE a.warehouse_id=@warehouse_id ORDER BY a.name", PartnerTableName);
 
                         PartnerLookup.Properties.DataSource = Data.Tables[PartnerTableName];
                     }
@@ -560,8 +560,8 @@ namespace Pos_Move
                 {
                     if (!NULL.Contains(result[1]) && Convert.ToBoolean(result[1]))
                     {
-                        DBRes.AddParam(new SqlParameter("@full_id", SqlDbType.NVarChar, 50)).Value = full_id;
-                        DBRes.Fill(Data, "SELECT a.id,a.name,a.rest_amount FROM ACC_CART_Ref_v a WHERE a.warehouse_id=@full_id ORDER BY a.name", ContactTableName);
+                        DBRes.AddParam(new SqlParameter("@warehouse_id", SqlDbType.NVarChar, 50)).Value = bteFromWH._choosed_id;
+                        DBRes.Fill(Data, "SELECT a.id,a.name,a.rest_amount FROM ACC_CART_Ref_v a WHERE a.warehouse_id=@warehouse_id ORDER BY a.name", ContactTableName);
 
                         ContactLookup.Properties.DataSource = Data.Tables[ContactTableName];
                     }

@@ -41,7 +41,8 @@ $$ delete from d02posmoveline where full_id is null and systemdate = $1 $$;
 -- Partners and carts.
 create table if not exists acc_cart (id int primary key, name varchar(100) not null, regno varchar(20), org_name varchar(200),
   warehouse_id int, discount_percent numeric(5,2) not null default 0, customer_id int, rest_amount numeric(18,2) not null default 0);
--- The editor filters partners by the document id as text; an empty id (a new document) compares as 0, as SQL Server converts it.
+-- The editor loads partners by the document id as text (an empty id, a new document, compares as 0, as SQL Server converts it)
+-- and reloads them by the warehouse id.
 create or replace view acc_cart_ref_v as select id, name, rest_amount, regno, org_name as orgname,
   case when warehouse_id = 0 then '' else warehouse_id::text end as warehouse_id from acc_cart;
 create or replace view acc_cart_v as select id, name, discount_percent, customer_id from acc_cart;
