@@ -327,11 +327,12 @@ namespace Pos_Move
                             // Quantity is qty scaled by otoos. For example qty 2 and otoos 10 give
                             // 20.
                             cmd.Parameters.Add("@quantity", SqlDbType.Decimal).Value = quant*roun;
-                            cmd.Parameters.Add("@price", SqlDbType.Decimal).Value = roun;
-                            cmd.Parameters.Add("@measure_unit_id",SqlDbType.Decimal).Value = price;
+                            cmd.Parameters.Add("@price", SqlDbType.Decimal).Value = price;
+                            cmd.Parameters.Add("@measure_unit_id",SqlDbType.Decimal).Value = roun;
                             // This value is the difference between the two VAT-inclusive columns.
                             // For example 1200 and 200 give 1000.
                             cmd.Parameters.Add("@move_price", SqlDbType.Decimal).Value = (price-bprice);
+                            cmd.Parameters.Add("@amount", SqlDbType.Decimal).Value = bprice;
                             // The line description is built per row; memoNote later receives only
                             // the last imported row's text, because ress is overwritten on each
                             // pass.
