@@ -347,7 +347,7 @@ namespace Pos_Move
                                 System.Data.SqlDbType.NVarChar, 500).Value = "Compname: " + SystemInformation.ComputerName + " MAC : " + FormPlugin.local_macAddress + " SH";
                             // Each row is inserted on its own outside any transaction. A failure
                             // returns immediately, so earlier rows stay inserted, and the table is
-                            // not reloaded even though IsDBChanged may already be set.
+                            // reloaded when there are any.
                             try
                             {
                                 cmd.ExecuteNonQuery();
@@ -355,6 +355,10 @@ namespace Pos_Move
                             catch (SqlException ex)
                             {
                                 SetOrShowErrMsg("Алдаа: " + ex.Message);
+                                cmd.Dispose();
+                                Frm.Dispose();
+                                if (rm)
+                                    this.LoadTable();
                                 return;
                             }
                             this.IsDBChanged = true;
