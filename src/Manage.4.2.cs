@@ -169,7 +169,7 @@ namespace Pos_Move
             if (tbNdReceiptNumber.EditValue != null && tbNdReceiptNumber.EditValue.ToString() != string.Empty)
             {
                 FormPlugin.DBRes.AddParam(new SqlParameter("@nd", SqlDbType.NVarChar, 50)).Value = full_id;
-                FormPlugin.DBRes.Fill(this.dataSet, "Select dbo.fn_ndline_in_application(@ND)", "ND_LINE");
+                FormPlugin.DBRes.Fill(this.dataSet, "Select * from dbo.fn_ndline_in_application(@ND)", "ND_LINE");
                 if (this.dataSet.Tables["ND_LINE"].Rows.Count > 0)
                 {
                     // A single matching line is taken without asking. Several lines open a

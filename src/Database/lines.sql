@@ -86,8 +86,8 @@ begin
 end $$;
 
 create table nd_move_mt (nd varchar(200), move_id int, ndline_id int, et_user int, insert_mac_address varchar(500));
-create function fn_ndline_in_application(nd text) returns int language sql stable as
-$$ select min(f.id) from fnd_line f where f.full_id::text = $1 and f.o_dtl_id is null $$;
+create function fn_ndline_in_application(nd text) returns table (id int) language sql stable as
+$$ select f.id from fnd_line f where f.full_id::text = $1 and f.o_dtl_id is null order by f.id $$;
 
 -- Journal (Z report) items of a document.
 create table journal_item (joritem_id serial primary key, full_id int, print_id int, aa numeric(18,2), journal_item varchar(500));
