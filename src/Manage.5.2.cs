@@ -79,26 +79,18 @@ namespace Pos_Move
             // declined.
             if (resp.status) {
                 if (resp.response.response_code != "00") {
-                    // On a declined or failed void the stored terminal record is removed; a
-                    // failure of that delete is ignored so the decline message still shows.
-                    SqlCommand sql_del = new SqlCommand("DELETE FROM m_move_pump_epos WHERE epos_id = @epos_id", Conn);
-                    sql_del.Parameters.AddWithValue("@epos_id", epos_id);
-                    try { sql_del.ExecuteNonQuery(); } catch { }
+                    // On a declined or failed void the sale stands, so its terminal record is kept.
                     FormPlugin.SetOrShowErrMsg("Татварыг дарагдсангүй: " + resp.response.response_code + ":" + resp.response.response_msg);
                     return;
                 }
             } else {
-                SqlCommand sql_del = new SqlCommand("DELETE FROM m_move_pump_epos WHERE epos_id = @epos_id", Conn);
-                sql_del.Parameters.AddWithValue("@epos_id", epos_id);
-                try { sql_del.ExecuteNonQuery(); } catch { }
                 FormPlugin.SetOrShowErrMsg("Татварыг дарагдсангүй: " + resp.response.Exception.ErrorCode + ":" + resp.response.Exception.ErrorMessage);
                 return;
             }
 
-            // CommandType is left as Text, so the procedure name runs as a bare batch without the
-            // parameters passed by name.
             SqlCommand sql = new SqlCommand(string.Empty, Conn);
             sql.CommandText = "pr_m_move_pump_epos_Insert";
+            sql.CommandType = CommandType.StoredProcedure;
             // epos_id is a string here; ADO.NET converts it to int at execution, so a non-numeric
             // value fails at ExecuteNonQuery rather than at this line.
             sql.Parameters.Add("@epos_id", SqlDbType.Int).Value = epos_id;
