@@ -47,9 +47,8 @@ namespace Pos_Move
             SqlCommand sql_getepos = new SqlCommand("SELECT epos_id FROM m_move_pump_epos WHERE full_id = @full_id", Conn);
             sql_getepos.Parameters.Add("@full_id", SqlDbType.NVarChar, 50).Value = full_id;
             try {
-                // ExecuteScalar returns null when no row matches; ToString on it then throws a
-                // NullReferenceException, which the SqlException handler does not catch.
-                epos_id = sql_getepos.ExecuteScalar().ToString();
+                // ExecuteScalar returns null when no row matches, which leaves epos_id empty.
+                epos_id = Convert.ToString(sql_getepos.ExecuteScalar());
             } catch (SqlException ex) {
                 // A SqlException with the connection closed is treated as a dropped link: up to
                 // three reopen attempts, then one retry of the same query.
@@ -62,7 +61,7 @@ namespace Pos_Move
                         FormPlugin.SetOrShowErrMsg("Барилгын систем холбогдсонгүй, Та дахин оролдоно уу.");
                         return;
                     }
-                    try { epos_id = sql_getepos.ExecuteScalar().ToString(); } catch (SqlException ex1) {
+                    try { epos_id = Convert.ToString(sql_getepos.ExecuteScalar()); } catch (SqlException ex1) {
                         FormPlugin.SetOrShowErrMsg("Өгөгдлийн санд холбогдоход алдаа гарлаа: " + ex1.Message);
                         return;
                     }
@@ -70,6 +69,10 @@ namespace Pos_Move
                     FormPlugin.SetOrShowErrMsg("Өгөгдлийн санд холбогдоход алдаа гарлаа: " + ex.Message);
                     return;
                 }
+            }
+            if (epos_id == string.Empty) {
+                FormPlugin.SetOrShowErrMsg("Хөдөлгөөнд картын гүйлгээ олдсонгүй.");
+                return;
             }
             // Terminal call happens only after epos_id is known; from here on the bank side may
             // already have changed, so later failures are reported as "void done" errors.
