@@ -532,6 +532,7 @@ namespace Pos_Move
 
                 SqlCommand sql = new SqlCommand(string.Empty, Conn);
                 sql.CommandText = "pr_m_move_invoice_update_Row_Update";
+                sql.CommandType = CommandType.StoredProcedure;
                 sql.Parameters.Clear();
                 sql.Parameters.Add("@epos_id", SqlDbType.Int).Value = drU["forder_id"];
                 sql.Parameters.Add("@row_id", SqlDbType.Int).Value = _ResourceId;
