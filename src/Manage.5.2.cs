@@ -381,6 +381,7 @@ namespace Pos_Move
                 // full_id and a filter after it, which are ignored by the server.
                 depositLookUp._sSQL = "pr_COMPANY_Select_DepartmentName_Lookup " + bteFromWH._choosed_id.ToString() + " --";
                 depositLookUp._sViewValue = "number_config";
+                depositLookUp._topmost -= new _btnEdit.topmost(ClearTopMost);
                 depositLookUp._topmost += new _btnEdit.topmost(ClearTopMost);
                 DataRow[] row3s = depositLookUp.ds.Tables[0].Select("is_default = 1");
                 if (row3s.Length > 0) {
@@ -389,6 +390,7 @@ namespace Pos_Move
                 customerLookUp._moduleName = "m_module_organization";
                 customerLookUp._sSQL = "pr_COMPANY_Select_DepartmentName_Lookup " + bteFromWH._choosed_id.ToString() + " --" + full_id + "--Reg=0";
                 customerLookUp._sViewValue = "number_config";
+                customerLookUp._topmost -= new _btnEdit.topmost(ClearTopMost);
                 customerLookUp._topmost += new _btnEdit.topmost(ClearTopMost);
                 DataRow[] row4s = customerLookUp.ds.Tables[0].Select("is_default = 1");
                 if (row4s.Length > 0) {
@@ -405,6 +407,7 @@ namespace Pos_Move
                 debtorLookUp._moduleName = "m_module_organization";
                 debtorLookUp._sSQL = "pr_COMPANY_Select_DepartmentName_Lookup " + bteFromWH._choosed_id.ToString() + " --";
                 debtorLookUp._sViewValue = "number_config";
+                debtorLookUp._topmost -= new _btnEdit.topmost(ClearTopMost);
                 debtorLookUp._topmost += new _btnEdit.topmost(ClearTopMost);
                 DataRow[] row5s = debtorLookUp.ds.Tables[0].Select("is_default = 1");
                 if (row5s.Length > 0) {
