@@ -169,7 +169,7 @@ namespace Pos_Move
             if (tbNdReceiptNumber.EditValue != null && tbNdReceiptNumber.EditValue.ToString() != string.Empty)
             {
                 FormPlugin.DBRes.AddParam(new SqlParameter("@nd", SqlDbType.NVarChar, 50)).Value = full_id;
-                FormPlugin.DBRes.Fill(this.dataSet, "Select dbo.fn_ndline_in_application(@ND)", "ND_LINE");
+                FormPlugin.DBRes.Fill(this.dataSet, "Select * from dbo.fn_ndline_in_application(@ND)", "ND_LINE");
                 if (this.dataSet.Tables["ND_LINE"].Rows.Count > 0)
                 {
                     // A single matching line is taken without asking. Several lines open a
@@ -327,11 +327,12 @@ namespace Pos_Move
                             // Quantity is qty scaled by otoos. For example qty 2 and otoos 10 give
                             // 20.
                             cmd.Parameters.Add("@quantity", SqlDbType.Decimal).Value = quant*roun;
-                            cmd.Parameters.Add("@price", SqlDbType.Decimal).Value = roun;
-                            cmd.Parameters.Add("@measure_unit_id",SqlDbType.Decimal).Value = price;
+                            cmd.Parameters.Add("@price", SqlDbType.Decimal).Value = price;
+                            cmd.Parameters.Add("@measure_unit_id",SqlDbType.Decimal).Value = roun;
                             // This value is the difference between the two VAT-inclusive columns.
                             // For example 1200 and 200 give 1000.
                             cmd.Parameters.Add("@move_price", SqlDbType.Decimal).Value = (price-bprice);
+                            cmd.Parameters.Add("@amount", SqlDbType.Decimal).Value = bprice;
                             // The line description is built per row; memoNote later receives only
                             // the last imported row's text, because ress is overwritten on each
                             // pass.
@@ -346,7 +347,7 @@ namespace Pos_Move
                                 System.Data.SqlDbType.NVarChar, 500).Value = "Compname: " + SystemInformation.ComputerName + " MAC : " + FormPlugin.local_macAddress + " SH";
                             // Each row is inserted on its own outside any transaction. A failure
                             // returns immediately, so earlier rows stay inserted, and the table is
-                            // not reloaded even though IsDBChanged may already be set.
+                            // reloaded when there are any.
                             try
                             {
                                 cmd.ExecuteNonQuery();
@@ -354,6 +355,10 @@ namespace Pos_Move
                             catch (SqlException ex)
                             {
                                 SetOrShowErrMsg("Алдаа: " + ex.Message);
+                                cmd.Dispose();
+                                Frm.Dispose();
+                                if (rm)
+                                    this.LoadTable();
                                 return;
                             }
                             this.IsDBChanged = true;

@@ -47,9 +47,8 @@ namespace Pos_Move
             SqlCommand sql_getepos = new SqlCommand("SELECT epos_id FROM m_move_pump_epos WHERE full_id = @full_id", Conn);
             sql_getepos.Parameters.Add("@full_id", SqlDbType.NVarChar, 50).Value = full_id;
             try {
-                // ExecuteScalar returns null when no row matches; ToString on it then throws a
-                // NullReferenceException, which the SqlException handler does not catch.
-                epos_id = sql_getepos.ExecuteScalar().ToString();
+                // ExecuteScalar returns null when no row matches, which leaves epos_id empty.
+                epos_id = Convert.ToString(sql_getepos.ExecuteScalar());
             } catch (SqlException ex) {
                 // A SqlException with the connection closed is treated as a dropped link: up to
                 // three reopen attempts, then one retry of the same query.
@@ -62,7 +61,7 @@ namespace Pos_Move
                         FormPlugin.SetOrShowErrMsg("Барилгын систем холбогдсонгүй, Та дахин оролдоно уу.");
                         return;
                     }
-                    try { epos_id = sql_getepos.ExecuteScalar().ToString(); } catch (SqlException ex1) {
+                    try { epos_id = Convert.ToString(sql_getepos.ExecuteScalar()); } catch (SqlException ex1) {
                         FormPlugin.SetOrShowErrMsg("Өгөгдлийн санд холбогдоход алдаа гарлаа: " + ex1.Message);
                         return;
                     }
@@ -70,6 +69,10 @@ namespace Pos_Move
                     FormPlugin.SetOrShowErrMsg("Өгөгдлийн санд холбогдоход алдаа гарлаа: " + ex.Message);
                     return;
                 }
+            }
+            if (epos_id == string.Empty) {
+                FormPlugin.SetOrShowErrMsg("Хөдөлгөөнд картын гүйлгээ олдсонгүй.");
+                return;
             }
             // Terminal call happens only after epos_id is known; from here on the bank side may
             // already have changed, so later failures are reported as "void done" errors.
@@ -79,26 +82,18 @@ namespace Pos_Move
             // declined.
             if (resp.status) {
                 if (resp.response.response_code != "00") {
-                    // On a declined or failed void the stored terminal record is removed; a
-                    // failure of that delete is ignored so the decline message still shows.
-                    SqlCommand sql_del = new SqlCommand("DELETE FROM m_move_pump_epos WHERE epos_id = @epos_id", Conn);
-                    sql_del.Parameters.AddWithValue("@epos_id", epos_id);
-                    try { sql_del.ExecuteNonQuery(); } catch { }
+                    // On a declined or failed void the sale stands, so its terminal record is kept.
                     FormPlugin.SetOrShowErrMsg("Татварыг дарагдсангүй: " + resp.response.response_code + ":" + resp.response.response_msg);
                     return;
                 }
             } else {
-                SqlCommand sql_del = new SqlCommand("DELETE FROM m_move_pump_epos WHERE epos_id = @epos_id", Conn);
-                sql_del.Parameters.AddWithValue("@epos_id", epos_id);
-                try { sql_del.ExecuteNonQuery(); } catch { }
                 FormPlugin.SetOrShowErrMsg("Татварыг дарагдсангүй: " + resp.response.Exception.ErrorCode + ":" + resp.response.Exception.ErrorMessage);
                 return;
             }
 
-            // CommandType is left as Text, so the procedure name runs as a bare batch without the
-            // parameters passed by name.
             SqlCommand sql = new SqlCommand(string.Empty, Conn);
             sql.CommandText = "pr_m_move_pump_epos_Insert";
+            sql.CommandType = CommandType.StoredProcedure;
             // epos_id is a string here; ADO.NET converts it to int at execution, so a non-numeric
             // value fails at ExecuteNonQuery rather than at this line.
             sql.Parameters.Add("@epos_id", SqlDbType.Int).Value = epos_id;
@@ -386,6 +381,7 @@ namespace Pos_Move
                 // full_id and a filter after it, which are ignored by the server.
                 depositLookUp._sSQL = "pr_COMPANY_Select_DepartmentName_Lookup " + bteFromWH._choosed_id.ToString() + " --";
                 depositLookUp._sViewValue = "number_config";
+                depositLookUp._topmost -= new _btnEdit.topmost(ClearTopMost);
                 depositLookUp._topmost += new _btnEdit.topmost(ClearTopMost);
                 DataRow[] row3s = depositLookUp.ds.Tables[0].Select("is_default = 1");
                 if (row3s.Length > 0) {
@@ -394,6 +390,7 @@ namespace Pos_Move
                 customerLookUp._moduleName = "m_module_organization";
                 customerLookUp._sSQL = "pr_COMPANY_Select_DepartmentName_Lookup " + bteFromWH._choosed_id.ToString() + " --" + full_id + "--Reg=0";
                 customerLookUp._sViewValue = "number_config";
+                customerLookUp._topmost -= new _btnEdit.topmost(ClearTopMost);
                 customerLookUp._topmost += new _btnEdit.topmost(ClearTopMost);
                 DataRow[] row4s = customerLookUp.ds.Tables[0].Select("is_default = 1");
                 if (row4s.Length > 0) {
@@ -410,6 +407,7 @@ namespace Pos_Move
                 debtorLookUp._moduleName = "m_module_organization";
                 debtorLookUp._sSQL = "pr_COMPANY_Select_DepartmentName_Lookup " + bteFromWH._choosed_id.ToString() + " --";
                 debtorLookUp._sViewValue = "number_config";
+                debtorLookUp._topmost -= new _btnEdit.topmost(ClearTopMost);
                 debtorLookUp._topmost += new _btnEdit.topmost(ClearTopMost);
                 DataRow[] row5s = debtorLookUp.ds.Tables[0].Select("is_default = 1");
                 if (row5s.Length > 0) {
@@ -537,6 +535,7 @@ namespace Pos_Move
 
                 SqlCommand sql = new SqlCommand(string.Empty, Conn);
                 sql.CommandText = "pr_m_move_invoice_update_Row_Update";
+                sql.CommandType = CommandType.StoredProcedure;
                 sql.Parameters.Clear();
                 sql.Parameters.Add("@epos_id", SqlDbType.Int).Value = drU["forder_id"];
                 sql.Parameters.Add("@row_id", SqlDbType.Int).Value = _ResourceId;

@@ -225,7 +225,7 @@ namespace Pos_Move
                             // unit_amount is the amount without VAT. For example, tot_price 1120
                             // and vat_amt 120 give 1000.
                             cmd.Parameters.Add("@unit_amount", SqlDbType.Decimal).Value = (amount - vatAmount);
-                            cmd.Parameters.Add("@vat_amount", SqlDbType.NVarChar, 200).Value = description;
+                            cmd.Parameters.Add("@vat_amount", SqlDbType.Decimal).Value = vatAmount;
                             cmd.Parameters.Add("@user_id", SqlDbType.Int).Value = UserID;
                             cmd.Parameters.Add("@o_dtl_id", SqlDbType.NVarChar, 100).Value = DBNull.Value;
                             cmd.Parameters.Add("@is_grouped_item", SqlDbType.Decimal).Value = DBNull.Value;
@@ -237,7 +237,7 @@ namespace Pos_Move
 
                             // The first SQL error shows a message and returns. Rows inserted
                             // before it stay in the database, because no transaction wraps the
-                            // loop.
+                            // loop, so the grid is reloaded when there are any.
                             try
                             {
                                 cmd.ExecuteNonQuery();
@@ -245,6 +245,10 @@ namespace Pos_Move
                             catch (SqlException ex)
                             {
                                 SetOrShowErrMsg("INSERT_FND_Line error: " + ex.Message);
+                                cmd.Dispose();
+                                bagForm.Dispose();
+                                if (inserted)
+                                    LoadTable();
                                 return;
                             }
                             IsDBChanged = true;
@@ -481,10 +485,10 @@ namespace Pos_Move
                 {
                     if (!NULL.Contains(result[1]) && Convert.ToBoolean(result[1]))
                     {
-                        DBRes.AddParam(new SqlParameter("@full_id", SqlDbType.NVarChar, 50)).Value = full_id;
+                        DBRes.AddParam(new SqlParameter("@warehouse_id", SqlDbType.NVarChar, 50)).Value = bteFromWH._choosed_id;
                         // The list is reloaded before EditValue is set, so the returned id can
                         // already be found in the new data source.
-                        DBRes.Fill(Data, "SELECT a.id,a.name,a.rest_amount FROM ACC_CART_Ref_v a WHERE a.warehouse_id=@full_id ORDER BY a.name", PartnerTableName);
+                        DBRes.Fill(Data, "SELECT a.id,a.name,a.rest_amount FROM ACC_CART_Ref_v a WHERE a.warehouse_id=@warehouse_id ORDER BY a.name", PartnerTableName);
 
                         PartnerLookup.Properties.DataSource = Data.Tables[PartnerTableName];
                     }
@@ -556,8 +560,8 @@ namespace Pos_Move
                 {
                     if (!NULL.Contains(result[1]) && Convert.ToBoolean(result[1]))
                     {
-                        DBRes.AddParam(new SqlParameter("@full_id", SqlDbType.NVarChar, 50)).Value = full_id;
-                        DBRes.Fill(Data, "SELECT a.id,a.name,a.rest_amount FROM ACC_CART_Ref_v a WHERE a.warehouse_id=@full_id ORDER BY a.name", ContactTableName);
+                        DBRes.AddParam(new SqlParameter("@warehouse_id", SqlDbType.NVarChar, 50)).Value = bteFromWH._choosed_id;
+                        DBRes.Fill(Data, "SELECT a.id,a.name,a.rest_amount FROM ACC_CART_Ref_v a WHERE a.warehouse_id=@warehouse_id ORDER BY a.name", ContactTableName);
 
                         ContactLookup.Properties.DataSource = Data.Tables[ContactTableName];
                     }
