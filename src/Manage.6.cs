@@ -370,10 +370,10 @@ namespace Pos_Move
                 SqlCommand cmd = new SqlCommand(String.Empty, Conn);
                 // @amount and @amount_main take the values just stored in the bz(-69696329) and
                 // bz(-69696293) columns, that is upr and upr_main.
-                cmd.CommandText = @"update pos_move_detail set amount=@amount, amount_main=@amount_main where npmd_id=@npmd_id and pos_order_id=@pos_order_id";
+                cmd.CommandText = @"update pos_move_detail set pos_order_id=@pos_order_id, amount=@amount, amount_main=@amount_main where npmd_id=@npmd_id";
                 cmd.Parameters.Clear();
-                // The update matches the line's id against npmd_id, together with the newly chosen
-                // pos_order_id.
+                // The update matches the line's id against npmd_id and stores the newly chosen
+                // pos_order_id on it.
                 cmd.Parameters.Add("@npmd_id", SqlDbType.Int).Value = row["id"];
                 cmd.Parameters.Add("@pos_order_id", SqlDbType.Int).Value = pos_order_id;
                 cmd.Parameters.Add("@amount", SqlDbType.Decimal).Value = row[StringLookup.bz(-69696329)];

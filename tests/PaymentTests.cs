@@ -212,8 +212,15 @@ namespace Pos_Move.Tests
                 v.SetRowCellValue(v.FocusedRowHandle, "pos_order_id", 2);
                 Assert.Equal(3600m, Convert.ToDecimal(v.GetRowCellValue(v.FocusedRowHandle, "bz69702675")));
                 Assert.Equal(900m, Convert.ToDecimal(v.GetRowCellValue(v.FocusedRowHandle, "discount_amount")));
-                Assert.Equal(1200m, Scalar("SELECT amount FROM pos_move_detail WHERE npmd_id = 1 AND pos_order_id = 2"));
+                Assert.Equal("2:1200.00:900.00", Scalar("SELECT pos_order_id || ':' || amount || ':' || amount_main FROM pos_move_detail WHERE npmd_id = 1"));
                 Assert.True(m.IsDBChanged);
+            }
+            using (Manage m = OpenManage("1"))
+            {
+                GridView v = F<GridView>(m, "GridReceiptRows");
+                Focus(v, "id", 1);
+                Assert.Equal(2, Convert.ToInt32(v.GetRowCellValue(v.FocusedRowHandle, "pos_order_id")));
+                Assert.Equal(3600m, Convert.ToDecimal(v.GetRowCellValue(v.FocusedRowHandle, "bz69702675")));
             }
         }
     }

@@ -39,6 +39,3 @@ insert into bagts (code, name, warehouse_id, start_date, end_date) values ('B1',
 insert into bagts_item (bagts_id, product_id, product_name, product_code, qty, unit_qty, amount, vat_amount) values
   (1, 101, 'Сүү 1л', 'P101', 2, 1, 7000, 636.36), (1, 105, 'Будаа', 'P105', 1, 12, 3500, 318.18), (1, 104, 'Ус', 'P104', 0, 1, 0, 0);
 insert into emd_receipt values (100, '{"result":{"receiptDetails":[{"id":501,"tbltId":1,"tbltSize":2,"tbltDesc":"Эм","tbltName":"A01","isDiscount":true},{"id":502,"tbltId":99,"tbltSize":1}]}}');
-
--- The receipt-row re-price (PaymentTests): document 1's first receipt row (npmd_id 1) also under order 2.
-insert into pos_move_detail values (1, 2, 1000, 800);
