@@ -186,7 +186,7 @@ namespace Pos_Move
                 {
                     cmd.Parameters.Add("@tbltName", SqlDbType.NVarChar, 200).Value = DBNull.Value;
                 }
-                cmd.Parameters.Add("@sys_date", SqlDbType.DateTime).Value = ReviseDateTime(deDate.DateTime, baseDateTime, false);
+                cmd.Parameters.Add("@memberType", SqlDbType.DateTime).Value = ReviseDateTime(deDate.DateTime, baseDateTime, false);
                 try
                 {
                     cmd.ExecuteNonQuery();
