@@ -196,9 +196,11 @@ namespace Pos_Move
                     SetOrShowErrMsg(lng.erFill + lng.dberr + er.Message);
                     // A database error stops the import partway through. Rows already inserted
                     // stay in place and the detail view is not rebound.
+                    cmd.Dispose();
                     return;
                 }
             }
+            cmd.Dispose();
             // When no detail matched, the sale is left unmarked and an error is shown.
             if (inserted == 0)
             {

@@ -241,6 +241,7 @@ namespace Pos_Move
                 this.CashLookup._sSQL = StringLookup.bz(-69664802) + bteFromWH._choosed_id.ToString() +
                     StringLookup.bz(-69664964);
                 this.CashLookup._sViewValue = "name";
+                this.CashLookup._topmost -= new _btnEdit.topmost(ClearTopMost);
                 this.CashLookup._topmost += new _btnEdit.topmost(ClearTopMost);
                 DataRow[] oRow = this.CashLookup.ds.Tables[0].Select("default_yn = true");
                 if (oRow.Length > 0)
@@ -254,6 +255,7 @@ namespace Pos_Move
                 this.BankLookup._sSQL = StringLookup.bz(-69664802) + bteFromWH._choosed_id.ToString()
                                                 + StringLookup.bz(-69666545) + full_id + StringLookup.bz(-69666503);
                 this.BankLookup._sViewValue = "name";
+                this.BankLookup._topmost -= new _btnEdit.topmost(ClearTopMost);
                 this.BankLookup._topmost += new _btnEdit.topmost(ClearTopMost);
                 DataRow[] oRow2 = this.BankLookup.ds.Tables[0].Select("default_yn = true");
                 // A bank is preselected only when some row is marked default. Even then, the first
@@ -275,6 +277,7 @@ namespace Pos_Move
                 this.CreditLookup._sSQL = StringLookup.bz(-69664802) + bteFromWH._choosed_id.ToString()
                 + StringLookup.bz(-69666161);
                 this.CreditLookup._sViewValue = "name";
+                this.CreditLookup._topmost -= new _btnEdit.topmost(ClearTopMost);
                 this.CreditLookup._topmost += new _btnEdit.topmost(ClearTopMost);
                 DataRow[] oRow4 = this.CreditLookup.ds.Tables[0].Select("default_yn = true");
                 if (oRow4.Length > 0)
@@ -392,6 +395,7 @@ namespace Pos_Move
                         full_id = string.Empty;
                     }
                     SetOrShowErrMsg(StringLookup.bz(-69696399) + err.Message);
+                    cmd.Dispose();
                     return;
                 }
                 // IsDBChanged records that the database was written to.
@@ -654,11 +658,13 @@ namespace Pos_Move
                         catch (SqlException err)
                         {
                             SetOrShowErrMsg("Хөдөлгөөн үүсгэхэд алдаа гарлаа" + err.Message);
+                            cmd.Dispose();
                             return;
                         }
                     }
                 }
             }
+            cmd.Dispose();
 
             // When nothing was inserted, it shows a message; otherwise it marks the change and
             // reloads the lines with RefreshNdJor.
