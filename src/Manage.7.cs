@@ -292,9 +292,8 @@ public partial class Manage : PluginInterface.FormPlugin
 		}
 		decimal whole_coin = 0;
         decimal real_whole_coin = 0;
-        // Each row adds price * quantity to the gross total and price * real_price to the base
-        // total, so real_price is multiplied by price, not by quantity. Example: price 10,
-        // quantity 3, real_price 8 gives 30 gross and 80 base.
+        // Each row adds price * quantity to the gross total and real_price * quantity to the base
+        // total. Example: price 10, quantity 3, real_price 8 gives 30 gross and 24 base.
         foreach (DataRow row in dataSet.Tables[tMainTable].Rows)
 		{
 			decimal quantity = 0, price = 0;
@@ -308,7 +307,7 @@ public partial class Manage : PluginInterface.FormPlugin
 			if (!NULL.Contains(row["real_price"]))
                 real_price = Convert.ToDecimal(row["real_price"]);
 			whole_coin += price * quantity;
-			real_whole_coin += price * real_price;
+			real_whole_coin += real_price * quantity;
 		}
 		grossAmount.Value = whole_coin;
 		baseAmount.Value = real_whole_coin;
