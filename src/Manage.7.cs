@@ -172,14 +172,15 @@ public partial class Manage : PluginInterface.FormPlugin
 			// copying a large selection costs more.
 			int rowHandler = view.GetSelectedRows()[i];
 			string rowData = string.Empty;
+			string separator = string.Empty;
 			foreach (GridColumn column in view.GetSelectedCells(rowHandler))
 			{
-				// A separator goes in front of each value after the first. If the first value's
-				// display text is empty, the next value gets no separator, so the columns shift
-				// left by one.
-				rowData += (rowData != string.Empty ? separatorColumn : string.Empty) + view.GetRowCellDisplayText(rowHandler, column);
+				// A separator goes in front of each value after the first, even when the values
+				// before it display empty text, so the columns keep their places.
+				rowData += separator + view.GetRowCellDisplayText(rowHandler, column);
+				separator = separatorColumn;
 			}
-			outp += (outp != string.Empty ? separatorRow : string.Empty) + rowData;
+			outp += (i > 0 ? separatorRow : string.Empty) + rowData;
 		}
 		return outp;
 	}
