@@ -186,7 +186,7 @@ namespace Pos_Move
                 {
                     cmd.Parameters.Add("@tbltName", SqlDbType.NVarChar, 200).Value = DBNull.Value;
                 }
-                cmd.Parameters.Add("@sys_date", SqlDbType.DateTime).Value = ReviseDateTime(deDate.DateTime, baseDateTime, false);
+                cmd.Parameters.Add("@memberType", SqlDbType.DateTime).Value = ReviseDateTime(deDate.DateTime, baseDateTime, false);
                 try
                 {
                     cmd.ExecuteNonQuery();
@@ -196,9 +196,11 @@ namespace Pos_Move
                     SetOrShowErrMsg(lng.erFill + lng.dberr + er.Message);
                     // A database error stops the import partway through. Rows already inserted
                     // stay in place and the detail view is not rebound.
+                    cmd.Dispose();
                     return;
                 }
             }
+            cmd.Dispose();
             // When no detail matched, the sale is left unmarked and an error is shown.
             if (inserted == 0)
             {

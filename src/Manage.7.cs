@@ -172,14 +172,15 @@ public partial class Manage : PluginInterface.FormPlugin
 			// copying a large selection costs more.
 			int rowHandler = view.GetSelectedRows()[i];
 			string rowData = string.Empty;
+			string separator = string.Empty;
 			foreach (GridColumn column in view.GetSelectedCells(rowHandler))
 			{
-				// A separator goes in front of each value after the first. If the first value's
-				// display text is empty, the next value gets no separator, so the columns shift
-				// left by one.
-				rowData += (rowData != string.Empty ? separatorColumn : string.Empty) + view.GetRowCellDisplayText(rowHandler, column);
+				// A separator goes in front of each value after the first, even when the values
+				// before it display empty text, so the columns keep their places.
+				rowData += separator + view.GetRowCellDisplayText(rowHandler, column);
+				separator = separatorColumn;
 			}
-			outp += (outp != string.Empty ? separatorRow : string.Empty) + rowData;
+			outp += (i > 0 ? separatorRow : string.Empty) + rowData;
 		}
 		return outp;
 	}
@@ -292,9 +293,8 @@ public partial class Manage : PluginInterface.FormPlugin
 		}
 		decimal whole_coin = 0;
         decimal real_whole_coin = 0;
-        // Each row adds price * quantity to the gross total and price * real_price to the base
-        // total, so real_price is multiplied by price, not by quantity. Example: price 10,
-        // quantity 3, real_price 8 gives 30 gross and 80 base.
+        // Each row adds price * quantity to the gross total and real_price * quantity to the base
+        // total. Example: price 10, quantity 3, real_price 8 gives 30 gross and 24 base.
         foreach (DataRow row in dataSet.Tables[tMainTable].Rows)
 		{
 			decimal quantity = 0, price = 0;
@@ -308,7 +308,7 @@ public partial class Manage : PluginInterface.FormPlugin
 			if (!NULL.Contains(row["real_price"]))
                 real_price = Convert.ToDecimal(row["real_price"]);
 			whole_coin += price * quantity;
-			real_whole_coin += price * real_price;
+			real_whole_coin += real_price * quantity;
 		}
 		grossAmount.Value = whole_coin;
 		baseAmount.Value = real_whole_coin;
