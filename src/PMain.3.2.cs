@@ -119,8 +119,8 @@ namespace Pos_Move
 
             DBRes.Fill(dataSet, "com.get_com_move_filter_device_id", "ds_device");
             SixthLookUpEdit.DataSource = dataSet.Tables["ds_device"];
-            // With no device row for the active warehouse, the load stops here. Everything below,
-            // including clearing isLoading, is then skipped.
+            // With no device row for the active warehouse, the user is told and the device
+            // filter is left empty; the rest of the load still runs.
             if (dataSet.Tables["ds_device"].Select("store_id=" + DefaultSettings.active_warehouse_id.ToString()).Length > 0)
             {
                 SixthLookUpEditItem.EditValue = DefaultSettings.active_warehouse_id;
@@ -128,7 +128,6 @@ namespace Pos_Move
             else
             {
                 SetOrShowErrMsg("Идэвхтэй агуулахын тохиргоо олдсонгүй");
-                return;
             }
 
             SixthComboBoxItem.EditValue = "100";

@@ -70,6 +70,27 @@ namespace Pos_Move.Tests
             }
         }
 
+        [Fact]
+        public void LoadRunsToTheEndWhenTheWarehouseHasNoDevice()
+        {
+            int warehouse = PluginInterface.FormPlugin.DefaultSettings.active_warehouse_id;
+            // store 3 has no device row
+            PluginInterface.FormPlugin.DefaultSettings.active_warehouse_id = 3;
+            try
+            {
+                using (PMain form = OpenMain())
+                {
+                    Assert.Equal("Идэвхтэй агуулахын тохиргоо олдсонгүй", PluginInterface.FormPlugin.LastErrMsg);
+                    Assert.False(F<GridView>(form, "mainView").Columns["of_full_id"].Visible);
+                    PluginInterface.FormPlugin.LastErrMsg = null;
+                    F<BarItem>(form, "barButtonItem8").PerformClick();
+                    Assert.Null(PluginInterface.FormPlugin.LastErrMsg);
+                    Assert.NotEqual(0, F<GridView>(form, "bandedGridView7").RowCount);
+                }
+            }
+            finally { PluginInterface.FormPlugin.DefaultSettings.active_warehouse_id = warehouse; }
+        }
+
         // The style the grid paints a cell with (the view's RowCellStyle runs in the grid's CellFormatting).
         static DataGridViewCellStyle Painted(DataGridView g, int row, string field)
         {
