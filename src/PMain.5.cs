@@ -91,6 +91,10 @@ namespace Pos_Move
 
         void LoadThirdList()
         {
+            if (PluginInterface.FormPlugin.DBRes.Params != null)
+            {
+                PluginInterface.FormPlugin.DBRes.Params.Clear();
+            }
             PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@DateStart", SqlDbType.DateTime)).Value = SixthDateEditItem.EditValue;
             PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@DateEnd", SqlDbType.DateTime)).Value = SixthDateToEditItem.EditValue; ;
             // Unlike the other loaders, any non-empty warehouse value is sent here, including
@@ -169,6 +173,10 @@ namespace Pos_Move
 
         void LoadFifthList()
         {
+            if (PluginInterface.FormPlugin.DBRes.Params != null)
+            {
+                PluginInterface.FormPlugin.DBRes.Params.Clear();
+            }
             PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@DateStart", SqlDbType.DateTime)).Value = SeventhDateFromEditItem.EditValue;
             PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@DateEnd", SqlDbType.DateTime)).Value = SeventhDateToEditItem.EditValue; ;
             // The two display labels map to fixed state codes for the procedure. Any other
@@ -194,6 +202,10 @@ namespace Pos_Move
 
         void LoadSixthList()
         {
+            if (PluginInterface.FormPlugin.DBRes.Params != null)
+            {
+                PluginInterface.FormPlugin.DBRes.Params.Clear();
+            }
             PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@DateStart", SqlDbType.DateTime)).Value = NinthDateFromEditItem.EditValue;
             PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@DateEnd", SqlDbType.DateTime)).Value = NinthDateToEditItem.EditValue;
             // The checkbox is sent as a bit, true as 1 and false as 0.
@@ -211,6 +223,10 @@ namespace Pos_Move
 
         void LoadSeventhList()
         {
+            if (PluginInterface.FormPlugin.DBRes.Params != null)
+            {
+                PluginInterface.FormPlugin.DBRes.Params.Clear();
+            }
             PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@DateStart", SqlDbType.DateTime)).Value = SecondFilterDateTo.EditValue;
             PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@DateEnd", SqlDbType.DateTime)).Value = SecondFilterDateFrom.EditValue;
             PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@UserID", SqlDbType.Int)).Value = PluginInterface.FormPlugin.UserID;

@@ -91,6 +91,9 @@ namespace Pos_Move.Tests
             Item<BarEditItem>(to).EditValue = Day;
         }
 
+        /// <summary>Queues a parameter as a loader that stopped before its Fill leaves it; the next list load must not send it.</summary>
+        static void Leftover() { FormPlugin.DBRes.AddParam(new System.Data.SqlClient.SqlParameter("@DateStart", SqlDbType.DateTime)).Value = DateTime.Today; }
+
         static Action<Form> Save(string path)
         {
             return f =>
@@ -293,6 +296,7 @@ namespace Pos_Move.Tests
             Page("tabPage8");
             Item<BaseEdit>("StartDateEdit2").EditValue = Day;
             Item<BaseEdit>("EndDateEdit2").EditValue = Day;
+            Leftover();
             Item<SimpleButton>("applyButton").PerformClick();
             Assert.Equal(new[] { "701", "704" }, Ids(Grid("GridSix")));
             Assert.Equal(0m, Convert.ToDecimal(Grid("GridSix").Rows[0]["rest"]));
@@ -306,6 +310,7 @@ namespace Pos_Move.Tests
             Dates("ThirdStartItem", "ThirdEndItem");
             Item<BarEditItem>("ThirdLimitItem").EditValue = 1;
             Item<BarEditItem>("ThirdChoiceItem").EditValue = "bx529840357";
+            Leftover();
             Item<BarItem>("barButtonItem8").PerformClick();
             DataRow counted = Grid("GridTwo").Rows.Cast<DataRow>().Single(r => Equals(r["product_id"], 106));
             Assert.Equal(40m, Convert.ToDecimal(counted["value_debit"]));
@@ -316,6 +321,7 @@ namespace Pos_Move.Tests
             Assert.Superset(new HashSet<string> { "product_id", "product_name" }, Shown("GridTwo"));
             Dates("FourthStartItem", "FourthEndItem");
             Item<BarEditItem>("FourthChoiceItem").EditValue = "Буцаагдсан";
+            Leftover();
             Item<BarItem>("barButtonItem10").PerformClick();
             Assert.Equal(new[] { "704" }, Ids(Grid("GridFour")));
             Assert.Contains("full_id", Shown("GridFour"));
@@ -326,6 +332,7 @@ namespace Pos_Move.Tests
         public void ReportTabBandToggleShowsDocuments()
         {
             Dates("FifthStartItem", "FifthEndItem");
+            Leftover();
             Item<BarItem>("barButtonItem12").PerformClick();
             Assert.Contains("day", Shown("GridFive"));
             // the toggle's flag is taken as sent: the sales come back with it off too
