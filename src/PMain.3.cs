@@ -124,12 +124,14 @@ namespace Pos_Move
         /// </summary>
         private void LoadThirdReport()
         {
+            if (DBRes.Params != null) DBRes.Params.Clear();
+
             DBRes.AddParam(new SqlParameter(StringLookup.bz(-69652847), SqlDbType.DateTime)).Value =
                 ThirdStartItem.EditValue;
             DBRes.AddParam(new SqlParameter(StringLookup.bz(-69726638), SqlDbType.DateTime)).Value =
                 ThirdEndItem.EditValue;
-            // ThirdLimitItem is sent when it is above -1, and as DBNull otherwise.
-            if (Convert.ToInt32(ThirdLimitItem.EditValue) > -1)
+            // ThirdLimitItem is sent when it is above -1, and as DBNull when empty or -1.
+            if (!NULL.Contains(ThirdLimitItem.EditValue) && Convert.ToInt32(ThirdLimitItem.EditValue) > -1)
                 DBRes.AddParam(new SqlParameter(StringLookup.bz(-69711102), SqlDbType.Int)).Value =
                     ThirdLimitItem.EditValue;
             else
@@ -174,6 +176,8 @@ namespace Pos_Move
         private void LoadFifthReport()
 
         {
+            if (DBRes.Params != null) DBRes.Params.Clear();
+
             DBRes.AddParam(new SqlParameter(StringLookup.bz(-69652847), SqlDbType.DateTime)).Value =
                 FourthStartItem.EditValue;
             DBRes.AddParam(new SqlParameter(StringLookup.bz(-69726638), SqlDbType.DateTime)).Value =
@@ -212,6 +216,8 @@ namespace Pos_Move
         private void LoadSixthReport()
 
         {
+            if (DBRes.Params != null) DBRes.Params.Clear();
+
             DBRes.AddParam(new SqlParameter(StringLookup.bz(-69652847), SqlDbType.DateTime)).Value =
                 FifthStartItem.EditValue;
             DBRes.AddParam(new SqlParameter(StringLookup.bz(-69726638), SqlDbType.DateTime)).Value =
@@ -267,6 +273,8 @@ namespace Pos_Move
         private void LoadSeventhReport()
 
         {
+            if (DBRes.Params != null) DBRes.Params.Clear();
+
             DBRes.AddParam(new SqlParameter(StringLookup.bz(-69652847), SqlDbType.DateTime)).Value =
                 StartDateEdit2.EditValue;
             DBRes.AddParam(new SqlParameter(StringLookup.bz(-69726638), SqlDbType.DateTime)).Value =
