@@ -481,6 +481,10 @@ namespace Pos_Move
             // empty and an empty file is still offered for saving.
             if (DefaultSettings.emdjor_Version == DefaultSettings.EMDJOR_VERSION.v1) {
                 EMD_Common_Output emdResult = EMD_Staffs.Actions.EMD_Send_Bill(full_id, Conn, null, true);
+                if (!emdResult.is_succeeded) {
+                    SetOrShowErrMsg(emdResult.msg);
+                    return;
+                }
                 result = emdResult.msg;
             }
             if (DefaultSettings.emdjor_Version == DefaultSettings.EMDJOR_VERSION.v2) {
@@ -495,6 +499,10 @@ namespace Pos_Move
                 // succeed and come first.
                 VAT_Common_Output resultVat = EBarimt_Staffs.Actions.PUT_VAT(full_id, Conn, null, string.Empty, true, string.Empty, true, EMD_Staffs.Actions.emd_token.access_token);
                 EBarimt_Staffs.Actions.vatDataResult = null;
+                if (!resultVat.is_succeeded) {
+                    SetOrShowErrMsg(resultVat.msg);
+                    return;
+                }
                 result = resultVat.msg;
             }
 
