@@ -409,8 +409,8 @@ namespace Pos_Move
 
             if (e.SummaryProcess == CustomSummaryProcess.Finalize)
             {
-                // When the amounts add up to zero, TotalValue is left unset.
-                if (tag == 0 && secondSplitPosition != 0)
+                // When the bz values add up to zero, TotalValue is left unset.
+                if (tag == 0 && mainSplitPosition != 0)
                 {
                     e.TotalValue = (secondSplitPosition / mainSplitPosition) * 100;
                 }

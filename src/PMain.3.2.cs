@@ -362,8 +362,8 @@ namespace Pos_Move
             }
             // The Finalize step reports credit as a percentage of debit, using the totals gathered
             // in Calculate for summary items tagged 0. For example, debit 200 and credit 50 give
-            // 25. When the credit total is 0, TotalValue is left unset.
-            if (e.SummaryProcess == CustomSummaryProcess.Finalize && t == 0 && MoveDeltaY != 0)
+            // 25. When the debit total is 0, TotalValue is left unset.
+            if (e.SummaryProcess == CustomSummaryProcess.Finalize && t == 0 && MoveDeltaX != 0)
             {
                 e.TotalValue = (MoveDeltaY / MoveDeltaX) * 100;
             }
