@@ -615,11 +615,13 @@ namespace Pos_Move
                 command.Dispose();
 
                 // The parent document is saved in the same transaction, so the line and the
-                // document commit together. A false result returns before Commit.
+                // document commit together. A false result has rolled the insert back, so i_ID
+                // goes back to -1 and the method returns before Commit.
                 if (parent_form != null && full_id != string.Empty)
                 {
                     if (!parent_form.Save_Tulult(Trans))
                     {
+                        i_ID = -1;
                         return;
                     }
                 }

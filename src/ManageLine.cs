@@ -511,9 +511,12 @@ namespace Pos_Move {
                 }
                 command.Dispose();
                 // With a parent document, Save_Tulult runs on the same transaction before Commit.
-                // When it returns false, the method returns before Commit.
-                if (parent_form != null && full_id != string.Empty && !parent_form.Save_Tulult(transaction))
+                // When it returns false it has rolled the insert back, so i_ID goes back to -1 and
+                // the next save inserts again.
+                if (parent_form != null && full_id != string.Empty && !parent_form.Save_Tulult(transaction)) {
+                    i_ID = -1;
                     return;
+                }
                 transaction.Commit();
                 // The new id is kept for focusing the grid row, and i_ID goes back to -1 so the
                 // next save inserts again. The remainder drops by the saved quantity and quantity
