@@ -280,8 +280,8 @@ namespace Pos_Move
                 }
 
                 // Warehouses without the series flag (null or false) take the product-level stock.
-                // Flagged warehouses take the stock of the line's own series and series quantity,
-                // scaled by pack size.
+                // Flagged warehouses take the stock of the line's own series and series quantity.
+                // Either is scaled by pack size.
                 if (FormPlugin.NULL.Contains(parent_form.bteFromWH._GetColumnValue(StringDecoder.bx(529849343))) || !Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringDecoder.bx(529849343))))
                 {
                     FormPlugin.DBRes.AddParam(new SqlParameter(StringDecoder.bx(529907761), SqlDbType.NVarChar, 200)).Value = ProductName._GetColumnValue(StringDecoder.bx(529909878));
@@ -292,7 +292,7 @@ namespace Pos_Move
 
                     if (!FormPlugin.NULL.Contains(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529911077)]))
                     {
-                        InvQty.Value = Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529911077)]);
+                        InvQty.Value = Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529911077)]) * showPackSize();
                     }
                 }
                 else

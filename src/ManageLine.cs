@@ -276,7 +276,7 @@ namespace Pos_Move {
                     // return at least one row.
                     PluginInterface.FormPlugin.DBRes.Fill(dataSet, StringLookup.bz(-69648062), lineTable, System.Data.CommandType.StoredProcedure);
                     if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69709261)]))
-                        calcRemainQty.Value = System.Convert.ToDecimal(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69709261)]);
+                        calcRemainQty.Value = System.Convert.ToDecimal(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69709261)]) * GetUnitRate();
                 } else {
                     PluginInterface.FormPlugin.DBRes.AddParam(new System.Data.SqlClient.SqlParameter(StringLookup.bz(-69707450), System.Data.SqlDbType.NVarChar, 200)).Value = beProductName._GetColumnValue(StringLookup.bz(-69707956));
                     PluginInterface.FormPlugin.DBRes.AddParam(new System.Data.SqlClient.SqlParameter(StringLookup.bz(-69726638), System.Data.SqlDbType.DateTime)).Value = parent_form.deDate.EditValue;
