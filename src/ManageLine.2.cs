@@ -257,9 +257,9 @@ namespace Pos_Move
                 WHSeriesQty.EditValue = dr[StringDecoder.bx(529902111)];
                 WarrantyToDate.EditValue = dr[StringDecoder.bx(529915050)];
 
-                if (ProductName.ds.Tables[0].Select(StringDecoder.bx(529849245) + dr[StringDecoder.bx(529909878)].ToString() + StringDecoder.bx(529908561)).Length > 0)
+                if (ProductName.ds.Tables[0].Select(StringDecoder.bx(529849245) + FormPlugin.EscapeEqualOperator(dr[StringDecoder.bx(529909878)].ToString()) + StringDecoder.bx(529908561)).Length > 0)
                 {
-                    ProductName._choosed_id = Convert.ToInt32(ProductName.ds.Tables[0].Select(StringDecoder.bx(529849245) + dr[StringDecoder.bx(529909878)].ToString() + StringDecoder.bx(529908561))[0][StringDecoder.bx(529915154)]);
+                    ProductName._choosed_id = Convert.ToInt32(ProductName.ds.Tables[0].Select(StringDecoder.bx(529849245) + FormPlugin.EscapeEqualOperator(dr[StringDecoder.bx(529909878)].ToString()) + StringDecoder.bx(529908561))[0][StringDecoder.bx(529915154)]);
                 }
 
                 ProductUnit.Text = dr[StringDecoder.bx(529849231)].ToString();
@@ -302,7 +302,7 @@ namespace Pos_Move
                     FormPlugin.DBRes.AddParam(new SqlParameter(StringDecoder.bx(529912888), SqlDbType.Int)).Value = parent_form.bteFromWH._choosed_id;
 
                     FormPlugin.DBRes.Fill(ds, StringDecoder.bx(529849136), getDetailsSp, CommandType.StoredProcedure);
-                    DataRow[] drs = ds.Tables[getDetailsSp].Select(StringDecoder.bx(529849111) + SeriesNo.Text + StringDecoder.bx(529849103) + WHSeriesQty.Value.ToString());
+                    DataRow[] drs = ds.Tables[getDetailsSp].Select(StringDecoder.bx(529849111) + FormPlugin.EscapeEqualOperator(SeriesNo.Text) + StringDecoder.bx(529849103) + WHSeriesQty.Value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
                     // No matching series row leaves InvQty at its previous value.
                     if (drs.Length > 0)
@@ -954,7 +954,7 @@ namespace Pos_Move
 
             // A match selects the product through ProductName._choosed_id only. A match whose flag
             // column is false is refused and the barcode text is selected again for retyping.
-            DataRow[] ds_length = ds.Tables[getWithQtySp].Select(StringDecoder.bx(529845875) + ProductCodeBeforeRule.EditValue.ToString().Trim() + StringDecoder.bx(529908561));
+            DataRow[] ds_length = ds.Tables[getWithQtySp].Select(StringDecoder.bx(529845875) + FormPlugin.EscapeEqualOperator(ProductCodeBeforeRule.EditValue.ToString().Trim()) + StringDecoder.bx(529908561));
             
             if (ds_length.Length > 0)
             {
@@ -1119,9 +1119,9 @@ namespace Pos_Move
 
                     decimal ddd = 0.0M;
 
-                    if (parent_form.dataSet.Tables[parent_form.tMainTable].Select(StringDecoder.bx(529845469) + ProductName.ds.Tables[0].Select(StringDecoder.bx(529921316) + ProductName._choosed_id.ToString())[0][StringDecoder.bx(529909878)].ToString() + StringDecoder.bx(529908561)).Length > 0)
+                    if (parent_form.dataSet.Tables[parent_form.tMainTable].Select(StringDecoder.bx(529845469) + FormPlugin.EscapeEqualOperator(ProductName.ds.Tables[0].Select(StringDecoder.bx(529921316) + ProductName._choosed_id.ToString())[0][StringDecoder.bx(529909878)].ToString()) + StringDecoder.bx(529908561)).Length > 0)
                     {
-                        ddd = Convert.ToDecimal(parent_form.dataSet.Tables[parent_form.tMainTable].Select(StringDecoder.bx(529845469) + ProductName._GetColumnValue(StringDecoder.bx(529909878)).ToString() + StringDecoder.bx(529908561))[0][StringDecoder.bx(529909843)]);
+                        ddd = Convert.ToDecimal(parent_form.dataSet.Tables[parent_form.tMainTable].Select(StringDecoder.bx(529845469) + FormPlugin.EscapeEqualOperator(ProductName._GetColumnValue(StringDecoder.bx(529909878)).ToString()) + StringDecoder.bx(529908561))[0][StringDecoder.bx(529909843)]);
                     }
 
                     // Stock already used by lines of this document in the parent grid for the same
@@ -1233,7 +1233,7 @@ namespace Pos_Move
 
                     // With series tracking, every grid row with the same product, series and
                     // series quantity is summed, because several lines can draw on one lot.
-                    foreach (DataRow dr in parent_form.dataSet.Tables[parent_form.tMainTable].Select(StringDecoder.bx(529845469) + pro + StringDecoder.bx(529845368) + se + StringDecoder.bx(529845314) + wqt.ToString()))
+                    foreach (DataRow dr in parent_form.dataSet.Tables[parent_form.tMainTable].Select(StringDecoder.bx(529845469) + FormPlugin.EscapeEqualOperator(pro) + StringDecoder.bx(529845368) + FormPlugin.EscapeEqualOperator(se) + StringDecoder.bx(529845314) + wqt.ToString(System.Globalization.CultureInfo.InvariantCulture)))
                     {
                         ddd = ddd + Convert.ToDecimal(dr[StringDecoder.bx(529909843)]);
                     }
@@ -1333,7 +1333,7 @@ namespace Pos_Move
                     // cleared.
                     if (ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845297)].ToString() != string.Empty && Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845308)]) <= QtyToSave.Value)
                     {
-                        tbIntax.EditValue = ProductPriceOld.Value - Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845265)]);
+                        tbIntax.EditValue = ProductPriceOld.Value - (FormPlugin.NULL.Contains(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845265)]) ? 0.0M : Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845265)]));
                         Remark.EditValue = ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845252)];
                         return;
                     }

@@ -239,8 +239,8 @@ namespace Pos_Move {
                 // Selects the product in the name lookup by matching the stored row's code. This
                 // must come before the scaling below, because GetUnitRate reads the selected
                 // lookup row. When nothing matches, _choosed_id keeps its current value.
-                if (beProductName.ds.Tables[0].Select(StringLookup.bz(-69648104) + row[StringLookup.bz(-69707956)].ToString() + StringLookup.bz(-69705841)).Length != 0)
-                    beProductName._choosed_id = System.Convert.ToInt32(beProductName.ds.Tables[0].Select(StringLookup.bz(-69648104) + row[StringLookup.bz(-69707956)].ToString() + StringLookup.bz(-69705841))[0][StringLookup.bz(-69713368)]);
+                if (beProductName.ds.Tables[0].Select(StringLookup.bz(-69648104) + PluginInterface.FormPlugin.EscapeEqualOperator(row[StringLookup.bz(-69707956)].ToString()) + StringLookup.bz(-69705841)).Length != 0)
+                    beProductName._choosed_id = System.Convert.ToInt32(beProductName.ds.Tables[0].Select(StringLookup.bz(-69648104) + PluginInterface.FormPlugin.EscapeEqualOperator(row[StringLookup.bz(-69707956)].ToString()) + StringLookup.bz(-69705841))[0][StringLookup.bz(-69713368)]);
                 tbPrice.Text = row[StringLookup.bz(-69648082)].ToString();
                 // Stored values are scaled for display: quantity is multiplied by the rate and
                 // prices are divided by it. Example: stored qty 2, price 120 and rate 12 give
@@ -285,7 +285,7 @@ namespace Pos_Move {
                     // Matches the stored batch by series number and unscaled batch quantity, then
                     // multiplies its remainder by the rate. When no row matches, calcRemainQty
                     // keeps its previous value.
-                    DataRow[] seriesRows = dataSet.Tables[lineTable].Select(StringLookup.bz(-69648250) + tbSeriesNo.Text + StringLookup.bz(-69648210) + seriesQty.ToString());
+                    DataRow[] seriesRows = dataSet.Tables[lineTable].Select(StringLookup.bz(-69648250) + PluginInterface.FormPlugin.EscapeEqualOperator(tbSeriesNo.Text) + StringLookup.bz(-69648210) + seriesQty.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     if (seriesRows.Length != 0 && !((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(seriesRows[0][StringLookup.bz(-69709261)]))
                         calcRemainQty.Value = System.Convert.ToDecimal(seriesRows[0][StringLookup.bz(-69709261)]) * GetUnitRate();
                 }
@@ -736,7 +736,7 @@ namespace Pos_Move {
             tbSeriesNo.EditValue = System.DBNull.Value;
             deExpireDate.EditValue = System.DBNull.Value;
             calcSeriesQty.Value = decimal.Zero;
-            DataRow[] products = dataSet.Tables[productTable].Select(StringLookup.bz(-69640798) + cbBarcode.EditValue.ToString().Trim() + StringLookup.bz(-69705841));
+            DataRow[] products = dataSet.Tables[productTable].Select(StringLookup.bz(-69640798) + PluginInterface.FormPlugin.EscapeEqualOperator(cbBarcode.EditValue.ToString().Trim()) + StringLookup.bz(-69705841));
             if (products.Length > 0) {
                 if (!System.Convert.ToBoolean(products[0][StringLookup.bz(-69643461)])) {
                     cbBarcode.Select();
@@ -837,8 +837,8 @@ namespace Pos_Move {
                     decimal usedQty = decimal.Zero;
                     // The lookup by id takes element [0] directly, so the selected id must exist
                     // in the name lookup's table.
-                    if (parent_form.Data.Tables[parent_form.tMainTable].Select(StringLookup.bz(-69641128) + beProductName.ds.Tables[0].Select(StringLookup.bz(-69699740) + beProductName._choosed_id.ToString())[0][StringLookup.bz(-69707956)].ToString() + StringLookup.bz(-69705841)).Length != 0)
-                        usedQty = System.Convert.ToDecimal(parent_form.Data.Tables[parent_form.tMainTable].Select(StringLookup.bz(-69641128) + beProductName._GetColumnValue(StringLookup.bz(-69707956)).ToString() + StringLookup.bz(-69705841))[0][StringLookup.bz(-69707927)]);
+                    if (parent_form.Data.Tables[parent_form.tMainTable].Select(StringLookup.bz(-69641128) + PluginInterface.FormPlugin.EscapeEqualOperator(beProductName.ds.Tables[0].Select(StringLookup.bz(-69699740) + beProductName._choosed_id.ToString())[0][StringLookup.bz(-69707956)].ToString()) + StringLookup.bz(-69705841)).Length != 0)
+                        usedQty = System.Convert.ToDecimal(parent_form.Data.Tables[parent_form.tMainTable].Select(StringLookup.bz(-69641128) + PluginInterface.FormPlugin.EscapeEqualOperator(beProductName._GetColumnValue(StringLookup.bz(-69707956)).ToString()) + StringLookup.bz(-69705841))[0][StringLookup.bz(-69707927)]);
                     calcRemainQty.Value -= usedQty;
                 }
                 // Outside receipt mode, the price comes from the product row divided by the rate,
@@ -942,7 +942,7 @@ namespace Pos_Move {
                     decimal seriesQty = decimal.Zero;
                     if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(selrow[StringLookup.bz(-69717706)]))
                         seriesQty = System.Convert.ToDecimal(selrow[StringLookup.bz(-69717706)]);
-                    foreach (DataRow usedLine in parent_form.Data.Tables[parent_form.tMainTable].Select(StringLookup.bz(-69641128) + productCode + StringLookup.bz(-69640240) + seriesNo + StringLookup.bz(-69640434) + seriesQty.ToString())) {
+                    foreach (DataRow usedLine in parent_form.Data.Tables[parent_form.tMainTable].Select(StringLookup.bz(-69641128) + PluginInterface.FormPlugin.EscapeEqualOperator(productCode) + StringLookup.bz(-69640240) + PluginInterface.FormPlugin.EscapeEqualOperator(seriesNo) + StringLookup.bz(-69640434) + seriesQty.ToString(System.Globalization.CultureInfo.InvariantCulture))) {
                         usedQty += System.Convert.ToDecimal(usedLine[StringLookup.bz(-69707927)]);
                     }
                     calcRemainQty.Value -= usedQty;
@@ -1007,7 +1007,7 @@ namespace Pos_Move {
                 // clears the memo.
                 if (dataSet.Tables.Contains(lineTable)) {
                     if (dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69641108)].ToString() != string.Empty && System.Convert.ToDecimal(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69641089)]) <= this.calcQty.Value) {
-                        this.calcDiscount.EditValue = this.calcPrice.Value - System.Convert.ToDecimal(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69640308)]);
+                        this.calcDiscount.EditValue = this.calcPrice.Value - (((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69640308)]) ? decimal.Zero : System.Convert.ToDecimal(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69640308)]));
                         this.memoChangeLog.EditValue = dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69640297)];
                     } else {
                         this.calcDiscount.Value = decimal.Zero;
