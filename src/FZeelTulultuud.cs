@@ -66,10 +66,13 @@ namespace Pos_Move
                 // GetSelectedRows() is called again on every pass, so the handle order follows
                 // that array. The count comes from SelectedRowsCount.
                 int rowHandle = gridView1.GetSelectedRows()[i];
-                string line = string.Empty;
+                string line = string.Empty, separator = string.Empty;
                 foreach (DevExpress.XtraGrid.Columns.GridColumn column in gridView1.GetSelectedCells(rowHandle))
-                    line += (line != string.Empty ? temp1 : string.Empty) + gridView1.GetRowCellDisplayText(rowHandle, column);
-                temp += (temp != string.Empty ? temp2 : string.Empty) + line;
+                {
+                    line += separator + gridView1.GetRowCellDisplayText(rowHandle, column);
+                    separator = temp1;
+                }
+                temp += (i > 0 ? temp2 : string.Empty) + line;
             }
             return temp;
         }

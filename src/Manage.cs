@@ -521,15 +521,17 @@ namespace Pos_Move
                 // fetched again on every pass of the loop.
                 int index = gview.GetSelectedRows()[num];
                 string rowText = string.Empty;
+                string separator = string.Empty;
                 foreach (GridColumn column in gview.GetSelectedCells(index))
                 {
-                    // A separator goes in front of a cell only when rowText already holds text, so
-                    // the first cell of each row has no leading separator.
-                    rowText = rowText + ((rowText != string.Empty) ? cellSeparator : string.Empty) + gview.GetRowCellDisplayText(index, column);
+                    // A separator goes in front of every cell after the row's first, even when the
+                    // cells before it display empty text, so the columns keep their places.
+                    rowText = rowText + separator + gview.GetRowCellDisplayText(index, column);
+                    separator = cellSeparator;
                 }
-                // Rows are joined in the same way: rowSeparator goes in only once result already
-                // holds text.
-                result = result + ((result != string.Empty) ? rowSeparator : string.Empty) + rowText;
+                // Rows are joined in the same way: rowSeparator goes in front of every row after
+                // the first.
+                result = result + ((num > 0) ? rowSeparator : string.Empty) + rowText;
             }
             return result;
         }

@@ -146,11 +146,15 @@ namespace Pos_Move
             {
                 int r = selectedRows2[RowHandle];
                 CurrRowCells = String.Empty;
+                String CellSep = String.Empty;
+                // A separator goes in front of every cell and row after the first, even after
+                // empty text, so the columns keep their places.
                 foreach (GridColumn column in pView.GetSelectedCells(r))
                 {
-                    CurrRowCells = CurrRowCells + (CurrRowCells != String.Empty ? RowCellStrSep : String.Empty) + pView.GetRowCellDisplayText(r, column);
+                    CurrRowCells = CurrRowCells + CellSep + pView.GetRowCellDisplayText(r, column);
+                    CellSep = RowCellStrSep;
                 }
-                strSep = strSep + (strSep != String.Empty ? RowSep : String.Empty) + CurrRowCells;
+                strSep = strSep + (RowHandle > 0 ? RowSep : String.Empty) + CurrRowCells;
             }
             return strSep;
         }

@@ -161,13 +161,15 @@ namespace Pos_Move
             for (i = 0; i < sender.SelectedRowsCount; i++)
             {
                 var rowHandle = sender.GetSelectedRows()[i];
-                string returnfield = string.Empty;
+                string returnfield = string.Empty, separator = string.Empty;
                 foreach (var colField in sender.GetSelectedCells(rowHandle))
-                    returnfield = returnfield + (returnfield != string.Empty ? cellSeparator : string.Empty) +
-                        sender.GetRowCellDisplayText(rowHandle, colField);
-                // A separator goes in only when text has already built up, so the result has no
-                // leading separator.
-                returnValue = returnValue + (returnValue != string.Empty ? rowSeparator : string.Empty) + returnfield;
+                {
+                    returnfield = returnfield + separator + sender.GetRowCellDisplayText(rowHandle, colField);
+                    separator = cellSeparator;
+                }
+                // A separator goes in front of every cell and row after the first, even after
+                // empty text, so the result has no leading separator and the columns keep their places.
+                returnValue = returnValue + (i > 0 ? rowSeparator : string.Empty) + returnfield;
             }
             return returnValue;
         }

@@ -159,13 +159,19 @@ namespace Pos_Move.Tests
             using (PMain form = OpenMain())
             {
                 DataGridView g = Dgv(F<GridControl>(form, "mainGrid"));
-                g.ClearSelection();
-                foreach (int row in new[] { 0, 1 })
-                    foreach (string field in new[] { "full_id", "bill_number" })
-                        g.Rows[row].Cells[Cell(g, field)].Selected = true;
-                KeyEventArgs key = new KeyEventArgs(Keys.Control | Keys.C);
-                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(g, new object[] { key });
-                Assert.Equal("1" + "bz69708032" + "B-0001" + "bz69708008" + "2" + "bz69708032" + "B-0002", Clipboard.GetText());
+                Func<string[], string> copy = fields =>
+                {
+                    g.ClearSelection();
+                    foreach (int row in new[] { 0, 1 })
+                        foreach (string field in fields)
+                            g.Rows[row].Cells[Cell(g, field)].Selected = true;
+                    KeyEventArgs key = new KeyEventArgs(Keys.Control | Keys.C);
+                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(g, new object[] { key });
+                    return Clipboard.GetText();
+                };
+                Assert.Equal("1" + "bz69708032" + "B-0001" + "bz69708008" + "2" + "bz69708032" + "B-0002", copy(new[] { "full_id", "bill_number" }));
+                // a first cell that shows no text still keeps its place
+                Assert.Equal("bz69708032" + "B-0001" + "bz69708008" + "bz69708032" + "B-0002", copy(new[] { "bz69638857", "bill_number" }));
                 typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(g, new object[] { new KeyEventArgs(Keys.Escape) });
                 Assert.Equal(DialogResult.Cancel, form.DialogResult);
             }
