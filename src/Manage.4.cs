@@ -424,9 +424,9 @@ namespace Pos_Move
                 comm.Parameters.Add("@" + fld_accCardNumber, SqlDbType.NVarChar, 20).Value = System.DBNull.Value;
             }
             comm.Parameters.Add("@" + fld_suulgats_id, SqlDbType.Int).Value = PluginInterface.FormPlugin.DefaultSettings.suulgats_id;
-            // tat_emp_id is filled only while isLoading is true and ContactLookup holds a value.
-            // Otherwise it is DBNull.
-            if (!NULL.Contains(ContactLookup.EditValue) && isLoading)
+            // tat_emp_id is filled only while ContactLookup is shown and holds a value. Otherwise it
+            // is DBNull.
+            if (!NULL.Contains(ContactLookup.EditValue) && IsContactLookupVisible)
             {
                 comm.Parameters.Add("@" + fld_tat_emp_id, SqlDbType.Int).Value = ContactLookup.EditValue;
             }

@@ -132,9 +132,10 @@ namespace Pos_Move
             }
             if (!NULL.Contains(bteFromWH._GetColumnValue("can_nehemjleh_tailan")))
             {
-                // isLoading is read from a bteFromWH permission column, and further down it
-                // controls whether labelPayType and ContactLookup are visible.
-                isLoading = Convert.ToBoolean(bteFromWH._GetColumnValue("can_nehemjleh_tailan"));
+                // Read from a bteFromWH permission column; further down it controls whether
+                // labelPayType and ContactLookup are visible, and the save stores the contact only
+                // when they are.
+                IsContactLookupVisible = Convert.ToBoolean(bteFromWH._GetColumnValue("can_nehemjleh_tailan"));
             }
             // Without a receipt number the buttons follow the permissions; with one, every button
             // below is enabled whatever the permissions say.
@@ -186,7 +187,7 @@ namespace Pos_Move
                 menuCustom.Enabled = true;
                 BtnSave.Enabled = true;
             }
-            if (isLoading)
+            if (IsContactLookupVisible)
             {
                 labelPayType.Visible = true;
                 ContactLookup.Visible = true;

@@ -42,6 +42,7 @@ namespace Pos_Move
         private bool IsDirty;
         private bool KeepOpen;
         private bool IsPartnerLookupEnabled;
+        private bool IsContactLookupVisible;
         private bool isLoading;
         private bool isSearching;
         private DataView lookupView;

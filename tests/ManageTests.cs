@@ -159,6 +159,25 @@ namespace Pos_Move.Tests
         }
 
         [Fact]
+        public void M3_AContactTheStoreShowsIsSavedWithTheDocument()
+        {
+            string id = null;
+            using (Manage m = Editor(""))
+            {
+                Dialogs.Run(() => m.ShowDialog(), When(_ =>
+                {
+                    m.bteFromWH._choosed_id = 2;
+                    AddTempLine(m, 1, 1000);
+                    F<LookUpEdit>(m, "ContactLookup").EditValue = 12;
+                    Calc(m, "CashAmount").Value = 1000;
+                    Click(m, "BtnDelete");
+                    id = m.full_id;
+                }));
+            }
+            Assert.Equal(12, Scalar("SELECT tat_emp_id FROM D01PosMoveHead WHERE full_id = @p0", int.Parse(id)));
+        }
+
+        [Fact]
         public void M11_PaymentsAndTotalsStayInStepAndComeBackAfterSave()
         {
             string id = null;
