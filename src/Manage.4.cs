@@ -908,10 +908,10 @@ namespace Pos_Move
             //Устгах эсэхийг асууна
             if (MessageBox.Show("Сонгосон мөрийг устгах уу?", "Дамжуулагч", MessageBoxButtons.YesNo) != DialogResult.Yes) { return; }
             SqlTransaction tran = base.Conn.BeginTransaction();
-            SqlCommand com = new SqlCommand("DELETE FROM [dbo].[D02PosMoveLine] WHERE " + fld_full_id + " =@" + fld_full_id + " AND " + fld_D02PosMoveLine_ID + "=@" + fld_D02PosMoveLine_ID, base.Conn);
+            SqlCommand com = new SqlCommand("DELETE FROM [dbo].[D02PosMoveLine] WHERE (" + fld_full_id + " =@" + fld_full_id + " OR " + fld_full_id + " IS NULL AND @" + fld_full_id + " IS NULL) AND " + fld_D02PosMoveLine_ID + "=@" + fld_D02PosMoveLine_ID, base.Conn);
             com.Transaction = tran;
-            // An unsaved document sends DBNull for full_id, and an equality test against NULL
-            // matches no rows. The delete then removes nothing.
+            // An unsaved document sends DBNull for full_id, which matches its lines that have no
+            // document yet.
             if (full_id != string.Empty)
             {
                 com.Parameters.Add("@" + fld_full_id, SqlDbType.VarChar, 20).Value = full_id;

@@ -248,6 +248,15 @@ namespace Pos_Move.Tests
                 Assert.Equal(0L, Scalar("SELECT count(*) FROM d02posmoveline WHERE id = @p0", id));
                 Assert.Equal(1, m.gvGrid.RowCount);
             });
+            // a line of a new document, which has no document id yet
+            WithManage("", m =>
+            {
+                Scalar("INSERT INTO D02PosMoveLine (full_id, systemdate, user_id, product_id, quantity, price) VALUES (NULL, @p0, 1, 101, 1, 3500)", F<DateTime>(m, "StartTime"));
+                m.LoadTable();
+                m.gvGrid.FocusedRowHandle = 0;
+                Dialogs.Run(() => F<BarItem>(m, "BarItemUnlink").PerformClick(), Dialogs.Answer(DialogResult.Yes));
+                Assert.Equal(0, m.gvGrid.RowCount);
+            });
         }
 
         [Fact]

@@ -145,7 +145,8 @@ static class Dialect
             {
                 string v = k.Lower;
                 if (!declared(v)) throw new TsqlError(137, "Must declare the scalar variable \"@" + k.Text + "\".");
-                ps.Vars.Add(v); o.Add(new Tok(K.Raw, "$" + ps.Vars.Count)); continue;   // one $n per use: each use takes its own type
+                // one $n per use: each use takes its own type; a use tested with IS [NOT] NULL has none to take, so it is text
+                ps.Vars.Add(v); o.Add(new Tok(K.Raw, "$" + ps.Vars.Count + (next != null && next.Is("is") ? "::text" : ""))); continue;
             }
             o.Add(k);
         }
