@@ -455,8 +455,8 @@ namespace Pos_Move
 
                         #region
 
-                        TimeSpan dt1 = new DateTime(dtd.Year, dtd.Month, dtd.Day) - lastclosedperiod;
-                        // Rejects when the posting day minus the closed-period day rounds to one
+                        TimeSpan dt1 = lastclosedperiod - new DateTime(dtd.Year, dtd.Month, dtd.Day);
+                        // Rejects when the closed-period day minus the posting day rounds to one
                         // or more days.
                         if (Convert.ToInt32(dt1.TotalDays) >= 1)
                         {

@@ -210,9 +210,9 @@ namespace Pos_Move
                     DateTime now_move_dt = new DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day);
                     DateTime new_move_dt = new DateTime(deDate.DateTime.Year, deDate.DateTime.Month, deDate.DateTime.Day);
 
-                    var diffOfDates = new_move_dt - last_move_dt;
-                    // Rejects a document dated one or more days after the last stored move. For
-                    // example, a last move on the 10th with a new date on the 12th gives 2, so the
+                    var diffOfDates = last_move_dt - new_move_dt;
+                    // Rejects a document dated one or more days before the last stored move. For
+                    // example, a last move on the 12th with a new date on the 10th gives 2, so the
                     // save is rejected.
                     if (Convert.ToInt32(diffOfDates.TotalDays) >= 1)
                     {

@@ -239,7 +239,8 @@ namespace Pos_Move.Tests
                     };
                     m.deDate.EditValue = null;
                     fails("\n Баримтын огноог сонгоно уу!");
-                    m.deDate.EditValue = DateTime.Now.AddDays(2);
+                    // a date before the latest document's (today's)
+                    m.deDate.EditValue = DateTime.Now.AddDays(-1);
                     Calc(m, "CashAmount").Value = 1000;
                     fails("Өмнөх өдрийн баримтаас эхний үлдэгдлийг эхлээд бүртгээд");
                     m.deDate.EditValue = DateTime.Now;
@@ -275,7 +276,7 @@ namespace Pos_Move.Tests
         [Fact]
         public void M15_CreditBelowTheRepaidAmountIsRefused()
         {
-            using (Manage m = Editor("3"))
+            using (Manage m = Editor("709"))
             {
                 Dialogs.Run(() => m.ShowDialog(), When(_ =>
                 {
@@ -286,7 +287,7 @@ namespace Pos_Move.Tests
                     Assert.Equal(DialogResult.OK, m.DialogResult);
                 }));
             }
-            using (Manage m = Editor("3"))
+            using (Manage m = Editor("709"))
             {
                 Dialogs.Run(() => m.ShowDialog(), When(_ =>
                 {
@@ -305,22 +306,22 @@ namespace Pos_Move.Tests
         [Fact]
         public void M16_ConfirmAndCancelConfirmationKeepTheLines()
         {
-            using (Manage m = Editor("3"))
+            using (Manage m = Editor("710"))
             {
                 Dialogs.Run(() => m.ShowDialog(), When(_ =>
                 {
                     Assert.False(m.is_confirmed);
                     Click(m, "BtnSave");
                     Assert.True(m.is_confirmed);
-                    Assert.Equal(true, Scalar("SELECT is_confirmed FROM D01PosMoveHead WHERE full_id = 3"));
+                    Assert.Equal(true, Scalar("SELECT is_confirmed FROM D01PosMoveHead WHERE full_id = 710"));
                     Click(m, "BtnSave");
                     Assert.False(m.is_confirmed);
-                    Assert.Equal(false, Scalar("SELECT is_confirmed FROM D01PosMoveHead WHERE full_id = 3"));
+                    Assert.Equal(false, Scalar("SELECT is_confirmed FROM D01PosMoveHead WHERE full_id = 710"));
                     m.DialogResult = DialogResult.OK;
                 }));
                 Assert.True(m.IsDBChanged);
             }
-            Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM D02PosMoveLine WHERE full_id = 3")));
+            Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM D02PosMoveLine WHERE full_id = 710")));
         }
 
         [Fact]

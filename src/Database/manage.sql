@@ -116,7 +116,7 @@ returns table (id int, difflineid int, change_cost_center_line_id int, wh_id int
 $$ select l.id, l.difflineid, l.change_cost_center_line_id, l.wh_id, l.amount from d02posmoveline l
    where l.full_id::text = $1 and l.product_id is null order by l.id $$;
 
--- KernelGetMaxMoveID(): the date of the latest document (no later date may be saved);
+-- KernelGetMaxMoveID(): the date of the latest document (no earlier date may be saved);
 -- KernelGetMaxMoveID(warehouse): the registration number of the warehouse's own company.
 create or replace function kernelgetmaxmoveid() returns timestamp language sql stable as $$ select max(movedate) from d01posmovehead $$;
 create or replace function kernelgetmaxmoveid(wh int) returns text language sql stable as $$ select regno from store_info where store_id = $1 $$;

@@ -28,6 +28,12 @@ insert into d01posmovehead (full_id, movedate, from_wh_id, memo, cashamount, ban
   (708, current_date + time '10:45', 1, 'Банкаар', 1000, 9000, 1, true, 1, 'B-0708');
 insert into d02posmoveline (full_id, product_id, product_name, quantity, price) values (708, 103, 'Гурил 5кг', 1, 10000);
 
+-- Today's paid documents that ManageTests save and confirm (no document may be saved with a date before the latest one's).
+insert into d01posmovehead (full_id, movedate, from_wh_id, memo, cash_paid, user_id, tat_emp_id) values
+  (709, current_date + time '14:00', 1, 'Зээлийн', 5000, 1, 1), (710, current_date + time '14:30', 1, 'Батлах', 5000, 1, 1);
+insert into d02posmoveline (full_id, product_id, product_name, quantity, price) values
+  (709, 101, 'Сүү 1л', 1, 3500), (709, 104, 'Ус', 1, 1500), (710, 101, 'Сүү 1л', 1, 3500), (710, 104, 'Ус', 1, 1500);
+
 -- The line editor and its choosers (LineTests): document 100 with two lines, its receipt lines and journal items,
 -- a bundle of store 1 and its EMD receipt.
 insert into d01posmovehead (full_id, movedate, from_wh_id, memo, user_id, tat_emp_id) values (100, '2020-01-15 10:00', 1, 'Мөрийн жишээ', 1, 1);
