@@ -68,9 +68,9 @@ $$ select n.id, coalesce(d.pos_order_id, n.pos_order_id), n.pos_ajiltan_kod, n.b
     d.amount_main * n.quantity, (d.amount - d.amount_main) * n.quantity
   from pos_move_nd n left join pos_move_detail d on d.npmd_id = n.id
   where n.full_id::text = $1 order by n.id $$;
--- Set B's twin of the editor's re-price: a row's (epos_id) amount and amount_main under an order (row_id).
+-- Set B's twin of the editor's re-price: a row's (epos_id) new order (row_id), amount and amount_main.
 create function pr_m_move_invoice_update_row_update(epos_id int, row_id int, amount_debit numeric, amount_credit numeric) returns void
-language sql as $$ update pos_move_detail set amount = $3, amount_main = $4 where npmd_id = $1 and pos_order_id = $2 $$;
+language sql as $$ update pos_move_detail set pos_order_id = $2, amount = $3, amount_main = $4 where npmd_id = $1 $$;
 create function bz69718381(bz69709106 text) returns setof pos_order language sql stable as
 $$ select * from pos_order o order by o.pos_order_id $$;
 
