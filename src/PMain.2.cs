@@ -409,7 +409,7 @@ namespace Pos_Move
 
             if (e.SummaryProcess == CustomSummaryProcess.Finalize)
             {
-                // When the bz values add up to zero, TotalValue is left unset.
+                // When the divisor column adds up to zero, TotalValue is left unset.
                 if (tag == 0 && mainSplitPosition != 0)
                 {
                     e.TotalValue = (secondSplitPosition / mainSplitPosition) * 100;
