@@ -1,4 +1,4 @@
-// Designer part of PMain (written new: the first commit has none): creates the controls PMain.net.cs declares,
+// Designer part of PMain: creates the controls PMain.Controls.cs declares,
 // lays them out, names grid columns after the result columns the code reads, wires the handlers (the fuller twin
 // of each job, and the jobs only one set has), and points set B's control names at the same objects.
 using System.Drawing;
@@ -24,7 +24,7 @@ namespace Pos_Move
         private double MoveDeltaX, MoveDeltaY;
         private System.ComponentModel.IContainer Components => components;
 
-        // Set B's names (PMain.2.2, 3.2, 4, 5) for the same controls, matched by what each code path does.
+        // Set B's names (PMain.SetB.*.cs, PMain.PrintExportHandlers.cs) for the same controls, matched by what each code path does.
         private GridControl MainGridControl => mainGrid;
         private GridControl SecondGridControl => GridOne;
         private GridControl ThirdGridControl => detailGrid;

@@ -51,7 +51,7 @@ create function sp_get_rec_prefix_data(full_id text) returns table (epos_id int,
 language sql stable as
 $$ select e.epos_id, e.add_amount, e.urlshlah_dugaar::text from m_move_pump_epos e where e.full_id = $1 order by e.epos_id $$;
 
--- Read by PMain.4.cs for the focused document; only documents with cash.
+-- Read by PMain.PrintExportHandlers.cs for the focused document; only documents with cash.
 create function bx529855629(bx529911184 text) returns table (bx529899805 text, bx529915154 int, bx529895044 int,
   bx529852985 numeric, bx529852965 numeric, bx529895138 text, bx529913039 timestamp) language sql stable as
 $$ select case when h.is_confirmed then 'bx529899789' end, h.full_id, h.from_wh_id,
@@ -99,7 +99,7 @@ $$ select t.id, t.bill_number, t.action_type, t.cash_paid, t.card_paid, t.rest, 
     and ($3 is null or $3 = 'BackState' and t.action_type = 'sale_return' or $3 = 'CloseState' and t.is_confirmed)
   order by t.movedate, t.full_id $$;
 
--- Read by PMain.5.cs (LoadSixthList): per sale, its day, sales (value_debit) against paid (value_credit). bx529837759 is
+-- Read by PMain.SetB.ListLoaders.cs (LoadSixthList): per sale, its day, sales (value_debit) against paid (value_credit). bx529837759 is
 -- taken as sent: nothing tells what it selects.
 create function bx529837720(datestart timestamp, dateend timestamp, bx529837759 boolean default false, userid int default null)
 returns table (day date, full_id text, value_debit numeric, value_credit numeric, value_diff numeric, amount numeric,

@@ -12,7 +12,7 @@ $$ select coalesce((select p.is_view_only from details.move_permission p where p
 create function com.get_com_move_filter_device_id() returns table (store_id int, device_id text, name text) language sql stable as
 $$ select d.store_id, d.device_id, d.name from com.move_filter_device d order by d.store_id $$;
 
--- Read by PMain.2.2.cs (ConfigureGridColumns): the names of pos_move_columns, in order.
+-- Read by PMain.SetB.Base.cs (ConfigureGridColumns): the names of pos_move_columns, in order.
 create function bx529903880() returns table (bx529909862 text) language sql stable as
 $$ select c.name from pos_move_columns c order by c.id $$;
 
@@ -63,7 +63,7 @@ create function bz69718237(bz69709106 text, bz69699064 timestamp default null, b
 returns setof pos_move_line_list language sql stable as
 $$ select * from pos_move_line_list v where v.full_id = $1 order by v."ID" $$;
 
--- Family A's list (PMain.3 LoadFirstReport, run by the refresh after a delete): the rows of family B's list above, given
+-- Family A's list (PMain.ReportLoaders.cs LoadFirstReport, run by the refresh after a delete): the rows of family B's list above, given
 -- A's parameters in the order LoadFirstReport sends them, which is the order B's LoadMoveList sends its own.
 create function bz69652771(bz69652847 timestamp, bz69726638 timestamp, bz69652825 boolean default false,
   bz69711724 int default null, bz69711102 int default null, bz69675292 int default null, bz69652790 text default null)
