@@ -809,7 +809,7 @@ namespace Pos_Move
                 is_balance_changed = true;
             }
 
-            SharedActions.ShowPosMoveBarimt(ashtai_gereeniiId, ((is_balance_changed) ? true : false), false, -1);
+            SharedActions.ShowPosMoveBarimt(ashtai_gereeniiId, is_balance_changed, false, -1);
 
         }
         /// <summary>

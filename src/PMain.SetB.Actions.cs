@@ -135,7 +135,7 @@ namespace Pos_Move
             // A non-empty paramList means the form was opened as a picker. resultList is prepared
             // so SelectAndClose can fill slot 0 with the chosen full_id and slot 1 with the change
             // flag.
-            if ((object[])paramList != null && ((object[])paramList).Length != 0)
+            if (paramList != null && paramList.Length != 0)
             {
                 FilterButton2.Visibility = BarItemVisibility.Always;
                 FilterButton3.Visibility = BarItemVisibility.Always;
@@ -199,11 +199,11 @@ namespace Pos_Move
             string sel_id_att_frst = string.Empty;
             // Slot 0 is a document id whose date narrows the range to that single day. Slots 1 to
             // 4 are read only when at least five values are passed.
-            if ((object[])paramList != null && ((object[])paramList).Length != 0)
+            if (paramList != null && paramList.Length != 0)
             {
-                if (!NULL.Contains(((object[])paramList)[0]))
+                if (!NULL.Contains(paramList[0]))
                 {
-                    sel_id_att_frst = ((object[])paramList)[0].ToString();
+                    sel_id_att_frst = paramList[0].ToString();
 
                     DBRes.AddParam(new SqlParameter("@full_id", SqlDbType.NVarChar, 200)).Value = sel_id_att_frst;
                     DBRes.Fill(dataSet, "SELECT doc_date FROM doc_move_into where full_id=@full_id", "perms");
@@ -217,25 +217,25 @@ namespace Pos_Move
 
                 // Explicit dates in slots 2 and 3 override the date taken from the document in
                 // slot 0.
-                if (((object[])paramList).Length > 4)
+                if (paramList.Length > 4)
                 {
-                    if (!NULL.Contains(((object[])paramList)[1]))
+                    if (!NULL.Contains(paramList[1]))
                     {
-                        FilterLookUpEditItem2.EditValue = ((object[])paramList)[1];
+                        FilterLookUpEditItem2.EditValue = paramList[1];
                     }
-                    if (!NULL.Contains(((object[])paramList)[2]))
+                    if (!NULL.Contains(paramList[2]))
                     {
-                        DateFromEditItem.EditValue = ((object[])paramList)[2];
+                        DateFromEditItem.EditValue = paramList[2];
                     }
-                    if (!NULL.Contains(((object[])paramList)[3]))
+                    if (!NULL.Contains(paramList[3]))
                     {
-                        DateToEditItem.EditValue = ((object[])paramList)[3];
+                        DateToEditItem.EditValue = paramList[3];
                     }
-                    if (!NULL.Contains(((object[])paramList)[4]))
+                    if (!NULL.Contains(paramList[4]))
                     {
                         // A single flag sets both edit and insert-only permission.
-                        isEditable = Convert.ToBoolean(((object[])paramList)[4]);
-                        is_only_can_insert = Convert.ToBoolean(((object[])paramList)[4]);
+                        isEditable = Convert.ToBoolean(paramList[4]);
+                        is_only_can_insert = Convert.ToBoolean(paramList[4]);
                     }
                 }
             }
@@ -277,7 +277,7 @@ namespace Pos_Move
             ReloadMainGrid();
             if (sel_id_att_frst != string.Empty)
             {
-                SetFocusNewRow_OnGrid(TenthBandedView, dataSet.Tables[firstProcedure], (object)sel_id_att_frst, "full_id", true);
+                SetFocusNewRow_OnGrid(TenthBandedView, dataSet.Tables[firstProcedure], sel_id_att_frst, "full_id", true);
             }
             ConfigureGridColumns();
             LoadDetailGrid();
@@ -293,7 +293,7 @@ namespace Pos_Move
 
             // In picker mode, a double-click returns the row to the caller instead of opening the
             // editor.
-            if ((object[])paramList != null && ((object[])paramList).Length != 0)
+            if (paramList != null && paramList.Length != 0)
             {
                 SelectAndClose(null, null);
                 return;
@@ -694,8 +694,8 @@ namespace Pos_Move
                 return;
             }
 
-            ((object[])resultList)[0] = sel_id;
-            ((object[])resultList)[1] = IsDBChanged;
+            resultList[0] = sel_id;
+            resultList[1] = IsDBChanged;
 
             DialogResult = DialogResult.OK;
         }

@@ -77,54 +77,54 @@ namespace Pos_Move
             this.DateFromEdit.DisplayFormat.FormatString = StringDecoder.Decode(529910354);
             this.DateFromEdit.EditFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
             this.DateFromEdit.EditFormat.FormatString = StringDecoder.Decode(529910354);
-            ((RepositoryItemTextEdit)this.DateFromEdit).Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.RegEx;
-            ((RepositoryItemTextEdit)this.DateFromEdit).Mask.EditMask = StringDecoder.Decode(529921349);
+            this.DateFromEdit.Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.RegEx;
+            this.DateFromEdit.Mask.EditMask = StringDecoder.Decode(529921349);
 
             this.DateToEdit.DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
             this.DateToEdit.DisplayFormat.FormatString = StringDecoder.Decode(529910354);
             this.DateToEdit.EditFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
             this.DateToEdit.EditFormat.FormatString = StringDecoder.Decode(529910354);
-            ((RepositoryItemTextEdit)this.DateToEdit).Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.RegEx;
-            ((RepositoryItemTextEdit)this.DateToEdit).Mask.EditMask = StringDecoder.Decode(529921349);
+            this.DateToEdit.Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.RegEx;
+            this.DateToEdit.Mask.EditMask = StringDecoder.Decode(529921349);
 
             this.SecondDateFromEdit.DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
             this.SecondDateFromEdit.DisplayFormat.FormatString = StringDecoder.Decode(529910354);
             this.SecondDateFromEdit.EditFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
             this.SecondDateFromEdit.EditFormat.FormatString = StringDecoder.Decode(529910354);
-            ((RepositoryItemTextEdit)this.SecondDateFromEdit).Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.RegEx;
-            ((RepositoryItemTextEdit)this.SecondDateFromEdit).Mask.EditMask = StringDecoder.Decode(529921349);
+            this.SecondDateFromEdit.Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.RegEx;
+            this.SecondDateFromEdit.Mask.EditMask = StringDecoder.Decode(529921349);
 
             this.SecondDateToEdit.DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
             this.SecondDateToEdit.DisplayFormat.FormatString = StringDecoder.Decode(529910354);
             this.SecondDateToEdit.EditFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
             this.SecondDateToEdit.EditFormat.FormatString = StringDecoder.Decode(529910354);
-            ((RepositoryItemTextEdit)this.SecondDateToEdit).Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.RegEx;
-            ((RepositoryItemTextEdit)this.SecondDateToEdit).Mask.EditMask = StringDecoder.Decode(529921349);
+            this.SecondDateToEdit.Mask.MaskType = DevExpress.XtraEditors.Mask.MaskType.RegEx;
+            this.SecondDateToEdit.Mask.EditMask = StringDecoder.Decode(529921349);
 
-            ((GridView)TenthBandedView).RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(this.OnRowCellStyle);
-            ((BaseView)TenthBandedView).KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnFormKeyDown);
-            ((ColumnView)TenthBandedView).FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this.OnFocusedRowChanged);
+            TenthBandedView.RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(this.OnRowCellStyle);
+            TenthBandedView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnFormKeyDown);
+            TenthBandedView.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this.OnFocusedRowChanged);
 
-            ((GridView)act).RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(this.OnRowCellStyle);
-            ((BaseView)act).KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnFormKeyDown);
+            act.RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(this.OnRowCellStyle);
+            act.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnFormKeyDown);
 
-            ((GridView)FourthBandedView).RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(this.OnRowCellStyle);
-            ((BaseView)FourthBandedView).KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnFormKeyDown);
+            FourthBandedView.RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(this.OnRowCellStyle);
+            FourthBandedView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnFormKeyDown);
 
             FifthGridView.RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(this.OnRowCellStyle);
-            ((BaseView)FifthGridView).KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnFormKeyDown);
+            FifthGridView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnFormKeyDown);
 
-            ((GridView)NinthBandedView).RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(this.OnRowCellStyle);
-            ((BaseView)NinthBandedView).KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnFormKeyDown);
+            NinthBandedView.RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(this.OnRowCellStyle);
+            NinthBandedView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnFormKeyDown);
 
             age.RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(this.OnRowCellStyle);
-            ((BaseView)age).KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnFormKeyDown);
+            age.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnFormKeyDown);
 
-            ((GridView)EleventhBandedView).RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(this.OnRowCellStyle);
-            ((BaseView)EleventhBandedView).KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnFormKeyDown);
+            EleventhBandedView.RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(this.OnRowCellStyle);
+            EleventhBandedView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnFormKeyDown);
 
-            ((GridView)TwelfthBandedView).RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(this.OnRowCellStyle);
-            ((BaseView)TwelfthBandedView).KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnFormKeyDown);
+            TwelfthBandedView.RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(this.OnRowCellStyle);
+            TwelfthBandedView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnFormKeyDown);
         }
 
         /// <summary>
@@ -427,11 +427,11 @@ namespace Pos_Move
             // assignment throw.
             for (int i = 0; i < dataSet.Tables[StringDecoder.Decode(529905302)].Rows.Count; i++)
             {
-                ((GridColumn)act.Columns[StringDecoder.Decode(529903896) + (i + 1).ToString()]).Caption = dataSet.Tables[StringDecoder.Decode(529905302)].Rows[i][StringDecoder.Decode(529909862)].ToString();
-                ((GridColumn)act.Columns[StringDecoder.Decode(529903896) + (i + 1).ToString()]).VisibleIndex = i;
+                act.Columns[StringDecoder.Decode(529903896) + (i + 1).ToString()].Caption = dataSet.Tables[StringDecoder.Decode(529905302)].Rows[i][StringDecoder.Decode(529909862)].ToString();
+                act.Columns[StringDecoder.Decode(529903896) + (i + 1).ToString()].VisibleIndex = i;
 
-                ((GridColumn)FourthBandedView.Columns[StringDecoder.Decode(529903896) + (i + 1).ToString()]).Caption = dataSet.Tables[StringDecoder.Decode(529905302)].Rows[i][StringDecoder.Decode(529909862)].ToString();
-                ((GridColumn)FourthBandedView.Columns[StringDecoder.Decode(529903896) + (i + 1).ToString()]).VisibleIndex = i;
+                FourthBandedView.Columns[StringDecoder.Decode(529903896) + (i + 1).ToString()].Caption = dataSet.Tables[StringDecoder.Decode(529905302)].Rows[i][StringDecoder.Decode(529909862)].ToString();
+                FourthBandedView.Columns[StringDecoder.Decode(529903896) + (i + 1).ToString()].VisibleIndex = i;
             }
         }
     }

@@ -46,7 +46,7 @@ namespace Pos_Move
             // The all-states label is matched by exact text, so a change to the lookup's display
             // text must be made here too. Any other state is passed through, and the declared size
             // cuts it to 50 characters.
-            if (!NULL.Contains(FilterLookUpEditItem3.EditValue) && ((object)FilterLookUpEditItem3.EditValue).ToString() != "--Бүгд--")
+            if (!NULL.Contains(FilterLookUpEditItem3.EditValue) && FilterLookUpEditItem3.EditValue.ToString() != "--Бүгд--")
             {
                 PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@CloseFilter", SqlDbType.VarChar, 50)).Value = FilterLookUpEditItem3.EditValue;
             }
@@ -110,15 +110,15 @@ namespace Pos_Move
             // At most one of these three comparisons can match, so the parameter is added once or
             // not at all. With no match it is omitted and the procedure's own default applies. A
             // null EditValue throws on ToString.
-            if (((object)SixthComboBoxItem.EditValue).ToString() == StringDecoder.bx(529840357))
+            if (SixthComboBoxItem.EditValue.ToString() == StringDecoder.bx(529840357))
             {
                 PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter(StringDecoder.bx(529838769), SqlDbType.Int)).Value = 1;
             }
-            if (((object)SixthComboBoxItem.EditValue).ToString() == StringDecoder.bx(529840330))
+            if (SixthComboBoxItem.EditValue.ToString() == StringDecoder.bx(529840330))
             {
                 PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter(StringDecoder.bx(529838769), SqlDbType.Int)).Value = 2;
             }
-            if (((object)SixthComboBoxItem.EditValue).ToString() == StringDecoder.bx(529918086))
+            if (SixthComboBoxItem.EditValue.ToString() == StringDecoder.bx(529918086))
             {
                 PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter(StringDecoder.bx(529838769), SqlDbType.Int)).Value = 3;
             }
@@ -182,11 +182,11 @@ namespace Pos_Move
             // The two display labels map to fixed state codes for the procedure. Any other
             // selection adds no @StockOrder, so the procedure's default applies. A null EditValue
             // throws on ToString.
-            if (((object)EighthLookUpEditItem.EditValue).ToString() == "Буцаагдсан")
+            if (EighthLookUpEditItem.EditValue.ToString() == "Буцаагдсан")
             {
                 PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@StockOrder", SqlDbType.NVarChar, 50)).Value = "BackState";
             }
-            if (((object)EighthLookUpEditItem.EditValue).ToString() == "Баталгаажсан")
+            if (EighthLookUpEditItem.EditValue.ToString() == "Баталгаажсан")
             {
                 PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@StockOrder", SqlDbType.NVarChar, 50)).Value = "CloseState";
             } 
