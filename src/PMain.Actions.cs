@@ -49,13 +49,13 @@ namespace Pos_Move
                 this.mainView.OptionsSelection.MultiSelect = false;
 
 
-                this.barButtonItem15.Enabled = false;
-                this.barButtonItem7.Enabled = false;
-                this.barButtonItem4.Enabled = false;
-                this.barButtonItem10.Enabled = false;
-                this.barButtonItem12.Enabled = false;
+                this.excelButton.Enabled = false;
+                this.dayTotalsButton.Enabled = false;
+                this.secondRefreshButton.Enabled = false;
+                this.fourthRefreshButton.Enabled = false;
+                this.fifthRefreshButton.Enabled = false;
                 this.FifthFlagItem.Enabled = false;
-                this.barButtonItem8.Enabled = false;
+                this.thirdRefreshButton.Enabled = false;
                 this.firstButton.Enabled = false;
             }
             this.mainView.Columns["request_transfer_id"].Visible = false;
@@ -152,14 +152,14 @@ namespace Pos_Move
             ThirdLimitItem.EditValue = -1;
             ThirdChoiceItem.EditValue = "Тооллого хийгдсэн эсэх шалгах";
 
-            // A non-empty paramList opens the form as a picker. It shows barButtonItem16 and
-            // barButtonItem17 and hides barButtonItem7 and IncludeClosedItem. It also creates
+            // A non-empty paramList opens the form as a picker. It shows selectButton and
+            // closeButton and hides dayTotalsButton and IncludeClosedItem. It also creates
             // resultList as { empty id, false }, the two slots that ConfirmSelection fills in.
             if (paramList != null && paramList.Length > 0)
             {
-                barButtonItem16.Visibility = BarItemVisibility.Always;
-                barButtonItem17.Visibility = BarItemVisibility.Always;
-                barButtonItem7.Visibility = BarItemVisibility.Never;
+                selectButton.Visibility = BarItemVisibility.Always;
+                closeButton.Visibility = BarItemVisibility.Always;
+                dayTotalsButton.Visibility = BarItemVisibility.Never;
                 IncludeClosedItem.Visibility = BarItemVisibility.Never;
                 resultList = new object[] { string.Empty, false };
             }
@@ -215,7 +215,7 @@ namespace Pos_Move
 
             if (DefaultSettings.is_no_hasah_strict)
             {
-                barButtonItem18.Visibility = BarItemVisibility.Always;
+                tataltButton.Visibility = BarItemVisibility.Always;
             }
             isLoading = false;
         }

@@ -38,8 +38,8 @@ namespace Pos_Move
         /// </summary>
         private DevExpress.XtraBars.BarManager barManager1;
         private DevExpress.XtraBars.Bar toolBar1;
-        private DevExpress.XtraBars.BarButtonItem barButtonItem1;
-        private DevExpress.XtraBars.BarButtonItem barButtonItem2;
+        private DevExpress.XtraBars.BarButtonItem openButton;
+        private DevExpress.XtraBars.BarButtonItem deleteButton;
         private DevExpress.XtraBars.BarDockControl dockControl1;
         private DevExpress.XtraBars.BarDockControl dockControl2;
         private DevExpress.XtraBars.BarDockControl dockControl3;
@@ -58,7 +58,7 @@ namespace Pos_Move
         private DevExpress.XtraEditors.Repository.RepositoryItemDateEdit dateFormatRepositoryA;
         private DevExpress.XtraBars.BarEditItem ReportEndItem;
         private DevExpress.XtraEditors.Repository.RepositoryItemDateEdit dateFormatRepositoryB;
-        private DevExpress.XtraBars.BarButtonItem barButtonItem3;
+        private DevExpress.XtraBars.BarButtonItem refreshButton;
         /// <summary>
         /// The tab pages carry numbers from 1 to 8 but are declared out of order. Their order in
         /// the control's TabPages collection, not their names, decides the order in which the tabs
@@ -81,7 +81,7 @@ namespace Pos_Move
         private DevExpress.XtraEditors.Repository.RepositoryItemDateEdit dateFormatRepositoryC;
         private DevExpress.XtraBars.BarEditItem SecondEndItem;
         private DevExpress.XtraEditors.Repository.RepositoryItemDateEdit dateFormatRepositoryD;
-        private DevExpress.XtraBars.BarButtonItem barButtonItem4;
+        private DevExpress.XtraBars.BarButtonItem secondRefreshButton;
         /// <summary>
         /// IncludeClosedItem is a BarCheckItem, which keeps its own Checked state and flips it on
         /// each click. A BarEditItem instead stores its value in EditValue through a repository
@@ -89,7 +89,7 @@ namespace Pos_Move
         /// </summary>
         private DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit repositoryCheckEdit1;
         private DevExpress.XtraBars.BarCheckItem IncludeClosedItem;
-        private DevExpress.XtraBars.BarButtonItem barButtonItem5;
+        private DevExpress.XtraBars.BarButtonItem secondExcelButton;
         private DevExpress.XtraBars.BarButtonItem addItem;
         private DevExpress.XtraBars.BarDockControl dockControl8;
         private DevExpress.XtraGrid.GridControl mainGrid;
@@ -103,7 +103,7 @@ namespace Pos_Move
         private ToolStripMenuItem editMenuItem;
         private ToolStripMenuItem deleteMenuItem;
         private DevExpress.XtraGrid.GridControl GridOne;
-        private DevExpress.XtraBars.BarButtonItem barButtonItem7;
+        private DevExpress.XtraBars.BarButtonItem dayTotalsButton;
         private DevExpress.XtraGrid.GridControl detailGrid;
         /// <summary>
         /// In a BandedGridView a column shows only when it belongs to a band's Columns collection
@@ -179,7 +179,7 @@ namespace Pos_Move
         private DevExpress.XtraEditors.Repository.RepositoryItemDateEdit repositoryDateEdit5;
         private DevExpress.XtraBars.BarEditItem ThirdEndItem;
         private DevExpress.XtraEditors.Repository.RepositoryItemDateEdit repositoryDateEdit6;
-        private DevExpress.XtraBars.BarButtonItem barButtonItem8;
+        private DevExpress.XtraBars.BarButtonItem thirdRefreshButton;
         /// <summary>
         /// A ToolStripSeparator only draws a dividing line between menu items and raises no click
         /// of its own.
@@ -190,7 +190,7 @@ namespace Pos_Move
         private DevExpress.XtraEditors.Repository.RepositoryItemComboBox repositoryComboBox2;
         private ToolStripSeparator separator2;
         private ToolStripMenuItem menuItem5;
-        private DevExpress.XtraBars.BarButtonItem barButtonItem9;
+        private DevExpress.XtraBars.BarButtonItem voidButton;
         private ToolStripSeparator separator3;
         private ToolStripMenuItem cancelMenuItem;
         private DevExpress.XtraTab.XtraTabPage tabPage5;
@@ -208,8 +208,8 @@ namespace Pos_Move
         private DevExpress.XtraEditors.Repository.RepositoryItemDateEdit repositoryDateEdit7;
         private DevExpress.XtraBars.BarEditItem FourthEndItem;
         private DevExpress.XtraEditors.Repository.RepositoryItemDateEdit repositoryDateEdit8;
-        private DevExpress.XtraBars.BarButtonItem barButtonItem10;
-        private DevExpress.XtraBars.BarButtonItem barButtonItem11;
+        private DevExpress.XtraBars.BarButtonItem fourthRefreshButton;
+        private DevExpress.XtraBars.BarButtonItem fourthExcelButton;
         private DevExpress.XtraGrid.GridControl GridFour;
         /// <summary>
         /// Unlike most grids here, gridView1 is a plain GridView with GridColumn columns and no
@@ -259,8 +259,8 @@ namespace Pos_Move
         private DevExpress.XtraEditors.Repository.RepositoryItemDateEdit repositoryDateEdit9;
         private DevExpress.XtraBars.BarEditItem FifthEndItem;
         private DevExpress.XtraEditors.Repository.RepositoryItemDateEdit repositoryDateEdit10;
-        private DevExpress.XtraBars.BarButtonItem barButtonItem12;
-        private DevExpress.XtraBars.BarButtonItem barButtonItem13;
+        private DevExpress.XtraBars.BarButtonItem fifthRefreshButton;
+        private DevExpress.XtraBars.BarButtonItem fifthExcelButton;
         private BandedGridView bandedGridView3;
         private BandedGridColumn bandedColumn41;
         private BandedGridColumn bandedColumn42;
@@ -289,7 +289,7 @@ namespace Pos_Move
         /// on every click rather than through an editor value.
         /// </summary>
         private DevExpress.XtraBars.BarCheckItem FifthFlagItem;
-        private DevExpress.XtraBars.BarButtonItem barButtonItem14;
+        private DevExpress.XtraBars.BarButtonItem thirdExcelButton;
         private BandedGridColumn bandedColumn63;
         private BandedGridColumn bandedColumn64;
         private BandedGridColumn bandedColumn65;
@@ -441,9 +441,9 @@ namespace Pos_Move
         /// A BarButtonItem raises ItemClick through its item and through its BarManager. It holds
         /// no value, so any state it changes has to live somewhere else.
         /// </summary>
-        private BarButtonItem barButtonItem15;
-        private BarButtonItem barButtonItem16;
-        private BarButtonItem barButtonItem17;
+        private BarButtonItem excelButton;
+        private BarButtonItem selectButton;
+        private BarButtonItem closeButton;
         /// <summary>
         /// SixthLimitItem is another lookup-backed BarEditItem, paired with repositoryLookUpEdit4.
         /// </summary>
@@ -458,7 +458,7 @@ namespace Pos_Move
         private ToolStripMenuItem copyMenuItem;
         private ToolStripMenuItem cutMenuItem;
         private BandedGridColumn bandedColumn145;
-        private BarButtonItem barButtonItem18;
+        private BarButtonItem tataltButton;
         private BandedGridColumn bandedColumn146;
         private BandedGridColumn bandedColumn147;
         private BandedGridColumn bandedColumn148;

@@ -42,24 +42,6 @@ namespace Pos_Move
         private BandedGridView FifthGridView => bandedGridView7;
         private GridView SeventhGridView => gridView1;
         private GridView age => gridView1;
-        private BarButtonItem SecondExportButton => addItem;
-        private BarButtonItem MoveUpButton => barButtonItem1;
-        private BarButtonItem MoveDownButton => barButtonItem2;
-        private BarButtonItem abs => barButtonItem3;
-        private BarButtonItem SecondRefreshButton => barButtonItem4;
-        private BarButtonItem SecondActionButton => barButtonItem5;
-        private BarButtonItem SecondGridButton => barButtonItem7;
-        private BarButtonItem SixthButton => barButtonItem8;
-        private BarButtonItem SixthButton2 => barButtonItem9;
-        private BarButtonItem SeventhButton1 => barButtonItem10;
-        private BarButtonItem SeventhButton2 => barButtonItem11;
-        private BarButtonItem NinthButton1 => barButtonItem12;
-        private BarButtonItem NinthButton2 => barButtonItem13;
-        private BarButtonItem NinthButton3 => barButtonItem14;
-        private BarButtonItem FilterButton1 => barButtonItem15;
-        private BarButtonItem FilterButton2 => barButtonItem16;
-        private BarButtonItem FilterButton3 => barButtonItem17;
-        private BarButtonItem FilterButton4 => barButtonItem18;
         private BarCheckItem SecondCheckItem => IncludeClosedItem;
         private BarCheckItem NinthCheckItem => FifthFlagItem;
         private SimpleButton FilterSearchButton => firstButton;
@@ -195,23 +177,23 @@ namespace Pos_Move
 
             // Toolbar buttons, each wired to its job (B's twin where it is the fuller or the plainer one).
             addItem = NewButton("Шинэ", AddNewItem);
-            barButtonItem1 = NewButton("Нээх", EditItem);
-            barButtonItem2 = NewButton("Устгах", DeleteItem);
-            barButtonItem9 = NewButton("Цуцлах", CancelItem);
-            barButtonItem16 = NewButton("Сонгох", SelectAndClose);
-            barButtonItem17 = NewButton("Болих", CloseWithCancel);
-            barButtonItem3 = NewButton("Шинэчлэх", RefreshData);
-            barButtonItem15 = NewButton("Excel", ExportListToExcel);
-            barButtonItem7 = NewButton("Өдрийн тайлан", PrintDayTotals);
-            barButtonItem18 = NewButton("Тат алт хийх", EditTotals);
-            barButtonItem4 = NewButton("Шинэчлэх", ReloadAll);
-            barButtonItem5 = NewButton("Excel", ExportInvoiceToExcel);
-            barButtonItem8 = NewButton("Шинэчлэх", ShowLoadingTotals);
-            barButtonItem14 = NewButton("Excel", ExportEntryToExcel);
-            barButtonItem10 = NewButton("Шинэчлэх", ShowLoadingReturns);
-            barButtonItem11 = NewButton("Excel", ExportPaymentToExcel);
-            barButtonItem12 = NewButton("Шинэчлэх", ShowLoadingModule);
-            barButtonItem13 = NewButton("Excel", ExportReturnToExcel);
+            openButton = NewButton("Нээх", EditItem);
+            deleteButton = NewButton("Устгах", DeleteItem);
+            voidButton = NewButton("Цуцлах", CancelItem);
+            selectButton = NewButton("Сонгох", SelectAndClose);
+            closeButton = NewButton("Болих", CloseWithCancel);
+            refreshButton = NewButton("Шинэчлэх", RefreshData);
+            excelButton = NewButton("Excel", ExportListToExcel);
+            dayTotalsButton = NewButton("Өдрийн тайлан", PrintDayTotals);
+            tataltButton = NewButton("Тат алт хийх", EditTotals);
+            secondRefreshButton = NewButton("Шинэчлэх", ReloadAll);
+            secondExcelButton = NewButton("Excel", ExportInvoiceToExcel);
+            thirdRefreshButton = NewButton("Шинэчлэх", ShowLoadingTotals);
+            thirdExcelButton = NewButton("Excel", ExportEntryToExcel);
+            fourthRefreshButton = NewButton("Шинэчлэх", ShowLoadingReturns);
+            fourthExcelButton = NewButton("Excel", ExportPaymentToExcel);
+            fifthRefreshButton = NewButton("Шинэчлэх", ShowLoadingModule);
+            fifthExcelButton = NewButton("Excel", ExportReturnToExcel);
             IncludeClosedItem = new BarCheckItem();
             IncludeClosedItem.Caption = "Хаагдсан";
             IncludeClosedItem.ItemClick += RefreshDataAfterClick;
@@ -219,9 +201,9 @@ namespace Pos_Move
             FifthFlagItem.Caption = "Дэлгэрэнгүй";
             FifthFlagItem.ItemClick += ToggleBands;
             // Picker-mode buttons stay hidden unless paramList is given (the Load shows them).
-            barButtonItem16.Visibility = BarItemVisibility.Never;
-            barButtonItem17.Visibility = BarItemVisibility.Never;
-            barButtonItem18.Visibility = BarItemVisibility.Never;
+            selectButton.Visibility = BarItemVisibility.Never;
+            closeButton.Visibility = BarItemVisibility.Never;
+            tataltButton.Visibility = BarItemVisibility.Never;
 
             // Grids, views, columns and bands.
             mainGrid = new GridControl();
@@ -553,11 +535,11 @@ namespace Pos_Move
             dockControl18 = new BarDockControl();
             dockControl19 = new BarDockControl();
             dockControl20 = new BarDockControl();
-            SetToolbar(barManager1, toolBar1, tabPage1, new[] { dockControl1, dockControl2, dockControl3, dockControl4 }, addItem, barButtonItem1, barButtonItem2, barButtonItem9, barButtonItem16, barButtonItem17, ReportStartItem, ReportEndItem, CategoryItem, DepartmentItem, StatusNameItem, IncludeClosedItem, barButtonItem3, barButtonItem15, barButtonItem7, barButtonItem18);
-            SetToolbar(barManager2, toolBar2, tabPage2, new[] { dockControl5, dockControl6, dockControl7, dockControl8 }, SecondStartItem, SecondEndItem, SecondCategoryItem, barButtonItem4, barButtonItem5);
-            SetToolbar(barManager3, toolBar3, tabPage4, new[] { dockControl9, dockControl10, dockControl11, dockControl12 }, ThirdStartItem, ThirdEndItem, ThirdLimitItem, ThirdChoiceItem, SixthLimitItem, barButtonItem8, barButtonItem14);
-            SetToolbar(barManager4, toolBar4, tabPage5, new[] { dockControl13, dockControl14, dockControl15, dockControl16 }, FourthStartItem, FourthEndItem, FourthChoiceItem, barButtonItem10, barButtonItem11);
-            SetToolbar(barManager5, toolBar5, tabPage6, new[] { dockControl17, dockControl18, dockControl19, dockControl20 }, FifthStartItem, FifthEndItem, FifthFlagItem, barButtonItem12, barButtonItem13);
+            SetToolbar(barManager1, toolBar1, tabPage1, new[] { dockControl1, dockControl2, dockControl3, dockControl4 }, addItem, openButton, deleteButton, voidButton, selectButton, closeButton, ReportStartItem, ReportEndItem, CategoryItem, DepartmentItem, StatusNameItem, IncludeClosedItem, refreshButton, excelButton, dayTotalsButton, tataltButton);
+            SetToolbar(barManager2, toolBar2, tabPage2, new[] { dockControl5, dockControl6, dockControl7, dockControl8 }, SecondStartItem, SecondEndItem, SecondCategoryItem, secondRefreshButton, secondExcelButton);
+            SetToolbar(barManager3, toolBar3, tabPage4, new[] { dockControl9, dockControl10, dockControl11, dockControl12 }, ThirdStartItem, ThirdEndItem, ThirdLimitItem, ThirdChoiceItem, SixthLimitItem, thirdRefreshButton, thirdExcelButton);
+            SetToolbar(barManager4, toolBar4, tabPage5, new[] { dockControl13, dockControl14, dockControl15, dockControl16 }, FourthStartItem, FourthEndItem, FourthChoiceItem, fourthRefreshButton, fourthExcelButton);
+            SetToolbar(barManager5, toolBar5, tabPage6, new[] { dockControl17, dockControl18, dockControl19, dockControl20 }, FifthStartItem, FifthEndItem, FifthFlagItem, fifthRefreshButton, fifthExcelButton);
             CategoryItem.EditValueChanged += UpdateColumnVisibility_B;
 
             // The two filter panels above GridThree and GridSix.

@@ -30,13 +30,13 @@ namespace Pos_Move
                 TenthBandedView.OptionsView.ShowFooter = false;
                 TenthBandedView.OptionsSelection.MultiSelectMode = GridMultiSelectMode.RowSelect;
                 TenthBandedView.OptionsSelection.MultiSelect = false;
-                FilterButton1.Enabled = false;
-                SecondGridButton.Enabled = false;
-                SecondRefreshButton.Enabled = false;
-                SeventhButton1.Enabled = false;
-                NinthButton1.Enabled = false;
+                excelButton.Enabled = false;
+                dayTotalsButton.Enabled = false;
+                secondRefreshButton.Enabled = false;
+                fourthRefreshButton.Enabled = false;
+                fifthRefreshButton.Enabled = false;
                 NinthCheckItem.Enabled = false;
-                SixthButton.Enabled = false;
+                thirdRefreshButton.Enabled = false;
                 FilterSearchButton.Enabled = false;
             }
 
@@ -137,9 +137,9 @@ namespace Pos_Move
             // flag.
             if (paramList != null && paramList.Length != 0)
             {
-                FilterButton2.Visibility = BarItemVisibility.Always;
-                FilterButton3.Visibility = BarItemVisibility.Always;
-                SecondGridButton.Visibility = BarItemVisibility.Never;
+                selectButton.Visibility = BarItemVisibility.Always;
+                closeButton.Visibility = BarItemVisibility.Always;
+                dayTotalsButton.Visibility = BarItemVisibility.Never;
                 SecondCheckItem.Visibility = BarItemVisibility.Never;
                 resultList = new object[2] { string.Empty, false };
             }
@@ -186,7 +186,7 @@ namespace Pos_Move
 
             if (DefaultSettings.is_no_hasah_strict)
             {
-                FilterButton4.Visibility = BarItemVisibility.Always;
+                tataltButton.Visibility = BarItemVisibility.Always;
             }
 
             // Focus changes are ignored until now, so the loading above does not trigger detail

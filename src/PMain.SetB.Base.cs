@@ -30,30 +30,30 @@ namespace Pos_Move
         {
             InitializeComponent();
 
-            SecondExportButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529893341));
-            MoveUpButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529893319));
-            MoveDownButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529893168));
-            SixthButton2.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529843776));
-            FilterButton2.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529843790));
-            FilterButton3.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529905209));
-            abs.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844157));
-            SecondRefreshButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844157));
+            addItem.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529893341));
+            openButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529893319));
+            deleteButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529893168));
+            voidButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529843776));
+            selectButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529843790));
+            closeButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529905209));
+            refreshButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844157));
+            secondRefreshButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844157));
             SecondCheckItem.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844157));
-            FilterButton1.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
-            SecondActionButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
-            SecondGridButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
-            FilterButton4.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529906769));
-            SixthButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844157));
-            NinthButton3.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
+            excelButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
+            secondExcelButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
+            dayTotalsButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
+            tataltButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529906769));
+            thirdRefreshButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844157));
+            thirdExcelButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
 
             FilterSearchButton.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844157));
             this.FilterClearButton.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
 
-            this.SeventhButton1.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
-            this.SeventhButton2.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
+            this.fourthRefreshButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
+            this.fourthExcelButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
 
-            this.NinthButton1.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
-            this.NinthButton2.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
+            this.fifthRefreshButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
+            this.fifthExcelButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
 
             SecondFilterClearButton.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
             SecondFilterSearchButton.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
@@ -235,19 +235,19 @@ namespace Pos_Move
 
         private void UpdateButtonStates_B()
         {
-            // A negative handle means no row is focused. Only SecondExportButton stays usable, as
+            // A negative handle means no row is focused. Only addItem stays usable, as
             // an insert action gated by edit or insert-only permission.
             if (TenthBandedView.FocusedRowHandle < 0)
             {
-                SecondExportButton.Enabled = this.isEditable || is_only_can_insert;
-                MoveUpButton.Enabled = false;
-                MoveDownButton.Enabled = false;
+                addItem.Enabled = this.isEditable || is_only_can_insert;
+                openButton.Enabled = false;
+                deleteButton.Enabled = false;
                 GridContextMenuItem1.Enabled = false;
                 GridContextMenuItem2.Enabled = false;
                 GridContextMenuItem3.Enabled = false;
 
-                MoveDownButton.Visibility = BarItemVisibility.Always;
-                SixthButton2.Visibility = BarItemVisibility.Never;
+                deleteButton.Visibility = BarItemVisibility.Always;
+                voidButton.Visibility = BarItemVisibility.Never;
                 SixthMenuItem3.Visible = false;
             }
             else
@@ -261,27 +261,27 @@ namespace Pos_Move
                 }
 
                 // An empty value in this field selects the first action set. Any non-empty value
-                // hides MoveDownButton and shows SixthButton2 in its place.
+                // hides deleteButton and shows voidButton in its place.
                 if (TenthBandedView.GetFocusedDataRow()[StringDecoder.Decode(529899819)].ToString().Length == 0)
                 {
-                    MoveDownButton.Visibility = BarItemVisibility.Always;
-                    SixthButton2.Visibility = BarItemVisibility.Never;
+                    deleteButton.Visibility = BarItemVisibility.Always;
+                    voidButton.Visibility = BarItemVisibility.Never;
                     SixthMenuItem3.Visible = false;
 
-                    SecondExportButton.Enabled = this.isEditable || is_only_can_insert;
-                    MoveUpButton.Enabled = true;
-                    MoveDownButton.Enabled = this.isEditable && staus;
+                    addItem.Enabled = this.isEditable || is_only_can_insert;
+                    openButton.Enabled = true;
+                    deleteButton.Enabled = this.isEditable && staus;
                     GridContextMenuItem1.Enabled = true;
                     GridContextMenuItem2.Enabled = this.isEditable && staus;
 
-                    // This setting can re-enable MoveDownButton and GridContextMenuItem2
+                    // This setting can re-enable deleteButton and GridContextMenuItem2
                     // regardless of isEditable and the flag, but only when the checked field is
                     // non-empty.
                     if (DefaultSettings.IsJorBarigchCanEditTsahim)
                     {
                         if (TenthBandedView.GetFocusedDataRow()[StringDecoder.Decode(529900467)].ToString().Length > 0)
                         {
-                            MoveDownButton.Enabled = true;
+                            deleteButton.Enabled = true;
                             GridContextMenuItem2.Enabled = true;
                         }
                     }
@@ -293,24 +293,24 @@ namespace Pos_Move
                     // lower-cased first, while OnRowCellStyle compares it without lower-casing.
                     if (TenthBandedView.GetFocusedDataRow()[StringDecoder.Decode(529899805)].ToString().ToLower() == StringDecoder.Decode(529899789))
                     {
-                        MoveDownButton.Enabled = false;
+                        deleteButton.Enabled = false;
                         GridContextMenuItem2.Enabled = false;
                     }
                 }
                 else
                 {
-                    MoveDownButton.Visibility = BarItemVisibility.Never;
-                    SixthButton2.Visibility = BarItemVisibility.Always;
+                    deleteButton.Visibility = BarItemVisibility.Never;
+                    voidButton.Visibility = BarItemVisibility.Always;
 
-                    SecondExportButton.Enabled = false;
-                    MoveUpButton.Enabled = true;
-                    MoveDownButton.Enabled = false;
+                    addItem.Enabled = false;
+                    openButton.Enabled = true;
+                    deleteButton.Enabled = false;
                     GridContextMenuItem1.Enabled = true;
                     GridContextMenuItem2.Enabled = false;
                     GridContextMenuItem3.Enabled = false;
                     SixthMenuItem3.Visible = this.isEditable && staus;
 
-                    SixthButton2.Enabled = this.isEditable && staus;
+                    voidButton.Enabled = this.isEditable && staus;
                 }
             }
         }

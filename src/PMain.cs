@@ -56,26 +56,26 @@ namespace Pos_Move
             // that pass the same key get the same picture, so changing one key changes only that
             // button.
             addItem.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69720746));
-            barButtonItem1.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69720724));
-            barButtonItem2.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69720711));
-            barButtonItem9.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638669));
-            barButtonItem16.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638899));
-            barButtonItem17.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69719510));
-            barButtonItem3.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638888));
-            barButtonItem4.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638888));
+            openButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69720724));
+            deleteButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69720711));
+            voidButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638669));
+            selectButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638899));
+            closeButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69719510));
+            refreshButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638888));
+            secondRefreshButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638888));
             IncludeClosedItem.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638888));
-            barButtonItem15.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
-            barButtonItem5.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
-            barButtonItem7.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
-            barButtonItem18.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69718037));
-            barButtonItem8.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638888));
-            barButtonItem14.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
+            excelButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
+            secondExcelButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
+            dayTotalsButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
+            tataltButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69718037));
+            thirdRefreshButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638888));
+            thirdExcelButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
             firstButton.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638888));
             secondButton.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
-            barButtonItem10.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
-            barButtonItem11.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
-            barButtonItem12.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
-            barButtonItem13.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
+            fourthRefreshButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
+            fourthExcelButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
+            fifthRefreshButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
+            fifthExcelButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
             applyButton.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
             clearButton.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
 
@@ -263,18 +263,18 @@ namespace Pos_Move
         private void UpdateButtonStates()
         {
             // With no focused row, only adding stays possible, and only for users with isEditable
-            // or is_only_can_insert. The edit button is shown and barButtonItem9 is hidden.
+            // or is_only_can_insert. The edit button is shown and voidButton is hidden.
             if (mainView.FocusedRowHandle < 0)
             {
                 addItem.Enabled = (isEditable || is_only_can_insert);
-                barButtonItem1.Enabled = false;
-                barButtonItem2.Enabled = false;
+                openButton.Enabled = false;
+                deleteButton.Enabled = false;
                 addMenuItem.Enabled = false;
                 editMenuItem.Enabled = false;
                 deleteMenuItem.Enabled = false;
 
-                barButtonItem2.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
-                barButtonItem9.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
+                deleteButton.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
+                voidButton.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
 
                 cancelMenuItem.Visible = false;
 
@@ -290,17 +290,17 @@ namespace Pos_Move
                 is_Editabled = Convert.ToBoolean(mainView.GetFocusedDataRow()[StringLookup.bz(-69665504)]);
             }
 
-            // An empty field shows barButtonItem2 and hides barButtonItem9. A filled field swaps
+            // An empty field shows deleteButton and hides voidButton. A filled field swaps
             // them and blocks add, edit and delete.
             if (mainView.GetFocusedDataRow()[StringLookup.bz(-69715422)].ToString().Length == 0)
             {
-                barButtonItem2.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
-                barButtonItem9.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
+                deleteButton.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
+                voidButton.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
                 cancelMenuItem.Visible = false;
 
                 addItem.Enabled = (isEditable || is_only_can_insert);
-                barButtonItem1.Enabled = true;
-                barButtonItem2.Enabled = (isEditable && is_Editabled);
+                openButton.Enabled = true;
+                deleteButton.Enabled = (isEditable && is_Editabled);
                 addMenuItem.Enabled = true;
                 editMenuItem.Enabled = (isEditable && is_Editabled);
 
@@ -308,7 +308,7 @@ namespace Pos_Move
                 // allowed whatever the user's rights and the row flag say.
                 if (FormPlugin.DefaultSettings.IsJorBarigchCanEditTsahim && mainView.GetFocusedDataRow()[StringLookup.bz(-69715814)].ToString().Length > 0)
                 {
-                    barButtonItem2.Enabled = true;
+                    deleteButton.Enabled = true;
                     editMenuItem.Enabled = true;
                 }
 
@@ -318,19 +318,19 @@ namespace Pos_Move
                 // let the override enable editing again.
                 if (mainView.GetFocusedDataRow()[StringLookup.bz(-69715408)].ToString().ToLower() == StringLookup.bz(-69715392))
                 {
-                    barButtonItem2.Enabled = false;
+                    deleteButton.Enabled = false;
                     editMenuItem.Enabled = false;
                     return;
                 }
             }
             else
             {
-                barButtonItem2.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
-                barButtonItem9.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
+                deleteButton.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
+                voidButton.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
 
                 addItem.Enabled = false;
-                barButtonItem1.Enabled = true;
-                barButtonItem2.Enabled = false;
+                openButton.Enabled = true;
+                deleteButton.Enabled = false;
                 addMenuItem.Enabled = true;
                 editMenuItem.Enabled = false;
                 deleteMenuItem.Enabled = false;
@@ -339,7 +339,7 @@ namespace Pos_Move
                 // but row flag missing keeps cancel hidden and disabled.
                 cancelMenuItem.Visible = (isEditable && is_Editabled);
 
-                barButtonItem9.Enabled = (isEditable && is_Editabled);
+                voidButton.Enabled = (isEditable && is_Editabled);
             }
         }
 

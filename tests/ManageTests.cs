@@ -78,7 +78,7 @@ namespace Pos_Move.Tests
             using (PMain p = OpenMain())
             {
                 Focus(p, "2");
-                Dialogs.Run(() => F<BarButtonItem>(p, "barButtonItem1").PerformClick(), When(m =>
+                Dialogs.Run(() => F<BarButtonItem>(p, "openButton").PerformClick(), When(m =>
                 {
                     Assert.Equal("Дотоод хөдөлгөөн засах цонх", m.Text);
                     Assert.Equal(1, m.bteFromWH._choosed_id);

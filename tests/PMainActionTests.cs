@@ -38,7 +38,7 @@ namespace Pos_Move.Tests
             Item<BarEditItem>("ReportEndItem").EditValue = Day;
             Item<BarEditItem>("StatusNameItem").EditValue = null;
             Item<BarEditItem>("CategoryItem").EditValue = -1;
-            Item<BarItem>("barButtonItem3").PerformClick();
+            Item<BarItem>("refreshButton").PerformClick();
         }
 
         public void Dispose()
@@ -136,7 +136,7 @@ namespace Pos_Move.Tests
         {
             OpenOf();
             Focus(707);
-            Dialogs.Run(() => Item<BarItem>("barButtonItem2").PerformClick(), Dialogs.Answer(DialogResult.Yes));
+            Dialogs.Run(() => Item<BarItem>("deleteButton").PerformClick(), Dialogs.Answer(DialogResult.Yes));
             Assert.Null(FormPlugin.LastErrMsg);
             Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT count(*) FROM D01PosMoveHead WHERE full_id = 707")));
             Assert.Equal("verify,delete", Scalar("SELECT string_agg(action, ',' ORDER BY id) FROM move_delete_log WHERE full_id = '707'"));
@@ -149,7 +149,7 @@ namespace Pos_Move.Tests
             Focus(705);
             Menu("cancelMenuItem", Dialogs.Answer(DialogResult.No));
             Assert.Equal("closed", Scalar("SELECT is_locked FROM D01PosMoveHead WHERE full_id = 705"));
-            Dialogs.Run(() => Item<BarItem>("barButtonItem9").PerformClick(), Dialogs.Answer(DialogResult.Yes));
+            Dialogs.Run(() => Item<BarItem>("voidButton").PerformClick(), Dialogs.Answer(DialogResult.Yes));
             Assert.Equal("voided", Scalar("SELECT is_locked FROM D01PosMoveHead WHERE full_id = 705"));
             Assert.Equal(1, Convert.ToInt32(Scalar("SELECT deleted_user_id FROM D01PosMoveHead WHERE full_id = 705")));
             Assert.Equal("705", Convert.ToString(Main.GetFocusedRowCellValue("full_id")));
@@ -266,7 +266,7 @@ namespace Pos_Move.Tests
             string list = Path.Combine(Path.GetTempPath(), "bx529853198.csv"), vat = Path.Combine(Path.GetTempPath(), "bx529852679.csv");
             File.Delete(list);
             File.Delete(vat);
-            Item<BarItem>("barButtonItem15").PerformClick();
+            Item<BarItem>("excelButton").PerformClick();
             Assert.Contains("B-0701", File.ReadAllText(list));
             Page("tabPage8");
             Item<BaseEdit>("StartDateEdit2").EditValue = Day;
@@ -280,7 +280,7 @@ namespace Pos_Move.Tests
         {
             Dates("SecondStartItem", "SecondEndItem");
             Item<BarEditItem>("SecondCategoryItem").EditValue = -1;
-            Item<BarItem>("barButtonItem4").PerformClick();
+            Item<BarItem>("secondRefreshButton").PerformClick();
             Assert.Contains("705", Ids(Grid("GridOne")));
             // 701 is paid in cash, by card and on credit
             Assert.True((bool)Grid("GridOne").Rows.Cast<DataRow>().Single(r => Equals(r["full_id"], "701"))["is_paid_show"]);
@@ -311,7 +311,7 @@ namespace Pos_Move.Tests
             Item<BarEditItem>("ThirdLimitItem").EditValue = 1;
             Item<BarEditItem>("ThirdChoiceItem").EditValue = "bx529840357";
             Leftover();
-            Item<BarItem>("barButtonItem8").PerformClick();
+            Item<BarItem>("thirdRefreshButton").PerformClick();
             DataRow counted = Grid("GridTwo").Rows.Cast<DataRow>().Single(r => Equals(r["product_id"], 106));
             Assert.Equal(40m, Convert.ToDecimal(counted["value_debit"]));
             Assert.Equal(3m, Convert.ToDecimal(counted["value_credit"]));
@@ -322,7 +322,7 @@ namespace Pos_Move.Tests
             Dates("FourthStartItem", "FourthEndItem");
             Item<BarEditItem>("FourthChoiceItem").EditValue = "Буцаагдсан";
             Leftover();
-            Item<BarItem>("barButtonItem10").PerformClick();
+            Item<BarItem>("fourthRefreshButton").PerformClick();
             Assert.Equal(new[] { "704" }, Ids(Grid("GridFour")));
             Assert.Contains("full_id", Shown("GridFour"));
             Assert.Null(FormPlugin.LastErrMsg);
@@ -333,7 +333,7 @@ namespace Pos_Move.Tests
         {
             Dates("FifthStartItem", "FifthEndItem");
             Leftover();
-            Item<BarItem>("barButtonItem12").PerformClick();
+            Item<BarItem>("fifthRefreshButton").PerformClick();
             Assert.Contains("day", Shown("GridFive"));
             // the toggle's flag is taken as sent: the sales come back with it off too
             Assert.Contains("701", Ids(Grid("GridFive")));

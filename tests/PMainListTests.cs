@@ -43,7 +43,7 @@ namespace Pos_Move.Tests
             {
                 GridView list = F<GridView>(form, "mainView");
                 GridView lines = F<GridView>(form, "bandedGridView1");
-                BarItem refresh = F<BarItem>(form, "barButtonItem3");
+                BarItem refresh = F<BarItem>(form, "refreshButton");
                 // Load: today, the active warehouse 1, closed ones left out.
                 Assert.Equal(new[] { "4" }, Seed(list));
                 Enter(F<BarEditItem>(form, "StatusNameItem"), "sale");
@@ -83,7 +83,7 @@ namespace Pos_Move.Tests
                     Assert.Equal("Идэвхтэй агуулахын тохиргоо олдсонгүй", PluginInterface.FormPlugin.LastErrMsg);
                     Assert.False(F<GridView>(form, "mainView").Columns["of_full_id"].Visible);
                     PluginInterface.FormPlugin.LastErrMsg = null;
-                    F<BarItem>(form, "barButtonItem8").PerformClick();
+                    F<BarItem>(form, "thirdRefreshButton").PerformClick();
                     Assert.Null(PluginInterface.FormPlugin.LastErrMsg);
                     Assert.NotEqual(0, F<GridView>(form, "bandedGridView7").RowCount);
                 }
@@ -138,7 +138,7 @@ namespace Pos_Move.Tests
                     GridView list = F<GridView>(f, "mainView");
                     shown = Seed(list);
                     focused = Convert.ToString(list.GetFocusedRowCellValue("full_id"));
-                    F<BarItem>(f, "barButtonItem16").PerformClick();
+                    F<BarItem>(f, "selectButton").PerformClick();
                 });
                 Assert.Equal(new[] { "1", "2" }, shown);
                 Assert.Equal("2", focused);
@@ -147,7 +147,7 @@ namespace Pos_Move.Tests
             }
             using (PMain form = new PMain { Conn = Host.Conn, paramList = new object[] { "3" } })
             {
-                Dialogs.Run(() => form.ShowDialog(), f => F<BarItem>(f, "barButtonItem17").PerformClick());
+                Dialogs.Run(() => form.ShowDialog(), f => F<BarItem>(f, "closeButton").PerformClick());
                 Assert.Equal(DialogResult.Cancel, form.DialogResult);
                 Assert.Equal(new object[] { string.Empty, false }, form.resultList);
             }
