@@ -34,7 +34,7 @@ namespace Pos_Move
             // Permission flags such as is_can_see_cost and isEditable are set here and read
             // further down, so this call must stay first.
             SetPermissionVars();
-            menuItem4.Visible = false;
+            barimtCopyMenuItem.Visible = false;
 
             // харах эрхийг цэсний эрхээр шалгана
             DBRes.AddParam(new System.Data.SqlClient.SqlParameter("@ClassNamespace", System.Data.SqlDbType.NVarChar, 100)).Value = this.GetType().Namespace;
@@ -196,16 +196,16 @@ namespace Pos_Move
 
             }
 
-            // Outside the OF database the perished-movement column, the of_id column, the close
-            // item and the copy and cut menu items are all turned off.
+            // Outside the OF database the perished-movement column, the of_id column, the module
+            // item and the VAT and EMD file menu items are all turned off.
             if (DefaultSettings.is_OF_DB == false)
             {
                 gridBand18.Visible = false;
-                closeMenuItem.Enabled = false;
+                moduleMenuItem.Enabled = false;
                 mainView.Columns["request_perished_movement_id"].Visible = false;
-                copyMenuItem.Visible = false;
+                vatFileMenuItem.Visible = false;
 
-                cutMenuItem.Visible = false;
+                emdFileMenuItem.Visible = false;
                 bandedGridView6.Columns["of_id"].Visible = false;
 
             }

@@ -94,14 +94,14 @@ namespace Pos_Move
         private DevExpress.XtraBars.BarDockControl dockControl8;
         private DevExpress.XtraGrid.GridControl mainGrid;
         /// <summary>
-        /// A ContextMenuStrip raises a click on whichever ToolStripMenuItem is chosen. The add,
-        /// edit, delete, cancel, close, copy, cut, band and exit items declared across this class
+        /// A ContextMenuStrip raises a click on whichever ToolStripMenuItem is chosen. The open,
+        /// delete, cancel, receipt, print, loan, module and file items declared across this class
         /// are all ToolStripMenuItem instances of the kind that such a strip holds.
         /// </summary>
         private ContextMenuStrip contextMenu;
-        private ToolStripMenuItem addMenuItem;
-        private ToolStripMenuItem editMenuItem;
+        private ToolStripMenuItem openMenuItem;
         private ToolStripMenuItem deleteMenuItem;
+        private ToolStripMenuItem barimtMenuItem;
         private DevExpress.XtraGrid.GridControl GridOne;
         private DevExpress.XtraBars.BarButtonItem dayTotalsButton;
         private DevExpress.XtraGrid.GridControl detailGrid;
@@ -185,11 +185,11 @@ namespace Pos_Move
         /// of its own.
         /// </summary>
         private ToolStripSeparator separator1;
-        private ToolStripMenuItem menuItem4;
+        private ToolStripMenuItem barimtCopyMenuItem;
         private BandedGridColumn bandedColumn38;
         private DevExpress.XtraEditors.Repository.RepositoryItemComboBox repositoryComboBox2;
         private ToolStripSeparator separator2;
-        private ToolStripMenuItem menuItem5;
+        private ToolStripMenuItem printBarimtMenuItem;
         private DevExpress.XtraBars.BarButtonItem voidButton;
         private ToolStripSeparator separator3;
         private ToolStripMenuItem cancelMenuItem;
@@ -242,7 +242,7 @@ namespace Pos_Move
         private DevExpress.XtraGrid.Columns.GridColumn gridColumn17;
         private BandedGridColumn bandedColumn39;
         private BandedGridColumn bandedColumn40;
-        private ToolStripMenuItem menuItem7;
+        private ToolStripMenuItem bankTalonMenuItem;
         private DevExpress.XtraTab.XtraTabPage tabPage6;
         private DevExpress.XtraGrid.GridControl GridFive;
         private DevExpress.XtraBars.BarDockControl dockControl17;
@@ -293,17 +293,17 @@ namespace Pos_Move
         private BandedGridColumn bandedColumn63;
         private BandedGridColumn bandedColumn64;
         private BandedGridColumn bandedColumn65;
-        private ToolStripMenuItem closeMenuItem;
+        private ToolStripMenuItem moduleMenuItem;
         /// <summary>
         /// CategoryItem pairs a BarEditItem with a lookup repository item. As with the other
         /// lookup-backed items, its EditValue holds the selected key or null.
         /// </summary>
         private DevExpress.XtraBars.BarEditItem CategoryItem;
         private DevExpress.XtraEditors.Repository.RepositoryItemLookUpEdit repositoryLookUpEdit2;
-        private ToolStripMenuItem menuItem9;
-        private ToolStripMenuItem menuItem10;
+        private ToolStripMenuItem cashReceiptMenuItem;
+        private ToolStripMenuItem invoiceA5MenuItem;
         private ToolStripSeparator separator4;
-        private ToolStripMenuItem exitMenuItem;
+        private ToolStripMenuItem zeelTuluhMenuItem;
         /// <summary>
         /// mainView is a BandedGridView whose columns run from bandedColumn66 onward. Many of those
         /// columns are declared here, so any column that should appear must be placed in one of the
@@ -450,13 +450,13 @@ namespace Pos_Move
         private BarEditItem SixthLimitItem;
         private DevExpress.XtraEditors.Repository.RepositoryItemLookUpEdit repositoryLookUpEdit4;
         private BandedGridColumn bandedColumn144;
-        private ToolStripMenuItem menuItem11;
+        private ToolStripMenuItem invoiceSmallMenuItem;
         /// <summary>
-        /// copyMenuItem and cutMenuItem are menu items that sit next to menuItem11 among the
-        /// declarations.
+        /// vatFileMenuItem and emdFileMenuItem save the focused document's VAT and EMD files; like
+        /// moduleMenuItem, they are turned off outside the OF database.
         /// </summary>
-        private ToolStripMenuItem copyMenuItem;
-        private ToolStripMenuItem cutMenuItem;
+        private ToolStripMenuItem vatFileMenuItem;
+        private ToolStripMenuItem emdFileMenuItem;
         private BandedGridColumn bandedColumn145;
         private BarButtonItem tataltButton;
         private BandedGridColumn bandedColumn146;
@@ -471,7 +471,7 @@ namespace Pos_Move
         /// </summary>
         private BarEditItem DepartmentItem;
         private DevExpress.XtraEditors.Repository.RepositoryItemLookUpEdit repositoryLookUpEdit5;
-        private ToolStripMenuItem aboutMenuItem;
+        private ToolStripMenuItem zarlagaA5MenuItem;
         private BandedGridColumn bandedColumn151;
         private BandedGridColumn bandedColumn152;
         private BandedGridColumn bandedColumn153;

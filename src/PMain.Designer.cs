@@ -20,7 +20,7 @@ namespace Pos_Move
     public partial class PMain
     {
         // Members the code uses that no field file declares.
-        private ToolStripMenuItem any;
+        private ToolStripMenuItem zarlagaA5EbarimtMenuItem;
         private double MoveDeltaX, MoveDeltaY;
         private System.ComponentModel.IContainer Components => components;
 
@@ -49,20 +49,6 @@ namespace Pos_Move
         private SimpleButton SecondFilterClearButton => applyButton;
         private SimpleButton SecondFilterSearchButton => clearButton;
         private ContextMenuStrip GridContextMenu => contextMenu;
-        private ToolStripMenuItem GridContextMenuItem1 => addMenuItem;
-        private ToolStripMenuItem GridContextMenuItem2 => editMenuItem;
-        private ToolStripMenuItem GridContextMenuItem3 => deleteMenuItem;
-        private ToolStripMenuItem SixthMenuItem1 => menuItem4;
-        private ToolStripMenuItem SixthMenuItem2 => menuItem5;
-        private ToolStripMenuItem SixthMenuItem3 => cancelMenuItem;
-        private ToolStripMenuItem EighthMenuItem => menuItem7;
-        private ToolStripMenuItem NinthMenuItem1 => closeMenuItem;
-        private ToolStripMenuItem NinthMenuItem4 => exitMenuItem;
-        private ToolStripMenuItem FilterMenuItem1 => any;
-        private ToolStripMenuItem FilterMenuItem2 => copyMenuItem;
-        private ToolStripMenuItem FilterMenuItem3 => cutMenuItem;
-        private ToolStripMenuItem TenthMenuItem1 => bandLeftMenuItem;
-        private ToolStripMenuItem TenthMenuItem2 => bandRightMenuItem;
         private RepositoryItemDateEdit DateFromEdit => dateFormatRepositoryA;
         private RepositoryItemDateEdit DateToEdit => dateFormatRepositoryB;
         private RepositoryItemDateEdit SecondDateFromEdit => dateFormatRepositoryC;
@@ -580,29 +566,29 @@ namespace Pos_Move
 
             // The documents' right-click menu.
             contextMenu = new ContextMenuStrip(components);
-            addMenuItem = NewMenuItem("Нээх", RefreshItems);
-            editMenuItem = NewMenuItem("Устгах", OnDeleteClick);
-            deleteMenuItem = NewMenuItem("Баримт", ShowBarimtReceipt);
-            menuItem4 = NewMenuItem("Баримтын хуулбар", ShowBarimtForNew);
-            menuItem5 = NewMenuItem("Баримт хэвлэх", PrintPosMoveBarimt);
+            openMenuItem = NewMenuItem("Нээх", RefreshItems);
+            deleteMenuItem = NewMenuItem("Устгах", OnDeleteClick);
+            barimtMenuItem = NewMenuItem("Баримт", ShowBarimtReceipt);
+            barimtCopyMenuItem = NewMenuItem("Баримтын хуулбар", ShowBarimtForNew);
+            printBarimtMenuItem = NewMenuItem("Баримт хэвлэх", PrintPosMoveBarimt);
             cancelMenuItem = NewMenuItem("Цуцлах", ReloadFromClick);
-            menuItem7 = NewMenuItem("Банкны талон", PrintBankTalon);
-            menuItem9 = NewMenuItem("Кассын орлогын баримт", PrintCashReceipt);
-            menuItem10 = NewMenuItem("Нэхэмжлэх A5", PrintInvoiceA5);
-            menuItem11 = NewMenuItem("Нэхэмжлэх жижиг", PrintInvoiceSmall);
-            aboutMenuItem = NewMenuItem("Зарлагын баримт A5", PrintZarlagaA5);
-            any = NewMenuItem("Зарлагын баримт A5, И-Баримттай", PrintZarlagaA5Ebarimt);
-            exitMenuItem = NewMenuItem("Зээл төлөх", EditRow);
+            bankTalonMenuItem = NewMenuItem("Банкны талон", PrintBankTalon);
+            cashReceiptMenuItem = NewMenuItem("Кассын орлогын баримт", PrintCashReceipt);
+            invoiceA5MenuItem = NewMenuItem("Нэхэмжлэх A5", PrintInvoiceA5);
+            invoiceSmallMenuItem = NewMenuItem("Нэхэмжлэх жижиг", PrintInvoiceSmall);
+            zarlagaA5MenuItem = NewMenuItem("Зарлагын баримт A5", PrintZarlagaA5);
+            zarlagaA5EbarimtMenuItem = NewMenuItem("Зарлагын баримт A5, И-Баримттай", PrintZarlagaA5Ebarimt);
+            zeelTuluhMenuItem = NewMenuItem("Зээл төлөх", EditRow);
             bandLeftMenuItem = NewMenuItem("Зээлийн төлөлтүүд", EditRowAndRefresh);
             bandRightMenuItem = new ToolStripMenuItem { Visible = false };
-            closeMenuItem = NewMenuItem("Модуль", ShowModuleResult);
-            copyMenuItem = NewMenuItem("НӨАТ файл", ExportVatFile);
-            cutMenuItem = NewMenuItem("ЭМД файл", ExportEmdFile);
+            moduleMenuItem = NewMenuItem("Модуль", ShowModuleResult);
+            vatFileMenuItem = NewMenuItem("НӨАТ файл", ExportVatFile);
+            emdFileMenuItem = NewMenuItem("ЭМД файл", ExportEmdFile);
             separator1 = new ToolStripSeparator();
             separator2 = new ToolStripSeparator();
             separator3 = new ToolStripSeparator();
             separator4 = new ToolStripSeparator();
-            contextMenu.Items.AddRange(new ToolStripItem[] { addMenuItem, editMenuItem, cancelMenuItem, separator1, deleteMenuItem, menuItem4, menuItem5, menuItem7, separator2, menuItem9, menuItem10, menuItem11, aboutMenuItem, any, separator3, exitMenuItem, bandLeftMenuItem, bandRightMenuItem, separator4, closeMenuItem, copyMenuItem, cutMenuItem });
+            contextMenu.Items.AddRange(new ToolStripItem[] { openMenuItem, deleteMenuItem, cancelMenuItem, separator1, barimtMenuItem, barimtCopyMenuItem, printBarimtMenuItem, bankTalonMenuItem, separator2, cashReceiptMenuItem, invoiceA5MenuItem, invoiceSmallMenuItem, zarlagaA5MenuItem, zarlagaA5EbarimtMenuItem, separator3, zeelTuluhMenuItem, bandLeftMenuItem, bandRightMenuItem, separator4, moduleMenuItem, vatFileMenuItem, emdFileMenuItem });
             mainGrid.ContextMenuStrip = contextMenu;
 
             // The form; Load runs OnFormLoad, then ApplyParameters (both fuller than InitializeForm/ApplyInitialParameters).

@@ -16,7 +16,7 @@ namespace Pos_Move
         {
             SetPermissionVars();
 
-            SixthMenuItem1.Visible = false;
+            barimtCopyMenuItem.Visible = false;
 
             DBRes.AddParam(new SqlParameter("@form_namespace", SqlDbType.NVarChar, 100)).Value = GetType().Namespace;
             DBRes.AddParam(new SqlParameter("@active_user_id", SqlDbType.Int)).Value = UserID;
@@ -174,10 +174,10 @@ namespace Pos_Move
             if (!DefaultSettings.is_OF_DB)
             {
                 FilterGridBand10.Visible = false;
-                NinthMenuItem1.Enabled = false;
+                moduleMenuItem.Enabled = false;
                 TenthBandedView.Columns["of_full_id"].Visible = false;
-                FilterMenuItem2.Visible = false;
-                FilterMenuItem3.Visible = false;
+                vatFileMenuItem.Visible = false;
+                emdFileMenuItem.Visible = false;
                 TwelfthBandedView.Columns["of_doc_number"].Visible = false;
             }
 

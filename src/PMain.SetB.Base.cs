@@ -57,21 +57,21 @@ namespace Pos_Move
 
             SecondFilterClearButton.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
             SecondFilterSearchButton.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
-            this.GridContextMenuItem1.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529893319));
-            this.GridContextMenuItem2.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529893168));
-            this.GridContextMenuItem3.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
-            this.SixthMenuItem1.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
-            this.SixthMenuItem2.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
-            this.any.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
-            this.FilterMenuItem2.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844136));
-            this.FilterMenuItem3.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844136));
-            this.NinthMenuItem1.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
-            this.EighthMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
-            this.FilterMenuItem1.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
-            this.TenthMenuItem1.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
-            this.TenthMenuItem2.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
-            this.SixthMenuItem3.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529843776));
-            this.NinthMenuItem4.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844118));
+            this.openMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529893319));
+            this.deleteMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529893168));
+            this.barimtMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
+            this.barimtCopyMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
+            this.printBarimtMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
+            this.zarlagaA5EbarimtMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
+            this.vatFileMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844136));
+            this.emdFileMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844136));
+            this.moduleMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
+            this.bankTalonMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
+            this.zarlagaA5EbarimtMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
+            this.bandLeftMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
+            this.bandRightMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
+            this.cancelMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529843776));
+            this.zeelTuluhMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844118));
 
             this.DateFromEdit.DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
             this.DateFromEdit.DisplayFormat.FormatString = StringDecoder.Decode(529910354);
@@ -242,13 +242,13 @@ namespace Pos_Move
                 addItem.Enabled = this.isEditable || is_only_can_insert;
                 openButton.Enabled = false;
                 deleteButton.Enabled = false;
-                GridContextMenuItem1.Enabled = false;
-                GridContextMenuItem2.Enabled = false;
-                GridContextMenuItem3.Enabled = false;
+                openMenuItem.Enabled = false;
+                deleteMenuItem.Enabled = false;
+                barimtMenuItem.Enabled = false;
 
                 deleteButton.Visibility = BarItemVisibility.Always;
                 voidButton.Visibility = BarItemVisibility.Never;
-                SixthMenuItem3.Visible = false;
+                cancelMenuItem.Visible = false;
             }
             else
             {
@@ -266,15 +266,15 @@ namespace Pos_Move
                 {
                     deleteButton.Visibility = BarItemVisibility.Always;
                     voidButton.Visibility = BarItemVisibility.Never;
-                    SixthMenuItem3.Visible = false;
+                    cancelMenuItem.Visible = false;
 
                     addItem.Enabled = this.isEditable || is_only_can_insert;
                     openButton.Enabled = true;
                     deleteButton.Enabled = this.isEditable && staus;
-                    GridContextMenuItem1.Enabled = true;
-                    GridContextMenuItem2.Enabled = this.isEditable && staus;
+                    openMenuItem.Enabled = true;
+                    deleteMenuItem.Enabled = this.isEditable && staus;
 
-                    // This setting can re-enable deleteButton and GridContextMenuItem2
+                    // This setting can re-enable deleteButton and deleteMenuItem
                     // regardless of isEditable and the flag, but only when the checked field is
                     // non-empty.
                     if (DefaultSettings.IsJorBarigchCanEditTsahim)
@@ -282,11 +282,11 @@ namespace Pos_Move
                         if (TenthBandedView.GetFocusedDataRow()[StringDecoder.Decode(529900467)].ToString().Length > 0)
                         {
                             deleteButton.Enabled = true;
-                            GridContextMenuItem2.Enabled = true;
+                            deleteMenuItem.Enabled = true;
                         }
                     }
 
-                    GridContextMenuItem3.Enabled = true;
+                    barimtMenuItem.Enabled = true;
 
                     // This runs after the override above, so a row with this status always ends
                     // with both actions disabled, whatever the permissions are. The value is
@@ -294,7 +294,7 @@ namespace Pos_Move
                     if (TenthBandedView.GetFocusedDataRow()[StringDecoder.Decode(529899805)].ToString().ToLower() == StringDecoder.Decode(529899789))
                     {
                         deleteButton.Enabled = false;
-                        GridContextMenuItem2.Enabled = false;
+                        deleteMenuItem.Enabled = false;
                     }
                 }
                 else
@@ -305,10 +305,10 @@ namespace Pos_Move
                     addItem.Enabled = false;
                     openButton.Enabled = true;
                     deleteButton.Enabled = false;
-                    GridContextMenuItem1.Enabled = true;
-                    GridContextMenuItem2.Enabled = false;
-                    GridContextMenuItem3.Enabled = false;
-                    SixthMenuItem3.Visible = this.isEditable && staus;
+                    openMenuItem.Enabled = true;
+                    deleteMenuItem.Enabled = false;
+                    barimtMenuItem.Enabled = false;
+                    cancelMenuItem.Visible = this.isEditable && staus;
 
                     voidButton.Enabled = this.isEditable && staus;
                 }
@@ -417,8 +417,8 @@ namespace Pos_Move
             {
                 TenthGridBand05.Visible = false;
                 FilterGridBand22.Visible = false;
-                TenthMenuItem1.Visible = false;
-                TenthMenuItem2.Visible = false;
+                bandLeftMenuItem.Visible = false;
+                bandRightMenuItem.Visible = false;
             }
 
             // Settings row i titles the column named prefix plus (i + 1), so 3 rows fill columns 1

@@ -79,21 +79,21 @@ namespace Pos_Move
             applyButton.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
             clearButton.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
 
-            addMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69720724));
-            editMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69720711));
-            deleteMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
-            menuItem4.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
-            menuItem5.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
-            aboutMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
-            copyMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638869));
-            cutMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638869));
-            closeMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
-            menuItem7.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
-            any.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
+            openMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69720724));
+            deleteMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69720711));
+            barimtMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
+            barimtCopyMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
+            printBarimtMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
+            zarlagaA5MenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
+            vatFileMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638869));
+            emdFileMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638869));
+            moduleMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
+            bankTalonMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
+            zarlagaA5EbarimtMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
             bandLeftMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
             bandRightMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
             cancelMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638669));
-            exitMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638875));
+            zeelTuluhMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638875));
 
             // All four date repositories get the same string for display and edit formats, so a
             // value reads the same while it is edited. The mask is RegEx, so typed input is
@@ -269,9 +269,9 @@ namespace Pos_Move
                 addItem.Enabled = (isEditable || is_only_can_insert);
                 openButton.Enabled = false;
                 deleteButton.Enabled = false;
-                addMenuItem.Enabled = false;
-                editMenuItem.Enabled = false;
+                openMenuItem.Enabled = false;
                 deleteMenuItem.Enabled = false;
+                barimtMenuItem.Enabled = false;
 
                 deleteButton.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
                 voidButton.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
@@ -301,25 +301,25 @@ namespace Pos_Move
                 addItem.Enabled = (isEditable || is_only_can_insert);
                 openButton.Enabled = true;
                 deleteButton.Enabled = (isEditable && is_Editabled);
-                addMenuItem.Enabled = true;
-                editMenuItem.Enabled = (isEditable && is_Editabled);
+                openMenuItem.Enabled = true;
+                deleteMenuItem.Enabled = (isEditable && is_Editabled);
 
                 // When this setting is on and the row has the other field filled, editing is
                 // allowed whatever the user's rights and the row flag say.
                 if (FormPlugin.DefaultSettings.IsJorBarigchCanEditTsahim && mainView.GetFocusedDataRow()[StringLookup.bz(-69715814)].ToString().Length > 0)
                 {
                     deleteButton.Enabled = true;
-                    editMenuItem.Enabled = true;
+                    deleteMenuItem.Enabled = true;
                 }
 
-                deleteMenuItem.Enabled = true;
+                barimtMenuItem.Enabled = true;
                 // This check comes after the override above, so a row whose lowercased field
                 // equals the looked-up value can never be edited. Putting the check first would
                 // let the override enable editing again.
                 if (mainView.GetFocusedDataRow()[StringLookup.bz(-69715408)].ToString().ToLower() == StringLookup.bz(-69715392))
                 {
                     deleteButton.Enabled = false;
-                    editMenuItem.Enabled = false;
+                    deleteMenuItem.Enabled = false;
                     return;
                 }
             }
@@ -331,9 +331,9 @@ namespace Pos_Move
                 addItem.Enabled = false;
                 openButton.Enabled = true;
                 deleteButton.Enabled = false;
-                addMenuItem.Enabled = true;
-                editMenuItem.Enabled = false;
+                openMenuItem.Enabled = true;
                 deleteMenuItem.Enabled = false;
+                barimtMenuItem.Enabled = false;
 
                 // Cancelling needs both the user right and the row flag. Example: isEditable true
                 // but row flag missing keeps cancel hidden and disabled.

@@ -108,7 +108,7 @@ namespace Pos_Move.Tests
         {
             FormPlugin.DefaultSettings.nd_username = "nd";
             Focus(706);
-            Menu("editMenuItem", Dialogs.Answer(DialogResult.Yes), Dialogs.Answer(DialogResult.Yes));
+            Menu("deleteMenuItem", Dialogs.Answer(DialogResult.Yes), Dialogs.Answer(DialogResult.Yes));
             Assert.Equal(2, Dialogs.Seen.Skip(Dialogs.Seen.Count - 2).Count(s => s.Contains("Анхааруулга")));
             Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT count(*) FROM D01PosMoveHead WHERE full_id = 706")));
             Assert.Equal("delete", Scalar("SELECT string_agg(action, ',' ORDER BY id) FROM move_delete_log WHERE full_id = '706'"));
@@ -123,10 +123,10 @@ namespace Pos_Move.Tests
         {
             form.isDeletable = false;
             Focus(702);
-            Menu("editMenuItem", Dialogs.Answer(DialogResult.Yes), Dialogs.Answer(DialogResult.Yes));
+            Menu("deleteMenuItem", Dialogs.Answer(DialogResult.Yes), Dialogs.Answer(DialogResult.Yes));
             form.isDeletable = true;
             Focus(703);
-            Menu("editMenuItem", Dialogs.Answer(DialogResult.Yes));
+            Menu("deleteMenuItem", Dialogs.Answer(DialogResult.Yes));
             Assert.Equal("Тооллогын бичилтийг устгах боломжгүй", FormPlugin.LastErrMsg);
             Assert.Equal(2L, Convert.ToInt64(Scalar("SELECT count(*) FROM D01PosMoveHead WHERE full_id IN (702, 703)")));
         }
@@ -159,10 +159,10 @@ namespace Pos_Move.Tests
         public void EReceiptShownAndPrintedAfterPaperChoice()
         {
             Focus(701);
-            Menu("deleteMenuItem");
-            Menu("menuItem5", Dialogs.Answer(DialogResult.Cancel));
+            Menu("barimtMenuItem");
+            Menu("printBarimtMenuItem", Dialogs.Answer(DialogResult.Cancel));
             Assert.Single(reports);
-            Menu("menuItem5", f => f.AcceptButton.PerformClick());
+            Menu("printBarimtMenuItem", f => f.AcceptButton.PerformClick());
             Assert.Equal(2, reports.Count);
             Assert.All(reports, r => Assert.Contains("Парацетамол", r));
             Assert.Contains("8000", reports[0]);
@@ -172,7 +172,7 @@ namespace Pos_Move.Tests
         public void BankSlipsOnePerTerminalRecord()
         {
             Focus(701);
-            Menu("menuItem7");
+            Menu("bankTalonMenuItem");
             Assert.Equal(2, reports.Count);
             Assert.Contains("T-111", reports[0]);
             Assert.Contains("T-112", reports[1]);
@@ -182,19 +182,19 @@ namespace Pos_Move.Tests
         public void CashOrderIncomeOutgoingAndRefusals()
         {
             Focus(701);
-            Menu("menuItem9");
+            Menu("cashReceiptMenuItem");
             Focus(704);
-            Menu("menuItem9");
+            Menu("cashReceiptMenuItem");
             Assert.Equal(2, reports.Count);
             Assert.Contains("Кассын орлогын баримт", reports[0]);
             Assert.Contains(8000m.ToString("N2"), reports[0]);
             Assert.Contains("Кассын зарлагын баримт", reports[1]);
             Assert.Contains(2500m.ToString("N2"), reports[1]);
             Focus(703);
-            Menu("menuItem9");
+            Menu("cashReceiptMenuItem");
             Assert.Equal("bx529856336", FormPlugin.LastErrMsg);
             Focus(702);
-            Menu("menuItem9");
+            Menu("cashReceiptMenuItem");
             Assert.Equal("bx529853106", FormPlugin.LastErrMsg);
             Assert.Equal(2, reports.Count);
         }
@@ -203,8 +203,8 @@ namespace Pos_Move.Tests
         public void InvoicesA5AndSmallShowTheDocument()
         {
             Focus(701);
-            Menu("menuItem10");
-            Menu("menuItem11");
+            Menu("invoiceA5MenuItem");
+            Menu("invoiceSmallMenuItem");
             Assert.Equal(2, reports.Count);
             Assert.All(reports, r => { Assert.Contains("Нэхэмжлэх", r); Assert.Contains("Витамин C", r); });
         }
@@ -214,8 +214,8 @@ namespace Pos_Move.Tests
         {
             FormPlugin.DefaultSettings.is_VAT_tulugch = true;
             Focus(701);
-            Menu("aboutMenuItem");
-            Menu("any");
+            Menu("zarlagaA5MenuItem");
+            Menu("zarlagaA5EbarimtMenuItem");
             Assert.Equal(2, reports.Count);
             Assert.Contains("Зарлагын баримт", reports[0]);
             Assert.Contains("үгүй", reports[0]);
@@ -229,7 +229,7 @@ namespace Pos_Move.Tests
             File.Delete(path);
             OpenOf();
             Focus(701);
-            Menu("copyMenuItem", Save(path));
+            Menu("vatFileMenuItem", Save(path));
             string json = File.ReadAllText(path);
             // The plug-in saves the service's receipt indented.
             Assert.Equal(Newtonsoft.Json.Linq.JToken.Parse(json).ToString(), json);
@@ -242,12 +242,12 @@ namespace Pos_Move.Tests
         {
             OpenOf();
             Focus(702);
-            Menu("cutMenuItem");
+            Menu("emdFileMenuItem");
             Assert.Equal("Буцаалт гүйлгээг ЕМД-ийн тайланд оруулах боломжгүй!", FormPlugin.LastErrMsg);
             string path = Path.Combine(Path.GetTempPath(), "act-emd-701.json");
             File.Delete(path);
             Focus(701);
-            Menu("cutMenuItem", Save(path));
+            Menu("emdFileMenuItem", Save(path));
             Assert.Contains("Парацетамол 500мг", File.ReadAllText(path));
         }
 
@@ -256,7 +256,7 @@ namespace Pos_Move.Tests
         {
             OpenOf();
             Focus(701);
-            Menu("closeMenuItem");
+            Menu("moduleMenuItem");
             Assert.Equal("bx529853427", FormPlugin.LastErrMsg);
         }
 
