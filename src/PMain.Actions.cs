@@ -56,7 +56,7 @@ namespace Pos_Move
                 this.fifthRefreshButton.Enabled = false;
                 this.FifthFlagItem.Enabled = false;
                 this.thirdRefreshButton.Enabled = false;
-                this.firstButton.Enabled = false;
+                this.panelRefreshButton.Enabled = false;
             }
             this.mainView.Columns["request_transfer_id"].Visible = false;
 

@@ -434,9 +434,9 @@ namespace Pos_Move
         /// <summary>
         /// A SimpleButton raises Click on each press and keeps no state between presses.
         /// </summary>
-        private SimpleButton firstButton;
+        private SimpleButton panelRefreshButton;
         private LabelControl labelControl2;
-        private SimpleButton secondButton;
+        private SimpleButton panelExcelButton;
         /// <summary>
         /// A BarButtonItem raises ItemClick through its item and through its BarManager. It holds
         /// no value, so any state it changes has to live somewhere else.
@@ -508,17 +508,17 @@ namespace Pos_Move
         private BandedGridColumn bandedColumn174;
         private BandedGridColumn bandedColumn175;
         /// <summary>
-        /// panel2 repeats the layout of panel1, with clearButton, StartDateEdit2, EndDateEdit2,
-        /// LookupTwo, applyButton and two labels. These are separate instances, so a value set in
+        /// panel2 repeats the layout of panel1, with panelExcelButton2, StartDateEdit2, EndDateEdit2,
+        /// LookupTwo, panelRefreshButton2 and two labels. These are separate instances, so a value set in
         /// one panel does not appear in the other.
         /// </summary>
         private Panel panel2;
-        private SimpleButton clearButton;
+        private SimpleButton panelExcelButton2;
         private _dateEdit EndDateEdit2;
         private _dateEdit StartDateEdit2;
         private LabelControl labelControl3;
         private LookUpEdit LookupTwo;
-        private SimpleButton applyButton;
+        private SimpleButton panelRefreshButton2;
         private LabelControl labelControl4;
         private BandedGridColumn bandedColumn176;
         private BandedGridColumn bandedColumn177;

@@ -44,10 +44,6 @@ namespace Pos_Move
         private GridView age => gridView1;
         private BarCheckItem SecondCheckItem => IncludeClosedItem;
         private BarCheckItem NinthCheckItem => FifthFlagItem;
-        private SimpleButton FilterSearchButton => firstButton;
-        private SimpleButton FilterClearButton => secondButton;
-        private SimpleButton SecondFilterClearButton => applyButton;
-        private SimpleButton SecondFilterSearchButton => clearButton;
         private ContextMenuStrip GridContextMenu => contextMenu;
         private RepositoryItemDateEdit DateFromEdit => dateFormatRepositoryA;
         private RepositoryItemDateEdit DateToEdit => dateFormatRepositoryB;
@@ -541,10 +537,10 @@ namespace Pos_Move
             EndDateEdit2 = new _dateEdit();
             LookupOne = new LookUpEdit();
             LookupTwo = new LookUpEdit();
-            firstButton = new SimpleButton();
-            secondButton = new SimpleButton();
-            applyButton = new SimpleButton();
-            clearButton = new SimpleButton();
+            panelRefreshButton = new SimpleButton();
+            panelExcelButton = new SimpleButton();
+            panelRefreshButton2 = new SimpleButton();
+            panelExcelButton2 = new SimpleButton();
             LookupOne.Properties.ValueMember = "store_id";
             LookupOne.Properties.DisplayMember = "name";
             LookupTwo.Properties.ValueMember = "store_id";
@@ -553,16 +549,16 @@ namespace Pos_Move
             labelControl2.Text = "Агуулах";
             labelControl3.Text = "Огноо";
             labelControl4.Text = "Агуулах";
-            firstButton.Text = "Шинэчлэх";
-            secondButton.Text = "Excel";
-            applyButton.Text = "Шинэчлэх";
-            clearButton.Text = "Excel";
-            firstButton.Click += ShowLoadingPayments;
-            secondButton.Click += ExportAccountToExcel;
-            applyButton.Click += LoadGridsAsync;
-            clearButton.Click += ExportVatGridToExcel;
-            SetPanel(panel1, tabPage7, labelControl1, StartDateEdit, EndDateEdit, labelControl2, LookupOne, firstButton, secondButton);
-            SetPanel(panel2, tabPage8, labelControl3, StartDateEdit2, EndDateEdit2, labelControl4, LookupTwo, applyButton, clearButton);
+            panelRefreshButton.Text = "Шинэчлэх";
+            panelExcelButton.Text = "Excel";
+            panelRefreshButton2.Text = "Шинэчлэх";
+            panelExcelButton2.Text = "Excel";
+            panelRefreshButton.Click += ShowLoadingPayments;
+            panelExcelButton.Click += ExportAccountToExcel;
+            panelRefreshButton2.Click += LoadGridsAsync;
+            panelExcelButton2.Click += ExportVatGridToExcel;
+            SetPanel(panel1, tabPage7, labelControl1, StartDateEdit, EndDateEdit, labelControl2, LookupOne, panelRefreshButton, panelExcelButton);
+            SetPanel(panel2, tabPage8, labelControl3, StartDateEdit2, EndDateEdit2, labelControl4, LookupTwo, panelRefreshButton2, panelExcelButton2);
 
             // The documents' right-click menu.
             contextMenu = new ContextMenuStrip(components);

@@ -37,7 +37,7 @@ namespace Pos_Move
                 fifthRefreshButton.Enabled = false;
                 NinthCheckItem.Enabled = false;
                 thirdRefreshButton.Enabled = false;
-                FilterSearchButton.Enabled = false;
+                panelRefreshButton.Enabled = false;
             }
 
             TenthBandedView.Columns["is_locked"].Visible = false;

@@ -46,8 +46,8 @@ namespace Pos_Move
             thirdRefreshButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844157));
             thirdExcelButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
 
-            FilterSearchButton.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844157));
-            this.FilterClearButton.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
+            panelRefreshButton.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529844157));
+            this.panelExcelButton.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
 
             this.fourthRefreshButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
             this.fourthExcelButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
@@ -55,8 +55,8 @@ namespace Pos_Move
             this.fifthRefreshButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
             this.fifthExcelButton.Glyph = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
 
-            SecondFilterClearButton.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
-            SecondFilterSearchButton.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
+            panelRefreshButton2.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));
+            panelExcelButton2.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529909995));
             this.openMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529893319));
             this.deleteMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529893168));
             this.barimtMenuItem.Image = (Image)PluginInterface._static.rm.GetObject(StringDecoder.Decode(529920326));

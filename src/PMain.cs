@@ -70,14 +70,14 @@ namespace Pos_Move
             tataltButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69718037));
             thirdRefreshButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638888));
             thirdExcelButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
-            firstButton.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638888));
-            secondButton.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
+            panelRefreshButton.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69638888));
+            panelExcelButton.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
             fourthRefreshButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
             fourthExcelButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
             fifthRefreshButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
             fifthExcelButton.Glyph = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
-            applyButton.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
-            clearButton.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
+            panelRefreshButton2.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69702950));
+            panelExcelButton2.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69707823));
 
             openMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69720724));
             deleteMenuItem.Image = (System.Drawing.Image)_static.rm.GetObject(StringLookup.bz(-69720711));

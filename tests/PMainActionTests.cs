@@ -270,8 +270,8 @@ namespace Pos_Move.Tests
             Assert.Contains("B-0701", File.ReadAllText(list));
             Page("tabPage8");
             Item<BaseEdit>("StartDateEdit2").EditValue = Day;
-            Item<SimpleButton>("applyButton").PerformClick();
-            Item<SimpleButton>("clearButton").PerformClick();
+            Item<SimpleButton>("panelRefreshButton2").PerformClick();
+            Item<SimpleButton>("panelExcelButton2").PerformClick();
             Assert.Contains("\"21\"", File.ReadAllText(vat));
         }
 
@@ -290,14 +290,14 @@ namespace Pos_Move.Tests
             Item<BaseEdit>("StartDateEdit").EditValue = Day;
             Item<BaseEdit>("EndDateEdit").EditValue = Day;
             Item<BaseEdit>("LookupOne").EditValue = 2;
-            Item<SimpleButton>("firstButton").PerformClick();
+            Item<SimpleButton>("panelRefreshButton").PerformClick();
             Assert.Contains("705", Ids(Grid("GridThree")));
             Assert.All(Ids(Grid("GridThree")), id => Assert.Contains(id, new[] { "705", "707" }));
             Page("tabPage8");
             Item<BaseEdit>("StartDateEdit2").EditValue = Day;
             Item<BaseEdit>("EndDateEdit2").EditValue = Day;
             Leftover();
-            Item<SimpleButton>("applyButton").PerformClick();
+            Item<SimpleButton>("panelRefreshButton2").PerformClick();
             Assert.Equal(new[] { "701", "704" }, Ids(Grid("GridSix")));
             Assert.Equal(0m, Convert.ToDecimal(Grid("GridSix").Rows[0]["rest"]));
             Assert.Superset(new HashSet<string> { "full_id", "amount", "amount2", "rest" }, Shown("GridSix"));
