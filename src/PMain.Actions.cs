@@ -377,7 +377,7 @@ namespace Pos_Move
 
         /// <summary>
         /// Builds a percentage summary for summary items tagged 0. Start resets both totals. Each
-        /// row adds its bz column value to mainSplitPosition and its amount to secondSplitPosition,
+        /// row adds its bz column value to ratioBaseTotal and its amount to ratioAmountTotal,
         /// and null cells are skipped. Finalize sets amount / bz total × 100. Example: bz values
         /// 120 and 80 give 200, amounts 30 and 20 give 50, and the result is 50 / 200 × 100 = 25.
         /// </summary>
@@ -387,8 +387,8 @@ namespace Pos_Move
             GridView View = sender as GridView;
             if (e.SummaryProcess == CustomSummaryProcess.Start)
             {
-                mainSplitPosition = 0;
-                secondSplitPosition = 0;
+                ratioBaseTotal = 0;
+                ratioAmountTotal = 0;
             }
 
             if (e.SummaryProcess == CustomSummaryProcess.Calculate)
@@ -397,11 +397,11 @@ namespace Pos_Move
                 {
                     if (!NULL.Contains(View.GetRowCellValue(e.RowHandle, StringLookup.bz(-69636988))))
                     {
-                        mainSplitPosition += Convert.ToDouble(View.GetRowCellValue(e.RowHandle, StringLookup.bz(-69636988)));
+                        ratioBaseTotal += Convert.ToDouble(View.GetRowCellValue(e.RowHandle, StringLookup.bz(-69636988)));
                     }
                     if (!NULL.Contains(View.GetRowCellValue(e.RowHandle, "amount")))
                     {
-                        secondSplitPosition += Convert.ToDouble(View.GetRowCellValue(e.RowHandle, "amount"));
+                        ratioAmountTotal += Convert.ToDouble(View.GetRowCellValue(e.RowHandle, "amount"));
                     }
 
                 }
@@ -410,9 +410,9 @@ namespace Pos_Move
             if (e.SummaryProcess == CustomSummaryProcess.Finalize)
             {
                 // When the divisor column adds up to zero, TotalValue is left unset.
-                if (tag == 0 && mainSplitPosition != 0)
+                if (tag == 0 && ratioBaseTotal != 0)
                 {
-                    e.TotalValue = (secondSplitPosition / mainSplitPosition) * 100;
+                    e.TotalValue = (ratioAmountTotal / ratioBaseTotal) * 100;
                 }
             }
         }

@@ -18,12 +18,11 @@ namespace Pos_Move
     public partial class PMain : PluginInterface.FormPlugin
     {
         /// <summary>
-        /// Both split values are plain double fields, so each reads as 0.0 until some part of PMain
-        /// assigns it. Nothing in these declarations ties either value to the splitter control
-        /// below.
+        /// The running totals of CalculateCustomSummary's ratio: the sum of the divisor column and
+        /// the sum of the amounts. Each summary pass resets them at its Start.
         /// </summary>
-        private double mainSplitPosition;
-        private double secondSplitPosition;
+        private double ratioBaseTotal;
+        private double ratioAmountTotal;
 
         /// <summary>
         /// In Windows Forms an IContainer is the usual holder for non-visual components such as bar

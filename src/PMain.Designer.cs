@@ -21,7 +21,7 @@ namespace Pos_Move
     {
         // Members the code uses that no field file declares.
         private ToolStripMenuItem zarlagaA5EbarimtMenuItem;
-        private double MoveDeltaX, MoveDeltaY;
+        private double ratioDebitTotal, ratioCreditTotal;
         private System.ComponentModel.IContainer Components => components;
 
         // Set B's names (PMain.SetB.*.cs, PMain.PrintExportHandlers.cs) for the same controls, matched by what each code path does.

@@ -346,26 +346,26 @@ namespace Pos_Move
             // is added.
             if (e.SummaryProcess == CustomSummaryProcess.Start)
             {
-                MoveDeltaX = 0;
-                MoveDeltaY = 0;
+                ratioDebitTotal = 0;
+                ratioCreditTotal = 0;
             }
             if (e.SummaryProcess == CustomSummaryProcess.Calculate && t == 0)
             {
                 if (!NULL.Contains(view.GetRowCellValue(e.RowHandle, "value_debit")))
                 {
-                    MoveDeltaX += Convert.ToDouble(view.GetRowCellValue(e.RowHandle, "value_debit"));
+                    ratioDebitTotal += Convert.ToDouble(view.GetRowCellValue(e.RowHandle, "value_debit"));
                 }
                 if (!NULL.Contains(view.GetRowCellValue(e.RowHandle, "value_credit")))
                 {
-                    MoveDeltaY += Convert.ToDouble(view.GetRowCellValue(e.RowHandle, "value_credit"));
+                    ratioCreditTotal += Convert.ToDouble(view.GetRowCellValue(e.RowHandle, "value_credit"));
                 }
             }
             // The Finalize step reports credit as a percentage of debit, using the totals gathered
             // in Calculate for summary items tagged 0. For example, debit 200 and credit 50 give
             // 25. When the debit total is 0, TotalValue is left unset.
-            if (e.SummaryProcess == CustomSummaryProcess.Finalize && t == 0 && MoveDeltaX != 0)
+            if (e.SummaryProcess == CustomSummaryProcess.Finalize && t == 0 && ratioDebitTotal != 0)
             {
-                e.TotalValue = (MoveDeltaY / MoveDeltaX) * 100;
+                e.TotalValue = (ratioCreditTotal / ratioDebitTotal) * 100;
             }
         }
 
