@@ -167,15 +167,15 @@ namespace Pos_Move
             refreshButton = NewButton("Шинэчлэх", RefreshData);
             excelButton = NewButton("Excel", ExportListToExcel);
             dayTotalsButton = NewButton("Өдрийн тайлан", PrintDayTotals);
-            tataltButton = NewButton("Тат алт хийх", EditTotals);
-            secondRefreshButton = NewButton("Шинэчлэх", ReloadAll);
-            secondExcelButton = NewButton("Excel", ExportInvoiceToExcel);
-            thirdRefreshButton = NewButton("Шинэчлэх", ShowLoadingTotals);
-            thirdExcelButton = NewButton("Excel", ExportEntryToExcel);
-            fourthRefreshButton = NewButton("Шинэчлэх", ShowLoadingReturns);
-            fourthExcelButton = NewButton("Excel", ExportPaymentToExcel);
-            fifthRefreshButton = NewButton("Шинэчлэх", ShowLoadingModule);
-            fifthExcelButton = NewButton("Excel", ExportReturnToExcel);
+            tataltButton = NewButton("Тат алт хийх", DoTatalt);
+            secondRefreshButton = NewButton("Шинэчлэх", RefreshSecondList);
+            secondExcelButton = NewButton("Excel", ExportSecondListToExcel);
+            thirdRefreshButton = NewButton("Шинэчлэх", RefreshThirdList);
+            thirdExcelButton = NewButton("Excel", ExportThirdListToExcel);
+            fourthRefreshButton = NewButton("Шинэчлэх", RefreshFifthList);
+            fourthExcelButton = NewButton("Excel", ExportFifthListToExcel);
+            fifthRefreshButton = NewButton("Шинэчлэх", RefreshSixthList);
+            fifthExcelButton = NewButton("Excel", ExportSixthListToExcel);
             IncludeClosedItem = new BarCheckItem();
             IncludeClosedItem.Caption = "Хаагдсан";
             IncludeClosedItem.ItemClick += RefreshDataAfterClick;
@@ -484,7 +484,7 @@ namespace Pos_Move
             tabPage3.Controls.Add(infoLabel);
             mainGrid.MouseDoubleClick += OnGridMouseDoubleClick;
             mainGrid.MouseDown += ShowContextMenuOnRightClick;
-            GridOne.MouseDoubleClick += ManageRowOnMouse;
+            GridOne.MouseDoubleClick += EditSecondListRow;
 
             // One toolbar (BarManager, Bar and four dock controls) per report page.
             barManager1 = new BarManager();
@@ -553,29 +553,29 @@ namespace Pos_Move
             panelExcelButton.Text = "Excel";
             panelRefreshButton2.Text = "Шинэчлэх";
             panelExcelButton2.Text = "Excel";
-            panelRefreshButton.Click += ShowLoadingPayments;
-            panelExcelButton.Click += ExportAccountToExcel;
-            panelRefreshButton2.Click += LoadGridsAsync;
-            panelExcelButton2.Click += ExportVatGridToExcel;
+            panelRefreshButton.Click += RefreshFourthList;
+            panelExcelButton.Click += ExportFourthListToExcel;
+            panelRefreshButton2.Click += RefreshSeventhList;
+            panelExcelButton2.Click += ExportSeventhListToExcel;
             SetPanel(panel1, tabPage7, labelControl1, StartDateEdit, EndDateEdit, labelControl2, LookupOne, panelRefreshButton, panelExcelButton);
             SetPanel(panel2, tabPage8, labelControl3, StartDateEdit2, EndDateEdit2, labelControl4, LookupTwo, panelRefreshButton2, panelExcelButton2);
 
             // The documents' right-click menu.
             contextMenu = new ContextMenuStrip(components);
-            openMenuItem = NewMenuItem("Нээх", RefreshItems);
+            openMenuItem = NewMenuItem("Нээх", EditItemFromMenu);
             deleteMenuItem = NewMenuItem("Устгах", OnDeleteClick);
             barimtMenuItem = NewMenuItem("Баримт", ShowBarimtReceipt);
-            barimtCopyMenuItem = NewMenuItem("Баримтын хуулбар", ShowBarimtForNew);
+            barimtCopyMenuItem = NewMenuItem("Баримтын хуулбар", ShowBarimtCopy);
             printBarimtMenuItem = NewMenuItem("Баримт хэвлэх", PrintPosMoveBarimt);
-            cancelMenuItem = NewMenuItem("Цуцлах", ReloadFromClick);
+            cancelMenuItem = NewMenuItem("Цуцлах", CancelItemFromMenu);
             bankTalonMenuItem = NewMenuItem("Банкны талон", PrintBankTalon);
             cashReceiptMenuItem = NewMenuItem("Кассын орлогын баримт", PrintCashReceipt);
             invoiceA5MenuItem = NewMenuItem("Нэхэмжлэх A5", PrintInvoiceA5);
             invoiceSmallMenuItem = NewMenuItem("Нэхэмжлэх жижиг", PrintInvoiceSmall);
             zarlagaA5MenuItem = NewMenuItem("Зарлагын баримт A5", PrintZarlagaA5);
             zarlagaA5EbarimtMenuItem = NewMenuItem("Зарлагын баримт A5, И-Баримттай", PrintZarlagaA5Ebarimt);
-            zeelTuluhMenuItem = NewMenuItem("Зээл төлөх", EditRow);
-            bandLeftMenuItem = NewMenuItem("Зээлийн төлөлтүүд", EditRowAndRefresh);
+            zeelTuluhMenuItem = NewMenuItem("Зээл төлөх", ShowZeelTuluh);
+            bandLeftMenuItem = NewMenuItem("Зээлийн төлөлтүүд", ShowZeelTulultuud);
             bandRightMenuItem = new ToolStripMenuItem { Visible = false };
             moduleMenuItem = NewMenuItem("Модуль", ShowModuleResult);
             vatFileMenuItem = NewMenuItem("НӨАТ файл", ExportVatFile);

@@ -66,7 +66,7 @@ namespace Pos_Move
             dlg.Dispose();
         }
 
-        private void EditRow(object sender, EventArgs e) {
+        private void ShowZeelTuluh(object sender, EventArgs e) {
             if (TenthBandedView.FocusedRowHandle < 0) {
                 return;
             }
@@ -78,7 +78,7 @@ namespace Pos_Move
             dlg.dugaar = row[StringDecoder.bx(529909771)].ToString();
             dlg.guilgee_date = Convert.ToDateTime(row[StringDecoder.bx(529913039)]);
             dlg.isEditable = isEditable;
-            // This dialog refreshes only on OK, whereas EditRowAndRefresh refreshes whenever the
+            // This dialog refreshes only on OK, whereas ShowZeelTulultuud refreshes whenever the
             // dialog changed the database, whatever result it returns.
             if (dlg.ShowDialog() == DialogResult.OK) {
                 IsDBChanged = true;
@@ -89,7 +89,7 @@ namespace Pos_Move
             dlg.Dispose();
         }
 
-        private void EditRowAndRefresh(object sender, EventArgs e) {
+        private void ShowZeelTulultuud(object sender, EventArgs e) {
             if (TenthBandedView.FocusedRowHandle < 0) {
                 return;
             }
@@ -255,8 +255,8 @@ namespace Pos_Move
             ShowPrint(new PluginForms.repZarlagaA5 { full_id = full_id, IsEBarimt = false, is_With_Ext = true });
         }
 
-        private void ReloadFromClick(object sender, EventArgs e) {
-            // Reloading is the same as cancelling the current edit.
+        private void CancelItemFromMenu(object sender, EventArgs e) {
+            // The menu's cancel does what the toolbar's cancel button does.
             CancelItem(null, null);
         }
 
@@ -273,10 +273,10 @@ namespace Pos_Move
             }
         }
 
-        private void ManageRowOnMouse(object sender, MouseEventArgs by) {
+        private void EditSecondListRow(object sender, MouseEventArgs e) {
 
             // Only clicks that land on a data row open the dialog.
-            if (!_static._MouseCheck(by, FourthBandedView)) {
+            if (!_static._MouseCheck(e, FourthBandedView)) {
                 return;
             }
 
@@ -334,7 +334,7 @@ namespace Pos_Move
             dlg.Dispose();
         }
 
-        private void EditTotals(object sender, ItemClickEventArgs e) {
+        private void DoTatalt(object sender, ItemClickEventArgs e) {
 
             FDoTatalt dlg = new FDoTatalt();
             dlg.Conn = Conn;
@@ -348,43 +348,43 @@ namespace Pos_Move
             dlg.Dispose();
         }
 
-        private void ReloadAll(object sender, ItemClickEventArgs e) {
+        private void RefreshSecondList(object sender, ItemClickEventArgs e) {
             LoadDataWithProgress();
         }
 
-        private void ExportInvoiceToExcel(object sender, ItemClickEventArgs e) {
+        private void ExportSecondListToExcel(object sender, ItemClickEventArgs e) {
             ToExcel(StringDecoder.bx(529853284), SecondGridControl);
         }
 
-        private void ShowLoadingTotals(object sender, ItemClickEventArgs e) {
+        private void RefreshThirdList(object sender, ItemClickEventArgs e) {
             ShowLoading(LoadThirdList, BindThirdGrid);
         }
 
-        private void ExportEntryToExcel(object sender, ItemClickEventArgs e) {
+        private void ExportThirdListToExcel(object sender, ItemClickEventArgs e) {
             ToExcel(StringDecoder.bx(529853251), FifthGridControl);
         }
 
-        private void ShowLoadingPayments(object sender, EventArgs e) {
+        private void RefreshFourthList(object sender, EventArgs e) {
             ShowLoading(LoadFourthList, BindFourthGrid);
         }
 
-        private void ExportAccountToExcel(object sender, EventArgs e) {
+        private void ExportFourthListToExcel(object sender, EventArgs e) {
             ToExcel(StringDecoder.bx(529852589), EleventhGridControl);
         }
 
-        private void ShowLoadingReturns(object sender, ItemClickEventArgs e) {
+        private void RefreshFifthList(object sender, ItemClickEventArgs e) {
             ShowLoading(LoadFifthList, BindFifthGrid);
         }
 
-        private void ExportPaymentToExcel(object sender, ItemClickEventArgs e) {
+        private void ExportFifthListToExcel(object sender, ItemClickEventArgs e) {
             ToExcel(StringDecoder.bx(529852550), EighthGridControl);
         }
 
-        private void ShowLoadingModule(object sender, ItemClickEventArgs e) {
+        private void RefreshSixthList(object sender, ItemClickEventArgs e) {
             ShowLoading(LoadSixthList, BindSixthGrid);
         }
 
-        private void ExportReturnToExcel(object sender, ItemClickEventArgs e) {
+        private void ExportSixthListToExcel(object sender, ItemClickEventArgs e) {
             ToExcel(StringDecoder.bx(529852649), NinthGridControl);
         }
 
@@ -403,7 +403,7 @@ namespace Pos_Move
                 FilterGridBand02.Visible = false;
                 FilterGridBand04.Visible = false;
             }
-            ShowLoadingModule(null, null);
+            RefreshSixthList(null, null);
         }
 
         private void ExportVatFile(object sender, EventArgs e) {
@@ -541,11 +541,11 @@ namespace Pos_Move
             }
         }
 
-        private void LoadGridsAsync(object sender, EventArgs e) {
+        private void RefreshSeventhList(object sender, EventArgs e) {
             ShowLoading(LoadSeventhList, BindSeventhGrid);
         }
 
-        private void ExportVatGridToExcel(object sender, EventArgs e) {
+        private void ExportSeventhListToExcel(object sender, EventArgs e) {
             ToExcel(StringDecoder.bx(529852679), TwelfthGridControl);
         }
 

@@ -739,7 +739,7 @@ namespace Pos_Move
         /// <summary>
         /// This refresh opens the editor for the focused row, the same as EditItem.
         /// </summary>
-        private void RefreshItems(object sender, EventArgs e)
+        private void EditItemFromMenu(object sender, EventArgs e)
         {
             EditItem(null, null);
         }
@@ -776,7 +776,7 @@ namespace Pos_Move
             PluginForms.SharedActions.ShowPosMoveBarimt(sel_id_in, no_mvat_in, false, -1);
         }
 
-        private void ShowBarimtForNew(object sender, EventArgs e)
+        private void ShowBarimtCopy(object sender, EventArgs e)
         {
             string sel_id_in = string.Empty;
             try
