@@ -73,11 +73,6 @@ namespace Pos_Move
         private RepositoryItemLookUpEdit FilterLookUpEdit2 => repositoryLookUpEdit5;
         private RepositoryItemLookUpEdit FilterLookUpEdit3 => repositoryLookUpEdit6;
         private RepositoryItemLookUpEdit SixthLookUpEdit => repositoryLookUpEdit1;
-        // LoadFourthList/LoadSeventhList send the "To" editor as @DateStart, as LoadFourthReport sends StartDateEdit.
-        private _dateEdit FilterDateTo => StartDateEdit;
-        private _dateEdit FilterDateFrom => EndDateEdit;
-        private _dateEdit SecondFilterDateTo => StartDateEdit2;
-        private _dateEdit SecondFilterDateFrom => EndDateEdit2;
         private LookUpEdit FilterLookUp => LookupOne;
         private LookUpEdit SecondFilterLookUp => LookupTwo;
         private GridBand FilterGridBand02 => gridBand25;

@@ -56,13 +56,12 @@ namespace Pos_Move
             NinthDateFromEditItem.EditValue = DateTime.Now.AddMonths(-3);
             NinthDateToEditItem.EditValue = DateTime.Now;
 
-            // These two pairs set the To field three months back and the From field to today, the
-            // reverse of the other date pairs.
-            FilterDateTo.EditValue = DateTime.Now.AddMonths(-3);
-            FilterDateFrom.EditValue = DateTime.Now;
+            // Both filter panels start three months back and end today.
+            StartDateEdit.EditValue = DateTime.Now.AddMonths(-3);
+            EndDateEdit.EditValue = DateTime.Now;
 
-            SecondFilterDateTo.EditValue = DateTime.Now.AddMonths(-3);
-            SecondFilterDateFrom.EditValue = DateTime.Now;
+            StartDateEdit2.EditValue = DateTime.Now.AddMonths(-3);
+            EndDateEdit2.EditValue = DateTime.Now;
 
             DataTable types = new DataTable();
             types.Columns.Add("type_id", typeof(string));

@@ -149,8 +149,8 @@ namespace Pos_Move
             {
                 PluginInterface.FormPlugin.DBRes.Params.Clear();
             }
-            PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@DateStart", SqlDbType.DateTime)).Value = FilterDateTo.EditValue;
-            PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@DateEnd", SqlDbType.DateTime)).Value = FilterDateFrom.EditValue; ;
+            PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@DateStart", SqlDbType.DateTime)).Value = StartDateEdit.EditValue;
+            PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@DateEnd", SqlDbType.DateTime)).Value = EndDateEdit.EditValue; ;
             PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@UserID", SqlDbType.Int)).Value = PluginInterface.FormPlugin.UserID;
             // Only a non-negative warehouse ID is sent. An empty value or a negative ID, such as
             // -1, becomes DBNull.
@@ -227,8 +227,8 @@ namespace Pos_Move
             {
                 PluginInterface.FormPlugin.DBRes.Params.Clear();
             }
-            PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@DateStart", SqlDbType.DateTime)).Value = SecondFilterDateTo.EditValue;
-            PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@DateEnd", SqlDbType.DateTime)).Value = SecondFilterDateFrom.EditValue;
+            PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@DateStart", SqlDbType.DateTime)).Value = StartDateEdit2.EditValue;
+            PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@DateEnd", SqlDbType.DateTime)).Value = EndDateEdit2.EditValue;
             PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@UserID", SqlDbType.Int)).Value = PluginInterface.FormPlugin.UserID;
             // The warehouse rule is the same as in the other loaders: only a non-negative ID is
             // sent, otherwise DBNull.
