@@ -91,14 +91,14 @@ namespace Pos_Move
             repositoryLookUpEdit6.DataSource = dt_status;
             StatusNameItem.EditValue = "all";
 
-            DBRes.Fill(dataSet, "SELECT * FROM dbo.fn_get_recasier_and_warehouse_info_for_cons()", secondaryTextG);
+            DBRes.Fill(dataSet, "SELECT * FROM dbo.fn_get_recasier_and_warehouse_info_for_cons()", warehouseTableName);
 
-            repositoryLookUpEdit2.DataSource = dataSet.Tables[secondaryTextG];
+            repositoryLookUpEdit2.DataSource = dataSet.Tables[warehouseTableName];
             // Selects the active warehouse only if it appears in the warehouse list, using a
             // filter built from the bz value and the active warehouse id. Otherwise -1 is used,
             // which acts as the "no warehouse chosen" value for every lookup that copies
             // CategoryItem below.
-            if (dataSet.Tables[secondaryTextG].Select(StringLookup.bz(-69699740) + DefaultSettings.active_warehouse_id.ToString()).Length > 0)
+            if (dataSet.Tables[warehouseTableName].Select(StringLookup.bz(-69699740) + DefaultSettings.active_warehouse_id.ToString()).Length > 0)
             {
                 CategoryItem.EditValue = DefaultSettings.active_warehouse_id;
             }
@@ -109,23 +109,23 @@ namespace Pos_Move
 
             // The same warehouse table feeds several lookups, so every warehouse filter starts
             // from the value chosen above.
-            repositoryLookUpEdit3.DataSource = dataSet.Tables[secondaryTextG];
+            repositoryLookUpEdit3.DataSource = dataSet.Tables[warehouseTableName];
             SecondCategoryItem.EditValue = CategoryItem.EditValue;
 
-            LookupOne.Properties.DataSource = dataSet.Tables[secondaryTextG];
+            LookupOne.Properties.DataSource = dataSet.Tables[warehouseTableName];
             LookupOne.EditValue = CategoryItem.EditValue;
 
-            LookupTwo.Properties.DataSource = dataSet.Tables[secondaryTextG];
+            LookupTwo.Properties.DataSource = dataSet.Tables[warehouseTableName];
             LookupTwo.EditValue = -1;
 
             //Төлөөлөгч 
-            DBRes.Fill(dataSet, "SELECT emd_id, fullname FROM dbo.fn_get_emd_info_from_staffs()", secondaryTextF);
+            DBRes.Fill(dataSet, "SELECT emd_id, fullname FROM dbo.fn_get_emd_info_from_staffs()", representativeTableName);
 
             // Both representative lookups start at -1, meaning that no representative is selected.
-            repositoryLookUpEdit4.DataSource = dataSet.Tables[secondaryTextF];
+            repositoryLookUpEdit4.DataSource = dataSet.Tables[representativeTableName];
             SixthLimitItem.EditValue = -1;
 
-            repositoryLookUpEdit5.DataSource = dataSet.Tables[secondaryTextF];
+            repositoryLookUpEdit5.DataSource = dataSet.Tables[representativeTableName];
             DepartmentItem.EditValue = -1;
 
             DBRes.Fill(dataSet, StringLookup.bz(-69639438), "tbl_Mebarimt_user");
@@ -148,7 +148,7 @@ namespace Pos_Move
             FourthChoiceItem.EditValue = "Хүсэлт шилжүүлэг хяналт";
 
             //авалт тооллого
-            repositoryLookUpEdit1.DataSource = dataSet.Tables[secondaryTextG];
+            repositoryLookUpEdit1.DataSource = dataSet.Tables[warehouseTableName];
             ThirdLimitItem.EditValue = -1;
             ThirdChoiceItem.EditValue = "Тооллого хийгдсэн эсэх шалгах";
 
@@ -279,7 +279,7 @@ namespace Pos_Move
             // StatusNameItem is hidden by default. For a consignment warehouse (is_for_cons true)
             // it is shown to the CONS_SELF, DOT_CONS_ADMIN and RETAIL_ADMIN roles. Every other
             // user stays on pending with no way to change it.
-            DataRow[] rows = dataSet.Tables[secondaryTextG].Select("warehouse_id = " + DefaultSettings.active_warehouse_id.ToString());
+            DataRow[] rows = dataSet.Tables[warehouseTableName].Select("warehouse_id = " + DefaultSettings.active_warehouse_id.ToString());
             if (rows.Length > 0 && !NULL.Contains(rows[0]["is_for_cons"]) && Convert.ToBoolean(rows[0]["is_for_cons"]))
             {
                 if (UserRole.Contains("CONS_SELF") || UserRole.Contains("DOT_CONS_ADMIN") || UserRole.Contains("RETAIL_ADMIN"))
@@ -426,7 +426,7 @@ namespace Pos_Move
             bool is_memo = false;
             if (!NULL.Contains(CategoryItem.EditValue))
             {
-                DataRow[] rows_warehouse = dataSet.Tables[secondaryTextG].Select("warehouse_id = " + CategoryItem.EditValue.ToString());
+                DataRow[] rows_warehouse = dataSet.Tables[warehouseTableName].Select("warehouse_id = " + CategoryItem.EditValue.ToString());
                 if (rows_warehouse.Length > 0 && !NULL.Contains(rows_warehouse[0]["is_memo"]))
                 {
                     is_memo = Convert.ToBoolean(rows_warehouse[0]["is_memo"]);

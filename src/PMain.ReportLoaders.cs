@@ -119,7 +119,7 @@ namespace Pos_Move
 
         #endregion
         /// <summary>
-        /// Fills the table keyed by secondaryTextE, which BindSecondGrid shows. The option and
+        /// Fills the table keyed by thirdReportTableName, which BindSecondGrid shows. The option and
         /// department parameters depend on the conditions below.
         /// </summary>
         private void LoadThirdReport()
@@ -160,13 +160,13 @@ namespace Pos_Move
                 DBRes.AddParam(new SqlParameter(StringLookup.bz(-69675292), SqlDbType.Int)).Value =
                     SixthLimitItem.EditValue;
 
-            DBRes.Fill(dataSet, StringLookup.bz(-69652965), secondaryTextE);
+            DBRes.Fill(dataSet, StringLookup.bz(-69652965), thirdReportTableName);
         }
 
         private void BindSecondGrid()
         {
             // Shows the table filled by LoadThirdReport under the same key.
-            GridTwo.DataSource = dataSet.Tables[secondaryTextE];
+            GridTwo.DataSource = dataSet.Tables[thirdReportTableName];
         }
 
         /// <summary>

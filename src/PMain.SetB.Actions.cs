@@ -72,11 +72,11 @@ namespace Pos_Move
             FilterLookUpEdit3.DataSource = types;
             FilterLookUpEditItem3.EditValue = "count";
 
-            DBRes.Fill(dataSet, "SELECT * FROM Store_INFO WHERE is_active='1'  ORDER BY is_warehouse DESC,[index] ASC,name", settingsProcedureName);
-            NinthLookUpEdit.DataSource = dataSet.Tables[settingsProcedureName];
+            DBRes.Fill(dataSet, "SELECT * FROM Store_INFO WHERE is_active='1'  ORDER BY is_warehouse DESC,[index] ASC,name", storeTableName);
+            NinthLookUpEdit.DataSource = dataSet.Tables[storeTableName];
             // The active warehouse is preselected only if it appears among active stores.
             // Otherwise -1 is used, which matches no store.
-            if (dataSet.Tables[settingsProcedureName].Select("store_id=" + DefaultSettings.active_warehouse_id.ToString()).Length > 0)
+            if (dataSet.Tables[storeTableName].Select("store_id=" + DefaultSettings.active_warehouse_id.ToString()).Length > 0)
             {
                 NinthLookUpEditItem.EditValue = DefaultSettings.active_warehouse_id;
             }
@@ -85,20 +85,20 @@ namespace Pos_Move
                 NinthLookUpEditItem.EditValue = -1;
             }
 
-            TenthLookUpEdit.DataSource = dataSet.Tables[settingsProcedureName];
+            TenthLookUpEdit.DataSource = dataSet.Tables[storeTableName];
             TenthLookUpEditItem.EditValue = NinthLookUpEditItem.EditValue;
 
-            FilterLookUp.Properties.DataSource = dataSet.Tables[settingsProcedureName];
+            FilterLookUp.Properties.DataSource = dataSet.Tables[storeTableName];
             FilterLookUp.EditValue = NinthLookUpEditItem.EditValue;
 
-            SecondFilterLookUp.Properties.DataSource = dataSet.Tables[settingsProcedureName];
+            SecondFilterLookUp.Properties.DataSource = dataSet.Tables[storeTableName];
             SecondFilterLookUp.EditValue = -1;
 
-            DBRes.Fill(dataSet, "SELECT emp,emp_id FROM DB_EMP_ID_VS_EMP_NAME WHERE is_active='1'  ORDER BY [order],[emp_ord],[emp_id]", searchProcedureName);
-            FilterLookUpEdit.DataSource = dataSet.Tables[searchProcedureName];
+            DBRes.Fill(dataSet, "SELECT emp,emp_id FROM DB_EMP_ID_VS_EMP_NAME WHERE is_active='1'  ORDER BY [order],[emp_ord],[emp_id]", employeeTableName);
+            FilterLookUpEdit.DataSource = dataSet.Tables[employeeTableName];
             FilterLookUpEditItem.EditValue = -1;
 
-            FilterLookUpEdit2.DataSource = dataSet.Tables[searchProcedureName];
+            FilterLookUpEdit2.DataSource = dataSet.Tables[employeeTableName];
             FilterLookUpEditItem2.EditValue = -1;
 
             DBRes.Fill(dataSet, "select value from MAIN_SETTINGS where name='enable_bill_no' and company_id=-1", "ds");
@@ -249,7 +249,7 @@ namespace Pos_Move
                 FilterLookUpEditItem3.Visibility = BarItemVisibility.Never;
             }
 
-            DataRow[] fltrstrrws = dataSet.Tables[settingsProcedureName].Select("store_id=" + DefaultSettings.active_warehouse_id.ToString());
+            DataRow[] fltrstrrws = dataSet.Tables[storeTableName].Select("store_id=" + DefaultSettings.active_warehouse_id.ToString());
             if (fltrstrrws.Length > 0 && !NULL.Contains(fltrstrrws[0]["is_warehouse"])
                 && Convert.ToBoolean(fltrstrrws[0]["is_warehouse"]))
             {
@@ -375,7 +375,7 @@ namespace Pos_Move
             {
                 // Store ids are numeric, so the id is put into the filter text unquoted. An empty
                 // store or a missing row hides the new_device column.
-                DataRow[] rws = dataSet.Tables[settingsProcedureName].Select("store_id=" + NinthLookUpEditItem.EditValue.ToString());
+                DataRow[] rws = dataSet.Tables[storeTableName].Select("store_id=" + NinthLookUpEditItem.EditValue.ToString());
                 if (rws.Length > 0 && !NULL.Contains(rws[0]["is_warehouse"]))
                 {
                     ds_device = Convert.ToBoolean(rws[0]["is_warehouse"]);

@@ -18,9 +18,9 @@ namespace Pos_Move
         private String detailTableName = StringDecoder.Decode(529843773);
         private String extraTableName = StringDecoder.Decode(529843731);
         private String reportProcedureName = StringDecoder.Decode(529843714);
-        private String exportProcedureName = StringDecoder.Decode(529843727);
-        private String searchProcedureName = StringDecoder.Decode(529843836);
-        private String settingsProcedureName = StringDecoder.Decode(529843793);
+        private String thirdListTableName = StringDecoder.Decode(529843727);
+        private String employeeTableName = StringDecoder.Decode(529843836);
+        private String storeTableName = StringDecoder.Decode(529843793);
 
         /// <summary>
         /// The same style and key handlers are attached to each grid view, so colouring and

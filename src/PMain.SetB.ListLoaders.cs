@@ -132,15 +132,15 @@ namespace Pos_Move
             {
                 PluginInterface.FormPlugin.DBRes.AddParam(new SqlParameter("@CompID", SqlDbType.Int)).Value = FilterLookUpEditItem.EditValue;
             }
-            // The result is stored under exportProcedureName, which BindThirdGrid reads.
-            PluginInterface.FormPlugin.DBRes.Fill(dataSet, "acctrans_select_stockmovementresult", exportProcedureName);
+            // The result is stored under thirdListTableName, which BindThirdGrid reads.
+            PluginInterface.FormPlugin.DBRes.Fill(dataSet, "acctrans_select_stockmovementresult", thirdListTableName);
         }
 
         void BindThirdGrid()
         {
             // This binds whatever LoadThirdList last stored under this name. The table is null if
             // that load never ran.
-            FifthGridControl.DataSource = dataSet.Tables[exportProcedureName];
+            FifthGridControl.DataSource = dataSet.Tables[thirdListTableName];
         }
 
         void LoadFourthList()

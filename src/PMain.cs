@@ -42,9 +42,9 @@ namespace Pos_Move
         string firstProcedureName = StringLookup.bz(-69710669);
         string detailProcedureName = StringLookup.bz(-69638763);
         string secondTableName = StringLookup.bz(-69638721);
-        string secondaryTextE = StringLookup.bz(-69638706);
-        string secondaryTextF = StringLookup.bz(-69638689);
-        string secondaryTextG = StringLookup.bz(-69638676);
+        string thirdReportTableName = StringLookup.bz(-69638706);
+        string representativeTableName = StringLookup.bz(-69638689);
+        string warehouseTableName = StringLookup.bz(-69638676);
 
         public PMain()
         {
