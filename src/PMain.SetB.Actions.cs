@@ -370,7 +370,7 @@ namespace Pos_Move
 
         private void UpdateColumnVisibility_B(object sender, EventArgs e)
         {
-            bool ds_device = false;
+            bool is_warehouse = false;
             if (!NULL.Contains(NinthLookUpEditItem.EditValue))
             {
                 // Store ids are numeric, so the id is put into the filter text unquoted. An empty
@@ -378,10 +378,10 @@ namespace Pos_Move
                 DataRow[] rws = dataSet.Tables[storeTableName].Select("store_id=" + NinthLookUpEditItem.EditValue.ToString());
                 if (rws.Length > 0 && !NULL.Contains(rws[0]["is_warehouse"]))
                 {
-                    ds_device = Convert.ToBoolean(rws[0]["is_warehouse"]);
+                    is_warehouse = Convert.ToBoolean(rws[0]["is_warehouse"]);
                 }
             }
-            TenthBandedView.Columns["new_device"].Visible = ds_device;
+            TenthBandedView.Columns["new_device"].Visible = is_warehouse;
         }
 
         private void AddNewItem(object sender, ItemClickEventArgs e)
