@@ -1,8 +1,8 @@
 namespace Pos_Move
 {
     /// <summary>
-    /// The plug-in's strings used by set B's save code (Manage.3.2.cs). Each value is the literal
-    /// that set A (Manage.3.cs, Manage.4.cs) has at the same place of the same statement.
+    /// The plug-in's strings used by set B's save code (Manage.SaveDetails.cs). Each value is the literal
+    /// that set A (Manage.OpenAndSave.cs, Manage.ValidateAndSave.cs) has at the same place of the same statement.
     /// </summary>
     internal static class Resources
     {

@@ -94,7 +94,7 @@ begin
   from t_products p where p.code = iut_hodolgoon;
 end $$;
 
--- Read by Manage.2.cs into its headerTable.
+-- Read by Manage.Refresh.cs into its headerTable.
 create or replace function bz69718328(bz69709106 text)
 returns table (bz69718431 text, bz69718416 text, bz69719649 text, bz69719633 text, bz69719629 text, bz69719610 text, bz69719596 text,
   bz69719559 text, bz69719795 text, bz69719788 text, bz69719748 text)
@@ -106,7 +106,7 @@ language sql stable as $$
   where h.full_id::text = $1
 $$;
 
--- Family A's twin of bx529903880 (Manage.2.cs and PMain.cs read it).
+-- Family A's twin of bx529903880 (Manage.Refresh.cs and PMain.cs read it).
 create or replace function bz69719207() returns table (bz69707940 text) language sql stable as
 $$ select c.name from pos_move_columns c order by c.id $$;
 

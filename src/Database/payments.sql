@@ -53,7 +53,7 @@ create table dgpy_request_v (id serial primary key, t1_full_id varchar(50) not n
   total_vat numeric(18,2) default 0, total_city_tax numeric(18,2) default 0, client_desc varchar(200), is_void boolean not null default false,
   bill_type varchar(20) not null default 'TRANSFER');
 
--- Receipt rows of a document (Manage.2.cs reads them into NdJorTable, the orders into LookUpTable); pos_move_detail keeps
+-- Receipt rows of a document (Manage.Refresh.cs reads them into NdJorTable, the orders into LookUpTable); pos_move_detail keeps
 -- each row's order, amount and amount_main.
 create table pos_order (pos_order_id int primary key, pos_ajiltan_kod varchar(50), bz69695508 int not null default 0, order_quantity_id int,
   bz69702675 numeric(18,2) not null, bz69702874 numeric(18,2) not null);
@@ -61,7 +61,7 @@ create table pos_move_nd (id serial primary key, full_id int not null, pos_order
   bz69695508 int not null default 0, quantity numeric(18,3) not null);
 create table pos_move_detail (npmd_id int references pos_move_nd on delete cascade, pos_order_id int references pos_order,
   amount numeric(18,2) not null, amount_main numeric(18,2) not null, primary key (npmd_id));
--- Read by Manage.2.cs (NdJorTable).
+-- Read by Manage.Refresh.cs (NdJorTable).
 create function bz69718152(bz69709106 text) returns table (id int, pos_order_id int, pos_ajiltan_kod text, bz69695508 int, quantity numeric,
   bz69696329 numeric, bz69696293 numeric, bz69702675 numeric, bz69702874 numeric, discount_amount numeric) language sql stable as
 $$ select n.id, coalesce(d.pos_order_id, n.pos_order_id), n.pos_ajiltan_kod, n.bz69695508, n.quantity, d.amount, d.amount_main, d.amount * n.quantity,
