@@ -146,20 +146,20 @@ namespace Pos_Move
                 {
                     b_Undsengui = Convert.ToBoolean(bteFromWH._GetColumnValue("can_nehemjleh_undsendun_xergeleh"));
                 }
-                // BtnAdd is changed only when b_Undsengui is true; otherwise it keeps its current
+                // BtnReceiptDetails is changed only when b_Undsengui is true; otherwise it keeps its current
                 // state.
                 if (b_Undsengui)
                 {
-                    BtnAdd.Enabled = isEditable && allowEdit;
+                    BtnReceiptDetails.Enabled = isEditable && allowEdit;
                 }
                 BarItemFirst.Enabled = isEditable && allowEdit;
                 BarItemRefresh.Enabled = isEditable && allowEdit;
                 BarItemExport.Enabled = isEditable && allowEdit;
                 menuCopy.Enabled = true;
                 menuCustom.Enabled = isEditable && allowEdit;
-                // BtnSave depends on isBatlah and allowDelete, not on allowEdit like the other
+                // BtnConfirm depends on isBatlah and allowDelete, not on allowEdit like the other
                 // buttons.
-                BtnSave.Enabled = isBatlah && allowDelete;
+                BtnConfirm.Enabled = isBatlah && allowDelete;
                 // For an unsaved record is_only_can_insert overrides each restriction, because &&
                 // binds tighter than ||. For example, isEditable false, allowEdit true and
                 // is_only_can_insert true still enable the button.
@@ -167,25 +167,25 @@ namespace Pos_Move
                 {
                     if (b_Undsengui)
                     {
-                        BtnAdd.Enabled = isEditable && allowEdit || is_only_can_insert;
+                        BtnReceiptDetails.Enabled = isEditable && allowEdit || is_only_can_insert;
                     }
                     BarItemFirst.Enabled = isEditable && allowEdit || is_only_can_insert;
                     BarItemRefresh.Enabled = isEditable && allowEdit || is_only_can_insert;
                     BarItemExport.Enabled = isEditable && allowEdit || is_only_can_insert;
                     menuCopy.Enabled = true;
                     menuCustom.Enabled = isEditable && allowEdit || is_only_can_insert;
-                    BtnSave.Enabled = isBatlah && allowDelete || is_only_can_insert;
+                    BtnConfirm.Enabled = isBatlah && allowDelete || is_only_can_insert;
                 }
             }
             else
             {
-                BtnAdd.Enabled = true;
+                BtnReceiptDetails.Enabled = true;
                 BarItemFirst.Enabled = true;
                 BarItemRefresh.Enabled = true;
                 BarItemExport.Enabled = true;
                 menuCopy.Enabled = true;
                 menuCustom.Enabled = true;
-                BtnSave.Enabled = true;
+                BtnConfirm.Enabled = true;
             }
             if (IsContactLookupVisible)
             {

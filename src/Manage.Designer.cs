@@ -48,7 +48,7 @@ namespace Pos_Move
             PartnerLookup = Field(h, lblSupplier = new LabelControl(), new LookUpEdit(), 8, 58, "Харилцагч", 200);
             ContactLookup = Field(h, labelPayType = new LabelControl(), new LookUpEdit(), 310, 58, "Холбогдох этгээд", 150);
             RegNoEdit = Field(h, lblSearch = new LabelControl(), new TextEdit(), 562, 58, "Регистр", 132);
-            buttonPick = Put(h, new SimpleButton(), 788, 57, 26, "...");
+            buttonLookupCompany = Put(h, new SimpleButton(), 788, 57, 26, "...");
             CompanyNameEdit = Field(h, lblFilter = new LabelControl(), new ComboBoxEdit(), 824, 58, "Компани", 150);
             MerchantTinEdit = Field(h, lblLogLevel = new LabelControl(), new TextEdit(), 8, 84, "Борлуулагчийн ТТД", 200);
             companyNameEdit = Field(h, lblCategory = new LabelControl(), new TextEdit(), 310, 84, "Нэр", 150);
@@ -62,12 +62,12 @@ namespace Pos_Move
             memoHistoryNotes = Put(h, new MemoEdit(), 562, 136, 412, null, 56);
             Put(h, lblNotesFooter = new LabelControl(), 8, 139, 90, "Тайлбар");
             Put(h, lblLogTo = new LabelControl(), 470, 139, 90, "Сэтгэгдэл");
-            BtnDelete = Put(h, new SimpleButton(), 1078, 8, 120, "Хадгалах");
-            BtnSave = Put(h, new SimpleButton(), 1078, 38, 120, "Баталгаажуулах");
-            BtnEdit = Put(h, new SimpleButton(), 1078, 68, 120, "Баримт хэвлэх");
-            BtnAdd = Put(h, new SimpleButton(), 1078, 98, 120, "Баримтын дэлгэрэнгүй");
-            BtnClose = Put(h, new SimpleButton(), 1078, 128, 120, "И-Баримт дахин хэвлэх");
-            BtnDropDown = Put(h, new DropDownButton(), 1078, 158, 120, "Нэхэмжлэх");
+            BtnSaveAndClose = Put(h, new SimpleButton(), 1078, 8, 120, "Хадгалах");
+            BtnConfirm = Put(h, new SimpleButton(), 1078, 38, 120, "Баталгаажуулах");
+            BtnPrintBill = Put(h, new SimpleButton(), 1078, 68, 120, "Баримт хэвлэх");
+            BtnReceiptDetails = Put(h, new SimpleButton(), 1078, 98, 120, "Баримтын дэлгэрэнгүй");
+            BtnReprintBarimt = Put(h, new SimpleButton(), 1078, 128, 120, "И-Баримт дахин хэвлэх");
+            BtnInvoice = Put(h, new DropDownButton(), 1078, 158, 120, "Нэхэмжлэх");
 
             // payments
             Control p = detailTabPage;
@@ -96,9 +96,9 @@ namespace Pos_Move
             contactEdit = Field(p, lblEndTime = new LabelControl(), new TextEdit(), 830, 112, "Нэмэгдэл");
             addressEdit = Field(p, lblEndUser = new LabelControl(), new TextEdit(), 830, 138, "Татаас");
             phoneEdit = Field(p, lblEndDept = new LabelControl(), new TextEdit(), 830, 164, "Хүргэлт");
-            buttonEndApply = Put(p, new SimpleButton(), 8, 172, 120, "Дахин тооцох");
-            buttonEndClear = Put(p, new SimpleButton(), 134, 172, 120, "Хөнгөлөлтийн зөвлөмж");
-            buttonEndRefresh = Put(p, new SimpleButton(), 290, 172, 120, "Төлбөрийн мэдээлэл");
+            buttonRecalc = Put(p, new SimpleButton(), 8, 172, 120, "Дахин тооцох");
+            buttonDiscountHint = Put(p, new SimpleButton(), 134, 172, 120, "Хөнгөлөлтийн зөвлөмж");
+            buttonPayInfo = Put(p, new SimpleButton(), 290, 172, 120, "Төлбөрийн мэдээлэл");
             foreach (CalcEdit c in new[] { AmountDue, PaymentTotal, ChangeAmount }) c.Properties.ReadOnly = true;
 
             // grids
@@ -233,8 +233,8 @@ namespace Pos_Move
             panelFooter = new Panel { Dock = DockStyle.Top, Height = 32 };
             VoidLinesGrid = Grid(pageExtra, DigipayGridView = new GridView(), null);
             pageExtra.Controls.Add(panelFooter);
-            BtnPrevious = Put(panelFooter, new SimpleButton(), 4, 4, 120, "Цуцлах");
-            BtnNext = Put(panelFooter, new SimpleButton(), 130, 4, 120, "Слип хэвлэх");
+            BtnVoidDigipay = Put(panelFooter, new SimpleButton(), 4, 4, 120, "Цуцлах");
+            BtnPrintDigipay = Put(panelFooter, new SimpleButton(), 130, 4, 120, "Слип хэвлэх");
             colFooterA = Col(DigipayGridView, null, new GridColumn(), "doc_date", "Огноо");
             colFooterB = Col(DigipayGridView, null, new GridColumn(), "ObjectId", "Объект");
             colFooterC = Col(DigipayGridView, null, new GridColumn(), "message", "Мессеж");
@@ -261,8 +261,8 @@ namespace Pos_Move
             BarItemApprove = Item("И-Баримт, цаасны хэмжээ"); BarItemMarkA = Item("Нэхэмжлэх A5"); BarItemMarkB = Item("Нэхэмжлэх жижиг");
             AddBar(barManager, toolBar, this, new[] { dockTop, dockBottom, dockLeft, dockRight },
                 BarItemExport, BarItemLast, BarItemUnlink, BarItemRefresh, BarItemFilter, BarItemSync, BarItemApprove);
-            popupExport = new PopupMenu(barManager);
-            popupExport.AddItems(new BarItem[] { BarItemMarkA, BarItemMarkB });
+            popupInvoice = new PopupMenu(barManager);
+            popupInvoice.AddItems(new BarItem[] { BarItemMarkA, BarItemMarkB });
             barManagerDetails = new BarManager(components); barDetails = new Bar();
             dockTopDetails = DockAt(DockStyle.Top); dockBottomDetails = DockAt(DockStyle.Bottom); dockLeftDetails = DockAt(DockStyle.Left); dockRightDetails = DockAt(DockStyle.Right);
             BarItemFirst = Item("Баримтын мөрөөс бөглөх");
@@ -286,11 +286,11 @@ namespace Pos_Move
                 ValidateOnClose(s, null);
                 if (Modal && DialogResult == DialogResult.None) e.Cancel = true;
             };
-            BtnDelete.Click += SaveAndClose; BtnSave.Click += ConfirmDocument; BtnEdit.Click += ConfirmAndRunFirst;
-            BtnAdd.Click += ImportReceiptDetails; BtnClose.Click += ConfirmAndRunSecond; BtnDropDown.DropDownControl = popupExport;
-            buttonPick.Click += LookupCompany; btnSplitPayment.Click += SplitPayment; buttonEndApply.Click += OnAmountChanged;
-            buttonEndClear.Click += ShowDiscountHint; buttonEndRefresh.Click += OpenPayInfo;
-            BtnPrevious.Click += VoidDigipay; BtnNext.Click += PrintDigipay;
+            BtnSaveAndClose.Click += SaveAndClose; BtnConfirm.Click += ConfirmDocument; BtnPrintBill.Click += ConfirmAndRunFirst;
+            BtnReceiptDetails.Click += ImportReceiptDetails; BtnReprintBarimt.Click += ConfirmAndRunSecond; BtnInvoice.DropDownControl = popupInvoice;
+            buttonLookupCompany.Click += LookupCompany; btnSplitPayment.Click += SplitPayment; buttonRecalc.Click += OnAmountChanged;
+            buttonDiscountHint.Click += ShowDiscountHint; buttonPayInfo.Click += OpenPayInfo;
+            BtnVoidDigipay.Click += VoidDigipay; BtnPrintDigipay.Click += PrintDigipay;
             BarItemExport.ItemClick += AddLine; BarItemLast.ItemClick += EditLine; BarItemUnlink.ItemClick += DeleteLine;
             BarItemRefresh.ItemClick += ImportBagItems; BarItemFilter.ItemClick += ImportFromExcel; BarItemFirst.ItemClick += SaveReceipt;
             BarItemSync.ItemClick += OnBarimtClick; BarItemApprove.ItemClick += PrintWithPaperSize;
@@ -323,9 +323,9 @@ namespace Pos_Move
             StartPosition = FormStartPosition.CenterParent;
             // set B's names: the same objects as their set-A twins
             dataSet = Data;
-			topPanel = panelHeader; closeButton = BtnEdit; createReceiptButton = BtnAdd; statusLabel = lblStatus;
+			topPanel = panelHeader; closeButton = BtnPrintBill; createReceiptButton = BtnReceiptDetails; statusLabel = lblStatus;
 			titleLabel = lblTitle; memoNote = RemarkMemo; noteLabel = lblRemarks; dockControlTop = dockTop;
-			dockControlBottom = dockBottom; dockControlLeft = dockLeft; addItem = BarItemRefresh; batchButton = BtnSave;
+			dockControlBottom = dockBottom; dockControlLeft = dockLeft; addItem = BarItemRefresh; batchButton = BtnConfirm;
 			dockControlRight = dockRight; hintLabel = lblHeader; tabPageMain = pageMain; tabPageDetails = pageDetails;
 			dockControlNorth = dockTopDetails; dockControlSouth = dockBottomDetails; dockControlWest = dockLeftDetails;
 			dockControlEast = dockRightDetails; barManagerSecondary = barManagerDetails; toolBarSecondary = barDetails;
@@ -350,7 +350,7 @@ namespace Pos_Move
 			ndJorTotalLabel = lblLogLevel; colNdJorSeq = colLogCode; colNdJorCode = colLogSeverity;
 			colNdJorName = colLogSession; colNdJorQty = colLogHost; colNdJorPrice = colLogModule;
 			colNdJorAmount = colLogOrigin; ndJorStatusLabel = lblLogFilter; ndJorStatusEdit = receiptCodeEdit;
-			dockControlNdJor = dockLogTop; actionDropDown = BtnDropDown; actionPopupMenu = popupExport;
+			dockControlNdJor = dockLogTop; actionDropDown = BtnInvoice; actionPopupMenu = popupInvoice;
 			printItem = BarItemMarkA; exportItem = BarItemMarkB; repoLookUpItem = LookUpSource; bandAmounts = bandFooterB;
 			bandTax = bandFooterC; bandTotals = bandFooterD; bandNotes = BandExtra; colReceiptNo = colItemCode;
 			colReceiptDate = colItemName; colReceiptSupplier = colItemQuantity; colReceiptAmount = colItemUnit;
@@ -358,14 +358,14 @@ namespace Pos_Move
 			colReceiptRemark = colItemDiscount; colReceiptUser = colItemNote; colReceiptBranch = colItemStatus;
 			bandSummary = bandGeneral; colReceiptFlag = colItemBatch; bandExtras = bandDetails;
 			ndReceiptDateLabel = lblReceipt; reprintItem = BarItemSync; clearButton = btnSplitPayment;
-			itemsLabel = labelShareSummary; jorLabel = auStatusLabel; customerLookUp = BankLookup; browseButton = buttonPick;
+			itemsLabel = labelShareSummary; jorLabel = auStatusLabel; customerLookUp = BankLookup; browseButton = buttonLookupCompany;
 			browseLabel = lblPick; debtorLookUp = CreditLookup; exportExcelItem = BarItemFilter; periodLabel = auLabel;
-			depositLookUp = CashLookup; applyButton = BtnDelete; startDateEdit = confirmDateEdit;
+			depositLookUp = CashLookup; applyButton = BtnSaveAndClose; startDateEdit = confirmDateEdit;
 			startDateLabel = lblEndDateFrom; codeLabel = lblEndDateTo; codeEdit = notesEdit; nameLabel = lblEndRef;
-			nameEdit = titleEdit; clearButton2 = buttonEndClear; printPreviewItem = BarItemApprove;
-			deleteAllItem = BarItemUnlink; countEdit = TaxRatePercent; resetButton = buttonEndApply;
+			nameEdit = titleEdit; clearButton2 = buttonDiscountHint; printPreviewItem = BarItemApprove;
+			deleteAllItem = BarItemUnlink; countEdit = TaxRatePercent; resetButton = buttonRecalc;
 			barcodeEdit = lookupKeyEdit; barcodeLabel = lblEndNote; locationEdit = lookupNameEdit;
-			locationLabel = lblEndStatus; scanButton = buttonEndRefresh; scanLabel = lblEndTime; vendorEdit = contactEdit;
+			locationLabel = lblEndStatus; scanButton = buttonPayInfo; scanLabel = lblEndTime; vendorEdit = contactEdit;
 			vendorLabel = lblEndUser; batchEdit = addressEdit; batchLabel = lblEndDept; lotEdit = phoneEdit;
 			tabPageNotes = PageExtra; notesLabel = lblNotesTitle; notesTitleEdit = txtNotesTitle;
 			notesTitleLabel = lblNotesBody; notesMemo = MemoAddress; emailEdit = TextRef; emailLabel = lblNotesCode;

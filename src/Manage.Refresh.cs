@@ -191,11 +191,11 @@ namespace Pos_Move {
 			//меню дурласан зүйлүүд
 			#region buttoniy zurguud
 			//товчин зурагнууд
-			BtnAdd.Image=((System.Drawing.Image)(_static.rm.GetObject("btnClose.Image")));
-			BtnEdit.Image=((System.Drawing.Image)(_static.rm.GetObject("btnSaveAndNew.Image")));
-			BtnSave.Image=((System.Drawing.Image)(_static.rm.GetObject("btnRunEbarimt.Image")));
-			BtnDelete.Image=((System.Drawing.Image)(_static.rm.GetObject("btnOpen.Image")));
-			BtnClose.Image=((System.Drawing.Image)(_static.rm.GetObject("btnOpen.Image")));
+			BtnReceiptDetails.Image=((System.Drawing.Image)(_static.rm.GetObject("btnClose.Image")));
+			BtnPrintBill.Image=((System.Drawing.Image)(_static.rm.GetObject("btnSaveAndNew.Image")));
+			BtnConfirm.Image=((System.Drawing.Image)(_static.rm.GetObject("btnRunEbarimt.Image")));
+			BtnSaveAndClose.Image=((System.Drawing.Image)(_static.rm.GetObject("btnOpen.Image")));
+			BtnReprintBarimt.Image=((System.Drawing.Image)(_static.rm.GetObject("btnOpen.Image")));
 			//цэсний зурагнууд
 			BarItemFirst.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miPrint.Glyph")));
 			BarItemLast.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miSave.Glyph")));
@@ -208,9 +208,9 @@ namespace Pos_Move {
 			MenuExport.Image =((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
 			BarItemPosRemove.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
 
-			BtnPrevious.Image=((System.Drawing.Image)(_static.rm.GetObject("miNew.Glyph")));
-			BtnNext.Image=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
-			BtnDropDown.Image=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
+			BtnVoidDigipay.Image=((System.Drawing.Image)(_static.rm.GetObject("miNew.Glyph")));
+			BtnPrintDigipay.Image=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
+			BtnInvoice.Image=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
 			BarItemMarkA.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
 			BarItemMarkB.Glyph =((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
 			BarItemFilter.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));

@@ -48,8 +48,8 @@ namespace Pos_Move
         private DataView lookupView;
         private IContainer components;
         private PanelControl panelHeader;
-        private SimpleButton BtnEdit;
-        private SimpleButton BtnAdd;
+        private SimpleButton BtnPrintBill;
+        private SimpleButton BtnReceiptDetails;
         private LabelControl lblStatus;
         private LabelControl lblTitle;
         private MemoEdit RemarkMemo;
@@ -60,7 +60,7 @@ namespace Pos_Move
         private BarManager barManager;
         private Bar toolBar;
         private BarButtonItem BarItemRefresh;
-        private SimpleButton BtnSave;
+        private SimpleButton BtnConfirm;
         private BarDockControl dockRight;
         private LabelControl lblHeader;
         private XtraTabPage pageMain;
@@ -184,8 +184,8 @@ namespace Pos_Move
         private LabelControl lblLogFilter;
         private TextEdit receiptCodeEdit;
         private BarDockControl dockLogTop;
-        private DropDownButton BtnDropDown;
-        private PopupMenu popupExport;
+        private DropDownButton BtnInvoice;
+        private PopupMenu popupInvoice;
         private BarButtonItem BarItemMarkA;
         private BarButtonItem BarItemMarkB;
         private RepositoryItemLookUpEdit LookUpSource;
@@ -210,7 +210,7 @@ namespace Pos_Move
         private LabelControl labelShareSummary;
         private LabelControl auStatusLabel;
         private _btnEdit BankLookup;
-        private SimpleButton buttonPick;
+        private SimpleButton buttonLookupCompany;
         private LabelControl lblPick;
         private _btnEdit CreditLookup;
         private LabelControl endDateLabel;
@@ -218,23 +218,23 @@ namespace Pos_Move
         private BarButtonItem BarItemFilter;
         private LabelControl auLabel;
         private _btnEdit CashLookup;
-        private SimpleButton BtnDelete;
+        private SimpleButton BtnSaveAndClose;
         private DateEdit confirmDateEdit;
         private LabelControl lblEndDateFrom;
         private LabelControl lblEndDateTo;
         private TextEdit notesEdit;
         private LabelControl lblEndRef;
         private TextEdit titleEdit;
-        private SimpleButton buttonEndClear;
+        private SimpleButton buttonDiscountHint;
         private BarButtonItem BarItemApprove;
         private BarButtonItem BarItemUnlink;
         private CalcEdit TaxRatePercent;
-        private SimpleButton buttonEndApply;
+        private SimpleButton buttonRecalc;
         private TextEdit lookupKeyEdit;
         private LabelControl lblEndNote;
         private TextEdit lookupNameEdit;
         private LabelControl lblEndStatus;
-        private SimpleButton buttonEndRefresh;
+        private SimpleButton buttonPayInfo;
         private LabelControl lblEndTime;
         private TextEdit contactEdit;
         private LabelControl lblEndUser;
@@ -302,8 +302,8 @@ namespace Pos_Move
         private TextEdit receiptKindEdit;
         private XtraTabPage pageExtra;
         private Panel panelFooter;
-        private SimpleButton BtnNext;
-        private SimpleButton BtnPrevious;
+        private SimpleButton BtnPrintDigipay;
+        private SimpleButton BtnVoidDigipay;
         private GridControl VoidLinesGrid;
         private GridView DigipayGridView;
         private GridColumn colFooterA;
@@ -320,7 +320,7 @@ namespace Pos_Move
         private GridBand BandExtra;
         private GridBand bandFooterF;
         private BandedGridColumn colFooterH;
-        private SimpleButton BtnClose;
+        private SimpleButton BtnReprintBarimt;
         public DataSet Data = new DataSet();
         /// <summary>
         /// Backing key for full_id. The is_confirmed setter treats an empty string as meaning no
@@ -401,15 +401,15 @@ namespace Pos_Move
                     }
                     // The save caption, save image and status label switch to their confirmed
                     // resources. The image is loaded from _static.rm and cast to Image.
-                    this.BtnSave.Text = StringLookup.bz(-69718131);
-                    this.BtnSave.Image = (Image) _static.rm.GetObject(StringLookup.bz(-69718126));
+                    this.BtnConfirm.Text = StringLookup.bz(-69718131);
+                    this.BtnConfirm.Image = (Image) _static.rm.GetObject(StringLookup.bz(-69718126));
                     this.lblStatus.Text = StringLookup.bz(-69718111);
                     // In the confirmed layout copying stays available, while the add, first,
                     // refresh, export and unlink actions and the custom menu are turned off
                     // whatever the permissions are.
                     this.menuCopy.Enabled = true;
                     this.BarItemFirst.Enabled = false;
-                    this.BtnAdd.Enabled = false;
+                    this.BtnReceiptDetails.Enabled = false;
                     this.menuCustom.Enabled = false;
                     this.BarItemRefresh.Enabled = false;
                     this.BarItemExport.Enabled = false;
@@ -419,7 +419,7 @@ namespace Pos_Move
                     // Delete is the only action that still follows permissions once confirmed.
                     // With isEditable true, allowEdit true and hasSettled false it is enabled; if
                     // any one of the three flips, it is disabled.
-                    this.BtnDelete.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
+                    this.BtnSaveAndClose.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
                 }
                 else
                 {
@@ -431,8 +431,8 @@ namespace Pos_Move
                     }
                     // The save caption, save image and status label switch to their unconfirmed
                     // resources before the enabled states are chosen.
-                    this.BtnSave.Text = StringLookup.bz(-69718074);
-                    this.BtnSave.Image = (Image) _static.rm.GetObject(StringLookup.bz(-69718037));
+                    this.BtnConfirm.Text = StringLookup.bz(-69718074);
+                    this.BtnConfirm.Image = (Image) _static.rm.GetObject(StringLookup.bz(-69718037));
                     this.lblStatus.Text = StringLookup.bz(-69718043);
                     // The contents of tbNdReceiptNumber choose between two unconfirmed layouts. A
                     // value that NULL.Contains matches, or one that is empty after trimming, takes
@@ -454,11 +454,11 @@ namespace Pos_Move
                         // branch, even after settlement.
                         if (flag)
                         {
-                            this.BtnAdd.Enabled = base.isEditable & this.allowEdit;
+                            this.BtnReceiptDetails.Enabled = base.isEditable & this.allowEdit;
                         }
                         else
                         {
-                            this.BtnAdd.Enabled = true;
+                            this.BtnReceiptDetails.Enabled = true;
                         }
                         // Each of these uses the non-short-circuit & over three flags. isEditable
                         // true, allowEdit true and hasSettled false gives true; changing any one
@@ -472,17 +472,17 @@ namespace Pos_Move
                         // The receipt-rows grid becomes editable under the same three-flag rule,
                         // so settled or read-only documents keep their rows locked.
                         this.GridReceiptRows.OptionsBehavior.Editable = base.isEditable & this.allowEdit & !this.hasSettled;
-                        this.BtnDelete.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
+                        this.BtnSaveAndClose.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
                     }
                     else
                     {
                         // With a receipt number present, permissions are not consulted: every
                         // action follows only !hasSettled, so hasSettled false enables them all
                         // even for a read-only user. Copying stays on.
-                        this.BtnAdd.Enabled = !this.hasSettled;
-                        // Within this setter BtnSave.Enabled is assigned only here. The confirmed
+                        this.BtnReceiptDetails.Enabled = !this.hasSettled;
+                        // Within this setter BtnConfirm.Enabled is assigned only here. The confirmed
                         // layout and the other unconfirmed branch leave it as it was.
-                        this.BtnSave.Enabled = !this.hasSettled;
+                        this.BtnConfirm.Enabled = !this.hasSettled;
                         this.BarItemFirst.Enabled = !this.hasSettled;
                         this.BarItemRefresh.Enabled = !this.hasSettled;
                         this.BarItemExport.Enabled = !this.hasSettled;
@@ -490,7 +490,7 @@ namespace Pos_Move
                         this.menuCopy.Enabled = true;
                         this.menuCustom.Enabled = !this.hasSettled;
                         this.GridReceiptRows.OptionsBehavior.Editable = !this.hasSettled;
-                        this.BtnDelete.Enabled = !this.hasSettled;
+                        this.BtnSaveAndClose.Enabled = !this.hasSettled;
                     }
                 }
             }

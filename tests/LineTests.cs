@@ -294,9 +294,9 @@ namespace Pos_Move.Tests
             WithManage("100", m =>
             {
                 m.tbNdReceiptNumber.Text = "ND-1";
-                F<SimpleButton>(m, "BtnAdd").PerformClick();
+                F<SimpleButton>(m, "BtnReceiptDetails").PerformClick();
                 Assert.Equal("1:2.000:1000.00", Scalar("SELECT string_agg(n.pos_order_id || ':' || n.quantity || ':' || d.amount, '|') FROM emd_receipt_detail e JOIN pos_move_nd n ON n.id = e.nd_id JOIN pos_move_detail d ON d.npmd_id = n.id WHERE e.full_id = 100"));
-                F<SimpleButton>(m, "BtnAdd").PerformClick();
+                F<SimpleButton>(m, "BtnReceiptDetails").PerformClick();
                 Assert.Equal("Сонгогдсон баримт олдсонгүй бэ", FormPlugin.LastErrMsg);
                 Assert.Equal(1L, Scalar("SELECT count(*) FROM emd_receipt_detail WHERE full_id = 100"));
             });

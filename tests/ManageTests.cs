@@ -63,7 +63,7 @@ namespace Pos_Move.Tests
                     AddTempLine(m, 2, 3500);
                     Assert.Equal(7000m, Calc(m, "AmountDue").Value);
                     Calc(m, "CashAmount").Value = 7000;
-                    Click(m, "BtnDelete");
+                    Click(m, "BtnSaveAndClose");
                     id = m.full_id;
                 }));
                 Assert.False(string.IsNullOrEmpty(id));
@@ -123,7 +123,7 @@ namespace Pos_Move.Tests
                     Assert.Equal("2659123", F<TextEdit>(m, "RegNoEdit").Text);
                     Assert.True(m.bteFromWH.Properties.ReadOnly);
                     F<MemoEdit>(m, "RemarkMemo").Text = "Зээлээр";
-                    Click(m, "BtnDelete");
+                    Click(m, "BtnSaveAndClose");
                 }));
                 Assert.Equal(DialogResult.OK, m.DialogResult);
                 Assert.Equal(7500m, Convert.ToDecimal(Scalar("SELECT credit_amount FROM D01PosMoveHead WHERE full_id = @p0", int.Parse(m.full_id))));
@@ -146,12 +146,12 @@ namespace Pos_Move.Tests
             {
                 Dialogs.Run(() => m.ShowDialog(), When(_ =>
                 {
-                    Assert.True(F<SimpleButton>(m, "BtnSave").Enabled);
+                    Assert.True(F<SimpleButton>(m, "BtnConfirm").Enabled);
                     m.bteFromWH._choosed_id = 2;
-                    Assert.False(F<SimpleButton>(m, "BtnSave").Enabled);
+                    Assert.False(F<SimpleButton>(m, "BtnConfirm").Enabled);
                     Assert.True(Calc(m, "CardAmount").Properties.ReadOnly);
                     m.bteFromWH._choosed_id = 1;
-                    Assert.True(F<SimpleButton>(m, "BtnSave").Enabled);
+                    Assert.True(F<SimpleButton>(m, "BtnConfirm").Enabled);
                     Assert.False(Calc(m, "CardAmount").Properties.ReadOnly);
                     m.DialogResult = DialogResult.Cancel;
                 }));
@@ -170,7 +170,7 @@ namespace Pos_Move.Tests
                     AddTempLine(m, 1, 1000);
                     F<LookUpEdit>(m, "ContactLookup").EditValue = 12;
                     Calc(m, "CashAmount").Value = 1000;
-                    Click(m, "BtnDelete");
+                    Click(m, "BtnSaveAndClose");
                     id = m.full_id;
                 }));
             }
@@ -197,7 +197,7 @@ namespace Pos_Move.Tests
                     Calc(m, "CashAmount").Value = 5000;
                     Assert.Equal(10000m, Calc(m, "PaymentTotal").Value);
                     Assert.Equal(800m, Calc(m, "ChangeAmount").Value);
-                    Click(m, "BtnDelete");
+                    Click(m, "BtnSaveAndClose");
                     id = m.full_id;
                 }));
             }
@@ -233,7 +233,7 @@ namespace Pos_Move.Tests
                     Action<string> fails = msg =>
                     {
                         FormPlugin.LastErrMsg = null;
-                        Click(m, "BtnDelete");
+                        Click(m, "BtnSaveAndClose");
                         Assert.StartsWith(msg, FormPlugin.LastErrMsg);
                         Assert.Equal("", m.full_id);
                     };
@@ -266,7 +266,7 @@ namespace Pos_Move.Tests
                     fails("\nАгуулах хоорондын шилжүүлэлтийн төлөв уусгэлт үүсгэх явцад алдаа гарлаа: ");
                     Assert.Equal(before, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM D01PosMoveHead")));
                     Calc(m, "CashAmount").Value = 1000;
-                    Click(m, "BtnDelete");
+                    Click(m, "BtnSaveAndClose");
                 }));
                 Assert.Equal(DialogResult.OK, m.DialogResult);
                 Assert.Equal(before + 1, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM D01PosMoveHead")));
@@ -283,7 +283,7 @@ namespace Pos_Move.Tests
                     Calc(m, "CreditAmount").Value = 2000;
                     Calc(m, "CashAmount").Value = 3000;
                     F<MemoEdit>(m, "RemarkMemo").Text = "Зээл";
-                    Click(m, "BtnDelete");
+                    Click(m, "BtnSaveAndClose");
                     Assert.Equal(DialogResult.OK, m.DialogResult);
                 }));
             }
@@ -296,7 +296,7 @@ namespace Pos_Move.Tests
                     Calc(m, "BankAmount").Value = 1000;
                     Calc(m, "CreditAmount").Value = 1000;
                     FormPlugin.LastErrMsg = null;
-                    Click(m, "BtnDelete");
+                    Click(m, "BtnSaveAndClose");
                     Assert.StartsWith("\n Бодит дүн нь цаг үйл явдлын агшинд өөр ажилчны үүсгэсэн зээлийн дүнгээс бага байна: ", FormPlugin.LastErrMsg);
                     m.DialogResult = DialogResult.OK;
                 }));
@@ -311,10 +311,10 @@ namespace Pos_Move.Tests
                 Dialogs.Run(() => m.ShowDialog(), When(_ =>
                 {
                     Assert.False(m.is_confirmed);
-                    Click(m, "BtnSave");
+                    Click(m, "BtnConfirm");
                     Assert.True(m.is_confirmed);
                     Assert.Equal(true, Scalar("SELECT is_confirmed FROM D01PosMoveHead WHERE full_id = 710"));
-                    Click(m, "BtnSave");
+                    Click(m, "BtnConfirm");
                     Assert.False(m.is_confirmed);
                     Assert.Equal(false, Scalar("SELECT is_confirmed FROM D01PosMoveHead WHERE full_id = 710"));
                     m.DialogResult = DialogResult.OK;

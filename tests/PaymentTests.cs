@@ -50,7 +50,7 @@ namespace Pos_Move.Tests
             using (Manage m = OpenManage("2"))
             {
                 List<string> texts = null;
-                Dialogs.Run(() => Click(m, "detailTabPage", "buttonEndRefresh"), f =>
+                Dialogs.Run(() => Click(m, "detailTabPage", "buttonPayInfo"), f =>
                 {
                     texts = All(f).OfType<BaseEdit>().Select(e => Convert.ToString(e.EditValue)).ToList();
                     f.Close();
@@ -122,7 +122,7 @@ namespace Pos_Move.Tests
                 });
                 F<BarItem>(m, "BarItemMarkA").PerformClick();
                 F<BarItem>(m, "BarItemMarkB").PerformClick();
-                Dialogs.Run(() => F<SimpleButton>(m, "BtnEdit").PerformClick(), Dialogs.Answer(DialogResult.Yes));
+                Dialogs.Run(() => F<SimpleButton>(m, "BtnPrintBill").PerformClick(), Dialogs.Answer(DialogResult.Yes));
                 Assert.Equal(new[] { "DocReport", "DocReport", "repNehemjlehA5", "repNehemjlehSmall", "DocReport" }, printed.Select(p => p.Split('\n')[0]));
                 Assert.All(printed, p => Assert.Contains("Баталгаажсан", p));
                 Assert.StartsWith("DocReport\n76\n", printed[0]);
@@ -178,7 +178,7 @@ namespace Pos_Move.Tests
                 Dialogs.Seen.Clear();
                 FormPlugin.LastErrMsg = null;
                 Dialogs.Run(() => F<BarItem>(m, "BarItemPosAdd").PerformClick(), Dialogs.Answer(DialogResult.OK));
-                Dialogs.Run(() => Click(d, "pageExtra", "BtnPrevious"), Dialogs.Answer(DialogResult.OK));
+                Dialogs.Run(() => Click(d, "pageExtra", "BtnVoidDigipay"), Dialogs.Answer(DialogResult.OK));
                 Assert.Equal(2, Dialogs.Seen.Count(s => s.Contains("Цуцлагдсан баримт байна!")));
                 Assert.Null(FormPlugin.LastErrMsg);
             }
@@ -192,11 +192,11 @@ namespace Pos_Move.Tests
                 GridView v = F<GridView>(m, "DigipayGridView");
                 Assert.Equal(2, v.RowCount);
                 Focus(v, "ObjectId", "DG-1");
-                Click(m, "pageExtra", "BtnNext");
+                Click(m, "pageExtra", "BtnPrintDigipay");
                 Assert.StartsWith("repBankTalon75DigiPay", printed.Single());
                 Assert.Contains("DG-1", printed.Single());
                 Dialogs.Seen.Clear();
-                Dialogs.Run(() => Click(m, "pageExtra", "BtnPrevious"), Dialogs.Answer(DialogResult.Yes));
+                Dialogs.Run(() => Click(m, "pageExtra", "BtnVoidDigipay"), Dialogs.Answer(DialogResult.Yes));
                 Assert.Contains(Dialogs.Seen, s => s.EndsWith("Сонгосон гүйлгээг И-Баримт системээс цуцлах уу?"));
                 Assert.Equal(false, Scalar("SELECT is_void FROM dgpy_request_v WHERE objectid = 'DG-1'"));
             }
