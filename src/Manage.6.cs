@@ -152,11 +152,11 @@ namespace Pos_Move
                 {
                     BtnReceiptDetails.Enabled = isEditable && allowEdit;
                 }
-                BarItemFirst.Enabled = isEditable && allowEdit;
-                BarItemRefresh.Enabled = isEditable && allowEdit;
-                BarItemExport.Enabled = isEditable && allowEdit;
-                menuCopy.Enabled = true;
-                menuCustom.Enabled = isEditable && allowEdit;
+                BarItemFillFromReceipt.Enabled = isEditable && allowEdit;
+                BarItemImportBag.Enabled = isEditable && allowEdit;
+                BarItemAddLine.Enabled = isEditable && allowEdit;
+                menuEditLine.Enabled = true;
+                menuDeleteLine.Enabled = isEditable && allowEdit;
                 // BtnConfirm depends on isBatlah and allowDelete, not on allowEdit like the other
                 // buttons.
                 BtnConfirm.Enabled = isBatlah && allowDelete;
@@ -169,22 +169,22 @@ namespace Pos_Move
                     {
                         BtnReceiptDetails.Enabled = isEditable && allowEdit || is_only_can_insert;
                     }
-                    BarItemFirst.Enabled = isEditable && allowEdit || is_only_can_insert;
-                    BarItemRefresh.Enabled = isEditable && allowEdit || is_only_can_insert;
-                    BarItemExport.Enabled = isEditable && allowEdit || is_only_can_insert;
-                    menuCopy.Enabled = true;
-                    menuCustom.Enabled = isEditable && allowEdit || is_only_can_insert;
+                    BarItemFillFromReceipt.Enabled = isEditable && allowEdit || is_only_can_insert;
+                    BarItemImportBag.Enabled = isEditable && allowEdit || is_only_can_insert;
+                    BarItemAddLine.Enabled = isEditable && allowEdit || is_only_can_insert;
+                    menuEditLine.Enabled = true;
+                    menuDeleteLine.Enabled = isEditable && allowEdit || is_only_can_insert;
                     BtnConfirm.Enabled = isBatlah && allowDelete || is_only_can_insert;
                 }
             }
             else
             {
                 BtnReceiptDetails.Enabled = true;
-                BarItemFirst.Enabled = true;
-                BarItemRefresh.Enabled = true;
-                BarItemExport.Enabled = true;
-                menuCopy.Enabled = true;
-                menuCustom.Enabled = true;
+                BarItemFillFromReceipt.Enabled = true;
+                BarItemImportBag.Enabled = true;
+                BarItemAddLine.Enabled = true;
+                menuEditLine.Enabled = true;
+                menuDeleteLine.Enabled = true;
                 BtnConfirm.Enabled = true;
             }
             if (IsContactLookupVisible)

@@ -222,15 +222,15 @@ namespace Pos_Move
                             }
                         }
                     }
-                    // When opened from a sale, the source warehouse is locked and navigation,
-                    // export and custom menus are disabled, so the form stays on this one
-                    // document.
+                    // When opened from a sale, the source warehouse is locked and the receipt-fill,
+                    // bag import, add-line and delete-line actions are disabled, so the lines stay
+                    // those of the sale.
                     bteFromWH.Properties.ReadOnly = true;
-                    BarItemFirst.Enabled = false;
-                    BarItemRefresh.Enabled = false;
-                    BarItemExport.Enabled = false;
-                    BarItemUnlink.Enabled = false;
-                    menuCustom.Enabled = false;
+                    BarItemFillFromReceipt.Enabled = false;
+                    BarItemImportBag.Enabled = false;
+                    BarItemAddLine.Enabled = false;
+                    BarItemDeleteLine.Enabled = false;
+                    menuDeleteLine.Enabled = false;
                 }
             }
             else

@@ -197,24 +197,24 @@ namespace Pos_Move {
 			BtnSaveAndClose.Image=((System.Drawing.Image)(_static.rm.GetObject("btnOpen.Image")));
 			BtnReprintBarimt.Image=((System.Drawing.Image)(_static.rm.GetObject("btnOpen.Image")));
 			//цэсний зурагнууд
-			BarItemFirst.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miPrint.Glyph")));
-			BarItemLast.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miSave.Glyph")));
-			BarItemRefresh.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miNew.Glyph")));
-			BarItemExport.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miPreview.Glyph")));
-			BarItemUnlink.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miReload.Glyph")));
-			BarItemSync.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miAddRow.Glyph")));
-			BarItemPosAdd.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miNew.Glyph")));
+			BarItemFillFromReceipt.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miPrint.Glyph")));
+			BarItemEditLine.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miSave.Glyph")));
+			BarItemImportBag.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miNew.Glyph")));
+			BarItemAddLine.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miPreview.Glyph")));
+			BarItemDeleteLine.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miReload.Glyph")));
+			BarItemBarimt.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miAddRow.Glyph")));
+			BarItemVoidReceipt.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miNew.Glyph")));
 
-			MenuExport.Image =((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
-			BarItemPosRemove.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
+			MenuPrintSlip.Image =((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
+			BarItemPrintSlip.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
 
 			BtnVoidDigipay.Image=((System.Drawing.Image)(_static.rm.GetObject("miNew.Glyph")));
 			BtnPrintDigipay.Image=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
 			BtnInvoice.Image=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
-			BarItemMarkA.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
-			BarItemMarkB.Glyph =((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
-			BarItemFilter.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
-			BarItemApprove.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
+			BarItemInvoiceA5.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
+			BarItemInvoiceSmall.Glyph =((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
+			BarItemImportExcel.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
+			BarItemPaperSize.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
             #endregion
 
 			//агуулхын дугаар сонгох
@@ -243,8 +243,8 @@ namespace Pos_Move {
 			// Without a connected terminal, both point-of-sale bar items stay disabled for the
 			// life of the form.
 			if(!DefaultSettings.IsEPosConnected ) {
-				BarItemPosAdd.Enabled=false;
-				BarItemPosRemove.Enabled=false;
+				BarItemVoidReceipt.Enabled=false;
+				BarItemPrintSlip.Enabled=false;
 			}
 			
             PageExtra.PageVisible=false;

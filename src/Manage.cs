@@ -59,7 +59,7 @@ namespace Pos_Move
         private BarDockControl dockLeft;
         private BarManager barManager;
         private Bar toolBar;
-        private BarButtonItem BarItemRefresh;
+        private BarButtonItem BarItemImportBag;
         private SimpleButton BtnConfirm;
         private BarDockControl dockRight;
         private LabelControl lblHeader;
@@ -72,10 +72,10 @@ namespace Pos_Move
         private BarDockControl dockRightDetails;
         private BarManager barManagerDetails;
         private Bar barDetails;
-        private BarButtonItem BarItemExport;
+        private BarButtonItem BarItemAddLine;
         private XtraTabPage detailTabPage;
-        private BarButtonItem BarItemFirst;
-        private BarButtonItem BarItemLast;
+        private BarButtonItem BarItemFillFromReceipt;
+        private BarButtonItem BarItemEditLine;
         private LabelControl lblAmount;
         private CalcEdit TotalAmount;
         private CalcEdit DiscountAmount;
@@ -100,8 +100,8 @@ namespace Pos_Move
         private CalcEdit DeductionAmount;
         private GridControl MainGrid;
         private ContextMenuStrip contextMenu;
-        private ToolStripMenuItem menuCopy;
-        private ToolStripMenuItem menuCustom;
+        private ToolStripMenuItem menuEditLine;
+        private ToolStripMenuItem menuDeleteLine;
         private GridControl DetailGrid;
         private LookUpEdit PartnerLookup;
         private LabelControl lblSupplier;
@@ -149,10 +149,10 @@ namespace Pos_Move
         private BarDockControl dockHistoryRight;
         private BarManager barManagerHistory;
         private Bar barHistory;
-        private BarButtonItem BarItemPosAdd;
-        private BarButtonItem BarItemPosRemove;
+        private BarButtonItem BarItemVoidReceipt;
+        private BarButtonItem BarItemPrintSlip;
         private ContextMenuStrip contextMenuHistory;
-        private ToolStripMenuItem MenuExport;
+        private ToolStripMenuItem MenuPrintSlip;
         private LabelControl lblDateFrom;
         public DateEdit deDate;
         private LabelControl lblDateTo;
@@ -186,8 +186,8 @@ namespace Pos_Move
         private BarDockControl dockLogTop;
         private DropDownButton BtnInvoice;
         private PopupMenu popupInvoice;
-        private BarButtonItem BarItemMarkA;
-        private BarButtonItem BarItemMarkB;
+        private BarButtonItem BarItemInvoiceA5;
+        private BarButtonItem BarItemInvoiceSmall;
         private RepositoryItemLookUpEdit LookUpSource;
         public TextEdit tbNdReceiptNumber;
         private BandedGridColumn colItemCode;
@@ -205,7 +205,7 @@ namespace Pos_Move
         private GridBand bandDetails;
         private LabelControl lblReceipt;
         public DateEdit deNDReceiptDate;
-        private BarButtonItem BarItemSync;
+        private BarButtonItem BarItemBarimt;
         private SimpleButton btnSplitPayment;
         private LabelControl labelShareSummary;
         private LabelControl auStatusLabel;
@@ -215,7 +215,7 @@ namespace Pos_Move
         private _btnEdit CreditLookup;
         private LabelControl endDateLabel;
         public DateEdit deDateEndAU;
-        private BarButtonItem BarItemFilter;
+        private BarButtonItem BarItemImportExcel;
         private LabelControl auLabel;
         private _btnEdit CashLookup;
         private SimpleButton BtnSaveAndClose;
@@ -226,8 +226,8 @@ namespace Pos_Move
         private LabelControl lblEndRef;
         private TextEdit titleEdit;
         private SimpleButton buttonDiscountHint;
-        private BarButtonItem BarItemApprove;
-        private BarButtonItem BarItemUnlink;
+        private BarButtonItem BarItemPaperSize;
+        private BarButtonItem BarItemDeleteLine;
         private CalcEdit TaxRatePercent;
         private SimpleButton buttonRecalc;
         private TextEdit lookupKeyEdit;
@@ -404,19 +404,19 @@ namespace Pos_Move
                     this.BtnConfirm.Text = StringLookup.bz(-69718131);
                     this.BtnConfirm.Image = (Image) _static.rm.GetObject(StringLookup.bz(-69718126));
                     this.lblStatus.Text = StringLookup.bz(-69718111);
-                    // In the confirmed layout copying stays available, while the add, first,
-                    // refresh, export and unlink actions and the custom menu are turned off
-                    // whatever the permissions are.
-                    this.menuCopy.Enabled = true;
-                    this.BarItemFirst.Enabled = false;
+                    // In the confirmed layout editing a line from the menu stays available, while
+                    // the receipt-details button and the line, bag and receipt-fill actions are
+                    // turned off whatever the permissions are.
+                    this.menuEditLine.Enabled = true;
+                    this.BarItemFillFromReceipt.Enabled = false;
                     this.BtnReceiptDetails.Enabled = false;
-                    this.menuCustom.Enabled = false;
-                    this.BarItemRefresh.Enabled = false;
-                    this.BarItemExport.Enabled = false;
-                    this.BarItemUnlink.Enabled = false;
+                    this.menuDeleteLine.Enabled = false;
+                    this.BarItemImportBag.Enabled = false;
+                    this.BarItemAddLine.Enabled = false;
+                    this.BarItemDeleteLine.Enabled = false;
                     // Confirmed rows are locked for editing whatever the permissions are.
                     this.GridReceiptRows.OptionsBehavior.Editable = false;
-                    // Delete is the only action that still follows permissions once confirmed.
+                    // Save is the only action that still follows permissions once confirmed.
                     // With isEditable true, allowEdit true and hasSettled false it is enabled; if
                     // any one of the three flips, it is disabled.
                     this.BtnSaveAndClose.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
@@ -449,9 +449,9 @@ namespace Pos_Move
                         {
                             flag = Convert.ToBoolean(this.bteFromWH._GetColumnValue(StringLookup.bz(-69718270)));
                         }
-                        // When flag is true, adding needs base.isEditable and allowEdit and
-                        // ignores hasSettled. When flag is false, adding is always enabled in this
-                        // branch, even after settlement.
+                        // When flag is true, the receipt-details button needs base.isEditable and
+                        // allowEdit and ignores hasSettled. When flag is false, it is always enabled
+                        // in this branch, even after settlement.
                         if (flag)
                         {
                             this.BtnReceiptDetails.Enabled = base.isEditable & this.allowEdit;
@@ -463,12 +463,12 @@ namespace Pos_Move
                         // Each of these uses the non-short-circuit & over three flags. isEditable
                         // true, allowEdit true and hasSettled false gives true; changing any one
                         // of them gives false.
-                        this.BarItemFirst.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
-                        this.BarItemRefresh.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
-                        this.BarItemExport.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
-                        this.BarItemUnlink.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
-                        this.menuCopy.Enabled = true;
-                        this.menuCustom.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
+                        this.BarItemFillFromReceipt.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
+                        this.BarItemImportBag.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
+                        this.BarItemAddLine.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
+                        this.BarItemDeleteLine.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
+                        this.menuEditLine.Enabled = true;
+                        this.menuDeleteLine.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
                         // The receipt-rows grid becomes editable under the same three-flag rule,
                         // so settled or read-only documents keep their rows locked.
                         this.GridReceiptRows.OptionsBehavior.Editable = base.isEditable & this.allowEdit & !this.hasSettled;
@@ -478,17 +478,17 @@ namespace Pos_Move
                     {
                         // With a receipt number present, permissions are not consulted: every
                         // action follows only !hasSettled, so hasSettled false enables them all
-                        // even for a read-only user. Copying stays on.
+                        // even for a read-only user. Editing a line from the menu stays on.
                         this.BtnReceiptDetails.Enabled = !this.hasSettled;
                         // Within this setter BtnConfirm.Enabled is assigned only here. The confirmed
                         // layout and the other unconfirmed branch leave it as it was.
                         this.BtnConfirm.Enabled = !this.hasSettled;
-                        this.BarItemFirst.Enabled = !this.hasSettled;
-                        this.BarItemRefresh.Enabled = !this.hasSettled;
-                        this.BarItemExport.Enabled = !this.hasSettled;
-                        this.BarItemUnlink.Enabled = !this.hasSettled;
-                        this.menuCopy.Enabled = true;
-                        this.menuCustom.Enabled = !this.hasSettled;
+                        this.BarItemFillFromReceipt.Enabled = !this.hasSettled;
+                        this.BarItemImportBag.Enabled = !this.hasSettled;
+                        this.BarItemAddLine.Enabled = !this.hasSettled;
+                        this.BarItemDeleteLine.Enabled = !this.hasSettled;
+                        this.menuEditLine.Enabled = true;
+                        this.menuDeleteLine.Enabled = !this.hasSettled;
                         this.GridReceiptRows.OptionsBehavior.Editable = !this.hasSettled;
                         this.BtnSaveAndClose.Enabled = !this.hasSettled;
                     }

@@ -189,7 +189,7 @@ namespace Pos_Move.Tests
             {
                 m.bteFromWH._choosed_id = 1;
                 ManageLine line = null;
-                Dialogs.Run(() => F<BarItem>(m, "BarItemExport").PerformClick(), f =>
+                Dialogs.Run(() => F<BarItem>(m, "BarItemAddLine").PerformClick(), f =>
                 {
                     line = (ManageLine)f;
                     Assert.Equal(5, F<DataSet>(line, "dataSet").Tables["bz69682315"].Rows.Count);
@@ -209,7 +209,7 @@ namespace Pos_Move.Tests
             WithManage("", m =>
             {
                 m.bteFromWH._choosed_id = 2;
-                Dialogs.Run(() => F<BarItem>(m, "BarItemExport").PerformClick(), f =>
+                Dialogs.Run(() => F<BarItem>(m, "BarItemAddLine").PerformClick(), f =>
                 {
                     CalcEdit qty = F<CalcEdit>(f, "calcQty"), price = F<CalcEdit>(f, "calcPrice"), discount = F<CalcEdit>(f, "calcDiscount"),
                         percent = F<CalcEdit>(f, "calcDiscountPercent");
@@ -244,7 +244,7 @@ namespace Pos_Move.Tests
             {
                 int id = Convert.ToInt32(m.gvGrid.GetRowCellValue(1, "ID"));
                 m.gvGrid.FocusedRowHandle = 1;
-                Dialogs.Run(() => F<BarItem>(m, "BarItemUnlink").PerformClick(), Dialogs.Answer(DialogResult.Yes));
+                Dialogs.Run(() => F<BarItem>(m, "BarItemDeleteLine").PerformClick(), Dialogs.Answer(DialogResult.Yes));
                 Assert.Equal(0L, Scalar("SELECT count(*) FROM d02posmoveline WHERE id = @p0", id));
                 Assert.Equal(1, m.gvGrid.RowCount);
             });
@@ -254,7 +254,7 @@ namespace Pos_Move.Tests
                 Scalar("INSERT INTO D02PosMoveLine (full_id, systemdate, user_id, product_id, quantity, price) VALUES (NULL, @p0, 1, 101, 1, 3500)", F<DateTime>(m, "StartTime"));
                 m.LoadTable();
                 m.gvGrid.FocusedRowHandle = 0;
-                Dialogs.Run(() => F<BarItem>(m, "BarItemUnlink").PerformClick(), Dialogs.Answer(DialogResult.Yes));
+                Dialogs.Run(() => F<BarItem>(m, "BarItemDeleteLine").PerformClick(), Dialogs.Answer(DialogResult.Yes));
                 Assert.Equal(0, m.gvGrid.RowCount);
             });
         }
@@ -268,7 +268,7 @@ namespace Pos_Move.Tests
                 GridView receipt = F<GridView>(m, "ReceiptBandedView");
                 receipt.FocusedRowHandle = 0;
                 int target = Convert.ToInt32(receipt.GetFocusedDataRow()["id"]);
-                Dialogs.Run(() => F<BarItem>(m, "BarItemFirst").PerformClick(), Dialogs.Answer(DialogResult.Yes),
+                Dialogs.Run(() => F<BarItem>(m, "BarItemFillFromReceipt").PerformClick(), Dialogs.Answer(DialogResult.Yes),
                     f => { F<GridView>(f, "lineView").FocusedRowHandle = 1; F<SimpleButton>(f, "btnProceed").PerformClick(); });
                 Assert.Equal("2.000:2400.00", Scalar("SELECT quantity || ':' || price FROM d02posmoveline WHERE id = @p0", target));
                 Assert.Equal(target.ToString(), Scalar("SELECT o_dtl_id FROM fnd_line WHERE id = 2"));
@@ -282,7 +282,7 @@ namespace Pos_Move.Tests
         {
             WithManage("100", m =>
             {
-                Dialogs.Run(() => F<BarItem>(m, "BarItemRefresh").PerformClick(), f => F<SimpleButton>(f, "btnProceed").PerformClick());
+                Dialogs.Run(() => F<BarItem>(m, "BarItemImportBag").PerformClick(), f => F<SimpleButton>(f, "btnProceed").PerformClick());
                 Assert.Equal("101:2.000:1.00|105:12.000:12.00", Scalar("SELECT string_agg(nomlolt_id || ':' || quantity || ':' || price, '|' ORDER BY id) FROM fnd_line WHERE client_desc IS NOT NULL"));
                 Assert.Equal(318.18m, Scalar("SELECT vat_amount FROM fnd_line WHERE nomlolt_id = '105'"));
             });

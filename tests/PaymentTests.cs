@@ -113,21 +113,21 @@ namespace Pos_Move.Tests
         {
             using (Manage m = OpenManage("2"))
             {
-                F<BarItem>(m, "BarItemSync").PerformClick();
-                Dialogs.Run(() => F<BarItem>(m, "BarItemApprove").PerformClick(), f =>
+                F<BarItem>(m, "BarItemBarimt").PerformClick();
+                Dialogs.Run(() => F<BarItem>(m, "BarItemPaperSize").PerformClick(), f =>
                 {
                     All(f).OfType<RadioButton>().Single(r => r.Text == "Энгийн").Checked = true;
                     All(f).OfType<ComboBox>().Single().SelectedIndex = 2;
                     f.AcceptButton.PerformClick();
                 });
-                F<BarItem>(m, "BarItemMarkA").PerformClick();
-                F<BarItem>(m, "BarItemMarkB").PerformClick();
+                F<BarItem>(m, "BarItemInvoiceA5").PerformClick();
+                F<BarItem>(m, "BarItemInvoiceSmall").PerformClick();
                 Dialogs.Run(() => F<SimpleButton>(m, "BtnPrintBill").PerformClick(), Dialogs.Answer(DialogResult.Yes));
                 Assert.Equal(new[] { "DocReport", "DocReport", "repNehemjlehA5", "repNehemjlehSmall", "DocReport" }, printed.Select(p => p.Split('\n')[0]));
                 Assert.All(printed, p => Assert.Contains("Баталгаажсан", p));
                 Assert.StartsWith("DocReport\n76\n", printed[0]);
                 Assert.StartsWith("DocReport\n5\n", printed[1]);
-                // The dialog's plain choice and the print button both print the plain copy, not BarItemSync's e-receipt.
+                // The dialog's plain choice and the print button both print the plain copy, not BarItemBarimt's e-receipt.
                 Func<int, string> title = i => printed[i].Split('\n')[2];
                 Assert.NotEqual(title(0), title(1));
                 Assert.Equal(title(1), title(4));
@@ -140,7 +140,7 @@ namespace Pos_Move.Tests
         {
             using (Manage m = OpenManage(""))
             {
-                foreach (string item in new[] { "BarItemSync", "BarItemApprove", "BarItemMarkA", "BarItemMarkB" })
+                foreach (string item in new[] { "BarItemBarimt", "BarItemPaperSize", "BarItemInvoiceA5", "BarItemInvoiceSmall" })
                 {
                     FormPlugin.LastErrMsg = null;
                     F<BarItem>(m, item).PerformClick();
@@ -158,10 +158,10 @@ namespace Pos_Move.Tests
                 GridView v = F<GridView>(m, "LinesGridView");
                 Assert.Equal(2, v.RowCount);
                 Focus(v, "id", 9001);
-                F<BarItem>(m, "BarItemPosRemove").PerformClick();
+                F<BarItem>(m, "BarItemPrintSlip").PerformClick();
                 Assert.Contains("T-201", printed.Single());
                 Dialogs.Seen.Clear();
-                Dialogs.Run(() => F<BarItem>(m, "BarItemPosAdd").PerformClick(), Dialogs.Answer(DialogResult.Yes));
+                Dialogs.Run(() => F<BarItem>(m, "BarItemVoidReceipt").PerformClick(), Dialogs.Answer(DialogResult.Yes));
                 Assert.Contains(Dialogs.Seen, s => s.EndsWith("Сонгосон гүйлгээг И-Баримт системээс цуцлах уу?"));
                 Assert.Equal(false, Scalar("SELECT is_void FROM m_move_pump_epos WHERE epos_id = 9001"));
             }
@@ -177,7 +177,7 @@ namespace Pos_Move.Tests
                 Focus(F<GridView>(d, "DigipayGridView"), "bill_type", "S_CASH_V");
                 Dialogs.Seen.Clear();
                 FormPlugin.LastErrMsg = null;
-                Dialogs.Run(() => F<BarItem>(m, "BarItemPosAdd").PerformClick(), Dialogs.Answer(DialogResult.OK));
+                Dialogs.Run(() => F<BarItem>(m, "BarItemVoidReceipt").PerformClick(), Dialogs.Answer(DialogResult.OK));
                 Dialogs.Run(() => Click(d, "pageExtra", "BtnVoidDigipay"), Dialogs.Answer(DialogResult.OK));
                 Assert.Equal(2, Dialogs.Seen.Count(s => s.Contains("Цуцлагдсан баримт байна!")));
                 Assert.Null(FormPlugin.LastErrMsg);
