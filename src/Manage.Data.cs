@@ -1,7 +1,7 @@
 /*
  * Manage's column names, SQL texts and the processes it runs behind the host's loading window:
  * loading the lookups, saving, confirming and cancelling confirmation, and printing. Each process
- * calls the existing steps (ValidateAndSave, Save_Tulult, SaveTerms, DeleteAllLines, ... or their
+ * calls the existing steps (ValidateAndSave, Save_Tulult, SaveTerms, SetConfirmed, ... or their
  * set-B twins) inside one transaction; a step that fails has already rolled back and shown its
  * message.
  */
@@ -84,7 +84,7 @@ namespace Pos_Move
         /// <summary>Saves the document and confirms it, in one transaction.</summary>
         private void PostAndPut_from_DB()
         {
-            processOk = InTransaction(t => SaveDocument(t) && DeleteAllLines(t));
+            processOk = InTransaction(t => SaveDocument(t) && SetConfirmed(t));
         }
 
         private void PostAndPut_from_DB_done()
@@ -97,7 +97,7 @@ namespace Pos_Move
         /// <summary>Cancels the document's confirmation.</summary>
         private void PostAndPut_from_DB_cancel()
         {
-            processOk = InTransaction(DeleteSubLines);
+            processOk = InTransaction(SetUnconfirmed);
         }
 
         private void PostAndPut_from_DB_cancel_done()

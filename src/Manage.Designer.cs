@@ -286,8 +286,8 @@ namespace Pos_Move
                 ValidateOnClose(s, null);
                 if (Modal && DialogResult == DialogResult.None) e.Cancel = true;
             };
-            BtnSaveAndClose.Click += SaveAndClose; BtnConfirm.Click += ConfirmDocument; BtnPrintBill.Click += ConfirmAndRunFirst;
-            BtnReceiptDetails.Click += ImportReceiptDetails; BtnReprintBarimt.Click += ConfirmAndRunSecond; BtnInvoice.DropDownControl = popupInvoice;
+            BtnSaveAndClose.Click += SaveAndClose; BtnConfirm.Click += ConfirmDocument; BtnPrintBill.Click += PrintBill;
+            BtnReceiptDetails.Click += ImportReceiptDetails; BtnReprintBarimt.Click += ReprintBarimt; BtnInvoice.DropDownControl = popupInvoice;
             buttonLookupCompany.Click += LookupCompany; btnSplitPayment.Click += SplitPayment; buttonRecalc.Click += OnAmountChanged;
             buttonDiscountHint.Click += ShowDiscountHint; buttonPayInfo.Click += OpenPayInfo;
             BtnVoidDigipay.Click += VoidDigipay; BtnPrintDigipay.Click += PrintDigipay;

@@ -596,7 +596,7 @@ namespace Pos_Move
             }
         }
 
-        private void ConfirmAndRunFirst(object sender, EventArgs e)
+        private void PrintBill(object sender, EventArgs e)
         {
             // Printing goes ahead only when the user answers Yes, after being reminded to save
             // first.
@@ -608,7 +608,7 @@ namespace Pos_Move
             ShowLoading(BillPrint_from_DB, "Загвар ачааллаж байна. Түр хүлээнэ үү...");
         }
 
-        private void ConfirmAndRunSecond(object sender, EventArgs e)
+        private void ReprintBarimt(object sender, EventArgs e)
         {
             // The reprint asks the user to check that changes are saved and the transfer is
             // confirmed, and goes ahead only on Yes.

@@ -191,7 +191,7 @@ namespace Pos_Move
             }
         }
 
-        private void OnDeleteClick(object sender, EventArgs e)
+        private void OnPrintBillClick(object sender, EventArgs e)
         {
             // Anything but an explicit Yes aborts the print.
             if (MessageBox.Show(Resources.AreYouSureYouWantToDeleteData, Resources.Question, MessageBoxButtons.YesNo,
@@ -1006,7 +1006,7 @@ namespace Pos_Move
             return true;
         }
 
-        private bool DeleteDetails(SqlTransaction tran)
+        private bool MarkConfirmed(SqlTransaction tran)
         {
             SqlCommand sc = new SqlCommand(string.Empty, base.Conn);
             sc.Transaction = tran;
@@ -1054,7 +1054,7 @@ namespace Pos_Move
             return true;
         }
 
-        private bool DeleteParts(SqlTransaction tran)
+        private bool MarkUnconfirmed(SqlTransaction tran)
         {
             SqlCommand sc = new SqlCommand(string.Empty, base.Conn);
             sc.Transaction = tran;
@@ -1281,7 +1281,7 @@ namespace Pos_Move
             return true;
         }
 
-        private void OnDeleteDetailsClick(object sender, EventArgs e)
+        private void OnEditLinesClick(object sender, EventArgs e)
         {
             EditLine(null, null);
         }

@@ -593,7 +593,7 @@ namespace Pos_Move
         /// deleted here. The verbatim literal puts a line break and tabs before full_id in
         /// last_upd_by, with a trailing space after it.
         /// </summary>
-        private bool DeleteAllLines(System.Data.SqlClient.SqlTransaction tran)
+        private bool SetConfirmed(System.Data.SqlClient.SqlTransaction tran)
         {
             SqlCommand com = new SqlCommand(string.Empty, base.Conn);
             com.Transaction = tran;
@@ -622,10 +622,10 @@ namespace Pos_Move
         }
 
         /// <summary>
-        /// Does the same as DeleteAllLines, but sets is_confirmed back to 0. No line rows are
+        /// Does the same as SetConfirmed, but sets is_confirmed back to 0. No line rows are
         /// removed.
         /// </summary>
-        private bool DeleteSubLines(System.Data.SqlClient.SqlTransaction tran)
+        private bool SetUnconfirmed(System.Data.SqlClient.SqlTransaction tran)
         {
             SqlCommand com = new SqlCommand(string.Empty, base.Conn);
             com.Transaction = tran;
