@@ -528,13 +528,13 @@ namespace Pos_Move
             RemarkMemo.SelectAll();
             // The flag holds the save context's Succeeded value. When it is true, the cart limits
             // are rechecked and the dialog closes with OK.
-            bool has_error = RunSaveProcess();
+            bool saved = RunSaveProcess();
             if (isSearching)
             {
                 isSearching = false;
                 mainTabControl.SelectedTabPage = detailTabPage;
             }
-            if (has_error)
+            if (saved)
             {
                 // -1 means no cart is selected now. cartId is the cart loaded with the document,
                 // or -1 if there was none.
@@ -563,7 +563,7 @@ namespace Pos_Move
                     }
                 }
             }
-            if (has_error)
+            if (saved)
             {
                 DialogResult = DialogResult.OK;
             }

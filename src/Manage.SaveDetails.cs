@@ -1183,12 +1183,12 @@ namespace Pos_Move
         /// </summary>
         private bool SaveHeader(SqlTransaction tran)
         {
-            bool bCommitAndClose = false;
+            bool ownTransaction = false;
             if ((tran == null) || (tran.Connection == null))
             {
-                bCommitAndClose = true;
+                ownTransaction = true;
             }
-            if (bCommitAndClose)
+            if (ownTransaction)
             {
                 tran = base.Conn.BeginTransaction();
             }
@@ -1271,7 +1271,7 @@ namespace Pos_Move
 
             #region
 
-            if (bCommitAndClose)
+            if (ownTransaction)
             {
                 tran.Commit();
             }
