@@ -57,14 +57,14 @@ namespace Pos_Move
             }
 
             DataRow dr = dataSet.Tables["dt_technicheader"].Rows[0];
-            ((BaseEdit)tbJorNumber).EditValue = dr["JornalNumber"];
-            ((BaseEdit)notesMemo).EditValue = dr["DEFUserLog"].ToString().Trim() + " - " + dr["DEFFullName"].ToString().Trim();
-            ((BaseEdit)faxEdit).EditValue = dr["SENDUserLog"].ToString().Trim() + " - " + dr["SENDFullName"].ToString().Trim();
-            ((BaseEdit)addressEdit).EditValue = dr["RESPUserLog"].ToString().Trim() + " - " + dr["RESPFullName"].ToString().Trim();
-            ((BaseEdit)contactEdit).EditValue = dr["PerDefUserLogin"];
-            ((BaseEdit)phoneEdit).EditValue = dr["PerSendUserLogin"];
-            ((BaseEdit)emailEdit).EditValue = dr["PerRespUserLogin"];
-            ((BaseEdit)cityEdit).EditValue = dr["PerRespUserLogin2"];
+            tbJorNumber.EditValue = dr["JornalNumber"];
+            notesMemo.EditValue = dr["DEFUserLog"].ToString().Trim() + " - " + dr["DEFFullName"].ToString().Trim();
+            faxEdit.EditValue = dr["SENDUserLog"].ToString().Trim() + " - " + dr["SENDFullName"].ToString().Trim();
+            addressEdit.EditValue = dr["RESPUserLog"].ToString().Trim() + " - " + dr["RESPFullName"].ToString().Trim();
+            contactEdit.EditValue = dr["PerDefUserLogin"];
+            phoneEdit.EditValue = dr["PerSendUserLogin"];
+            emailEdit.EditValue = dr["PerRespUserLogin"];
+            cityEdit.EditValue = dr["PerRespUserLogin2"];
         }
 
         private void FillPosHeader(string commandText)
@@ -164,18 +164,18 @@ namespace Pos_Move
             batchButton.Image = (Image)_static.rm.GetObject("refresh");
             applyButton.Image = (Image)_static.rm.GetObject("save");
 
-            ((BarItem)btnAddItems).Glyph = (Image)_static.rm.GetObject("reMove");
-            ((BarItem)refreshItem).Glyph = (Image)_static.rm.GetObject("download2");
-            ((BarItem)addItem).Glyph = (Image)_static.rm.GetObject("refresh");
-            ((BarItem)btnDeleteItems).Glyph = (Image)_static.rm.GetObject("plussmall");
-            ((BarItem)deleteAllItem).Glyph = (Image)_static.rm.GetObject("deletesmall");
+            btnAddItems.Glyph = (Image)_static.rm.GetObject("reMove");
+            refreshItem.Glyph = (Image)_static.rm.GetObject("download2");
+            addItem.Glyph = (Image)_static.rm.GetObject("refresh");
+            btnDeleteItems.Glyph = (Image)_static.rm.GetObject("plussmall");
+            deleteAllItem.Glyph = (Image)_static.rm.GetObject("deletesmall");
 
-            ((BarItem)reprintItem).Glyph = (Image)_static.rm.GetObject("sendbarimt");
-            ((BarItem)itemsAddItem).Glyph = (Image)_static.rm.GetObject("refresh");
+            reprintItem.Glyph = (Image)_static.rm.GetObject("sendbarimt");
+            itemsAddItem.Glyph = (Image)_static.rm.GetObject("refresh");
 
             itemsMenuItem.Image = (Image)_static.rm.GetObject("delete.gif");
 
-            ((BarItem)itemsRemoveItem).Glyph = (Image)_static.rm.GetObject("delete.gif");
+            itemsRemoveItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
 
             actionDropDown.Image = (Image)_static.rm.GetObject("delete.gif");
             printItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
@@ -195,7 +195,7 @@ namespace Pos_Move
             gvGrid.RowCellStyle += new RowCellStyleEventHandler(HighlightSelectedCell);
             gvGrid.KeyDown += new KeyEventHandler(HandleCopyShortcut);
 
-            ((GridView)auditGridView).RowCellStyle += new RowCellStyleEventHandler(HighlightSelectedCell);
+            auditGridView.RowCellStyle += new RowCellStyleEventHandler(HighlightSelectedCell);
             auditGridView.KeyDown += new KeyEventHandler(HandleCopyShortcut);
             tabPageItems.PageVisible = false;
         }
@@ -409,12 +409,12 @@ namespace Pos_Move
                         }
                     }
 
-                    ((LookUpEdit)bteFromWH).Properties.ReadOnly = true;
+                    bteFromWH.Properties.ReadOnly = true;
 
-                    ((BarItem)btnAddItems).Enabled = false;
-                    ((BarItem)addItem).Enabled = false;
-                    ((BarItem)btnDeleteItems).Enabled = false;
-                    ((BarItem)deleteAllItem).Enabled = false;
+                    btnAddItems.Enabled = false;
+                    addItem.Enabled = false;
+                    btnDeleteItems.Enabled = false;
+                    deleteAllItem.Enabled = false;
                     // When the form comes from another screen, the warehouse and every
                     // line-editing command are locked so the handed-over lines cannot be changed
                     // here.
@@ -425,7 +425,7 @@ namespace Pos_Move
             else
             {
                 this.Text = "Поз Шилжүүлэг Засварлах";
-                ((LookUpEdit)bteFromWH).Properties.ReadOnly = true;
+                bteFromWH.Properties.ReadOnly = true;
                 // The OF setup joins the transfer confirmation table, so its extra columns exist
                 // in the header row only there.
                 if (DefaultSettings.is_OF_DB)

@@ -43,7 +43,7 @@ namespace Pos_Move
             // Each failed rule appends a newline-prefixed message, so the user sees every problem
             // at once. Only the move-id match below and database failures return early.
             string err_msg = string.Empty;
-            if (((BaseEdit)deDate).Text == string.Empty)
+            if (deDate.Text == string.Empty)
             {
                 err_msg += "\n Баримтын огноог сонгоно уу!";
             }
@@ -82,23 +82,23 @@ namespace Pos_Move
             }
             // This rule and the next require RegNoEdit and CompanyNameEdit to be filled together
             // or left empty together.
-            if (((BaseEdit)RegNoEdit).Text.Trim().Length > 0 && ((BaseEdit)CompanyNameEdit).Text.Trim().Length == 0)
+            if (RegNoEdit.Text.Trim().Length > 0 && CompanyNameEdit.Text.Trim().Length == 0)
             {
                 err_msg += "\nТөлөвлөсөн огноо сонгоно уу!";
             }
-            if (((BaseEdit)RegNoEdit).Text.Trim().Length == 0 && ((BaseEdit)CompanyNameEdit).Text.Trim().Length > 0)
+            if (RegNoEdit.Text.Trim().Length == 0 && CompanyNameEdit.Text.Trim().Length > 0)
             {
                 err_msg += "\nТөлбөр төлөгдөхөөр төлөвлөсөн мөнгөн дүн ямар ч утгагүй байна.";
             }
             // This compares RegNoEdit with companyNameEdit, a different control from
             // CompanyNameEdit above. Both of them may not hold text at the same time.
-            if (((BaseEdit)RegNoEdit).Text.Trim() != string.Empty && ((BaseEdit)companyNameEdit).Text.Trim() != string.Empty)
+            if (RegNoEdit.Text.Trim() != string.Empty && companyNameEdit.Text.Trim() != string.Empty)
             {
                 err_msg += "\nЖишээ: 1) Мөнгө захиалагчаас бэлнээр авсан, 2) Захиалагчаас мөнгө банкаар орсон - ийг хоёуланг нь бөглөж болохгүй.";
             }
             // Runs only when RegNoEdit has text and that text differs from the one-character
             // string built from code 44228.
-            if (((BaseEdit)RegNoEdit).Text.Trim().Length > 0 && ((BaseEdit)RegNoEdit).Text.Trim() != ((char)44228).ToString())
+            if (RegNoEdit.Text.Trim().Length > 0 && RegNoEdit.Text.Trim() != ((char)44228).ToString())
             {
                 string last_move_id = string.Empty;
                 // Results land in the shared Data set under t_maxid, inside the same transaction.
@@ -117,7 +117,7 @@ namespace Pos_Move
                 }
                 // A match rolls back at once and returns without showing the collected err_msg
                 // text.
-                if (last_move_id == ((BaseEdit)RegNoEdit).Text.Trim())
+                if (last_move_id == RegNoEdit.Text.Trim())
                 {
                     tran.Rollback();
                     PluginInterface.FormPlugin.SetOrShowErrMsg("Баримт дээр төлөвлөгөөгөөр төлөгдөх хугацаа шаардлагагүй байна. Зөвхөн огноог бичнэ үү!");
@@ -125,7 +125,7 @@ namespace Pos_Move
                 }
                 // Under the V3 POS API setting, MerchantTinEdit must be filled whenever RegNoEdit
                 // qualifies above.
-                if (PluginInterface.FormPlugin.DefaultSettings.posapi_Version == PluginInterface.FormPlugin.DefaultSettings.POSAPI_VERSION.V3 && ((Control)MerchantTinEdit).Text.Trim() == string.Empty)
+                if (PluginInterface.FormPlugin.DefaultSettings.posapi_Version == PluginInterface.FormPlugin.DefaultSettings.POSAPI_VERSION.V3 && MerchantTinEdit.Text.Trim() == string.Empty)
                 {
                     err_msg += "\n НӨАТ тайлан хариуцагчаас сонгоно уу!";
                 }
@@ -135,7 +135,7 @@ namespace Pos_Move
             // NULL.Contains does not reject.
             if (!PluginInterface.FormPlugin.DefaultSettings.IsRequirePartnerOnZeeleer)
             {
-                if (CreditAmount.Value > 0 && ((Control)RemarkMemo).Text.Trim().Length == 0)
+                if (CreditAmount.Value > 0 && RemarkMemo.Text.Trim().Length == 0)
                 {
                     err_msg += "\nЗээлийн төрөл сонгоно уу!";
                 }
@@ -150,7 +150,7 @@ namespace Pos_Move
             // When lookupNameEdit has text, a previous amount is read for this full_id and
             // BankAmount must not be below it. For example, a stored 5000 with BankAmount 4000
             // adds a message showing 5000 formatted with sfdcm.
-            if (((Control)lookupNameEdit).Text.Trim().Length > 0)
+            if (lookupNameEdit.Text.Trim().Length > 0)
             {
                 SqlDataAdapter da = new SqlDataAdapter("dbo.POS_MOVE_LAST_ZEELUSD @full_id", base.Conn);
                 da.SelectCommand.Transaction = tran;
@@ -329,8 +329,8 @@ namespace Pos_Move
             {
                 comm.Parameters.Add("@" + fld_from_wh_id, SqlDbType.Int).Value = System.DBNull.Value;
             }
-            comm.Parameters.Add("@" + fld_memo, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(((Control)RemarkMemo).Text.Trim());
-            comm.Parameters.Add("@" + fld_refCompanyName, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(((Control)memoHistoryNotes).Text.Trim());
+            comm.Parameters.Add("@" + fld_memo, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(RemarkMemo.Text.Trim());
+            comm.Parameters.Add("@" + fld_refCompanyName, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(memoHistoryNotes.Text.Trim());
             // The header's cashAmount column receives TaxAmount and nonCashAmount receives
             // DeductionAmount. The CashAmount and CardAmount fields are sent later through
             // SaveSummaryRecord.
@@ -355,42 +355,42 @@ namespace Pos_Move
             {
                 comm.Parameters.Add("@" + fld_cart_id, SqlDbType.Int).Value = System.DBNull.Value;
             }
-            if (((Control)RegNoEdit).Text.Trim().Length > 0)
+            if (RegNoEdit.Text.Trim().Length > 0)
             {
-                comm.Parameters.Add("@" + fld_proposedPaymentDate, SqlDbType.NVarChar, 50).Value = base.ConvertAsciiToUnicode(((Control)RegNoEdit).Text.Trim());
+                comm.Parameters.Add("@" + fld_proposedPaymentDate, SqlDbType.NVarChar, 50).Value = base.ConvertAsciiToUnicode(RegNoEdit.Text.Trim());
             }
             else
             {
                 comm.Parameters.Add("@" + fld_proposedPaymentDate, SqlDbType.NVarChar, 50).Value = System.DBNull.Value;
             }
-            if (((Control)CompanyNameEdit).Text.Trim().Length > 0)
+            if (CompanyNameEdit.Text.Trim().Length > 0)
             {
                 // Names of 50 or more characters are cut to their first 49. A 60-character name
                 // keeps 49, while a 49-character name passes through whole.
-                if (((Control)CompanyNameEdit).Text.Trim().Length >= 50)
+                if (CompanyNameEdit.Text.Trim().Length >= 50)
                 {
-                    comm.Parameters.Add("@" + fld_proposedPaymentCompanyName, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(((Control)CompanyNameEdit).Text.Trim().Substring(0, 49));
+                    comm.Parameters.Add("@" + fld_proposedPaymentCompanyName, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(CompanyNameEdit.Text.Trim().Substring(0, 49));
                 }
                 else
                 {
-                    comm.Parameters.Add("@" + fld_proposedPaymentCompanyName, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(((Control)CompanyNameEdit).Text.Trim());
+                    comm.Parameters.Add("@" + fld_proposedPaymentCompanyName, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(CompanyNameEdit.Text.Trim());
                 }
             }
             else
             {
                 comm.Parameters.Add("@" + fld_proposedPaymentCompanyName, SqlDbType.NVarChar, 200).Value = System.DBNull.Value;
             }
-            if (PluginInterface.FormPlugin.DefaultSettings.posapi_Version == PluginInterface.FormPlugin.DefaultSettings.POSAPI_VERSION.V3 && ((Control)MerchantTinEdit).Text.Trim() != string.Empty)
+            if (PluginInterface.FormPlugin.DefaultSettings.posapi_Version == PluginInterface.FormPlugin.DefaultSettings.POSAPI_VERSION.V3 && MerchantTinEdit.Text.Trim() != string.Empty)
             {
-                comm.Parameters.Add("@asigned", SqlDbType.NVarChar, 50).Value = ((Control)MerchantTinEdit).Text.Trim();
+                comm.Parameters.Add("@asigned", SqlDbType.NVarChar, 50).Value = MerchantTinEdit.Text.Trim();
             }
             else
             {
                 comm.Parameters.Add("@asigned", SqlDbType.NVarChar, 50).Value = System.DBNull.Value;
             }
-            if (((Control)companyNameEdit).Text.Trim().Length > 0)
+            if (companyNameEdit.Text.Trim().Length > 0)
             {
-                comm.Parameters.Add("@" + fld_refBankAccount, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(((Control)companyNameEdit).Text.Trim());
+                comm.Parameters.Add("@" + fld_refBankAccount, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(companyNameEdit.Text.Trim());
             }
             else
             {
@@ -781,7 +781,7 @@ namespace Pos_Move
         /// </summary>
         void EditLineClick(object sender, EventArgs e)
         {
-            EditLine((object)null, (ItemClickEventArgs)null);
+            EditLine(null, null);
         }
 
         /// <summary>
@@ -789,7 +789,7 @@ namespace Pos_Move
         /// </summary>
         void DeleteLineClick(object sender, EventArgs e)
         {
-            DeleteLine((object)null, (ItemClickEventArgs)null);
+            DeleteLine(null, null);
         }
 
         /// <summary>
@@ -850,7 +850,7 @@ namespace Pos_Move
             {
                 // With no focused row, or an ID that cannot convert, the exception is caught and
                 // the method returns without any message.
-                i_ID = Convert.ToInt32(((ColumnView)this.gvGrid).GetFocusedDataRow()[this.fld_D02PosMoveLine_ID]);
+                i_ID = Convert.ToInt32(this.gvGrid.GetFocusedDataRow()[this.fld_D02PosMoveLine_ID]);
             }
             catch
             {
@@ -899,7 +899,7 @@ namespace Pos_Move
             //Захиалгын мөр Id татах
             try
             {
-                i_ID = Convert.ToInt32(((ColumnView)this.gvGrid).GetFocusedDataRow()[this.fld_D02PosMoveLine_ID]);
+                i_ID = Convert.ToInt32(this.gvGrid.GetFocusedDataRow()[this.fld_D02PosMoveLine_ID]);
             }
             catch
             {
