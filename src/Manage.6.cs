@@ -287,17 +287,17 @@ namespace Pos_Move
                 }
             }
 
-            // The extra page's visibility changes only for a saved record; for an unsaved one the
+            // The Digipay page's visibility changes only for a saved record; for an unsaved one the
             // page keeps its earlier state.
             if (full_id != string.Empty)
             {
                 if (!NULL.Contains(bteFromWH._GetColumnValue("is_complex_partner")) && Convert.ToBoolean(bteFromWH._GetColumnValue("is_complex_partner")))
                 {
-                    pageExtra.PageVisible = true;
+                    pageDigipay.PageVisible = true;
                 }
                 else
                 {
-                    pageExtra.PageVisible = false;
+                    pageDigipay.PageVisible = false;
                 }
             }
         }

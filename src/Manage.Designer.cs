@@ -29,9 +29,9 @@ namespace Pos_Move
             SuspendLayout();
             // tabs
             mainTabControl = new XtraTabControl { Dock = DockStyle.Fill };
-            pageMain = Page("Мөрүүд"); detailTabPage = Page("Төлбөр"); pageDetails = Page("Дэлгэрэнгүй мөрүүд");
-            pageLog = Page("Баримтын мөрүүд"); pageHistory = Page("Картын хүсэлтүүд"); PageExtra = Page("Толгойн мэдээлэл");
-            pageExtra = Page("Digipay"); tabPageItems = Page("Терминал");
+            pageMain = Page("Мөрүүд"); pagePayments = Page("Төлбөр"); pageDetailLines = Page("Дэлгэрэнгүй мөрүүд");
+            pageReceiptRows = Page("Баримтын мөрүүд"); pageCardRequests = Page("Картын хүсэлтүүд"); pageHeaderInfo = Page("Толгойн мэдээлэл");
+            pageDigipay = Page("Digipay"); tabPageItems = Page("Терминал");
             Controls.Add(mainTabControl);
 
             // header
@@ -70,7 +70,7 @@ namespace Pos_Move
             BtnInvoice = Put(h, new DropDownButton(), 1078, 158, 120, "Нэхэмжлэх");
 
             // payments
-            Control p = detailTabPage;
+            Control p = pagePayments;
             TotalAmount = Field(p, lblAmount = new LabelControl(), new CalcEdit(), 8, 8, "Нийт");
             DiscountAmount = Field(p, lblTotal = new LabelControl(), new CalcEdit(), 8, 34, "Хөнгөлөлт");
             TaxRatePercent = Field(p, lblLogUser = new LabelControl(), new CalcEdit(), 8, 60, "Татвар %");
@@ -135,7 +135,7 @@ namespace Pos_Move
             colDate = Col(gvGrid, bandFooterF, new BandedGridColumn(), "move_date", "Огноо", false);
 
             // detail lines (ReceiptBandedView): SaveReceipt reads "id"
-            DetailGrid = Grid(pageDetails, ReceiptBandedView = new BandedGridView(), null);
+            DetailGrid = Grid(pageDetailLines, ReceiptBandedView = new BandedGridView(), null);
             bandJournal = Band(ReceiptBandedView, "Мөр"); bandJournalExtra = Band(ReceiptBandedView, "Дүнгүүд");
             bandJournalTotals = Band(ReceiptBandedView, "Өртөг"); bandJournalSummary = Band(ReceiptBandedView, "Нийт");
             colJournalNo = Col(ReceiptBandedView, bandJournal, new BandedGridColumn(), "ID", "ID");
@@ -156,8 +156,8 @@ namespace Pos_Move
 
             // receipt rows (GridReceiptRows): pos_order_id is edited through LookUpSource
             panelLog = new Panel { Dock = DockStyle.Top, Height = 34 };
-            NdJorGrid = Grid(pageLog, GridReceiptRows = new BandedGridView(), null);
-            pageLog.Controls.Add(panelLog);
+            NdJorGrid = Grid(pageReceiptRows, GridReceiptRows = new BandedGridView(), null);
+            pageReceiptRows.Controls.Add(panelLog);
             referenceEdit = Field(panelLog, lblLogFrom = new LabelControl(), new TextEdit(), 4, 6, "Тэмдэглэл", 150);
             receiptTypeEdit = Field(panelLog, lblNotesExtra = new LabelControl(), new TextEdit(), 254, 6, "Эмийн дүн", 150);
             txtLogUser = Field(panelLog, lblNotesAmount = new LabelControl(), new TextEdit(), 504, 6, "Гүйлгээний утга", 150);
@@ -195,7 +195,7 @@ namespace Pos_Move
             GridReceiptRows.OptionsView.ShowFooter = true;
 
             // card-terminal requests (A)
-            LinesGrid = Grid(pageHistory, LinesGridView = new GridView(), contextMenuHistory);
+            LinesGrid = Grid(pageCardRequests, LinesGridView = new GridView(), contextMenuHistory);
             colHistoryDate = Col(LinesGridView, null, new GridColumn(), "doc_date", "Огноо");
             colHistoryStatus = Col(LinesGridView, null, new GridColumn(), "status_name", "Төлөв");
             colHistoryAction = Col(LinesGridView, null, new GridColumn(), "is_m_cb", "Явц");
@@ -206,8 +206,8 @@ namespace Pos_Move
 
             // header info (A, hidden at load)
             panelNotes = new Panel { Dock = DockStyle.Top, Height = 110 };
-            SideGrid = Grid(PageExtra, viewNotes = new BandedGridView(), null);
-            PageExtra.Controls.Add(panelNotes);
+            SideGrid = Grid(pageHeaderInfo, viewNotes = new BandedGridView(), null);
+            pageHeaderInfo.Controls.Add(panelNotes);
             TextCode = Field(panelNotes, lblNotesCode = new LabelControl(), new TextEdit(), 4, 6, "Код", 200);
             TextStatus = Field(panelNotes, lblNotesDate = new LabelControl(), new TextEdit(), 304, 6, "Төлөв", 200);
             TextRef = Field(panelNotes, lblNotesUser = new LabelControl(), new TextEdit(), 604, 6, "Лавлагаа", 200);
@@ -231,8 +231,8 @@ namespace Pos_Move
 
             // Digipay (A)
             panelFooter = new Panel { Dock = DockStyle.Top, Height = 32 };
-            VoidLinesGrid = Grid(pageExtra, DigipayGridView = new GridView(), null);
-            pageExtra.Controls.Add(panelFooter);
+            VoidLinesGrid = Grid(pageDigipay, DigipayGridView = new GridView(), null);
+            pageDigipay.Controls.Add(panelFooter);
             BtnVoidDigipay = Put(panelFooter, new SimpleButton(), 4, 4, 120, "Цуцлах");
             BtnPrintDigipay = Put(panelFooter, new SimpleButton(), 130, 4, 120, "Слип хэвлэх");
             colFooterA = Col(DigipayGridView, null, new GridColumn(), "doc_date", "Огноо");
@@ -266,11 +266,11 @@ namespace Pos_Move
             barManagerDetails = new BarManager(components); barDetails = new Bar();
             dockTopDetails = DockAt(DockStyle.Top); dockBottomDetails = DockAt(DockStyle.Bottom); dockLeftDetails = DockAt(DockStyle.Left); dockRightDetails = DockAt(DockStyle.Right);
             BarItemFillFromReceipt = Item("Баримтын мөрөөс бөглөх");
-            AddBar(barManagerDetails, barDetails, pageDetails, new[] { dockTopDetails, dockBottomDetails, dockLeftDetails, dockRightDetails }, BarItemFillFromReceipt);
+            AddBar(barManagerDetails, barDetails, pageDetailLines, new[] { dockTopDetails, dockBottomDetails, dockLeftDetails, dockRightDetails }, BarItemFillFromReceipt);
             barManagerHistory = new BarManager(components); barHistory = new Bar();
             dockHistoryTop = DockAt(DockStyle.Top); dockHistoryBottom = DockAt(DockStyle.Bottom); dockHistoryRight = DockAt(DockStyle.Right);
             BarItemVoidReceipt = Item("И-Баримт цуцлах"); BarItemPrintSlip = Item("Слип хэвлэх");
-            AddBar(barManagerHistory, barHistory, pageHistory, new[] { dockHistoryTop, dockHistoryBottom, dockHistoryRight }, BarItemVoidReceipt, BarItemPrintSlip);
+            AddBar(barManagerHistory, barHistory, pageCardRequests, new[] { dockHistoryTop, dockHistoryBottom, dockHistoryRight }, BarItemVoidReceipt, BarItemPrintSlip);
             itemsBarManager = new BarManager(components); itemsBar = new Bar();
             itemsDockTop = DockAt(DockStyle.Top); itemsDockBottom = DockAt(DockStyle.Bottom); itemsDockLeft = DockAt(DockStyle.Left);
             itemsAddItem = Item("Терминал дээр цуцлах"); itemsRemoveItem = Item("Слип хэвлэх");
@@ -326,10 +326,10 @@ namespace Pos_Move
 			topPanel = panelHeader; closeButton = BtnPrintBill; createReceiptButton = BtnReceiptDetails; statusLabel = lblStatus;
 			titleLabel = lblTitle; memoNote = RemarkMemo; noteLabel = lblRemarks; dockControlTop = dockTop;
 			dockControlBottom = dockBottom; dockControlLeft = dockLeft; addItem = BarItemImportBag; batchButton = BtnConfirm;
-			dockControlRight = dockRight; hintLabel = lblHeader; tabPageMain = pageMain; tabPageDetails = pageDetails;
+			dockControlRight = dockRight; hintLabel = lblHeader; tabPageMain = pageMain; tabPageDetails = pageDetailLines;
 			dockControlNorth = dockTopDetails; dockControlSouth = dockBottomDetails; dockControlWest = dockLeftDetails;
 			dockControlEast = dockRightDetails; barManagerSecondary = barManagerDetails; toolBarSecondary = barDetails;
-			btnDeleteItems = BarItemAddLine; mainTabPage = detailTabPage; btnAddItems = BarItemFillFromReceipt; refreshItem = BarItemEditLine;
+			btnDeleteItems = BarItemAddLine; mainTabPage = pagePayments; btnAddItems = BarItemFillFromReceipt; refreshItem = BarItemEditLine;
 			totalAmountLabel = lblAmount; grossAmount = TotalAmount; baseAmount = DiscountAmount; amountLabel = lblTotal;
 			quantityLabel = lblTax; amountEdit = TaxAmount; maxQuantity = AmountDue; priceLabel = lblDiscount;
 			discountLabel = lblSubtotal; discountEdit = ChangeAmount; taxLabel = lblShipping; quantity = PaymentTotal;
@@ -342,7 +342,7 @@ namespace Pos_Move
 			colCreatedBy = colModified; barimtNumberEdit = RegNoEdit; supplierCodeLabel = lblSearch; dateLabel = lblFilter;
 			remarkLabel = lblCategory; categoryCombo = CompanyNameEdit; codeText = companyNameEdit; referenceLabel = lblCode;
 			contactLabel = lblDescription; receiptDateLabel = lblDateFrom; memoLabel = lblDateTo;
-			commentMemo = memoHistoryNotes; tabPageNdJor = pageLog; ndJorGrid = NdJorGrid; gvNDJor = GridReceiptRows;
+			commentMemo = memoHistoryNotes; tabPageNdJor = pageReceiptRows; ndJorGrid = NdJorGrid; gvNDJor = GridReceiptRows;
 			colDocNumber = colLogTime; colDocDate = colLogUser; colDocType = colLogEvent; colDocAmount = colLogSource;
 			colDocStatus = colLogLevel; colDocOwner = colLogMessage; colDocNote = colLogDetail; ndJorPanel = panelLog;
 			ndJorNumberLabel = lblLogFrom; ndJorNumberEdit = referenceEdit; ndJorDateLabel = lblLogTo;
@@ -367,7 +367,7 @@ namespace Pos_Move
 			barcodeEdit = lookupKeyEdit; barcodeLabel = lblEndNote; locationEdit = lookupNameEdit;
 			locationLabel = lblEndStatus; scanButton = buttonPayInfo; scanLabel = lblEndTime; vendorEdit = contactEdit;
 			vendorLabel = lblEndUser; batchEdit = addressEdit; batchLabel = lblEndDept; lotEdit = phoneEdit;
-			tabPageNotes = PageExtra; notesLabel = lblNotesTitle; notesTitleEdit = txtNotesTitle;
+			tabPageNotes = pageHeaderInfo; notesLabel = lblNotesTitle; notesTitleEdit = txtNotesTitle;
 			notesTitleLabel = lblNotesBody; notesMemo = MemoAddress; emailEdit = TextRef; emailLabel = lblNotesCode;
 			phoneLabel = lblNotesDate; faxLabel = lblNotesUser; faxEdit = TextAddrFrom; addressLabel = lblNotesRef;
 			cityLabel = lblNotesAmount; cityEdit = TextNote; countryLabel = lblNotesExtra; postalLabel = lblNotesFooter;

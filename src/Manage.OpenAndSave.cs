@@ -532,7 +532,7 @@ namespace Pos_Move
             if (isSearching)
             {
                 isSearching = false;
-                mainTabControl.SelectedTabPage = detailTabPage;
+                mainTabControl.SelectedTabPage = pagePayments;
             }
             if (saved)
             {
@@ -586,7 +586,7 @@ namespace Pos_Move
                 if (isSearching)
                 {
                     isSearching = false;
-                    mainTabControl.SelectedTabPage = detailTabPage;
+                    mainTabControl.SelectedTabPage = pagePayments;
                 }
             }
             else

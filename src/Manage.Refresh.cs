@@ -247,7 +247,7 @@ namespace Pos_Move {
 				BarItemPrintSlip.Enabled=false;
 			}
 			
-            PageExtra.PageVisible=false;
+            pageHeaderInfo.PageVisible=false;
 		}
 	}
 }

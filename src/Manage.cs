@@ -65,7 +65,7 @@ namespace Pos_Move
         private LabelControl lblHeader;
         private XtraTabPage pageMain;
         private XtraTabControl mainTabControl;
-        private XtraTabPage pageDetails;
+        private XtraTabPage pageDetailLines;
         private BarDockControl dockTopDetails;
         private BarDockControl dockBottomDetails;
         private BarDockControl dockLeftDetails;
@@ -73,7 +73,7 @@ namespace Pos_Move
         private BarManager barManagerDetails;
         private Bar barDetails;
         private BarButtonItem BarItemAddLine;
-        private XtraTabPage detailTabPage;
+        private XtraTabPage pagePayments;
         private BarButtonItem BarItemFillFromReceipt;
         private BarButtonItem BarItemEditLine;
         private LabelControl lblAmount;
@@ -134,7 +134,7 @@ namespace Pos_Move
         private LabelControl lblCode;
         private LabelControl lblDescription;
         public LookUpEdit lueCart;
-        private XtraTabPage pageHistory;
+        private XtraTabPage pageCardRequests;
         private GridControl LinesGrid;
         private GridView LinesGridView;
         private GridColumn colHistoryDate;
@@ -157,7 +157,7 @@ namespace Pos_Move
         public DateEdit deDate;
         private LabelControl lblDateTo;
         private MemoEdit memoHistoryNotes;
-        private XtraTabPage pageLog;
+        private XtraTabPage pageReceiptRows;
         private GridControl NdJorGrid;
         public BandedGridView GridReceiptRows;
         private BandedGridColumn colLogTime;
@@ -241,7 +241,7 @@ namespace Pos_Move
         private TextEdit addressEdit;
         private LabelControl lblEndDept;
         private TextEdit phoneEdit;
-        private XtraTabPage PageExtra;
+        private XtraTabPage pageHeaderInfo;
         private LabelControl lblNotesTitle;
         private TextEdit txtNotesTitle;
         private LabelControl lblNotesBody;
@@ -300,7 +300,7 @@ namespace Pos_Move
         private LabelControl lblFooterB;
         private TextEdit receiptNoEdit;
         private TextEdit receiptKindEdit;
-        private XtraTabPage pageExtra;
+        private XtraTabPage pageDigipay;
         private Panel panelFooter;
         private SimpleButton BtnPrintDigipay;
         private SimpleButton BtnVoidDigipay;

@@ -50,7 +50,7 @@ namespace Pos_Move.Tests
             using (Manage m = OpenManage("2"))
             {
                 List<string> texts = null;
-                Dialogs.Run(() => Click(m, "detailTabPage", "buttonPayInfo"), f =>
+                Dialogs.Run(() => Click(m, "pagePayments", "buttonPayInfo"), f =>
                 {
                     texts = All(f).OfType<BaseEdit>().Select(e => Convert.ToString(e.EditValue)).ToList();
                     f.Close();
@@ -101,7 +101,7 @@ namespace Pos_Move.Tests
         {
             using (Manage m = OpenManage("5"))
             {
-                F<XtraTabControl>(m, "mainTabControl").SelectedTabPage = F<XtraTabPage>(m, "detailTabPage");
+                F<XtraTabControl>(m, "mainTabControl").SelectedTabPage = F<XtraTabPage>(m, "pagePayments");
                 Assert.True(F<SimpleButton>(m, "btnSplitPayment").Visible);
                 Assert.True(F<CalcEdit>(m, "CardAmount").Properties.ReadOnly);
                 Assert.Equal(string.Format("Салбар касс А={0:n0}, Салбар касс Б={1:n0}", 4000, 3000), F<LabelControl>(m, "labelShareSummary").Text);
@@ -178,7 +178,7 @@ namespace Pos_Move.Tests
                 Dialogs.Seen.Clear();
                 FormPlugin.LastErrMsg = null;
                 Dialogs.Run(() => F<BarItem>(m, "BarItemVoidReceipt").PerformClick(), Dialogs.Answer(DialogResult.OK));
-                Dialogs.Run(() => Click(d, "pageExtra", "BtnVoidDigipay"), Dialogs.Answer(DialogResult.OK));
+                Dialogs.Run(() => Click(d, "pageDigipay", "BtnVoidDigipay"), Dialogs.Answer(DialogResult.OK));
                 Assert.Equal(2, Dialogs.Seen.Count(s => s.Contains("Цуцлагдсан баримт байна!")));
                 Assert.Null(FormPlugin.LastErrMsg);
             }
@@ -192,11 +192,11 @@ namespace Pos_Move.Tests
                 GridView v = F<GridView>(m, "DigipayGridView");
                 Assert.Equal(2, v.RowCount);
                 Focus(v, "ObjectId", "DG-1");
-                Click(m, "pageExtra", "BtnPrintDigipay");
+                Click(m, "pageDigipay", "BtnPrintDigipay");
                 Assert.StartsWith("repBankTalon75DigiPay", printed.Single());
                 Assert.Contains("DG-1", printed.Single());
                 Dialogs.Seen.Clear();
-                Dialogs.Run(() => Click(m, "pageExtra", "BtnVoidDigipay"), Dialogs.Answer(DialogResult.Yes));
+                Dialogs.Run(() => Click(m, "pageDigipay", "BtnVoidDigipay"), Dialogs.Answer(DialogResult.Yes));
                 Assert.Contains(Dialogs.Seen, s => s.EndsWith("Сонгосон гүйлгээг И-Баримт системээс цуцлах уу?"));
                 Assert.Equal(false, Scalar("SELECT is_void FROM dgpy_request_v WHERE objectid = 'DG-1'"));
             }
