@@ -15,7 +15,7 @@ namespace Pos_Move
 {
     public partial class Manage
     {
-        // A fld_X field holds the column name X; fld_mgrCashPrice2 holds the summary row's column that OnCardPaidChanged writes.
+        // A fld_X field holds the column name X; ndvat_amt_addtional is the summary row's column that OnCardPaidChanged writes.
         private string fld_systemdate = "systemdate", fld_moveDate = "moveDate", fld_from_wh_id = "from_wh_id", fld_memo = "memo",
             fld_refCompanyName = "refCompanyName", fld_cashAmount = "cashAmount", fld_nonCashAmount = "nonCashAmount",
             fld_user_id = "user_id", fld_accuser_id = "accuser_id", fld_accCardNumber = "accCardNumber",
@@ -23,12 +23,12 @@ namespace Pos_Move
             fld_spec_id = "spec_id", fld_cart_id = "cart_id", fld_proposedPaymentDate = "proposedPaymentDate",
             fld_proposedPaymentCompanyName = "proposedPaymentCompanyName", fld_refBankAccount = "refBankAccount",
             fld_expiredDate = "expiredDate", fld_diffLineID = "diffLineID", fld_change_cost_center_line_id = "change_cost_center_line_id",
-            fld_costCenterLineID = "costCenterLineID", fld_amount = "amount", fld_mgrCashPrice2 = "ndvat_amt_addtional", fld_wh_id = "wh_id",
+            fld_costCenterLineID = "costCenterLineID", fld_amount = "amount", fld_ndvat_amt_addtional = "ndvat_amt_addtional", fld_wh_id = "wh_id",
             fld_accurer_emp_id = "accurer_emp_id", fld_cost_center_id = "cost_center_id", fld_firstzeelusd_en = "firstzeelusd_en",
             fld_D02PosMoveLine_ID = "D02PosMoveLine_ID";
 
         // Amount format of the messages; the summary rows that get a cost-centre line of their own.
-        private string sfdcm = "{0:n2}", filter_not_deleted = "is_deleted = false";
+        private string amountFormat = "{0:n2}", filter_not_deleted = "is_deleted = false";
 
         // Cost-centre and debt lines written by ValidateAndSave after it has deleted the document's lines.
         private string upd_qry_fixed_cost_centers = "INSERT INTO [D02PosMoveLine] (full_id, diffLineID, change_cost_center_line_id, amount, user_id) VALUES (@full_id, @diffLineID, @change_cost_center_line_id, @amount, @user_id)",

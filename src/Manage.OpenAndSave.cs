@@ -529,9 +529,9 @@ namespace Pos_Move
             // The flag holds the save context's Succeeded value. When it is true, the cart limits
             // are rechecked and the dialog closes with OK.
             bool saved = RunSaveProcess();
-            if (isSearching)
+            if (hasAmountErrors)
             {
-                isSearching = false;
+                hasAmountErrors = false;
                 mainTabControl.SelectedTabPage = pagePayments;
             }
             if (saved)
@@ -583,9 +583,9 @@ namespace Pos_Move
                 }
                 ShowLoading(PostAndPut_from_DB, PostAndPut_from_DB_done,
                     "БАЙНГА болгож байна. Түр хүлээнэ үү...");
-                if (isSearching)
+                if (hasAmountErrors)
                 {
-                    isSearching = false;
+                    hasAmountErrors = false;
                     mainTabControl.SelectedTabPage = pagePayments;
                 }
             }

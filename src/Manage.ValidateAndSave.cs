@@ -53,32 +53,32 @@ namespace Pos_Move
             {
                 err_msg += "\n Агуулах базаас нэг агуулахыг сонгоно уу!";
             }
-            // This check and the next three also set isSearching to true. The other checks leave
+            // This check and the next three also set hasAmountErrors to true. The other checks leave
             // it unchanged.
             if (CashAmount.Value < 0 || CardAmount.Value < 0 || BankAmount.Value < 0 || CreditAmount.Value < 0 || TaxAmount.Value < 0)
             {
                 err_msg += "\nБичсэн дүнгүүдийг шалгана уу! Сөрөг дүнтэй утга бичсэн байна.";
-                isSearching = true;
+                hasAmountErrors = true;
             }
             // Compares PaymentTotal as it stands after the rounding adjustment above.
             if (PaymentTotal.Value < AmountDue.Value)
             {
                 err_msg += "\nТооллогын дүн бодит дүнгээс бага байна.";
-                isSearching = true;
+                hasAmountErrors = true;
             }
             // Discount, tax and deduction together may not exceed the total. With total 100,
             // discount 30, tax 50 and deduction 30, the sum is 110 and the save is rejected.
             if (DiscountAmount.Value + TaxAmount.Value + DeductionAmount.Value > TotalAmount.Value)
             {
                 err_msg += "\nЭхний үлдэгдлээс их хэмжээний шилжилт үүсгэхгүй.";
-                isSearching = true;
+                hasAmountErrors = true;
             }
             // Card, bank and credit together may not exceed the amount due. Cash is not part of
             // this sum.
             if (AmountDue.Value < CardAmount.Value + BankAmount.Value + CreditAmount.Value)
             {
                 err_msg += "\nЗөвхөн НӨАТ үлдэгдлээс  их хэмжээний шилжилт үүсгэхгүй.";
-                isSearching = true;
+                hasAmountErrors = true;
             }
             // This rule and the next require RegNoEdit and CompanyNameEdit to be filled together
             // or left empty together.
@@ -149,7 +149,7 @@ namespace Pos_Move
             }
             // When lookupNameEdit has text, a previous amount is read for this full_id and
             // BankAmount must not be below it. For example, a stored 5000 with BankAmount 4000
-            // adds a message showing 5000 formatted with sfdcm.
+            // adds a message showing 5000 formatted with amountFormat.
             if (lookupNameEdit.Text.Trim().Length > 0)
             {
                 SqlDataAdapter da = new SqlDataAdapter("dbo.POS_MOVE_LAST_ZEELUSD @full_id", base.Conn);
@@ -165,7 +165,7 @@ namespace Pos_Move
                     decimal last_zeelus_un = Convert.ToDecimal(dt_last_zeelusd.Rows[0][0]);
                     if (BankAmount.Value < last_zeelus_un)
                     {
-                        err_msg += "\n Бодит дүн нь цаг үйл явдлын агшинд өөр ажилчны үүсгэсэн зээлийн дүнгээс бага байна: " + string.Format(sfdcm, last_zeelus_un) + " төгрөг";
+                        err_msg += "\n Бодит дүн нь цаг үйл явдлын агшинд өөр ажилчны үүсгэсэн зээлийн дүнгээс бага байна: " + string.Format(amountFormat, last_zeelus_un) + " төгрөг";
                     }
                 }
             }
@@ -507,9 +507,9 @@ namespace Pos_Move
                             {
                                 comm.Parameters.Add("@" + fld_change_cost_center_line_id, SqlDbType.Int).Value = System.DBNull.Value;
                             }
-                            // Each line's amount comes from the row's fld_mgrCashPrice2 column,
+                            // Each line's amount comes from the row's fld_ndvat_amt_addtional column,
                             // while the row's cost-center id may be DBNull.
-                            comm.Parameters.Add("@" + fld_amount, SqlDbType.Decimal).Value = row[fld_mgrCashPrice2];
+                            comm.Parameters.Add("@" + fld_amount, SqlDbType.Decimal).Value = row[fld_ndvat_amt_addtional];
                             comm.Parameters.Add("@" + fld_user_id, SqlDbType.Int).Value = PluginInterface.FormPlugin.UserID;
                             try
                             {

@@ -44,7 +44,7 @@ namespace Pos_Move
         private bool IsPartnerLookupEnabled;
         private bool IsContactLookupVisible;
         private bool isLoading;
-        private bool isSearching;
+        private bool hasAmountErrors;
         private DataView lookupView;
         private IContainer components;
         private PanelControl panelHeader;
