@@ -51,7 +51,7 @@ namespace Pos_Move
             buttonLookupCompany = Put(h, new SimpleButton(), 788, 57, 26, "...");
             CompanyNameEdit = Field(h, lblFilter = new LabelControl(), new ComboBoxEdit(), 824, 58, "Компани", 150);
             MerchantTinEdit = Field(h, lblLogLevel = new LabelControl(), new TextEdit(), 8, 84, "Борлуулагчийн ТТД", 200);
-            companyNameEdit = Field(h, lblCategory = new LabelControl(), new TextEdit(), 310, 84, "Нэр", 150);
+            bankAccountEdit = Field(h, lblCategory = new LabelControl(), new TextEdit(), 310, 84, "Нэр", 150);
             tbNdReceiptNumber = Field(h, lblHeader = new LabelControl(), new TextEdit(), 562, 84, "Баримтын дугаар", 160);
             deNDReceiptDate = Field(h, lblReceipt = new LabelControl(), new DateEdit(), 824, 84, "Баримтын огноо", 150);
             tbJorNumber = Field(h, lblRemarks = new LabelControl(), new TextEdit(), 8, 110, "Журналын дугаар", 200);
@@ -340,7 +340,7 @@ namespace Pos_Move
 			supplierLabel = lblSupplier; colLineNumber = colCode; colUnitPrice = colPrice; colTotal = colDiscount;
 			colBarcode = colStatus; colCategory = colDate; colExpiry = colVolume; colWarehouse = colReference;
 			colCreatedBy = colModified; barimtNumberEdit = RegNoEdit; supplierCodeLabel = lblSearch; dateLabel = lblFilter;
-			remarkLabel = lblCategory; categoryCombo = CompanyNameEdit; codeText = companyNameEdit; referenceLabel = lblCode;
+			remarkLabel = lblCategory; categoryCombo = CompanyNameEdit; codeText = bankAccountEdit; referenceLabel = lblCode;
 			contactLabel = lblDescription; receiptDateLabel = lblDateFrom; memoLabel = lblDateTo;
 			commentMemo = memoHistoryNotes; tabPageNdJor = pageReceiptRows; ndJorGrid = NdJorGrid; gvNDJor = GridReceiptRows;
 			colDocNumber = colLogTime; colDocDate = colLogUser; colDocType = colLogEvent; colDocAmount = colLogSource;

@@ -341,7 +341,7 @@ namespace Pos_Move
                 LastRegNo = rrow["regno"].ToString();
                 CompanyNameEdit.EditValue = rrow["date_b"];
                 MerchantTinEdit.EditValue = rrow["cost_b"];
-                companyNameEdit.EditValue = rrow["cost_a"];
+                bankAccountEdit.EditValue = rrow["cost_a"];
                 DeductionAmount.EditValue = rrow["guest_id"];
                 TaxAmount.EditValue = rrow["discount_b"];
                 CashAmount.EditValue = rrow["discount_e"];
@@ -387,7 +387,7 @@ namespace Pos_Move
                 {
                     RegNoEdit.Properties.ReadOnly = true;
                     CompanyNameEdit.Properties.ReadOnly = true;
-                    companyNameEdit.Properties.ReadOnly = true;
+                    bankAccountEdit.Properties.ReadOnly = true;
                 }
                 lookupKeyEdit.EditValue = lookupKey;
                 if (!NULL.Contains(rrow["access_role_id"]))

@@ -90,9 +90,9 @@ namespace Pos_Move
             {
                 err_msg += "\nТөлбөр төлөгдөхөөр төлөвлөсөн мөнгөн дүн ямар ч утгагүй байна.";
             }
-            // This compares RegNoEdit with companyNameEdit, a different control from
+            // This compares RegNoEdit with bankAccountEdit, a different control from
             // CompanyNameEdit above. Both of them may not hold text at the same time.
-            if (RegNoEdit.Text.Trim() != string.Empty && companyNameEdit.Text.Trim() != string.Empty)
+            if (RegNoEdit.Text.Trim() != string.Empty && bankAccountEdit.Text.Trim() != string.Empty)
             {
                 err_msg += "\nЖишээ: 1) Мөнгө захиалагчаас бэлнээр авсан, 2) Захиалагчаас мөнгө банкаар орсон - ийг хоёуланг нь бөглөж болохгүй.";
             }
@@ -388,9 +388,9 @@ namespace Pos_Move
             {
                 comm.Parameters.Add("@asigned", SqlDbType.NVarChar, 50).Value = System.DBNull.Value;
             }
-            if (companyNameEdit.Text.Trim().Length > 0)
+            if (bankAccountEdit.Text.Trim().Length > 0)
             {
-                comm.Parameters.Add("@" + fld_refBankAccount, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(companyNameEdit.Text.Trim());
+                comm.Parameters.Add("@" + fld_refBankAccount, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(bankAccountEdit.Text.Trim());
             }
             else
             {

@@ -130,7 +130,7 @@ namespace Pos_Move
         private LabelControl lblFilter;
         private LabelControl lblCategory;
         private ComboBoxEdit CompanyNameEdit;
-        private TextEdit companyNameEdit;
+        private TextEdit bankAccountEdit;
         private LabelControl lblCode;
         private LabelControl lblDescription;
         public LookUpEdit lueCart;
