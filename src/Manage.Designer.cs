@@ -112,27 +112,27 @@ namespace Pos_Move
             // lines (gvGrid): the columns the code reads carry its names; ArchiveNo1..5 get their
             // captions from ConfigureColumns.
             MainGrid = Grid(pageMain, gvGrid = new BandedGridView(), contextMenu);
-            bandFooterA = Band(gvGrid, "Бараа"); bandFooterB = Band(gvGrid, "Дүнгүүд"); bandFooterC = Band(gvGrid, "Өртөг");
-            bandFooterD = Band(gvGrid, "Цуврал"); BandExtra = Band(gvGrid, "Нэмэлт"); bandFooterF = Band(gvGrid, "Бүртгэл");
-            colCode = Col(gvGrid, bandFooterA, new BandedGridColumn(), "product_id", "Код");
-            colName = Col(gvGrid, bandFooterA, new BandedGridColumn(), "product_name", "Нэр");
-            colUnit = Col(gvGrid, bandFooterA, new BandedGridColumn(), "unit", "Хэмжих нэгж", false);
-            colQuantity = Col(gvGrid, bandFooterB, new BandedGridColumn(), StringLookup.bz(-69707927), null);
-            colPrice = Col(gvGrid, bandFooterB, new BandedGridColumn(), StringLookup.bz(-69718189), null);
-            colDiscount = Col(gvGrid, bandFooterB, new BandedGridColumn(), StringLookup.bz(-69718161), null);
-            colAmount = Col(gvGrid, bandFooterB, new BandedGridColumn(), "amount", "Дүн");
-            colTax = Col(gvGrid, bandFooterB, new BandedGridColumn(), "real_price", "Цэвэр үнэ");
-            colFooterH = Col(gvGrid, bandFooterC, new BandedGridColumn(), "cost", "Өртөг", false);
-            colBatch = Col(gvGrid, bandFooterD, new BandedGridColumn(), "series_no", "Цувралын дугаар", false);
-            colLocation = Col(gvGrid, bandFooterD, new BandedGridColumn(), "expire_date", "Дуусах хугацаа", false);
-            colWeight = Col(gvGrid, BandExtra, new BandedGridColumn(), StringLookup.bz(-69719223) + "1", null, false);
-            colVolume = Col(gvGrid, BandExtra, new BandedGridColumn(), StringLookup.bz(-69719223) + "2", null, false);
-            colReference = Col(gvGrid, BandExtra, new BandedGridColumn(), StringLookup.bz(-69719223) + "3", null, false);
-            colCreated = Col(gvGrid, BandExtra, new BandedGridColumn(), StringLookup.bz(-69719223) + "4", null, false);
-            colModified = Col(gvGrid, BandExtra, new BandedGridColumn(), StringLookup.bz(-69719223) + "5", null, false);
-            colNote = Col(gvGrid, bandFooterF, new BandedGridColumn(), "description", "Тэмдэглэл", false);
-            colStatus = Col(gvGrid, bandFooterF, new BandedGridColumn(), "status_name", "Төлөв", false);
-            colDate = Col(gvGrid, bandFooterF, new BandedGridColumn(), "move_date", "Огноо", false);
+            bandGoods = Band(gvGrid, "Бараа"); bandSums = Band(gvGrid, "Дүнгүүд"); bandCost = Band(gvGrid, "Өртөг");
+            bandSeries = Band(gvGrid, "Цуврал"); bandArchive = Band(gvGrid, "Нэмэлт"); bandRecord = Band(gvGrid, "Бүртгэл");
+            colCode = Col(gvGrid, bandGoods, new BandedGridColumn(), "product_id", "Код");
+            colName = Col(gvGrid, bandGoods, new BandedGridColumn(), "product_name", "Нэр");
+            colUnit = Col(gvGrid, bandGoods, new BandedGridColumn(), "unit", "Хэмжих нэгж", false);
+            colQuantity = Col(gvGrid, bandSums, new BandedGridColumn(), StringLookup.bz(-69707927), null);
+            colPrice = Col(gvGrid, bandSums, new BandedGridColumn(), StringLookup.bz(-69718189), null);
+            colDiscount = Col(gvGrid, bandSums, new BandedGridColumn(), StringLookup.bz(-69718161), null);
+            colAmount = Col(gvGrid, bandSums, new BandedGridColumn(), "amount", "Дүн");
+            colRealPrice = Col(gvGrid, bandSums, new BandedGridColumn(), "real_price", "Цэвэр үнэ");
+            colCost = Col(gvGrid, bandCost, new BandedGridColumn(), "cost", "Өртөг", false);
+            colSeriesNo = Col(gvGrid, bandSeries, new BandedGridColumn(), "series_no", "Цувралын дугаар", false);
+            colExpireDate = Col(gvGrid, bandSeries, new BandedGridColumn(), "expire_date", "Дуусах хугацаа", false);
+            colArchiveNo1 = Col(gvGrid, bandArchive, new BandedGridColumn(), StringLookup.bz(-69719223) + "1", null, false);
+            colArchiveNo2 = Col(gvGrid, bandArchive, new BandedGridColumn(), StringLookup.bz(-69719223) + "2", null, false);
+            colArchiveNo3 = Col(gvGrid, bandArchive, new BandedGridColumn(), StringLookup.bz(-69719223) + "3", null, false);
+            colArchiveNo4 = Col(gvGrid, bandArchive, new BandedGridColumn(), StringLookup.bz(-69719223) + "4", null, false);
+            colArchiveNo5 = Col(gvGrid, bandArchive, new BandedGridColumn(), StringLookup.bz(-69719223) + "5", null, false);
+            colNote = Col(gvGrid, bandRecord, new BandedGridColumn(), "description", "Тэмдэглэл", false);
+            colStatus = Col(gvGrid, bandRecord, new BandedGridColumn(), "status_name", "Төлөв", false);
+            colDate = Col(gvGrid, bandRecord, new BandedGridColumn(), "move_date", "Огноо", false);
 
             // detail lines (ReceiptBandedView): SaveReceipt reads "id"
             DetailGrid = Grid(pageDetailLines, ReceiptBandedView = new BandedGridView(), null);
@@ -338,8 +338,8 @@ namespace Pos_Move
 			roundingLabel = lblRounding; bonusAmount = DeductionAmount; mainGrid = MainGrid; gridContextMenu = contextMenu;
 			contextMenuView = menuEditLine; contextMenuEdit = menuDeleteLine; detailGrid = DetailGrid; lookUpSupplier = PartnerLookup;
 			supplierLabel = lblSupplier; colLineNumber = colCode; colUnitPrice = colPrice; colTotal = colDiscount;
-			colBarcode = colStatus; colCategory = colDate; colExpiry = colVolume; colWarehouse = colReference;
-			colCreatedBy = colModified; barimtNumberEdit = RegNoEdit; supplierCodeLabel = lblSearch; dateLabel = lblFilter;
+			colBarcode = colStatus; colCategory = colDate; colExpiry = colArchiveNo2; colWarehouse = colArchiveNo3;
+			colCreatedBy = colArchiveNo5; barimtNumberEdit = RegNoEdit; supplierCodeLabel = lblSearch; dateLabel = lblFilter;
 			remarkLabel = lblCategory; categoryCombo = CompanyNameEdit; codeText = bankAccountEdit; referenceLabel = lblCode;
 			contactLabel = lblDescription; receiptDateLabel = lblDateFrom; memoLabel = lblDateTo;
 			commentMemo = memoHistoryNotes; tabPageNdJor = pageReceiptRows; ndJorGrid = NdJorGrid; gvNDJor = GridReceiptRows;
@@ -351,8 +351,8 @@ namespace Pos_Move
 			colNdJorName = colLogSession; colNdJorQty = colLogHost; colNdJorPrice = colLogModule;
 			colNdJorAmount = colLogOrigin; ndJorStatusLabel = lblLogFilter; ndJorStatusEdit = receiptCodeEdit;
 			dockControlNdJor = dockLogTop; actionDropDown = BtnInvoice; actionPopupMenu = popupInvoice;
-			printItem = BarItemInvoiceA5; exportItem = BarItemInvoiceSmall; repoLookUpItem = LookUpSource; bandAmounts = bandFooterB;
-			bandTax = bandFooterC; bandTotals = bandFooterD; bandNotes = BandExtra; colReceiptNo = colItemCode;
+			printItem = BarItemInvoiceA5; exportItem = BarItemInvoiceSmall; repoLookUpItem = LookUpSource; bandAmounts = bandSums;
+			bandTax = bandCost; bandTotals = bandSeries; bandNotes = bandArchive; colReceiptNo = colItemCode;
 			colReceiptDate = colItemName; colReceiptSupplier = colItemQuantity; colReceiptAmount = colItemUnit;
 			colReceiptTax = colItemPrice; colReceiptNet = colItemTotal; colReceiptStatus = colItemTax;
 			colReceiptRemark = colItemDiscount; colReceiptUser = colItemNote; colReceiptBranch = colItemStatus;

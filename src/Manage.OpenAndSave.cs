@@ -437,7 +437,7 @@ namespace Pos_Move
             // mode.
             if (!is_can_see_cost)
             {
-                this.bandFooterC.Visible = false;
+                this.bandCost.Visible = false;
                 this.bandJournalTotals.Visible = false;
             }
             // The loading panel is disposed and cleared here. Clearing isLoading marks the form as

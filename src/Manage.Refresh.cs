@@ -139,9 +139,9 @@ namespace Pos_Move {
 
 			string captionTable=StringLookup.bz(-69719349);
 			DBRes.Fill(Data,StringLookup.bz(-69719207),captionTable);
-			// With no caption rows, the whole BandExtra band is hidden.
+			// With no caption rows, the whole bandArchive band is hidden.
 			if(Data.Tables[captionTable].Rows.Count==0) {
-				BandExtra.Visible=false;
+				bandArchive.Visible=false;
 			}
 			// Caption row i names column prefix+(i+1) and shows it at position i. For example, two
 			// rows show prefix1 and prefix2 at positions 0 and 1. Each row needs a matching
