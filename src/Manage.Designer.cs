@@ -196,13 +196,13 @@ namespace Pos_Move
 
             // card-terminal requests (A)
             LinesGrid = Grid(pageCardRequests, LinesGridView = new GridView(), contextMenuHistory);
-            colHistoryDate = Col(LinesGridView, null, new GridColumn(), "doc_date", "Огноо");
-            colHistoryStatus = Col(LinesGridView, null, new GridColumn(), "status_name", "Төлөв");
-            colHistoryAction = Col(LinesGridView, null, new GridColumn(), "is_m_cb", "Явц");
-            colHistoryAmount = Col(LinesGridView, null, new GridColumn(), "amount", "Дүн");
-            colHistoryRef = Col(LinesGridView, null, new GridColumn(), "payed_amount", "Төлсөн");
-            colHistoryNote = Col(LinesGridView, null, new GridColumn(), "client_desc", "Харилцагч");
-            colHistoryUser = Col(LinesGridView, null, new GridColumn(), "void_desc", "Цуцлалтын тайлбар");
+            colRequestDate = Col(LinesGridView, null, new GridColumn(), "doc_date", "Огноо");
+            colRequestStatus = Col(LinesGridView, null, new GridColumn(), "status_name", "Төлөв");
+            colRequestProgress = Col(LinesGridView, null, new GridColumn(), "is_m_cb", "Явц");
+            colRequestAmount = Col(LinesGridView, null, new GridColumn(), "amount", "Дүн");
+            colRequestPaid = Col(LinesGridView, null, new GridColumn(), "payed_amount", "Төлсөн");
+            colRequestClient = Col(LinesGridView, null, new GridColumn(), "client_desc", "Харилцагч");
+            colRequestVoidNote = Col(LinesGridView, null, new GridColumn(), "void_desc", "Цуцлалтын тайлбар");
 
             // header info (A, hidden at load)
             panelNotes = new Panel { Dock = DockStyle.Top, Height = 110 };
@@ -235,13 +235,13 @@ namespace Pos_Move
             pageDigipay.Controls.Add(panelFooter);
             BtnVoidDigipay = Put(panelFooter, new SimpleButton(), 4, 4, 120, "Цуцлах");
             BtnPrintDigipay = Put(panelFooter, new SimpleButton(), 130, 4, 120, "Слип хэвлэх");
-            colFooterA = Col(DigipayGridView, null, new GridColumn(), "doc_date", "Огноо");
-            colFooterB = Col(DigipayGridView, null, new GridColumn(), "ObjectId", "Объект");
-            colFooterC = Col(DigipayGridView, null, new GridColumn(), "message", "Мессеж");
-            colFooterD = Col(DigipayGridView, null, new GridColumn(), "total_amount", "Дүн");
-            colFooterE = Col(DigipayGridView, null, new GridColumn(), "total_bank_fee", "Банкны шимтгэл");
-            colFooterF = Col(DigipayGridView, null, new GridColumn(), "total_vat", "Татвар");
-            colFooterG = Col(DigipayGridView, null, new GridColumn(), "client_desc", "Харилцагч");
+            colDigipayDate = Col(DigipayGridView, null, new GridColumn(), "doc_date", "Огноо");
+            colDigipayObjectId = Col(DigipayGridView, null, new GridColumn(), "ObjectId", "Объект");
+            colDigipayMessage = Col(DigipayGridView, null, new GridColumn(), "message", "Мессеж");
+            colDigipayAmount = Col(DigipayGridView, null, new GridColumn(), "total_amount", "Дүн");
+            colDigipayBankFee = Col(DigipayGridView, null, new GridColumn(), "total_bank_fee", "Банкны шимтгэл");
+            colDigipayVat = Col(DigipayGridView, null, new GridColumn(), "total_vat", "Татвар");
+            colDigipayClient = Col(DigipayGridView, null, new GridColumn(), "client_desc", "Харилцагч");
 
             // terminal items (B)
             itemsGrid = Grid(tabPageItems, itemsGridView = new GridView(), itemsContextMenu);
