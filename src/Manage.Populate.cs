@@ -231,17 +231,17 @@ namespace Pos_Move
             {
                 this.Text = "Поз Шилжүүлэг";
                 deDate.EditValue = baseDateTime;
-                int orderId = -1;
+                int fromWarehouseId = -1;
 
                 // Saved lines are handed over only when at least six parameters exist and entries
                 // 1 to 5 are all non-null; entry 5 must be a DataTable or the cast throws.
                 if (paramList != null)
                     if (paramList.Length > 5 && !NULL.Contains(paramList[1]) && !NULL.Contains(paramList[2]) && !NULL.Contains(paramList[3]) && !NULL.Contains(paramList[4]) && !NULL.Contains(paramList[5]))
                     {
-                        // A handed-over order id and a last detail index of -1 or more mark the
+                        // A handed-over source warehouse and a last detail index of -1 or more mark the
                         // form as opened from another screen; both keep -1 when nothing is handed
                         // over.
-                        orderId = Convert.ToInt32(paramList[1]);
+                        fromWarehouseId = Convert.ToInt32(paramList[1]);
                         lastDetailIndex = Convert.ToInt32(paramList[2]);
                         nameEdit.EditValue = paramList[3].ToString();
                         lookUpSupplier.EditValue = paramList[4];
@@ -359,11 +359,11 @@ namespace Pos_Move
                 LoadTable();
                 clearFullIdOnError = true;
                 is_confirmed = false;
-                // A handed-over order id picks the warehouse; otherwise the active default
+                // A handed-over source warehouse is chosen; otherwise the active default
                 // warehouse is chosen, but only if it appears in the warehouse list the current
                 // user may see.
-                if (lastDetailIndex > -1 && orderId > -1)
-                    bteFromWH._choosed_id = orderId;
+                if (lastDetailIndex > -1 && fromWarehouseId > -1)
+                    bteFromWH._choosed_id = fromWarehouseId;
                 else if (bteFromWH.ds.Tables[0].Select("id=" + DefaultSettings.active_warehouse_id.ToString()).Length > 0)
                 {
                     bteFromWH._choosed_id = Convert.ToInt32(bteFromWH.ds.Tables[0].Select("id=" + DefaultSettings.active_warehouse_id.ToString())[0]["id"]);
