@@ -59,7 +59,7 @@ namespace Pos_Move
             receiptNoEdit = Field(h, lblFooterB = new LabelControl(), new TextEdit(), 562, 110, "Илгээгдээгүй шалтгаан", 412);
             lblFooterB.Visible = receiptNoEdit.Visible = false;
             RemarkMemo = Put(h, new MemoEdit(), 100, 136, 360, null, 56);
-            memoHistoryNotes = Put(h, new MemoEdit(), 562, 136, 412, null, 56);
+            memoComment = Put(h, new MemoEdit(), 562, 136, 412, null, 56);
             Put(h, lblNotesFooter = new LabelControl(), 8, 139, 90, "Тайлбар");
             Put(h, lblLogTo = new LabelControl(), 470, 139, 90, "Сэтгэгдэл");
             BtnSaveAndClose = Put(h, new SimpleButton(), 1078, 8, 120, "Хадгалах");
@@ -104,8 +104,8 @@ namespace Pos_Move
             // grids
             contextMenu = new ContextMenuStrip(components);
             menuEditLine = AddMenu(contextMenu, "Мөр засах"); menuDeleteLine = AddMenu(contextMenu, "Мөр устгах");
-            contextMenuHistory = new ContextMenuStrip(components);
-            MenuPrintSlip = AddMenu(contextMenuHistory, "Слип хэвлэх");
+            contextMenuRequests = new ContextMenuStrip(components);
+            MenuPrintSlip = AddMenu(contextMenuRequests, "Слип хэвлэх");
             itemsContextMenu = new ContextMenuStrip(components);
             itemsMenuItem = AddMenu(itemsContextMenu, "Слип хэвлэх");
 
@@ -195,7 +195,7 @@ namespace Pos_Move
             GridReceiptRows.OptionsView.ShowFooter = true;
 
             // card-terminal requests (A)
-            LinesGrid = Grid(pageCardRequests, LinesGridView = new GridView(), contextMenuHistory);
+            LinesGrid = Grid(pageCardRequests, LinesGridView = new GridView(), contextMenuRequests);
             colRequestDate = Col(LinesGridView, null, new GridColumn(), "doc_date", "Огноо");
             colRequestStatus = Col(LinesGridView, null, new GridColumn(), "status_name", "Төлөв");
             colRequestProgress = Col(LinesGridView, null, new GridColumn(), "is_m_cb", "Явц");
@@ -255,7 +255,7 @@ namespace Pos_Move
             // bars
             barManager = new BarManager(components); toolBar = new Bar();
             dockTop = DockAt(DockStyle.Top); dockBottom = DockAt(DockStyle.Bottom); dockLeft = DockAt(DockStyle.Left); dockRight = DockAt(DockStyle.Right);
-            dockLogTop = DockAt(DockStyle.Top);
+            dockReceiptRowsTop = DockAt(DockStyle.Top);
             BarItemAddLine = Item("Мөр нэмэх"); BarItemEditLine = Item("Мөр засах"); BarItemDeleteLine = Item("Мөр устгах");
             BarItemImportBag = Item("Багц татах"); BarItemImportExcel = Item("Excel-ээс татах"); BarItemBarimt = Item("И-Баримт");
             BarItemPaperSize = Item("И-Баримт, цаасны хэмжээ"); BarItemInvoiceA5 = Item("Нэхэмжлэх A5"); BarItemInvoiceSmall = Item("Нэхэмжлэх жижиг");
@@ -267,10 +267,10 @@ namespace Pos_Move
             dockTopDetails = DockAt(DockStyle.Top); dockBottomDetails = DockAt(DockStyle.Bottom); dockLeftDetails = DockAt(DockStyle.Left); dockRightDetails = DockAt(DockStyle.Right);
             BarItemFillFromReceipt = Item("Баримтын мөрөөс бөглөх");
             AddBar(barManagerDetails, barDetails, pageDetailLines, new[] { dockTopDetails, dockBottomDetails, dockLeftDetails, dockRightDetails }, BarItemFillFromReceipt);
-            barManagerHistory = new BarManager(components); barHistory = new Bar();
-            dockHistoryTop = DockAt(DockStyle.Top); dockHistoryBottom = DockAt(DockStyle.Bottom); dockHistoryRight = DockAt(DockStyle.Right);
+            barManagerRequests = new BarManager(components); barRequests = new Bar();
+            dockRequestsTop = DockAt(DockStyle.Top); dockRequestsBottom = DockAt(DockStyle.Bottom); dockRequestsRight = DockAt(DockStyle.Right);
             BarItemVoidReceipt = Item("И-Баримт цуцлах"); BarItemPrintSlip = Item("Слип хэвлэх");
-            AddBar(barManagerHistory, barHistory, pageCardRequests, new[] { dockHistoryTop, dockHistoryBottom, dockHistoryRight }, BarItemVoidReceipt, BarItemPrintSlip);
+            AddBar(barManagerRequests, barRequests, pageCardRequests, new[] { dockRequestsTop, dockRequestsBottom, dockRequestsRight }, BarItemVoidReceipt, BarItemPrintSlip);
             itemsBarManager = new BarManager(components); itemsBar = new Bar();
             itemsDockTop = DockAt(DockStyle.Top); itemsDockBottom = DockAt(DockStyle.Bottom); itemsDockLeft = DockAt(DockStyle.Left);
             itemsAddItem = Item("Терминал дээр цуцлах"); itemsRemoveItem = Item("Слип хэвлэх");
@@ -342,7 +342,7 @@ namespace Pos_Move
 			colCreatedBy = colArchiveNo5; barimtNumberEdit = RegNoEdit; supplierCodeLabel = lblSearch; dateLabel = lblFilter;
 			remarkLabel = lblCategory; categoryCombo = CompanyNameEdit; codeText = bankAccountEdit; referenceLabel = lblCode;
 			contactLabel = lblDescription; receiptDateLabel = lblDateFrom; memoLabel = lblDateTo;
-			commentMemo = memoHistoryNotes; tabPageNdJor = pageReceiptRows; ndJorGrid = NdJorGrid; gvNDJor = GridReceiptRows;
+			commentMemo = memoComment; tabPageNdJor = pageReceiptRows; ndJorGrid = NdJorGrid; gvNDJor = GridReceiptRows;
 			colDocNumber = colMovementDatetime; colDocDate = colRowUserId; colDocType = colRowSummary; colDocAmount = colRowReceiptId;
 			colDocStatus = colCotyId; colDocOwner = colPosMoveDetailId; colDocNote = colIsDiscountItem; ndJorPanel = panelLog;
 			ndJorNumberLabel = lblLogFrom; ndJorNumberEdit = referenceEdit; ndJorDateLabel = lblLogTo;
@@ -350,7 +350,7 @@ namespace Pos_Move
 			ndJorTotalLabel = lblLogLevel; colNdJorSeq = colOrderQuantityId; colNdJorCode = colRowAmount;
 			colNdJorName = colRowAmountMain; colNdJorQty = colRowFullId; colNdJorPrice = colNpmdId;
 			colNdJorAmount = colRowNote; ndJorStatusLabel = lblLogFilter; ndJorStatusEdit = receiptCodeEdit;
-			dockControlNdJor = dockLogTop; actionDropDown = BtnInvoice; actionPopupMenu = popupInvoice;
+			dockControlNdJor = dockReceiptRowsTop; actionDropDown = BtnInvoice; actionPopupMenu = popupInvoice;
 			printItem = BarItemInvoiceA5; exportItem = BarItemInvoiceSmall; repoLookUpItem = LookUpSource; bandAmounts = bandSums;
 			bandTax = bandCost; bandTotals = bandSeries; bandNotes = bandArchive; colReceiptNo = colRowId;
 			colReceiptDate = colPosOrderId; colReceiptSupplier = colItemQuantity; colReceiptAmount = colItemUnit;

@@ -289,7 +289,7 @@ namespace Pos_Move
                 }
                 deDate.EditValue = rrow["transaction_date"];
                 RemarkMemo.Text = rrow["srok"].ToString();
-                memoHistoryNotes.Text = rrow["comment"].ToString();
+                memoComment.Text = rrow["comment"].ToString();
                 tbNdReceiptNumber.EditValue = rrow["ndatnnumber"];
                 txtLogUser.EditValue = rrow["tran_note"];
                 receiptTypeEdit.EditValue = rrow["printout_alldrug_sum"];

@@ -330,7 +330,7 @@ namespace Pos_Move
                 comm.Parameters.Add("@" + fld_from_wh_id, SqlDbType.Int).Value = System.DBNull.Value;
             }
             comm.Parameters.Add("@" + fld_memo, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(RemarkMemo.Text.Trim());
-            comm.Parameters.Add("@" + fld_refCompanyName, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(memoHistoryNotes.Text.Trim());
+            comm.Parameters.Add("@" + fld_refCompanyName, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(memoComment.Text.Trim());
             // The header's cashAmount column receives TaxAmount and nonCashAmount receives
             // DeductionAmount. The CashAmount and CardAmount fields are sent later through
             // SaveSummaryRecord.
