@@ -56,8 +56,8 @@ namespace Pos_Move
             deNDReceiptDate = Field(h, lblReceipt = new LabelControl(), new DateEdit(), 824, 84, "Баримтын огноо", 150);
             tbJorNumber = Field(h, lblRemarks = new LabelControl(), new TextEdit(), 8, 110, "Журналын дугаар", 200);
             receiptKindEdit = Field(h, lblLogFilter = new LabelControl(), new TextEdit(), 310, 110, "Баримтын төлөв", 150);
-            receiptNoEdit = Field(h, lblFooterB = new LabelControl(), new TextEdit(), 562, 110, "Илгээгдээгүй шалтгаан", 412);
-            lblFooterB.Visible = receiptNoEdit.Visible = false;
+            noSendReasonEdit = Field(h, lblNoSendReason = new LabelControl(), new TextEdit(), 562, 110, "Илгээгдээгүй шалтгаан", 412);
+            lblNoSendReason.Visible = noSendReasonEdit.Visible = false;
             RemarkMemo = Put(h, new MemoEdit(), 100, 136, 360, null, 56);
             memoComment = Put(h, new MemoEdit(), 562, 136, 412, null, 56);
             Put(h, lblNotesFooter = new LabelControl(), 8, 139, 90, "Тайлбар");
@@ -83,11 +83,11 @@ namespace Pos_Move
             CreditAmount = Field(p, lblFee = new LabelControl(), new CalcEdit(), 290, 86, "Зээл");
             PaymentTotal = Field(p, lblShipping = new LabelControl(), new CalcEdit(), 290, 112, "Төлсөн");
             ChangeAmount = Field(p, lblSubtotal = new LabelControl(), new CalcEdit(), 290, 138, "Хариулт");
-            CashLookup = Field(p, auLabel = new LabelControl(), new _btnEdit(), 560, 8, "Бэлэн мөнгөний данс");
+            CashLookup = Field(p, cashLookupLabel = new LabelControl(), new _btnEdit(), 560, 8, "Бэлэн мөнгөний данс");
             btnSplitPayment = Put(p, new SimpleButton { Visible = false }, 560, 33, 90, "Хуваах");
             labelShareSummary = Put(p, new LabelControl { Visible = false }, 656, 37, 300, "");
-            BankLookup = Field(p, auStatusLabel = new LabelControl(), new _btnEdit(), 560, 60, "Банкны данс");
-            CreditLookup = Field(p, lblPick = new LabelControl(), new _btnEdit(), 560, 86, "Зээлийн данс");
+            BankLookup = Field(p, bankLookupLabel = new LabelControl(), new _btnEdit(), 560, 60, "Банкны данс");
+            CreditLookup = Field(p, creditLookupLabel = new LabelControl(), new _btnEdit(), 560, 86, "Зээлийн данс");
             deDateEndAU = Field(p, endDateLabel = new LabelControl(), new DateEdit(), 560, 112, "Төлөх огноо");
             confirmDateEdit = Field(p, lblEndDateFrom = new LabelControl(), new DateEdit(), 830, 8, "Үүрэг");
             notesEdit = Field(p, lblEndDateTo = new LabelControl(), new TextEdit(), 830, 34, "Маягтын дугаар");
@@ -358,8 +358,8 @@ namespace Pos_Move
 			colReceiptRemark = colItemDiscount; colReceiptUser = colPosAjiltanKod; colReceiptBranch = colItemStatus;
 			bandSummary = bandGeneral; colReceiptFlag = colOrderQuantity; bandExtras = bandDetails;
 			ndReceiptDateLabel = lblReceipt; reprintItem = BarItemBarimt; clearButton = btnSplitPayment;
-			itemsLabel = labelShareSummary; jorLabel = auStatusLabel; customerLookUp = BankLookup; browseButton = buttonLookupCompany;
-			browseLabel = lblPick; debtorLookUp = CreditLookup; exportExcelItem = BarItemImportExcel; periodLabel = auLabel;
+			itemsLabel = labelShareSummary; jorLabel = bankLookupLabel; customerLookUp = BankLookup; browseButton = buttonLookupCompany;
+			browseLabel = creditLookupLabel; debtorLookUp = CreditLookup; exportExcelItem = BarItemImportExcel; periodLabel = cashLookupLabel;
 			depositLookUp = CashLookup; applyButton = BtnSaveAndClose; startDateEdit = confirmDateEdit;
 			startDateLabel = lblEndDateFrom; codeLabel = lblEndDateTo; codeEdit = notesEdit; nameLabel = lblEndRef;
 			nameEdit = titleEdit; clearButton2 = buttonDiscountHint; printPreviewItem = BarItemPaperSize;
@@ -382,7 +382,7 @@ namespace Pos_Move
 			colJorName = colJournalFee; colJorUnit = colJournalRound; bandJorLines = bandJournalSummary;
 			colJorLineNo = colJournalSum; colJorLineQty = colJournalBalance; colJorLinePrice = colJournalExtra;
 			fiscalCodeText = MerchantTinEdit; jorSupplierLookUp = ContactLookup; jorSearchLabel = labelPayType;
-			jorSupplierLabel = lblFooterB; jorRemarkEdit = receiptNoEdit; jorCodeEdit = receiptKindEdit;
+			jorSupplierLabel = lblNoSendReason; jorRemarkEdit = noSendReasonEdit; jorCodeEdit = receiptKindEdit;
             ResumeLayout(false);
         }
 

@@ -43,11 +43,11 @@ namespace Pos_Move
             // no data to show, so they are hidden in both modes.
             if (!DefaultSettings.is_OF_DB)
             {
-                auLabel.Visible = false;
+                cashLookupLabel.Visible = false;
                 CashLookup.Visible = false;
-                auStatusLabel.Visible = false;
+                bankLookupLabel.Visible = false;
                 BankLookup.Visible = false;
-                lblPick.Visible = false;
+                creditLookupLabel.Visible = false;
                 CreditLookup.Visible = false;
                 endDateLabel.Visible = false;
                 deDateEndAU.Visible = false;
@@ -310,11 +310,11 @@ namespace Pos_Move
                     if ((!NULL.Contains(rrow["isTransFerred"])) && (Convert.ToInt32(rrow["isTransFerred"]) == 2))
                     {
                         receiptKindEdit.Text = "ИЛГЭЭГДЭХГҮЙ";
-                        lblFooterB.Visible = true;
-                        receiptNoEdit.Visible = true;
+                        lblNoSendReason.Visible = true;
+                        noSendReasonEdit.Visible = true;
                         if (!NULL.Contains(rrow["noSendReason"]))
                         {
-                            receiptNoEdit.Text = rrow["noSendReason"].ToString();
+                            noSendReasonEdit.Text = rrow["noSendReason"].ToString();
                         }
                     }
                 }
