@@ -44,12 +44,12 @@ namespace Pos_Move
         private bool IsPartnerLookupEnabled;
         private bool IsContactLookupVisible;
         private bool isLoading;
-        private bool isSearching;
+        private bool hasAmountErrors;
         private DataView lookupView;
         private IContainer components;
         private PanelControl panelHeader;
-        private SimpleButton BtnEdit;
-        private SimpleButton BtnAdd;
+        private SimpleButton BtnPrintBill;
+        private SimpleButton BtnReceiptDetails;
         private LabelControl lblStatus;
         private LabelControl lblTitle;
         private MemoEdit RemarkMemo;
@@ -59,23 +59,23 @@ namespace Pos_Move
         private BarDockControl dockLeft;
         private BarManager barManager;
         private Bar toolBar;
-        private BarButtonItem BarItemRefresh;
-        private SimpleButton BtnSave;
+        private BarButtonItem BarItemImportBag;
+        private SimpleButton BtnConfirm;
         private BarDockControl dockRight;
         private LabelControl lblHeader;
         private XtraTabPage pageMain;
         private XtraTabControl mainTabControl;
-        private XtraTabPage pageDetails;
+        private XtraTabPage pageDetailLines;
         private BarDockControl dockTopDetails;
         private BarDockControl dockBottomDetails;
         private BarDockControl dockLeftDetails;
         private BarDockControl dockRightDetails;
         private BarManager barManagerDetails;
         private Bar barDetails;
-        private BarButtonItem BarItemExport;
-        private XtraTabPage detailTabPage;
-        private BarButtonItem BarItemFirst;
-        private BarButtonItem BarItemLast;
+        private BarButtonItem BarItemAddLine;
+        private XtraTabPage pagePayments;
+        private BarButtonItem BarItemFillFromReceipt;
+        private BarButtonItem BarItemEditLine;
         private LabelControl lblAmount;
         private CalcEdit TotalAmount;
         private CalcEdit DiscountAmount;
@@ -100,8 +100,8 @@ namespace Pos_Move
         private CalcEdit DeductionAmount;
         private GridControl MainGrid;
         private ContextMenuStrip contextMenu;
-        private ToolStripMenuItem menuCopy;
-        private ToolStripMenuItem menuCustom;
+        private ToolStripMenuItem menuEditLine;
+        private ToolStripMenuItem menuDeleteLine;
         private GridControl DetailGrid;
         private LookUpEdit PartnerLookup;
         private LabelControl lblSupplier;
@@ -112,61 +112,61 @@ namespace Pos_Move
         private BandedGridColumn colUnit;
         private BandedGridColumn colPrice;
         private BandedGridColumn colAmount;
-        private BandedGridColumn colTax;
+        private BandedGridColumn colRealPrice;
         private BandedGridColumn colDiscount;
         private BandedGridColumn colNote;
         private BandedGridColumn colStatus;
         private BandedGridColumn colDate;
-        private BandedGridColumn colBatch;
-        private BandedGridColumn colLocation;
-        private BandedGridColumn colWeight;
-        private BandedGridColumn colVolume;
-        private BandedGridColumn colReference;
-        private BandedGridColumn colCreated;
-        private BandedGridColumn colModified;
+        private BandedGridColumn colSeriesNo;
+        private BandedGridColumn colExpireDate;
+        private BandedGridColumn colArchiveNo1;
+        private BandedGridColumn colArchiveNo2;
+        private BandedGridColumn colArchiveNo3;
+        private BandedGridColumn colArchiveNo4;
+        private BandedGridColumn colArchiveNo5;
         public BandedGridView gvGrid;
         private TextEdit RegNoEdit;
         private LabelControl lblSearch;
         private LabelControl lblFilter;
         private LabelControl lblCategory;
         private ComboBoxEdit CompanyNameEdit;
-        private TextEdit companyNameEdit;
+        private TextEdit bankAccountEdit;
         private LabelControl lblCode;
         private LabelControl lblDescription;
         public LookUpEdit lueCart;
-        private XtraTabPage pageHistory;
+        private XtraTabPage pageCardRequests;
         private GridControl LinesGrid;
         private GridView LinesGridView;
-        private GridColumn colHistoryDate;
-        private GridColumn colHistoryUser;
-        private GridColumn colHistoryAction;
-        private GridColumn colHistoryNote;
-        private GridColumn colHistoryStatus;
-        private GridColumn colHistoryRef;
-        private GridColumn colHistoryAmount;
-        private BarDockControl dockHistoryTop;
-        private BarDockControl dockHistoryBottom;
-        private BarDockControl dockHistoryRight;
-        private BarManager barManagerHistory;
-        private Bar barHistory;
-        private BarButtonItem BarItemPosAdd;
-        private BarButtonItem BarItemPosRemove;
-        private ContextMenuStrip contextMenuHistory;
-        private ToolStripMenuItem MenuExport;
+        private GridColumn colRequestDate;
+        private GridColumn colRequestVoidNote;
+        private GridColumn colRequestProgress;
+        private GridColumn colRequestClient;
+        private GridColumn colRequestStatus;
+        private GridColumn colRequestPaid;
+        private GridColumn colRequestAmount;
+        private BarDockControl dockRequestsTop;
+        private BarDockControl dockRequestsBottom;
+        private BarDockControl dockRequestsRight;
+        private BarManager barManagerRequests;
+        private Bar barRequests;
+        private BarButtonItem BarItemVoidReceipt;
+        private BarButtonItem BarItemPrintSlip;
+        private ContextMenuStrip contextMenuRequests;
+        private ToolStripMenuItem MenuPrintSlip;
         private LabelControl lblDateFrom;
         public DateEdit deDate;
         private LabelControl lblDateTo;
-        private MemoEdit memoHistoryNotes;
-        private XtraTabPage pageLog;
+        private MemoEdit memoComment;
+        private XtraTabPage pageReceiptRows;
         private GridControl NdJorGrid;
         public BandedGridView GridReceiptRows;
-        private BandedGridColumn colLogTime;
-        private BandedGridColumn colLogUser;
-        private BandedGridColumn colLogEvent;
-        private BandedGridColumn colLogSource;
-        private BandedGridColumn colLogLevel;
-        private BandedGridColumn colLogMessage;
-        private BandedGridColumn colLogDetail;
+        private BandedGridColumn colMovementDatetime;
+        private BandedGridColumn colRowUserId;
+        private BandedGridColumn colRowSummary;
+        private BandedGridColumn colRowReceiptId;
+        private BandedGridColumn colCotyId;
+        private BandedGridColumn colPosMoveDetailId;
+        private BandedGridColumn colIsDiscountItem;
         private Panel panelLog;
         private LabelControl lblLogFrom;
         private TextEdit referenceEdit;
@@ -175,73 +175,73 @@ namespace Pos_Move
         private LabelControl lblLogUser;
         private TextEdit txtLogUser;
         private LabelControl lblLogLevel;
-        private BandedGridColumn colLogCode;
-        private BandedGridColumn colLogSeverity;
-        private BandedGridColumn colLogSession;
-        private BandedGridColumn colLogHost;
-        private BandedGridColumn colLogModule;
-        private BandedGridColumn colLogOrigin;
+        private BandedGridColumn colOrderQuantityId;
+        private BandedGridColumn colRowAmount;
+        private BandedGridColumn colRowAmountMain;
+        private BandedGridColumn colRowFullId;
+        private BandedGridColumn colNpmdId;
+        private BandedGridColumn colRowNote;
         private LabelControl lblLogFilter;
         private TextEdit receiptCodeEdit;
-        private BarDockControl dockLogTop;
-        private DropDownButton BtnDropDown;
-        private PopupMenu popupExport;
-        private BarButtonItem BarItemMarkA;
-        private BarButtonItem BarItemMarkB;
+        private BarDockControl dockReceiptRowsTop;
+        private DropDownButton BtnInvoice;
+        private PopupMenu popupInvoice;
+        private BarButtonItem BarItemInvoiceA5;
+        private BarButtonItem BarItemInvoiceSmall;
         private RepositoryItemLookUpEdit LookUpSource;
         public TextEdit tbNdReceiptNumber;
-        private BandedGridColumn colItemCode;
-        private BandedGridColumn colItemName;
+        private BandedGridColumn colRowId;
+        private BandedGridColumn colPosOrderId;
         private BandedGridColumn colItemQuantity;
         private BandedGridColumn colItemUnit;
         private BandedGridColumn colItemPrice;
         private BandedGridColumn colItemTotal;
         private BandedGridColumn colItemTax;
         private BandedGridColumn colItemDiscount;
-        private BandedGridColumn colItemNote;
+        private BandedGridColumn colPosAjiltanKod;
         private BandedGridColumn colItemStatus;
         private GridBand bandGeneral;
-        private BandedGridColumn colItemBatch;
+        private BandedGridColumn colOrderQuantity;
         private GridBand bandDetails;
         private LabelControl lblReceipt;
         public DateEdit deNDReceiptDate;
-        private BarButtonItem BarItemSync;
+        private BarButtonItem BarItemBarimt;
         private SimpleButton btnSplitPayment;
         private LabelControl labelShareSummary;
-        private LabelControl auStatusLabel;
+        private LabelControl bankLookupLabel;
         private _btnEdit BankLookup;
-        private SimpleButton buttonPick;
-        private LabelControl lblPick;
+        private SimpleButton buttonLookupCompany;
+        private LabelControl creditLookupLabel;
         private _btnEdit CreditLookup;
         private LabelControl endDateLabel;
         public DateEdit deDateEndAU;
-        private BarButtonItem BarItemFilter;
-        private LabelControl auLabel;
+        private BarButtonItem BarItemImportExcel;
+        private LabelControl cashLookupLabel;
         private _btnEdit CashLookup;
-        private SimpleButton BtnDelete;
+        private SimpleButton BtnSaveAndClose;
         private DateEdit confirmDateEdit;
         private LabelControl lblEndDateFrom;
         private LabelControl lblEndDateTo;
         private TextEdit notesEdit;
         private LabelControl lblEndRef;
         private TextEdit titleEdit;
-        private SimpleButton buttonEndClear;
-        private BarButtonItem BarItemApprove;
-        private BarButtonItem BarItemUnlink;
+        private SimpleButton buttonDiscountHint;
+        private BarButtonItem BarItemPaperSize;
+        private BarButtonItem BarItemDeleteLine;
         private CalcEdit TaxRatePercent;
-        private SimpleButton buttonEndApply;
+        private SimpleButton buttonRecalc;
         private TextEdit lookupKeyEdit;
         private LabelControl lblEndNote;
         private TextEdit lookupNameEdit;
         private LabelControl lblEndStatus;
-        private SimpleButton buttonEndRefresh;
+        private SimpleButton buttonPayInfo;
         private LabelControl lblEndTime;
         private TextEdit contactEdit;
         private LabelControl lblEndUser;
         private TextEdit addressEdit;
         private LabelControl lblEndDept;
         private TextEdit phoneEdit;
-        private XtraTabPage PageExtra;
+        private XtraTabPage pageHeaderInfo;
         private LabelControl lblNotesTitle;
         private TextEdit txtNotesTitle;
         private LabelControl lblNotesBody;
@@ -297,30 +297,30 @@ namespace Pos_Move
         private TextEdit MerchantTinEdit;
         private LookUpEdit ContactLookup;
         private LabelControl labelPayType;
-        private LabelControl lblFooterB;
-        private TextEdit receiptNoEdit;
+        private LabelControl lblNoSendReason;
+        private TextEdit noSendReasonEdit;
         private TextEdit receiptKindEdit;
-        private XtraTabPage pageExtra;
+        private XtraTabPage pageDigipay;
         private Panel panelFooter;
-        private SimpleButton BtnNext;
-        private SimpleButton BtnPrevious;
+        private SimpleButton BtnPrintDigipay;
+        private SimpleButton BtnVoidDigipay;
         private GridControl VoidLinesGrid;
         private GridView DigipayGridView;
-        private GridColumn colFooterA;
-        private GridColumn colFooterB;
-        private GridColumn colFooterC;
-        private GridColumn colFooterD;
-        private GridColumn colFooterE;
-        private GridColumn colFooterF;
-        private GridColumn colFooterG;
-        private GridBand bandFooterA;
-        private GridBand bandFooterB;
-        private GridBand bandFooterC;
-        private GridBand bandFooterD;
-        private GridBand BandExtra;
-        private GridBand bandFooterF;
-        private BandedGridColumn colFooterH;
-        private SimpleButton BtnClose;
+        private GridColumn colDigipayDate;
+        private GridColumn colDigipayObjectId;
+        private GridColumn colDigipayMessage;
+        private GridColumn colDigipayAmount;
+        private GridColumn colDigipayBankFee;
+        private GridColumn colDigipayVat;
+        private GridColumn colDigipayClient;
+        private GridBand bandGoods;
+        private GridBand bandSums;
+        private GridBand bandCost;
+        private GridBand bandSeries;
+        private GridBand bandArchive;
+        private GridBand bandRecord;
+        private BandedGridColumn colCost;
+        private SimpleButton BtnReprintBarimt;
         public DataSet Data = new DataSet();
         /// <summary>
         /// Backing key for full_id. The is_confirmed setter treats an empty string as meaning no
@@ -401,25 +401,25 @@ namespace Pos_Move
                     }
                     // The save caption, save image and status label switch to their confirmed
                     // resources. The image is loaded from _static.rm and cast to Image.
-                    this.BtnSave.Text = StringLookup.bz(-69718131);
-                    this.BtnSave.Image = (Image) _static.rm.GetObject(StringLookup.bz(-69718126));
+                    this.BtnConfirm.Text = StringLookup.bz(-69718131);
+                    this.BtnConfirm.Image = (Image) _static.rm.GetObject(StringLookup.bz(-69718126));
                     this.lblStatus.Text = StringLookup.bz(-69718111);
-                    // In the confirmed layout copying stays available, while the add, first,
-                    // refresh, export and unlink actions and the custom menu are turned off
-                    // whatever the permissions are.
-                    this.menuCopy.Enabled = true;
-                    this.BarItemFirst.Enabled = false;
-                    this.BtnAdd.Enabled = false;
-                    this.menuCustom.Enabled = false;
-                    this.BarItemRefresh.Enabled = false;
-                    this.BarItemExport.Enabled = false;
-                    this.BarItemUnlink.Enabled = false;
+                    // In the confirmed layout editing a line from the menu stays available, while
+                    // the receipt-details button and the line, bag and receipt-fill actions are
+                    // turned off whatever the permissions are.
+                    this.menuEditLine.Enabled = true;
+                    this.BarItemFillFromReceipt.Enabled = false;
+                    this.BtnReceiptDetails.Enabled = false;
+                    this.menuDeleteLine.Enabled = false;
+                    this.BarItemImportBag.Enabled = false;
+                    this.BarItemAddLine.Enabled = false;
+                    this.BarItemDeleteLine.Enabled = false;
                     // Confirmed rows are locked for editing whatever the permissions are.
                     this.GridReceiptRows.OptionsBehavior.Editable = false;
-                    // Delete is the only action that still follows permissions once confirmed.
+                    // Save is the only action that still follows permissions once confirmed.
                     // With isEditable true, allowEdit true and hasSettled false it is enabled; if
                     // any one of the three flips, it is disabled.
-                    this.BtnDelete.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
+                    this.BtnSaveAndClose.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
                 }
                 else
                 {
@@ -431,8 +431,8 @@ namespace Pos_Move
                     }
                     // The save caption, save image and status label switch to their unconfirmed
                     // resources before the enabled states are chosen.
-                    this.BtnSave.Text = StringLookup.bz(-69718074);
-                    this.BtnSave.Image = (Image) _static.rm.GetObject(StringLookup.bz(-69718037));
+                    this.BtnConfirm.Text = StringLookup.bz(-69718074);
+                    this.BtnConfirm.Image = (Image) _static.rm.GetObject(StringLookup.bz(-69718037));
                     this.lblStatus.Text = StringLookup.bz(-69718043);
                     // The contents of tbNdReceiptNumber choose between two unconfirmed layouts. A
                     // value that NULL.Contains matches, or one that is empty after trimming, takes
@@ -449,48 +449,48 @@ namespace Pos_Move
                         {
                             flag = Convert.ToBoolean(this.bteFromWH._GetColumnValue(StringLookup.bz(-69718270)));
                         }
-                        // When flag is true, adding needs base.isEditable and allowEdit and
-                        // ignores hasSettled. When flag is false, adding is always enabled in this
-                        // branch, even after settlement.
+                        // When flag is true, the receipt-details button needs base.isEditable and
+                        // allowEdit and ignores hasSettled. When flag is false, it is always enabled
+                        // in this branch, even after settlement.
                         if (flag)
                         {
-                            this.BtnAdd.Enabled = base.isEditable & this.allowEdit;
+                            this.BtnReceiptDetails.Enabled = base.isEditable & this.allowEdit;
                         }
                         else
                         {
-                            this.BtnAdd.Enabled = true;
+                            this.BtnReceiptDetails.Enabled = true;
                         }
                         // Each of these uses the non-short-circuit & over three flags. isEditable
                         // true, allowEdit true and hasSettled false gives true; changing any one
                         // of them gives false.
-                        this.BarItemFirst.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
-                        this.BarItemRefresh.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
-                        this.BarItemExport.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
-                        this.BarItemUnlink.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
-                        this.menuCopy.Enabled = true;
-                        this.menuCustom.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
+                        this.BarItemFillFromReceipt.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
+                        this.BarItemImportBag.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
+                        this.BarItemAddLine.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
+                        this.BarItemDeleteLine.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
+                        this.menuEditLine.Enabled = true;
+                        this.menuDeleteLine.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
                         // The receipt-rows grid becomes editable under the same three-flag rule,
                         // so settled or read-only documents keep their rows locked.
                         this.GridReceiptRows.OptionsBehavior.Editable = base.isEditable & this.allowEdit & !this.hasSettled;
-                        this.BtnDelete.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
+                        this.BtnSaveAndClose.Enabled = base.isEditable & this.allowEdit & !this.hasSettled;
                     }
                     else
                     {
                         // With a receipt number present, permissions are not consulted: every
                         // action follows only !hasSettled, so hasSettled false enables them all
-                        // even for a read-only user. Copying stays on.
-                        this.BtnAdd.Enabled = !this.hasSettled;
-                        // Within this setter BtnSave.Enabled is assigned only here. The confirmed
+                        // even for a read-only user. Editing a line from the menu stays on.
+                        this.BtnReceiptDetails.Enabled = !this.hasSettled;
+                        // Within this setter BtnConfirm.Enabled is assigned only here. The confirmed
                         // layout and the other unconfirmed branch leave it as it was.
-                        this.BtnSave.Enabled = !this.hasSettled;
-                        this.BarItemFirst.Enabled = !this.hasSettled;
-                        this.BarItemRefresh.Enabled = !this.hasSettled;
-                        this.BarItemExport.Enabled = !this.hasSettled;
-                        this.BarItemUnlink.Enabled = !this.hasSettled;
-                        this.menuCopy.Enabled = true;
-                        this.menuCustom.Enabled = !this.hasSettled;
+                        this.BtnConfirm.Enabled = !this.hasSettled;
+                        this.BarItemFillFromReceipt.Enabled = !this.hasSettled;
+                        this.BarItemImportBag.Enabled = !this.hasSettled;
+                        this.BarItemAddLine.Enabled = !this.hasSettled;
+                        this.BarItemDeleteLine.Enabled = !this.hasSettled;
+                        this.menuEditLine.Enabled = true;
+                        this.menuDeleteLine.Enabled = !this.hasSettled;
                         this.GridReceiptRows.OptionsBehavior.Editable = !this.hasSettled;
-                        this.BtnDelete.Enabled = !this.hasSettled;
+                        this.BtnSaveAndClose.Enabled = !this.hasSettled;
                     }
                 }
             }

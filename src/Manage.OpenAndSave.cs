@@ -43,11 +43,11 @@ namespace Pos_Move
             // no data to show, so they are hidden in both modes.
             if (!DefaultSettings.is_OF_DB)
             {
-                auLabel.Visible = false;
+                cashLookupLabel.Visible = false;
                 CashLookup.Visible = false;
-                auStatusLabel.Visible = false;
+                bankLookupLabel.Visible = false;
                 BankLookup.Visible = false;
-                lblPick.Visible = false;
+                creditLookupLabel.Visible = false;
                 CreditLookup.Visible = false;
                 endDateLabel.Visible = false;
                 deDateEndAU.Visible = false;
@@ -222,15 +222,15 @@ namespace Pos_Move
                             }
                         }
                     }
-                    // When opened from a sale, the source warehouse is locked and navigation,
-                    // export and custom menus are disabled, so the form stays on this one
-                    // document.
+                    // When opened from a sale, the source warehouse is locked and the receipt-fill,
+                    // bag import, add-line and delete-line actions are disabled, so the lines stay
+                    // those of the sale.
                     bteFromWH.Properties.ReadOnly = true;
-                    BarItemFirst.Enabled = false;
-                    BarItemRefresh.Enabled = false;
-                    BarItemExport.Enabled = false;
-                    BarItemUnlink.Enabled = false;
-                    menuCustom.Enabled = false;
+                    BarItemFillFromReceipt.Enabled = false;
+                    BarItemImportBag.Enabled = false;
+                    BarItemAddLine.Enabled = false;
+                    BarItemDeleteLine.Enabled = false;
+                    menuDeleteLine.Enabled = false;
                 }
             }
             else
@@ -289,7 +289,7 @@ namespace Pos_Move
                 }
                 deDate.EditValue = rrow["transaction_date"];
                 RemarkMemo.Text = rrow["srok"].ToString();
-                memoHistoryNotes.Text = rrow["comment"].ToString();
+                memoComment.Text = rrow["comment"].ToString();
                 tbNdReceiptNumber.EditValue = rrow["ndatnnumber"];
                 txtLogUser.EditValue = rrow["tran_note"];
                 receiptTypeEdit.EditValue = rrow["printout_alldrug_sum"];
@@ -310,11 +310,11 @@ namespace Pos_Move
                     if ((!NULL.Contains(rrow["isTransFerred"])) && (Convert.ToInt32(rrow["isTransFerred"]) == 2))
                     {
                         receiptKindEdit.Text = "ИЛГЭЭГДЭХГҮЙ";
-                        lblFooterB.Visible = true;
-                        receiptNoEdit.Visible = true;
+                        lblNoSendReason.Visible = true;
+                        noSendReasonEdit.Visible = true;
                         if (!NULL.Contains(rrow["noSendReason"]))
                         {
-                            receiptNoEdit.Text = rrow["noSendReason"].ToString();
+                            noSendReasonEdit.Text = rrow["noSendReason"].ToString();
                         }
                     }
                 }
@@ -341,7 +341,7 @@ namespace Pos_Move
                 LastRegNo = rrow["regno"].ToString();
                 CompanyNameEdit.EditValue = rrow["date_b"];
                 MerchantTinEdit.EditValue = rrow["cost_b"];
-                companyNameEdit.EditValue = rrow["cost_a"];
+                bankAccountEdit.EditValue = rrow["cost_a"];
                 DeductionAmount.EditValue = rrow["guest_id"];
                 TaxAmount.EditValue = rrow["discount_b"];
                 CashAmount.EditValue = rrow["discount_e"];
@@ -387,7 +387,7 @@ namespace Pos_Move
                 {
                     RegNoEdit.Properties.ReadOnly = true;
                     CompanyNameEdit.Properties.ReadOnly = true;
-                    companyNameEdit.Properties.ReadOnly = true;
+                    bankAccountEdit.Properties.ReadOnly = true;
                 }
                 lookupKeyEdit.EditValue = lookupKey;
                 if (!NULL.Contains(rrow["access_role_id"]))
@@ -437,7 +437,7 @@ namespace Pos_Move
             // mode.
             if (!is_can_see_cost)
             {
-                this.bandFooterC.Visible = false;
+                this.bandCost.Visible = false;
                 this.bandJournalTotals.Visible = false;
             }
             // The loading panel is disposed and cleared here. Clearing isLoading marks the form as
@@ -528,13 +528,13 @@ namespace Pos_Move
             RemarkMemo.SelectAll();
             // The flag holds the save context's Succeeded value. When it is true, the cart limits
             // are rechecked and the dialog closes with OK.
-            bool has_error = RunSaveProcess();
-            if (isSearching)
+            bool saved = RunSaveProcess();
+            if (hasAmountErrors)
             {
-                isSearching = false;
-                mainTabControl.SelectedTabPage = detailTabPage;
+                hasAmountErrors = false;
+                mainTabControl.SelectedTabPage = pagePayments;
             }
-            if (has_error)
+            if (saved)
             {
                 // -1 means no cart is selected now. cartId is the cart loaded with the document,
                 // or -1 if there was none.
@@ -563,7 +563,7 @@ namespace Pos_Move
                     }
                 }
             }
-            if (has_error)
+            if (saved)
             {
                 DialogResult = DialogResult.OK;
             }
@@ -583,10 +583,10 @@ namespace Pos_Move
                 }
                 ShowLoading(PostAndPut_from_DB, PostAndPut_from_DB_done,
                     "БАЙНГА болгож байна. Түр хүлээнэ үү...");
-                if (isSearching)
+                if (hasAmountErrors)
                 {
-                    isSearching = false;
-                    mainTabControl.SelectedTabPage = detailTabPage;
+                    hasAmountErrors = false;
+                    mainTabControl.SelectedTabPage = pagePayments;
                 }
             }
             else
@@ -596,7 +596,7 @@ namespace Pos_Move
             }
         }
 
-        private void ConfirmAndRunFirst(object sender, EventArgs e)
+        private void PrintBill(object sender, EventArgs e)
         {
             // Printing goes ahead only when the user answers Yes, after being reminded to save
             // first.
@@ -608,7 +608,7 @@ namespace Pos_Move
             ShowLoading(BillPrint_from_DB, "Загвар ачааллаж байна. Түр хүлээнэ үү...");
         }
 
-        private void ConfirmAndRunSecond(object sender, EventArgs e)
+        private void ReprintBarimt(object sender, EventArgs e)
         {
             // The reprint asks the user to check that changes are saved and the transfer is
             // confirmed, and goes ahead only on Yes.

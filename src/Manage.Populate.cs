@@ -57,14 +57,14 @@ namespace Pos_Move
             }
 
             DataRow dr = dataSet.Tables["dt_technicheader"].Rows[0];
-            ((BaseEdit)tbJorNumber).EditValue = dr["JornalNumber"];
-            ((BaseEdit)notesMemo).EditValue = dr["DEFUserLog"].ToString().Trim() + " - " + dr["DEFFullName"].ToString().Trim();
-            ((BaseEdit)faxEdit).EditValue = dr["SENDUserLog"].ToString().Trim() + " - " + dr["SENDFullName"].ToString().Trim();
-            ((BaseEdit)addressEdit).EditValue = dr["RESPUserLog"].ToString().Trim() + " - " + dr["RESPFullName"].ToString().Trim();
-            ((BaseEdit)contactEdit).EditValue = dr["PerDefUserLogin"];
-            ((BaseEdit)phoneEdit).EditValue = dr["PerSendUserLogin"];
-            ((BaseEdit)emailEdit).EditValue = dr["PerRespUserLogin"];
-            ((BaseEdit)cityEdit).EditValue = dr["PerRespUserLogin2"];
+            tbJorNumber.EditValue = dr["JornalNumber"];
+            notesMemo.EditValue = dr["DEFUserLog"].ToString().Trim() + " - " + dr["DEFFullName"].ToString().Trim();
+            faxEdit.EditValue = dr["SENDUserLog"].ToString().Trim() + " - " + dr["SENDFullName"].ToString().Trim();
+            addressEdit.EditValue = dr["RESPUserLog"].ToString().Trim() + " - " + dr["RESPFullName"].ToString().Trim();
+            contactEdit.EditValue = dr["PerDefUserLogin"];
+            phoneEdit.EditValue = dr["PerSendUserLogin"];
+            emailEdit.EditValue = dr["PerRespUserLogin"];
+            cityEdit.EditValue = dr["PerRespUserLogin2"];
         }
 
         private void FillPosHeader(string commandText)
@@ -164,18 +164,18 @@ namespace Pos_Move
             batchButton.Image = (Image)_static.rm.GetObject("refresh");
             applyButton.Image = (Image)_static.rm.GetObject("save");
 
-            ((BarItem)btnAddItems).Glyph = (Image)_static.rm.GetObject("reMove");
-            ((BarItem)refreshItem).Glyph = (Image)_static.rm.GetObject("download2");
-            ((BarItem)addItem).Glyph = (Image)_static.rm.GetObject("refresh");
-            ((BarItem)btnDeleteItems).Glyph = (Image)_static.rm.GetObject("plussmall");
-            ((BarItem)deleteAllItem).Glyph = (Image)_static.rm.GetObject("deletesmall");
+            btnAddItems.Glyph = (Image)_static.rm.GetObject("reMove");
+            refreshItem.Glyph = (Image)_static.rm.GetObject("download2");
+            addItem.Glyph = (Image)_static.rm.GetObject("refresh");
+            btnDeleteItems.Glyph = (Image)_static.rm.GetObject("plussmall");
+            deleteAllItem.Glyph = (Image)_static.rm.GetObject("deletesmall");
 
-            ((BarItem)reprintItem).Glyph = (Image)_static.rm.GetObject("sendbarimt");
-            ((BarItem)itemsAddItem).Glyph = (Image)_static.rm.GetObject("refresh");
+            reprintItem.Glyph = (Image)_static.rm.GetObject("sendbarimt");
+            itemsAddItem.Glyph = (Image)_static.rm.GetObject("refresh");
 
             itemsMenuItem.Image = (Image)_static.rm.GetObject("delete.gif");
 
-            ((BarItem)itemsRemoveItem).Glyph = (Image)_static.rm.GetObject("delete.gif");
+            itemsRemoveItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
 
             actionDropDown.Image = (Image)_static.rm.GetObject("delete.gif");
             printItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
@@ -195,7 +195,7 @@ namespace Pos_Move
             gvGrid.RowCellStyle += new RowCellStyleEventHandler(HighlightSelectedCell);
             gvGrid.KeyDown += new KeyEventHandler(HandleCopyShortcut);
 
-            ((GridView)auditGridView).RowCellStyle += new RowCellStyleEventHandler(HighlightSelectedCell);
+            auditGridView.RowCellStyle += new RowCellStyleEventHandler(HighlightSelectedCell);
             auditGridView.KeyDown += new KeyEventHandler(HandleCopyShortcut);
             tabPageItems.PageVisible = false;
         }
@@ -231,17 +231,17 @@ namespace Pos_Move
             {
                 this.Text = "Поз Шилжүүлэг";
                 deDate.EditValue = baseDateTime;
-                int orderId = -1;
+                int fromWarehouseId = -1;
 
                 // Saved lines are handed over only when at least six parameters exist and entries
                 // 1 to 5 are all non-null; entry 5 must be a DataTable or the cast throws.
                 if (paramList != null)
                     if (paramList.Length > 5 && !NULL.Contains(paramList[1]) && !NULL.Contains(paramList[2]) && !NULL.Contains(paramList[3]) && !NULL.Contains(paramList[4]) && !NULL.Contains(paramList[5]))
                     {
-                        // A handed-over order id and a last detail index of -1 or more mark the
+                        // A handed-over source warehouse and a last detail index of -1 or more mark the
                         // form as opened from another screen; both keep -1 when nothing is handed
                         // over.
-                        orderId = Convert.ToInt32(paramList[1]);
+                        fromWarehouseId = Convert.ToInt32(paramList[1]);
                         lastDetailIndex = Convert.ToInt32(paramList[2]);
                         nameEdit.EditValue = paramList[3].ToString();
                         lookUpSupplier.EditValue = paramList[4];
@@ -359,11 +359,11 @@ namespace Pos_Move
                 LoadTable();
                 clearFullIdOnError = true;
                 is_confirmed = false;
-                // A handed-over order id picks the warehouse; otherwise the active default
+                // A handed-over source warehouse is chosen; otherwise the active default
                 // warehouse is chosen, but only if it appears in the warehouse list the current
                 // user may see.
-                if (lastDetailIndex > -1 && orderId > -1)
-                    bteFromWH._choosed_id = orderId;
+                if (lastDetailIndex > -1 && fromWarehouseId > -1)
+                    bteFromWH._choosed_id = fromWarehouseId;
                 else if (bteFromWH.ds.Tables[0].Select("id=" + DefaultSettings.active_warehouse_id.ToString()).Length > 0)
                 {
                     bteFromWH._choosed_id = Convert.ToInt32(bteFromWH.ds.Tables[0].Select("id=" + DefaultSettings.active_warehouse_id.ToString())[0]["id"]);
@@ -409,12 +409,12 @@ namespace Pos_Move
                         }
                     }
 
-                    ((LookUpEdit)bteFromWH).Properties.ReadOnly = true;
+                    bteFromWH.Properties.ReadOnly = true;
 
-                    ((BarItem)btnAddItems).Enabled = false;
-                    ((BarItem)addItem).Enabled = false;
-                    ((BarItem)btnDeleteItems).Enabled = false;
-                    ((BarItem)deleteAllItem).Enabled = false;
+                    btnAddItems.Enabled = false;
+                    addItem.Enabled = false;
+                    btnDeleteItems.Enabled = false;
+                    deleteAllItem.Enabled = false;
                     // When the form comes from another screen, the warehouse and every
                     // line-editing command are locked so the handed-over lines cannot be changed
                     // here.
@@ -425,7 +425,7 @@ namespace Pos_Move
             else
             {
                 this.Text = "Поз Шилжүүлэг Засварлах";
-                ((LookUpEdit)bteFromWH).Properties.ReadOnly = true;
+                bteFromWH.Properties.ReadOnly = true;
                 // The OF setup joins the transfer confirmation table, so its extra columns exist
                 // in the header row only there.
                 if (DefaultSettings.is_OF_DB)

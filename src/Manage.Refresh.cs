@@ -139,9 +139,9 @@ namespace Pos_Move {
 
 			string captionTable=StringLookup.bz(-69719349);
 			DBRes.Fill(Data,StringLookup.bz(-69719207),captionTable);
-			// With no caption rows, the whole BandExtra band is hidden.
+			// With no caption rows, the whole bandArchive band is hidden.
 			if(Data.Tables[captionTable].Rows.Count==0) {
-				BandExtra.Visible=false;
+				bandArchive.Visible=false;
 			}
 			// Caption row i names column prefix+(i+1) and shows it at position i. For example, two
 			// rows show prefix1 and prefix2 at positions 0 and 1. Each row needs a matching
@@ -191,30 +191,30 @@ namespace Pos_Move {
 			//меню дурласан зүйлүүд
 			#region buttoniy zurguud
 			//товчин зурагнууд
-			BtnAdd.Image=((System.Drawing.Image)(_static.rm.GetObject("btnClose.Image")));
-			BtnEdit.Image=((System.Drawing.Image)(_static.rm.GetObject("btnSaveAndNew.Image")));
-			BtnSave.Image=((System.Drawing.Image)(_static.rm.GetObject("btnRunEbarimt.Image")));
-			BtnDelete.Image=((System.Drawing.Image)(_static.rm.GetObject("btnOpen.Image")));
-			BtnClose.Image=((System.Drawing.Image)(_static.rm.GetObject("btnOpen.Image")));
+			BtnReceiptDetails.Image=((System.Drawing.Image)(_static.rm.GetObject("btnClose.Image")));
+			BtnPrintBill.Image=((System.Drawing.Image)(_static.rm.GetObject("btnSaveAndNew.Image")));
+			BtnConfirm.Image=((System.Drawing.Image)(_static.rm.GetObject("btnRunEbarimt.Image")));
+			BtnSaveAndClose.Image=((System.Drawing.Image)(_static.rm.GetObject("btnOpen.Image")));
+			BtnReprintBarimt.Image=((System.Drawing.Image)(_static.rm.GetObject("btnOpen.Image")));
 			//цэсний зурагнууд
-			BarItemFirst.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miPrint.Glyph")));
-			BarItemLast.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miSave.Glyph")));
-			BarItemRefresh.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miNew.Glyph")));
-			BarItemExport.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miPreview.Glyph")));
-			BarItemUnlink.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miReload.Glyph")));
-			BarItemSync.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miAddRow.Glyph")));
-			BarItemPosAdd.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miNew.Glyph")));
+			BarItemFillFromReceipt.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miPrint.Glyph")));
+			BarItemEditLine.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miSave.Glyph")));
+			BarItemImportBag.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miNew.Glyph")));
+			BarItemAddLine.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miPreview.Glyph")));
+			BarItemDeleteLine.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miReload.Glyph")));
+			BarItemBarimt.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miAddRow.Glyph")));
+			BarItemVoidReceipt.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miNew.Glyph")));
 
-			MenuExport.Image =((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
-			BarItemPosRemove.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
+			MenuPrintSlip.Image =((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
+			BarItemPrintSlip.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
 
-			BtnPrevious.Image=((System.Drawing.Image)(_static.rm.GetObject("miNew.Glyph")));
-			BtnNext.Image=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
-			BtnDropDown.Image=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
-			BarItemMarkA.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
-			BarItemMarkB.Glyph =((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
-			BarItemFilter.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
-			BarItemApprove.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
+			BtnVoidDigipay.Image=((System.Drawing.Image)(_static.rm.GetObject("miNew.Glyph")));
+			BtnPrintDigipay.Image=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
+			BtnInvoice.Image=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
+			BarItemInvoiceA5.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
+			BarItemInvoiceSmall.Glyph =((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
+			BarItemImportExcel.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
+			BarItemPaperSize.Glyph=((System.Drawing.Image)(_static.rm.GetObject("miEMDView.Image")));
             #endregion
 
 			//агуулхын дугаар сонгох
@@ -243,11 +243,11 @@ namespace Pos_Move {
 			// Without a connected terminal, both point-of-sale bar items stay disabled for the
 			// life of the form.
 			if(!DefaultSettings.IsEPosConnected ) {
-				BarItemPosAdd.Enabled=false;
-				BarItemPosRemove.Enabled=false;
+				BarItemVoidReceipt.Enabled=false;
+				BarItemPrintSlip.Enabled=false;
 			}
 			
-            PageExtra.PageVisible=false;
+            pageHeaderInfo.PageVisible=false;
 		}
 	}
 }

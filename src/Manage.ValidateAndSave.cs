@@ -43,7 +43,7 @@ namespace Pos_Move
             // Each failed rule appends a newline-prefixed message, so the user sees every problem
             // at once. Only the move-id match below and database failures return early.
             string err_msg = string.Empty;
-            if (((BaseEdit)deDate).Text == string.Empty)
+            if (deDate.Text == string.Empty)
             {
                 err_msg += "\n Баримтын огноог сонгоно уу!";
             }
@@ -53,52 +53,52 @@ namespace Pos_Move
             {
                 err_msg += "\n Агуулах базаас нэг агуулахыг сонгоно уу!";
             }
-            // This check and the next three also set isSearching to true. The other checks leave
+            // This check and the next three also set hasAmountErrors to true. The other checks leave
             // it unchanged.
             if (CashAmount.Value < 0 || CardAmount.Value < 0 || BankAmount.Value < 0 || CreditAmount.Value < 0 || TaxAmount.Value < 0)
             {
                 err_msg += "\nБичсэн дүнгүүдийг шалгана уу! Сөрөг дүнтэй утга бичсэн байна.";
-                isSearching = true;
+                hasAmountErrors = true;
             }
             // Compares PaymentTotal as it stands after the rounding adjustment above.
             if (PaymentTotal.Value < AmountDue.Value)
             {
                 err_msg += "\nТооллогын дүн бодит дүнгээс бага байна.";
-                isSearching = true;
+                hasAmountErrors = true;
             }
             // Discount, tax and deduction together may not exceed the total. With total 100,
             // discount 30, tax 50 and deduction 30, the sum is 110 and the save is rejected.
             if (DiscountAmount.Value + TaxAmount.Value + DeductionAmount.Value > TotalAmount.Value)
             {
                 err_msg += "\nЭхний үлдэгдлээс их хэмжээний шилжилт үүсгэхгүй.";
-                isSearching = true;
+                hasAmountErrors = true;
             }
             // Card, bank and credit together may not exceed the amount due. Cash is not part of
             // this sum.
             if (AmountDue.Value < CardAmount.Value + BankAmount.Value + CreditAmount.Value)
             {
                 err_msg += "\nЗөвхөн НӨАТ үлдэгдлээс  их хэмжээний шилжилт үүсгэхгүй.";
-                isSearching = true;
+                hasAmountErrors = true;
             }
             // This rule and the next require RegNoEdit and CompanyNameEdit to be filled together
             // or left empty together.
-            if (((BaseEdit)RegNoEdit).Text.Trim().Length > 0 && ((BaseEdit)CompanyNameEdit).Text.Trim().Length == 0)
+            if (RegNoEdit.Text.Trim().Length > 0 && CompanyNameEdit.Text.Trim().Length == 0)
             {
                 err_msg += "\nТөлөвлөсөн огноо сонгоно уу!";
             }
-            if (((BaseEdit)RegNoEdit).Text.Trim().Length == 0 && ((BaseEdit)CompanyNameEdit).Text.Trim().Length > 0)
+            if (RegNoEdit.Text.Trim().Length == 0 && CompanyNameEdit.Text.Trim().Length > 0)
             {
                 err_msg += "\nТөлбөр төлөгдөхөөр төлөвлөсөн мөнгөн дүн ямар ч утгагүй байна.";
             }
-            // This compares RegNoEdit with companyNameEdit, a different control from
+            // This compares RegNoEdit with bankAccountEdit, a different control from
             // CompanyNameEdit above. Both of them may not hold text at the same time.
-            if (((BaseEdit)RegNoEdit).Text.Trim() != string.Empty && ((BaseEdit)companyNameEdit).Text.Trim() != string.Empty)
+            if (RegNoEdit.Text.Trim() != string.Empty && bankAccountEdit.Text.Trim() != string.Empty)
             {
                 err_msg += "\nЖишээ: 1) Мөнгө захиалагчаас бэлнээр авсан, 2) Захиалагчаас мөнгө банкаар орсон - ийг хоёуланг нь бөглөж болохгүй.";
             }
             // Runs only when RegNoEdit has text and that text differs from the one-character
             // string built from code 44228.
-            if (((BaseEdit)RegNoEdit).Text.Trim().Length > 0 && ((BaseEdit)RegNoEdit).Text.Trim() != ((char)44228).ToString())
+            if (RegNoEdit.Text.Trim().Length > 0 && RegNoEdit.Text.Trim() != ((char)44228).ToString())
             {
                 string last_move_id = string.Empty;
                 // Results land in the shared Data set under t_maxid, inside the same transaction.
@@ -117,7 +117,7 @@ namespace Pos_Move
                 }
                 // A match rolls back at once and returns without showing the collected err_msg
                 // text.
-                if (last_move_id == ((BaseEdit)RegNoEdit).Text.Trim())
+                if (last_move_id == RegNoEdit.Text.Trim())
                 {
                     tran.Rollback();
                     PluginInterface.FormPlugin.SetOrShowErrMsg("Баримт дээр төлөвлөгөөгөөр төлөгдөх хугацаа шаардлагагүй байна. Зөвхөн огноог бичнэ үү!");
@@ -125,7 +125,7 @@ namespace Pos_Move
                 }
                 // Under the V3 POS API setting, MerchantTinEdit must be filled whenever RegNoEdit
                 // qualifies above.
-                if (PluginInterface.FormPlugin.DefaultSettings.posapi_Version == PluginInterface.FormPlugin.DefaultSettings.POSAPI_VERSION.V3 && ((Control)MerchantTinEdit).Text.Trim() == string.Empty)
+                if (PluginInterface.FormPlugin.DefaultSettings.posapi_Version == PluginInterface.FormPlugin.DefaultSettings.POSAPI_VERSION.V3 && MerchantTinEdit.Text.Trim() == string.Empty)
                 {
                     err_msg += "\n НӨАТ тайлан хариуцагчаас сонгоно уу!";
                 }
@@ -135,7 +135,7 @@ namespace Pos_Move
             // NULL.Contains does not reject.
             if (!PluginInterface.FormPlugin.DefaultSettings.IsRequirePartnerOnZeeleer)
             {
-                if (CreditAmount.Value > 0 && ((Control)RemarkMemo).Text.Trim().Length == 0)
+                if (CreditAmount.Value > 0 && RemarkMemo.Text.Trim().Length == 0)
                 {
                     err_msg += "\nЗээлийн төрөл сонгоно уу!";
                 }
@@ -149,8 +149,8 @@ namespace Pos_Move
             }
             // When lookupNameEdit has text, a previous amount is read for this full_id and
             // BankAmount must not be below it. For example, a stored 5000 with BankAmount 4000
-            // adds a message showing 5000 formatted with sfdcm.
-            if (((Control)lookupNameEdit).Text.Trim().Length > 0)
+            // adds a message showing 5000 formatted with amountFormat.
+            if (lookupNameEdit.Text.Trim().Length > 0)
             {
                 SqlDataAdapter da = new SqlDataAdapter("dbo.POS_MOVE_LAST_ZEELUSD @full_id", base.Conn);
                 da.SelectCommand.Transaction = tran;
@@ -165,7 +165,7 @@ namespace Pos_Move
                     decimal last_zeelus_un = Convert.ToDecimal(dt_last_zeelusd.Rows[0][0]);
                     if (BankAmount.Value < last_zeelus_un)
                     {
-                        err_msg += "\n Бодит дүн нь цаг үйл явдлын агшинд өөр ажилчны үүсгэсэн зээлийн дүнгээс бага байна: " + string.Format(sfdcm, last_zeelus_un) + " төгрөг";
+                        err_msg += "\n Бодит дүн нь цаг үйл явдлын агшинд өөр ажилчны үүсгэсэн зээлийн дүнгээс бага байна: " + string.Format(amountFormat, last_zeelus_un) + " төгрөг";
                     }
                 }
             }
@@ -329,8 +329,8 @@ namespace Pos_Move
             {
                 comm.Parameters.Add("@" + fld_from_wh_id, SqlDbType.Int).Value = System.DBNull.Value;
             }
-            comm.Parameters.Add("@" + fld_memo, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(((Control)RemarkMemo).Text.Trim());
-            comm.Parameters.Add("@" + fld_refCompanyName, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(((Control)memoHistoryNotes).Text.Trim());
+            comm.Parameters.Add("@" + fld_memo, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(RemarkMemo.Text.Trim());
+            comm.Parameters.Add("@" + fld_refCompanyName, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(memoComment.Text.Trim());
             // The header's cashAmount column receives TaxAmount and nonCashAmount receives
             // DeductionAmount. The CashAmount and CardAmount fields are sent later through
             // SaveSummaryRecord.
@@ -355,42 +355,42 @@ namespace Pos_Move
             {
                 comm.Parameters.Add("@" + fld_cart_id, SqlDbType.Int).Value = System.DBNull.Value;
             }
-            if (((Control)RegNoEdit).Text.Trim().Length > 0)
+            if (RegNoEdit.Text.Trim().Length > 0)
             {
-                comm.Parameters.Add("@" + fld_proposedPaymentDate, SqlDbType.NVarChar, 50).Value = base.ConvertAsciiToUnicode(((Control)RegNoEdit).Text.Trim());
+                comm.Parameters.Add("@" + fld_proposedPaymentDate, SqlDbType.NVarChar, 50).Value = base.ConvertAsciiToUnicode(RegNoEdit.Text.Trim());
             }
             else
             {
                 comm.Parameters.Add("@" + fld_proposedPaymentDate, SqlDbType.NVarChar, 50).Value = System.DBNull.Value;
             }
-            if (((Control)CompanyNameEdit).Text.Trim().Length > 0)
+            if (CompanyNameEdit.Text.Trim().Length > 0)
             {
                 // Names of 50 or more characters are cut to their first 49. A 60-character name
                 // keeps 49, while a 49-character name passes through whole.
-                if (((Control)CompanyNameEdit).Text.Trim().Length >= 50)
+                if (CompanyNameEdit.Text.Trim().Length >= 50)
                 {
-                    comm.Parameters.Add("@" + fld_proposedPaymentCompanyName, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(((Control)CompanyNameEdit).Text.Trim().Substring(0, 49));
+                    comm.Parameters.Add("@" + fld_proposedPaymentCompanyName, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(CompanyNameEdit.Text.Trim().Substring(0, 49));
                 }
                 else
                 {
-                    comm.Parameters.Add("@" + fld_proposedPaymentCompanyName, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(((Control)CompanyNameEdit).Text.Trim());
+                    comm.Parameters.Add("@" + fld_proposedPaymentCompanyName, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(CompanyNameEdit.Text.Trim());
                 }
             }
             else
             {
                 comm.Parameters.Add("@" + fld_proposedPaymentCompanyName, SqlDbType.NVarChar, 200).Value = System.DBNull.Value;
             }
-            if (PluginInterface.FormPlugin.DefaultSettings.posapi_Version == PluginInterface.FormPlugin.DefaultSettings.POSAPI_VERSION.V3 && ((Control)MerchantTinEdit).Text.Trim() != string.Empty)
+            if (PluginInterface.FormPlugin.DefaultSettings.posapi_Version == PluginInterface.FormPlugin.DefaultSettings.POSAPI_VERSION.V3 && MerchantTinEdit.Text.Trim() != string.Empty)
             {
-                comm.Parameters.Add("@asigned", SqlDbType.NVarChar, 50).Value = ((Control)MerchantTinEdit).Text.Trim();
+                comm.Parameters.Add("@asigned", SqlDbType.NVarChar, 50).Value = MerchantTinEdit.Text.Trim();
             }
             else
             {
                 comm.Parameters.Add("@asigned", SqlDbType.NVarChar, 50).Value = System.DBNull.Value;
             }
-            if (((Control)companyNameEdit).Text.Trim().Length > 0)
+            if (bankAccountEdit.Text.Trim().Length > 0)
             {
-                comm.Parameters.Add("@" + fld_refBankAccount, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(((Control)companyNameEdit).Text.Trim());
+                comm.Parameters.Add("@" + fld_refBankAccount, SqlDbType.NVarChar, 200).Value = base.ConvertAsciiToUnicode(bankAccountEdit.Text.Trim());
             }
             else
             {
@@ -507,9 +507,9 @@ namespace Pos_Move
                             {
                                 comm.Parameters.Add("@" + fld_change_cost_center_line_id, SqlDbType.Int).Value = System.DBNull.Value;
                             }
-                            // Each line's amount comes from the row's fld_mgrCashPrice2 column,
+                            // Each line's amount comes from the row's fld_ndvat_amt_addtional column,
                             // while the row's cost-center id may be DBNull.
-                            comm.Parameters.Add("@" + fld_amount, SqlDbType.Decimal).Value = row[fld_mgrCashPrice2];
+                            comm.Parameters.Add("@" + fld_amount, SqlDbType.Decimal).Value = row[fld_ndvat_amt_addtional];
                             comm.Parameters.Add("@" + fld_user_id, SqlDbType.Int).Value = PluginInterface.FormPlugin.UserID;
                             try
                             {
@@ -593,7 +593,7 @@ namespace Pos_Move
         /// deleted here. The verbatim literal puts a line break and tabs before full_id in
         /// last_upd_by, with a trailing space after it.
         /// </summary>
-        private bool DeleteAllLines(System.Data.SqlClient.SqlTransaction tran)
+        private bool SetConfirmed(System.Data.SqlClient.SqlTransaction tran)
         {
             SqlCommand com = new SqlCommand(string.Empty, base.Conn);
             com.Transaction = tran;
@@ -622,10 +622,10 @@ namespace Pos_Move
         }
 
         /// <summary>
-        /// Does the same as DeleteAllLines, but sets is_confirmed back to 0. No line rows are
+        /// Does the same as SetConfirmed, but sets is_confirmed back to 0. No line rows are
         /// removed.
         /// </summary>
-        private bool DeleteSubLines(System.Data.SqlClient.SqlTransaction tran)
+        private bool SetUnconfirmed(System.Data.SqlClient.SqlTransaction tran)
         {
             SqlCommand com = new SqlCommand(string.Empty, base.Conn);
             com.Transaction = tran;
@@ -781,7 +781,7 @@ namespace Pos_Move
         /// </summary>
         void EditLineClick(object sender, EventArgs e)
         {
-            EditLine((object)null, (ItemClickEventArgs)null);
+            EditLine(null, null);
         }
 
         /// <summary>
@@ -789,7 +789,7 @@ namespace Pos_Move
         /// </summary>
         void DeleteLineClick(object sender, EventArgs e)
         {
-            DeleteLine((object)null, (ItemClickEventArgs)null);
+            DeleteLine(null, null);
         }
 
         /// <summary>
@@ -850,7 +850,7 @@ namespace Pos_Move
             {
                 // With no focused row, or an ID that cannot convert, the exception is caught and
                 // the method returns without any message.
-                i_ID = Convert.ToInt32(((ColumnView)this.gvGrid).GetFocusedDataRow()[this.fld_D02PosMoveLine_ID]);
+                i_ID = Convert.ToInt32(this.gvGrid.GetFocusedDataRow()[this.fld_D02PosMoveLine_ID]);
             }
             catch
             {
@@ -899,7 +899,7 @@ namespace Pos_Move
             //Захиалгын мөр Id татах
             try
             {
-                i_ID = Convert.ToInt32(((ColumnView)this.gvGrid).GetFocusedDataRow()[this.fld_D02PosMoveLine_ID]);
+                i_ID = Convert.ToInt32(this.gvGrid.GetFocusedDataRow()[this.fld_D02PosMoveLine_ID]);
             }
             catch
             {
