@@ -371,7 +371,7 @@ namespace Pos_Move
 
                 if (lastDetailIndex > -1)
                 {
-                    loanPayment.Value = maxQuantity.Value;
+                    loanPayment.Value = dueAmount.Value;
                     // The receiver's registration number is copied in only when one is present,
                     // non-blank and not equal to "11111111".
                     if (canCancelItems && !NULL.Contains(lookUpSupplier.EditValue) && !NULL.Contains(lookUpSupplier.GetColumnValue("RegNO")) && lookUpSupplier.GetColumnValue("RegNO").ToString().Trim() != string.Empty && lookUpSupplier.GetColumnValue("RegNO").ToString().Trim() != "11111111")
@@ -536,15 +536,15 @@ namespace Pos_Move
                 codeText.EditValue = drCurrent[StringDecoder.bx(529899544)];
                 bonusAmount.EditValue = drCurrent[StringDecoder.bx(529899636)];
                 amountEdit.EditValue = drCurrent[StringDecoder.bx(529907157)];
-                balanceAmount.EditValue = drCurrent[StringDecoder.bx(529899618)];
-                amountEdit2.EditValue = drCurrent[StringDecoder.bx(529899600)];
-                changeEdit.EditValue = drCurrent[StringDecoder.bx(529899614)];
+                cashPayment.EditValue = drCurrent[StringDecoder.bx(529899618)];
+                cardPayment.EditValue = drCurrent[StringDecoder.bx(529899600)];
+                bankPayment.EditValue = drCurrent[StringDecoder.bx(529899614)];
                 loanPayment.EditValue = drCurrent[StringDecoder.bx(529899596)];
-                discountEdit.EditValue = drCurrent[StringDecoder.bx(529899962)];
+                changeDue.EditValue = drCurrent[StringDecoder.bx(529899962)];
                 // The discount value is added onto the balance shown, so a stored balance of 900
                 // with a discount of 100 displays as 1000; this line must stay after both fields
                 // have been loaded from the header row.
-                balanceAmount.Value = balanceAmount.Value + discountEdit.Value;
+                cashPayment.Value = cashPayment.Value + changeDue.Value;
                 // Transport provider, primary warehouse and end date are read only in the OF
                 // setup, since other setups hide those fields.
                 if (DefaultSettings.is_OF_DB)

@@ -56,10 +56,10 @@ namespace Pos_Move
                 }
                 else
                 {
-                    // Blocks only when quantity is below maxQuantity and the two also round to
+                    // Blocks only when paidTotal is below dueAmount and the two also round to
                     // different integers. For example, 10.2 against 10.4 both round to 10, so the
                     // close goes ahead, while 10.2 against 10.6 (10 vs 11) is blocked.
-                    if (quantity.Value < maxQuantity.Value && Convert.ToInt32(quantity.Value) != Convert.ToInt32(maxQuantity.Value))
+                    if (paidTotal.Value < dueAmount.Value && Convert.ToInt32(paidTotal.Value) != Convert.ToInt32(dueAmount.Value))
                     {
                         // Setting DialogResult to None and cancelling the close keeps the form
                         // open, and the message explains why.
@@ -212,13 +212,13 @@ namespace Pos_Move
         /// </summary>
         private bool SaveDetails(SqlTransaction tran)
         {
-            // When quantity is below maxQuantity by less than a rounding step, the shortfall is
-            // folded into balanceAmount. For example, maxQuantity 10.4 and quantity 10.2 both
+            // When paidTotal is below dueAmount by less than a rounding step, the shortfall is
+            // folded into cashPayment. For example, dueAmount 10.4 and paidTotal 10.2 both
             // round to 10, so 0.2 is added to the balance. Because this runs before the checks,
             // the rounding check below then passes.
-            if (maxQuantity.Value > quantity.Value && Convert.ToInt32(quantity.Value) == Convert.ToInt32(maxQuantity.Value))
+            if (dueAmount.Value > paidTotal.Value && Convert.ToInt32(paidTotal.Value) == Convert.ToInt32(dueAmount.Value))
             {
-                balanceAmount.Value = balanceAmount.Value + (maxQuantity.Value - quantity.Value);
+                cashPayment.Value = cashPayment.Value + (dueAmount.Value - paidTotal.Value);
             }
             #region
 
@@ -237,14 +237,14 @@ namespace Pos_Move
             }
 
             // None of the money fields may be negative.
-            if (balanceAmount.Value < 0 || amountEdit2.Value < 0 || changeEdit.Value < 0 || loanPayment.Value < 0 || amountEdit.Value < 0)
+            if (cashPayment.Value < 0 || cardPayment.Value < 0 || bankPayment.Value < 0 || loanPayment.Value < 0 || amountEdit.Value < 0)
             {
                 S = S + Resources.MoneyIncorrect;
 
                 hasValidationErrors = true;
             }
 
-            if (quantity.Value < maxQuantity.Value)
+            if (paidTotal.Value < dueAmount.Value)
             {
                 S = S + Resources.InsufficientFunds;
                 hasValidationErrors = true;
@@ -259,8 +259,8 @@ namespace Pos_Move
                 hasValidationErrors = true;
             }
 
-            // The split over amountEdit2, changeEdit and loanPayment may not exceed maxQuantity.
-            if (maxQuantity.Value < amountEdit2.Value + changeEdit.Value + loanPayment.Value)
+            // The split over cardPayment, bankPayment and loanPayment may not exceed dueAmount.
+            if (dueAmount.Value < cardPayment.Value + bankPayment.Value + loanPayment.Value)
             {
                 S = S + Resources.ErrorMoneyDistribution;
 
@@ -356,7 +356,7 @@ namespace Pos_Move
 
             // Checks the credit amount only when a location is entered. The new credit may not
             // fall below what has already been paid on this record. For example, with 300 already
-            // paid, changeEdit 250 is rejected.
+            // paid, bankPayment 250 is rejected.
             if (locationEdit.Text.Trim().Length > 0)
             {
                 SqlDataAdapter da = new SqlDataAdapter(PluginForms.SQLText.SelectTotalPaidAmount, base.Conn) { SelectCommand = { Transaction = tran } };
@@ -370,7 +370,7 @@ namespace Pos_Move
                     if (!FormPlugin.NULL.Contains(dt.Rows[0][0]))
                     {
                         decimal dec = Convert.ToDecimal(dt.Rows[0][0]);
-                        if (changeEdit.Value < dec)
+                        if (bankPayment.Value < dec)
                         {
                             S = S + Resources.NowCantEditCreditValue
                                 + String.Format(Resources.AlreadyPaidCreditAmount, dec)
@@ -802,10 +802,10 @@ namespace Pos_Move
 
                 #region
 
-                // Item lines are written only when amountEdit2 is non-zero. The rows matched by
+                // Item lines are written only when cardPayment is non-zero. The rows matched by
                 // the filter are inserted one by one. When no rows match, one stock line for the
                 // warehouse and the amount is inserted instead.
-                if (amountEdit2.Value != 0)
+                if (cardPayment.Value != 0)
                 {
                     DataRow[] dr = dataSet.Tables[lineTableName].Select(Resources.item_id_cost);
                     if (dr.Length > 0)
@@ -895,7 +895,7 @@ namespace Pos_Move
                         sc.Parameters.Add(Resources.fullid, SqlDbType.NVarChar, 200).Value = full_id;
                         sc.Parameters.Add(Resources.MyWarehouseID, SqlDbType.Int).Value =
                             bteFromWH._choosed_id;
-                        sc.Parameters.Add(Resources.AmountTemp, SqlDbType.Decimal).Value = amountEdit2.Value;
+                        sc.Parameters.Add(Resources.AmountTemp, SqlDbType.Decimal).Value = cardPayment.Value;
                         sc.Parameters.Add(Resources.CreatedByID, SqlDbType.Int).Value =
                             FormPlugin.UserID;
 
@@ -940,8 +940,8 @@ namespace Pos_Move
                 #region Insert reciever warehouse
 
                 // The receiver-warehouse line is written only for an OF database, a chosen
-                // customer and a non-zero changeEdit. changeEdit serves as the price.
-                if (FormPlugin.DefaultSettings.is_OF_DB && customerLookUp._choosed_id > -1 && changeEdit.Value != 0)
+                // customer and a non-zero bankPayment. bankPayment serves as the price.
+                if (FormPlugin.DefaultSettings.is_OF_DB && customerLookUp._choosed_id > -1 && bankPayment.Value != 0)
                 {
                     #region
 
@@ -959,7 +959,7 @@ namespace Pos_Move
 
                     sc.Parameters.Add(Resources.fullid, SqlDbType.NVarChar, 200).Value = full_id;
                     sc.Parameters.Add(Resources.SupplierID, SqlDbType.Int).Value = customerLookUp._choosed_id;
-                    sc.Parameters.Add(Resources.unitprice, SqlDbType.Decimal).Value = changeEdit.Value;
+                    sc.Parameters.Add(Resources.unitprice, SqlDbType.Decimal).Value = bankPayment.Value;
                     sc.Parameters.Add(Resources.CreatedByID, SqlDbType.Int).Value = FormPlugin.UserID;
 
                     #endregion
@@ -1121,13 +1121,13 @@ namespace Pos_Move
             // This parameter carries the balance minus the discount. For example, a balance of
             // 1000 and a discount of 50 give 950.
             sc.Parameters.Add(Resources.WarehouseTempIDTemp, SqlDbType.Decimal).Value =
-                balanceAmount.Value - discountEdit.Value;
+                cashPayment.Value - changeDue.Value;
 
-            sc.Parameters.Add(Resources.AmountTemp, SqlDbType.Decimal).Value = amountEdit2.Value;
-            sc.Parameters.Add(Resources.amountTemp, SqlDbType.Decimal).Value = changeEdit.Value;
+            sc.Parameters.Add(Resources.AmountTemp, SqlDbType.Decimal).Value = cardPayment.Value;
+            sc.Parameters.Add(Resources.amountTemp, SqlDbType.Decimal).Value = bankPayment.Value;
 
             sc.Parameters.Add(Resources.PaidCashAmountTemp, SqlDbType.Decimal).Value = loanPayment.Value;
-            sc.Parameters.Add(Resources.my_cashamountTemp, SqlDbType.Decimal).Value = discountEdit.Value;
+            sc.Parameters.Add(Resources.my_cashamountTemp, SqlDbType.Decimal).Value = changeDue.Value;
 
             sc.Parameters.Add(Resources.fullid, SqlDbType.NVarChar, 50).Value =
                 full_id;

@@ -331,10 +331,10 @@ namespace Pos_Move
 			dockControlEast = dockRightDetails; barManagerSecondary = barManagerDetails; toolBarSecondary = barDetails;
 			btnDeleteItems = BarItemExport; mainTabPage = detailTabPage; btnAddItems = BarItemFirst; refreshItem = BarItemLast;
 			totalAmountLabel = lblAmount; grossAmount = TotalAmount; baseAmount = DiscountAmount; amountLabel = lblTotal;
-			quantityLabel = lblTax; amountEdit = TaxAmount; maxQuantity = AmountDue; priceLabel = lblDiscount;
-			discountLabel = lblSubtotal; discountEdit = ChangeAmount; taxLabel = lblShipping; quantity = PaymentTotal;
+			quantityLabel = lblTax; amountEdit = TaxAmount; dueAmount = AmountDue; priceLabel = lblDiscount;
+			discountLabel = lblSubtotal; changeDue = ChangeAmount; taxLabel = lblShipping; paidTotal = PaymentTotal;
 			subtotalLabel = lblFee; grandTotalLabel = lblBalance; paidLabel = lblPaid; loanPayment = CreditAmount;
-			changeEdit = BankAmount; amountEdit2 = CardAmount; balanceLabel = lblChange; balanceAmount = CashAmount;
+			bankPayment = BankAmount; cardPayment = CardAmount; balanceLabel = lblChange; cashPayment = CashAmount;
 			roundingLabel = lblRounding; bonusAmount = DeductionAmount; mainGrid = MainGrid; gridContextMenu = contextMenu;
 			contextMenuView = menuCopy; contextMenuEdit = menuCustom; detailGrid = DetailGrid; lookUpSupplier = PartnerLookup;
 			supplierLabel = lblSupplier; colLineNumber = colCode; colUnitPrice = colPrice; colTotal = colDiscount;

@@ -399,14 +399,14 @@ namespace Pos_Move
       
         private void RecalculateTotals()
         {
-            // maxQuantity is the amount left to pay, which is gross less the base, discount and
+            // dueAmount is the amount left to pay, which is gross less the base, discount and
             // bonus amounts. For example 1000 - 0 - 100 - 0 gives 900.
-            maxQuantity.Value = grossAmount.Value - baseAmount.Value - amountEdit.Value - bonusAmount.Value;
-            // quantity sums the four payment kinds: cash, card, credit and loan.
-            quantity.Value = balanceAmount.Value + amountEdit2.Value + changeEdit.Value + loanPayment.Value;
-            // discountEdit holds paid minus due. It is positive for overpayment and negative for
+            dueAmount.Value = grossAmount.Value - baseAmount.Value - amountEdit.Value - bonusAmount.Value;
+            // paidTotal sums the four payment kinds: cash, card, bank and loan.
+            paidTotal.Value = cashPayment.Value + cardPayment.Value + bankPayment.Value + loanPayment.Value;
+            // changeDue holds paid minus due. It is positive for overpayment and negative for
             // shortfall. Using the example above, paid 1000 gives 100.
-            discountEdit.Value = quantity.Value - maxQuantity.Value;
+            changeDue.Value = paidTotal.Value - dueAmount.Value;
             // isAutoSaveEnabled doubles as a re-entrancy guard. It is cleared while countEdit is
             // written so that the tax-rate change handler does not recurse back into here.
             if (isAutoSaveEnabled)
@@ -490,7 +490,7 @@ namespace Pos_Move
             // In is_OF_DB mode each payment kind unlocks its counterparty picker only when its
             // amount is positive.
             if (DefaultSettings.is_OF_DB)
-                if (balanceAmount.Value > 0)
+                if (cashPayment.Value > 0)
                     this.depositLookUp.Properties.ReadOnly = false;
                 else
                     this.depositLookUp.Properties.ReadOnly = true;
@@ -503,14 +503,14 @@ namespace Pos_Move
             // cmp_income_amount. Several lines, or none, are left untouched.
             if (!isLoading && dataSet.Tables.IndexOf(lineTableName) > -1)
                 if (dataSet.Tables[lineTableName].Rows.Count == 1)
-                    dataSet.Tables[lineTableName].Rows[0]["cmp_income_amount"] = amountEdit2.Value;
+                    dataSet.Tables[lineTableName].Rows[0]["cmp_income_amount"] = cardPayment.Value;
             RecalculateTotals();
         }
 
-        private void OnCreditPaymentChanged(object sender, EventArgs e)
+        private void OnBankPaymentChanged(object sender, EventArgs e)
         {
             if (DefaultSettings.is_OF_DB)
-                if (changeEdit.Value > 0)
+                if (bankPayment.Value > 0)
                     this.customerLookUp.Properties.ReadOnly = false;
                 else
                     this.customerLookUp.Properties.ReadOnly = true;

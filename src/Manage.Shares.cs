@@ -51,7 +51,7 @@ namespace Pos_Move
                 }
                 // The total shown is the sum of the shares the widget returned, not a re-sum of
                 // the table.
-                amountEdit2.Value = sum;
+                cardPayment.Value = sum;
                 r.shares.Clear();
                 r = null;
 

@@ -347,7 +347,7 @@ namespace Pos_Move
 
             // Reset first, so a warehouse with one or no list entry leaves the amount editable and
             // the label hidden.
-            amountEdit2.Properties.ReadOnly = false;
+            cardPayment.Properties.ReadOnly = false;
             itemsLabel.Visible = clearButton.Visible = false;
 
             // Parameters queued on the shared DBRes are used by the next Fill call, so they must
@@ -362,7 +362,7 @@ namespace Pos_Move
             // More than one row locks the amount and lists the non-default entries; each is
             // prefixed with " - ", and Substring(3) removes the leading one.
             if (dataSet.Tables[lineTableName].Rows.Count > 1) {
-                amountEdit2.Properties.ReadOnly = true;
+                cardPayment.Properties.ReadOnly = true;
                 itemsLabel.Visible = clearButton.Visible = true;
 
                 string text1 = string.Empty;

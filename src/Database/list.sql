@@ -17,7 +17,7 @@ create function bx529903880() returns table (bx529909862 text) language sql stab
 $$ select c.name from pos_move_columns c order by c.id $$;
 
 -- One row per document header. A column family A reads (bz…) and its family-B twin (bx…) carry the same value. Paid and
--- the rest as the editor counts them (Manage.5.cs RecalcTotals): the lines less the header's cashamount and
+-- the rest as the editor counts them (Manage.ImportsAndPayments.cs RecalcTotals): the lines less the header's cashamount and
 -- noncashamount, against the four payments.
 create type pos_move_list_row as (full_id text, bz69708009 text, bx529909805 text, bx529909771 text, bx529913039 timestamp, bz69638857 text,
   bx529844100 text, bill_number text, action_type text, state text, cart_id int, amount numeric, bz69638828 numeric,
