@@ -160,30 +160,30 @@ namespace Pos_Move
             loadingPanel.BringToFront();
 
             createReceiptButton.Image = (Image)_static.rm.GetObject("next");
-            closeButton.Image = (Image)_static.rm.GetObject("delete");
-            batchButton.Image = (Image)_static.rm.GetObject("refresh");
+            printBillButton.Image = (Image)_static.rm.GetObject("delete");
+            confirmButton.Image = (Image)_static.rm.GetObject("refresh");
             applyButton.Image = (Image)_static.rm.GetObject("save");
 
-            ((BarItem)btnAddItems).Glyph = (Image)_static.rm.GetObject("reMove");
-            ((BarItem)refreshItem).Glyph = (Image)_static.rm.GetObject("download2");
-            ((BarItem)addItem).Glyph = (Image)_static.rm.GetObject("refresh");
-            ((BarItem)btnDeleteItems).Glyph = (Image)_static.rm.GetObject("plussmall");
-            ((BarItem)deleteAllItem).Glyph = (Image)_static.rm.GetObject("deletesmall");
+            ((BarItem)linkReceiptLineItem).Glyph = (Image)_static.rm.GetObject("reMove");
+            ((BarItem)editLineItem).Glyph = (Image)_static.rm.GetObject("download2");
+            ((BarItem)importBatchItem).Glyph = (Image)_static.rm.GetObject("refresh");
+            ((BarItem)addLineItem).Glyph = (Image)_static.rm.GetObject("plussmall");
+            ((BarItem)deleteLineItem).Glyph = (Image)_static.rm.GetObject("deletesmall");
 
-            ((BarItem)reprintItem).Glyph = (Image)_static.rm.GetObject("sendbarimt");
-            ((BarItem)itemsAddItem).Glyph = (Image)_static.rm.GetObject("refresh");
+            ((BarItem)barimtItem).Glyph = (Image)_static.rm.GetObject("sendbarimt");
+            ((BarItem)terminalVoidItem).Glyph = (Image)_static.rm.GetObject("refresh");
 
-            itemsMenuItem.Image = (Image)_static.rm.GetObject("delete.gif");
+            slipPrintMenuItem.Image = (Image)_static.rm.GetObject("delete.gif");
 
-            ((BarItem)itemsRemoveItem).Glyph = (Image)_static.rm.GetObject("delete.gif");
+            ((BarItem)slipPrintItem).Glyph = (Image)_static.rm.GetObject("delete.gif");
 
             actionDropDown.Image = (Image)_static.rm.GetObject("delete.gif");
-            printItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
-            exportItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
+            invoiceA5Item.Glyph = (Image)_static.rm.GetObject("delete.gif");
+            invoiceSmallItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
 
-            exportExcelItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
+            importExcelItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
 
-            printPreviewItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
+            paperSizeItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
 
             bteFromWH._moduleName = "Order_Entary";
             // The warehouse list is limited to warehouses linked to the current user; the user id
@@ -411,10 +411,10 @@ namespace Pos_Move
 
                     ((LookUpEdit)bteFromWH).Properties.ReadOnly = true;
 
-                    ((BarItem)btnAddItems).Enabled = false;
-                    ((BarItem)addItem).Enabled = false;
-                    ((BarItem)btnDeleteItems).Enabled = false;
-                    ((BarItem)deleteAllItem).Enabled = false;
+                    ((BarItem)linkReceiptLineItem).Enabled = false;
+                    ((BarItem)importBatchItem).Enabled = false;
+                    ((BarItem)addLineItem).Enabled = false;
+                    ((BarItem)deleteLineItem).Enabled = false;
                     // When the form comes from another screen, the warehouse and every
                     // line-editing command are locked so the handed-over lines cannot be changed
                     // here.

@@ -87,16 +87,16 @@ public partial class Manage : PluginInterface.FormPlugin
 					confirmedFlag = false;
 					return;
 				}
-				batchButton.Text = "OrderConfirmed";
-				batchButton.Image = (Image)PluginInterface._static.rm.GetObject("DocumentCC");
+				confirmButton.Text = "OrderConfirmed";
+				confirmButton.Image = (Image)PluginInterface._static.rm.GetObject("DocumentCC");
 				statusLabel.Text = "Cannot modify because it is confirmed.";
 				contextMenuView.Enabled = true;
-				btnAddItems.Enabled = false;
+				linkReceiptLineItem.Enabled = false;
 				createReceiptButton.Enabled = false;
 				contextMenuEdit.Enabled = false;
-				addItem.Enabled = false;
-				btnDeleteItems.Enabled = false;
-				deleteAllItem.Enabled = false;
+				importBatchItem.Enabled = false;
+				addLineItem.Enabled = false;
+				deleteLineItem.Enabled = false;
 				gvNDJor.OptionsBehavior.Editable = false;
 				// applyButton stays open after confirmation while the form is editable, items may
 				// be edited and the edit lock is off. Every other editing control is turned off.
@@ -106,8 +106,8 @@ public partial class Manage : PluginInterface.FormPlugin
 			{
 				if (full_id == string.Empty)
 					return;
-				batchButton.Text = "ConfirmOrder";
-				batchButton.Image = (Image)PluginInterface._static.rm.GetObject("DocumentTickC");
+				confirmButton.Text = "ConfirmOrder";
+				confirmButton.Image = (Image)PluginInterface._static.rm.GetObject("DocumentTickC");
 				statusLabel.Text = "Cannot modify other information because it is confirmed.";
 				// When no receipt number has been entered yet, editing depends on isEditable,
 				// canEditItems and isEditLocked. Once a receipt number exists, only isEditLocked
@@ -127,10 +127,10 @@ public partial class Manage : PluginInterface.FormPlugin
 					{
 						createReceiptButton.Enabled = true;
 					}
-					btnAddItems.Enabled = isEditable && canEditItems && !isEditLocked;
-					addItem.Enabled = isEditable && canEditItems && !isEditLocked;
-					btnDeleteItems.Enabled = isEditable && canEditItems && !isEditLocked;
-					deleteAllItem.Enabled = isEditable && canEditItems && !isEditLocked;
+					linkReceiptLineItem.Enabled = isEditable && canEditItems && !isEditLocked;
+					importBatchItem.Enabled = isEditable && canEditItems && !isEditLocked;
+					addLineItem.Enabled = isEditable && canEditItems && !isEditLocked;
+					deleteLineItem.Enabled = isEditable && canEditItems && !isEditLocked;
 					contextMenuView.Enabled = true;
 					contextMenuEdit.Enabled = isEditable && canEditItems && !isEditLocked;
 					gvNDJor.OptionsBehavior.Editable = isEditable && canEditItems && !isEditLocked;
@@ -138,14 +138,14 @@ public partial class Manage : PluginInterface.FormPlugin
 				}
 				else 
 				{
-					// Only this branch sets batchButton.Enabled. The other paths leave it as it
+					// Only this branch sets confirmButton.Enabled. The other paths leave it as it
 					// was.
 					createReceiptButton.Enabled = !isEditLocked;
-					batchButton.Enabled = !isEditLocked;
-					btnAddItems.Enabled = !isEditLocked;
-					addItem.Enabled = !isEditLocked;
-					btnDeleteItems.Enabled = !isEditLocked;
-					deleteAllItem.Enabled = !isEditLocked;
+					confirmButton.Enabled = !isEditLocked;
+					linkReceiptLineItem.Enabled = !isEditLocked;
+					importBatchItem.Enabled = !isEditLocked;
+					addLineItem.Enabled = !isEditLocked;
+					deleteLineItem.Enabled = !isEditLocked;
 					contextMenuView.Enabled = true;
 					contextMenuEdit.Enabled = !isEditLocked;
 					gvNDJor.OptionsBehavior.Editable = !isEditLocked;
@@ -320,7 +320,7 @@ public partial class Manage : PluginInterface.FormPlugin
 	}
 
 	private PanelControl topPanel;
-	private SimpleButton closeButton;
+	private SimpleButton printBillButton;
 	private SimpleButton createReceiptButton;
 	private LabelControl statusLabel;
 	private LabelControl titleLabel;
@@ -329,8 +329,8 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BarDockControl dockControlTop;
 	private BarDockControl dockControlBottom;
 	private BarDockControl dockControlLeft;
-	private BarButtonItem addItem;
-	private SimpleButton batchButton;
+	private BarButtonItem importBatchItem;
+	private SimpleButton confirmButton;
 	private BarDockControl dockControlRight;
 	private LabelControl hintLabel;
 	private XtraTabPage tabPageMain;
@@ -341,10 +341,10 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BarDockControl dockControlEast;
 	private BarManager barManagerSecondary;
 	private Bar toolBarSecondary;
-	private BarButtonItem btnDeleteItems;
+	private BarButtonItem addLineItem;
 	private XtraTabPage mainTabPage;
-	private BarButtonItem btnAddItems;
-	private BarButtonItem refreshItem;
+	private BarButtonItem linkReceiptLineItem;
+	private BarButtonItem editLineItem;
 	private LabelControl totalAmountLabel;
 	private CalcEdit grossAmount;
 	private CalcEdit baseAmount;
@@ -403,11 +403,11 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BarDockControl itemsDockLeft;
 	private BarManager itemsBarManager;
 	private Bar itemsBar;
-	private BarButtonItem itemsAddItem;
-	private BarButtonItem itemsRemoveItem;
+	private BarButtonItem terminalVoidItem;
+	private BarButtonItem slipPrintItem;
 	private ContextMenuStrip itemsContextMenu;
-	private ToolStripMenuItem itemsMenuItem;
-	private BackgroundWorker loadWorker;
+	private ToolStripMenuItem slipPrintMenuItem;
+	private BackgroundWorker voidWorker;
 	private LabelControl receiptDateLabel;
 	private LabelControl memoLabel;
 	private MemoEdit commentMemo;
@@ -440,8 +440,8 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BarDockControl dockControlNdJor;
 	private DropDownButton actionDropDown;
 	private PopupMenu actionPopupMenu;
-	private BarButtonItem printItem;
-	private BarButtonItem exportItem;
+	private BarButtonItem invoiceA5Item;
+	private BarButtonItem invoiceSmallItem;
 	private RepositoryItemLookUpEdit repoLookUpItem;
 	private GridBand bandAmounts;
 	private GridBand bandTax;
@@ -461,15 +461,15 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BandedGridColumn colReceiptFlag;
 	private GridBand bandExtras;
 	private LabelControl ndReceiptDateLabel;
-	private BarButtonItem reprintItem;
-	private SimpleButton clearButton;
-	private LabelControl itemsLabel;
+	private BarButtonItem barimtItem;
+	private SimpleButton splitPaymentButton;
+	private LabelControl shareSummaryLabel;
 	private LabelControl jorLabel;
 	private PluginInterface._btnEdit customerLookUp;
 	private SimpleButton browseButton;
 	private LabelControl browseLabel;
 	private PluginInterface._btnEdit debtorLookUp;
-	private BarButtonItem exportExcelItem;
+	private BarButtonItem importExcelItem;
 	private LabelControl periodLabel;
 	private PluginInterface._btnEdit depositLookUp;
 	private SimpleButton applyButton;
@@ -480,8 +480,8 @@ public partial class Manage : PluginInterface.FormPlugin
 	private LabelControl nameLabel;
 	private TextEdit nameEdit;
 	private SimpleButton clearButton2;
-	private BarButtonItem printPreviewItem;
-	private BarButtonItem deleteAllItem;
+	private BarButtonItem paperSizeItem;
+	private BarButtonItem deleteLineItem;
 	private CalcEdit countEdit;
 	private SimpleButton resetButton;
 	private TextEdit barcodeEdit;

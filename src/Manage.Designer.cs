@@ -107,7 +107,7 @@ namespace Pos_Move
             contextMenuHistory = new ContextMenuStrip(components);
             MenuExport = AddMenu(contextMenuHistory, "Слип хэвлэх");
             itemsContextMenu = new ContextMenuStrip(components);
-            itemsMenuItem = AddMenu(itemsContextMenu, "Слип хэвлэх");
+            slipPrintMenuItem = AddMenu(itemsContextMenu, "Слип хэвлэх");
 
             // lines (gvGrid): the columns the code reads carry its names; ArchiveNo1..5 get their
             // captions from ConfigureColumns.
@@ -250,7 +250,7 @@ namespace Pos_Move
             colQty = Col(itemsGridView, null, new GridColumn(), "forder_id", "Захиалга");
             colSubtotal = Col(itemsGridView, null, new GridColumn(), "ftrans_code", "Гүйлгээ");
             colComment = Col(itemsGridView, null, new GridColumn(), "description", "Тэмдэглэл", false);
-            loadWorker = new BackgroundWorker();
+            voidWorker = new BackgroundWorker();
 
             // bars
             barManager = new BarManager(components); toolBar = new Bar();
@@ -273,8 +273,8 @@ namespace Pos_Move
             AddBar(barManagerHistory, barHistory, pageHistory, new[] { dockHistoryTop, dockHistoryBottom, dockHistoryRight }, BarItemPosAdd, BarItemPosRemove);
             itemsBarManager = new BarManager(components); itemsBar = new Bar();
             itemsDockTop = DockAt(DockStyle.Top); itemsDockBottom = DockAt(DockStyle.Bottom); itemsDockLeft = DockAt(DockStyle.Left);
-            itemsAddItem = Item("Терминал дээр цуцлах"); itemsRemoveItem = Item("Слип хэвлэх");
-            AddBar(itemsBarManager, itemsBar, tabPageItems, new[] { itemsDockTop, itemsDockBottom, itemsDockLeft }, itemsAddItem, itemsRemoveItem);
+            terminalVoidItem = Item("Терминал дээр цуцлах"); slipPrintItem = Item("Слип хэвлэх");
+            AddBar(itemsBarManager, itemsBar, tabPageItems, new[] { itemsDockTop, itemsDockBottom, itemsDockLeft }, terminalVoidItem, slipPrintItem);
 
             // handlers (set A where both sets have the job)
             Load += LoadForm; Shown += InitializeForm;
@@ -296,9 +296,9 @@ namespace Pos_Move
             BarItemSync.ItemClick += OnBarimtClick; BarItemApprove.ItemClick += PrintWithPaperSize;
             BarItemMarkA.ItemClick += PrintA5; BarItemMarkB.ItemClick += PrintSmall;
             BarItemPosAdd.ItemClick += VoidReceipt; BarItemPosRemove.ItemClick += PrintReceipt; MenuExport.Click += OnPrintClick;
-            itemsAddItem.ItemClick += ReloadInBackground; itemsRemoveItem.ItemClick += PrintReceipt_B;
-            itemsMenuItem.Click += (s, e) => PrintReceipt_B(s, null);
-            loadWorker.DoWork += VoidAndReprintReceipt; loadWorker.RunWorkerCompleted += OnVoidCompleted;
+            terminalVoidItem.ItemClick += ReloadInBackground; slipPrintItem.ItemClick += PrintReceipt_B;
+            slipPrintMenuItem.Click += (s, e) => PrintReceipt_B(s, null);
+            voidWorker.DoWork += VoidAndReprintReceipt; voidWorker.RunWorkerCompleted += OnVoidCompleted;
             menuCopy.Click += EditLineClick; menuCustom.Click += DeleteLineClick;
             MainGrid.MouseDoubleClick += HandleGridMouseDown;
             bteFromWH.EditValueChanged += ApplyEditState;
@@ -323,13 +323,13 @@ namespace Pos_Move
             StartPosition = FormStartPosition.CenterParent;
             // set B's names: the same objects as their set-A twins
             dataSet = Data;
-			topPanel = panelHeader; closeButton = BtnEdit; createReceiptButton = BtnAdd; statusLabel = lblStatus;
+			topPanel = panelHeader; printBillButton = BtnEdit; createReceiptButton = BtnAdd; statusLabel = lblStatus;
 			titleLabel = lblTitle; memoNote = RemarkMemo; noteLabel = lblRemarks; dockControlTop = dockTop;
-			dockControlBottom = dockBottom; dockControlLeft = dockLeft; addItem = BarItemRefresh; batchButton = BtnSave;
+			dockControlBottom = dockBottom; dockControlLeft = dockLeft; importBatchItem = BarItemRefresh; confirmButton = BtnSave;
 			dockControlRight = dockRight; hintLabel = lblHeader; tabPageMain = pageMain; tabPageDetails = pageDetails;
 			dockControlNorth = dockTopDetails; dockControlSouth = dockBottomDetails; dockControlWest = dockLeftDetails;
 			dockControlEast = dockRightDetails; barManagerSecondary = barManagerDetails; toolBarSecondary = barDetails;
-			btnDeleteItems = BarItemExport; mainTabPage = detailTabPage; btnAddItems = BarItemFirst; refreshItem = BarItemLast;
+			addLineItem = BarItemExport; mainTabPage = detailTabPage; linkReceiptLineItem = BarItemFirst; editLineItem = BarItemLast;
 			totalAmountLabel = lblAmount; grossAmount = TotalAmount; baseAmount = DiscountAmount; amountLabel = lblTotal;
 			quantityLabel = lblTax; amountEdit = TaxAmount; dueAmount = AmountDue; priceLabel = lblDiscount;
 			discountLabel = lblSubtotal; changeDue = ChangeAmount; taxLabel = lblShipping; paidTotal = PaymentTotal;
@@ -351,19 +351,19 @@ namespace Pos_Move
 			colNdJorName = colLogSession; colNdJorQty = colLogHost; colNdJorPrice = colLogModule;
 			colNdJorAmount = colLogOrigin; ndJorStatusLabel = lblLogFilter; ndJorStatusEdit = receiptCodeEdit;
 			dockControlNdJor = dockLogTop; actionDropDown = BtnDropDown; actionPopupMenu = popupExport;
-			printItem = BarItemMarkA; exportItem = BarItemMarkB; repoLookUpItem = LookUpSource; bandAmounts = bandFooterB;
+			invoiceA5Item = BarItemMarkA; invoiceSmallItem = BarItemMarkB; repoLookUpItem = LookUpSource; bandAmounts = bandFooterB;
 			bandTax = bandFooterC; bandTotals = bandFooterD; bandNotes = BandExtra; colReceiptNo = colItemCode;
 			colReceiptDate = colItemName; colReceiptSupplier = colItemQuantity; colReceiptAmount = colItemUnit;
 			colReceiptTax = colItemPrice; colReceiptNet = colItemTotal; colReceiptStatus = colItemTax;
 			colReceiptRemark = colItemDiscount; colReceiptUser = colItemNote; colReceiptBranch = colItemStatus;
 			bandSummary = bandGeneral; colReceiptFlag = colItemBatch; bandExtras = bandDetails;
-			ndReceiptDateLabel = lblReceipt; reprintItem = BarItemSync; clearButton = btnSplitPayment;
-			itemsLabel = labelShareSummary; jorLabel = auStatusLabel; customerLookUp = BankLookup; browseButton = buttonPick;
-			browseLabel = lblPick; debtorLookUp = CreditLookup; exportExcelItem = BarItemFilter; periodLabel = auLabel;
+			ndReceiptDateLabel = lblReceipt; barimtItem = BarItemSync; splitPaymentButton = btnSplitPayment;
+			shareSummaryLabel = labelShareSummary; jorLabel = auStatusLabel; customerLookUp = BankLookup; browseButton = buttonPick;
+			browseLabel = lblPick; debtorLookUp = CreditLookup; importExcelItem = BarItemFilter; periodLabel = auLabel;
 			depositLookUp = CashLookup; applyButton = BtnDelete; startDateEdit = confirmDateEdit;
 			startDateLabel = lblEndDateFrom; codeLabel = lblEndDateTo; codeEdit = notesEdit; nameLabel = lblEndRef;
-			nameEdit = titleEdit; clearButton2 = buttonEndClear; printPreviewItem = BarItemApprove;
-			deleteAllItem = BarItemUnlink; countEdit = TaxRatePercent; resetButton = buttonEndApply;
+			nameEdit = titleEdit; clearButton2 = buttonEndClear; paperSizeItem = BarItemApprove;
+			deleteLineItem = BarItemUnlink; countEdit = TaxRatePercent; resetButton = buttonEndApply;
 			barcodeEdit = lookupKeyEdit; barcodeLabel = lblEndNote; locationEdit = lookupNameEdit;
 			locationLabel = lblEndStatus; scanButton = buttonEndRefresh; scanLabel = lblEndTime; vendorEdit = contactEdit;
 			vendorLabel = lblEndUser; batchEdit = addressEdit; batchLabel = lblEndDept; lotEdit = phoneEdit;

@@ -723,7 +723,7 @@ namespace Pos_Move
         private void ReloadInBackground(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             // RunWorkerAsync throws if the worker is still busy from an earlier click.
-            this.loadWorker.RunWorkerAsync();
+            this.voidWorker.RunWorkerAsync();
         }
 
         private void PrintReceipt_B(object sender, DevExpress.XtraBars.ItemClickEventArgs e)

@@ -71,7 +71,7 @@ namespace Pos_Move
                     result = result.Substring(2);
                 }
 
-                itemsLabel.Text = result;
+                shareSummaryLabel.Text = result;
             }
         }
 

@@ -20,7 +20,7 @@ namespace Pos_Move
     public partial class Manage : FormPlugin
     {
         /// <summary>
-        /// Runs on a BackgroundWorker (DoWorkEventArgs); OnVoidCompleted re-enables itemsAddItem
+        /// Runs on a BackgroundWorker (DoWorkEventArgs); OnVoidCompleted re-enables terminalVoidItem
         /// and reloads the list when isRefreshing was set here.
         /// </summary>
         private void VoidAndReprintReceipt(object sender, DoWorkEventArgs e) {
@@ -38,7 +38,7 @@ namespace Pos_Move
 
             // Disabled for the whole void; only OnVoidCompleted turns it back on, so every return
             // path below relies on that handler running.
-            itemsAddItem.Enabled = false;
+            terminalVoidItem.Enabled = false;
             string epos_id = string.Empty;
             string trans_id = itemsGridView.GetFocusedDataRow()["ftrans_code"].ToString();
 
@@ -263,7 +263,7 @@ namespace Pos_Move
         }
 
         private void OnVoidCompleted(object sender, RunWorkerCompletedEventArgs e) {
-            itemsAddItem.Enabled = true;
+            terminalVoidItem.Enabled = true;
             // The list is reloaded only when the worker reached the save step; the flag is cleared
             // afterwards so the next run starts false.
             if (isRefreshing) {
@@ -305,12 +305,12 @@ namespace Pos_Move
                 if (set) {
                     createReceiptButton.Enabled = isEditable & canEditItems;
                 }
-                btnAddItems.Enabled = isEditable & canEditItems;
-                addItem.Enabled = isEditable & canEditItems;
-                btnDeleteItems.Enabled = isEditable & canEditItems;
+                linkReceiptLineItem.Enabled = isEditable & canEditItems;
+                importBatchItem.Enabled = isEditable & canEditItems;
+                addLineItem.Enabled = isEditable & canEditItems;
                 contextMenuView.Enabled = true;
                 contextMenuEdit.Enabled = isEditable & canEditItems;
-                batchButton.Enabled = isBatlah & canEditBatches;
+                confirmButton.Enabled = isBatlah & canEditBatches;
 
                 // An unsaved movement (empty full_id) also allows editing when is_only_can_insert
                 // is set, even without warehouse edit rights.
@@ -318,22 +318,22 @@ namespace Pos_Move
                     if (set) {
                         createReceiptButton.Enabled = isEditable & canEditItems || is_only_can_insert;
                     }
-                    btnAddItems.Enabled = isEditable & canEditItems || is_only_can_insert;
-                    addItem.Enabled = isEditable & canEditItems || is_only_can_insert;
-                    btnDeleteItems.Enabled = isEditable & canEditItems || is_only_can_insert;
+                    linkReceiptLineItem.Enabled = isEditable & canEditItems || is_only_can_insert;
+                    importBatchItem.Enabled = isEditable & canEditItems || is_only_can_insert;
+                    addLineItem.Enabled = isEditable & canEditItems || is_only_can_insert;
                     contextMenuView.Enabled = true;
                     contextMenuEdit.Enabled = isEditable & canEditItems || is_only_can_insert;
-                    batchButton.Enabled = isBatlah & canEditBatches || is_only_can_insert;
+                    confirmButton.Enabled = isBatlah & canEditBatches || is_only_can_insert;
                 }
             }
             else {
                 createReceiptButton.Enabled = true;
-                btnAddItems.Enabled = true;
-                addItem.Enabled = true;
-                btnDeleteItems.Enabled = true;
+                linkReceiptLineItem.Enabled = true;
+                importBatchItem.Enabled = true;
+                addLineItem.Enabled = true;
                 contextMenuView.Enabled = true;
                 contextMenuEdit.Enabled = true;
-                batchButton.Enabled = true;
+                confirmButton.Enabled = true;
             }
 
             if (hasSecondaryLookup) {
@@ -348,7 +348,7 @@ namespace Pos_Move
             // Reset first, so a warehouse with one or no list entry leaves the amount editable and
             // the label hidden.
             cardPayment.Properties.ReadOnly = false;
-            itemsLabel.Visible = clearButton.Visible = false;
+            shareSummaryLabel.Visible = splitPaymentButton.Visible = false;
 
             // Parameters queued on the shared DBRes are used by the next Fill call, so they must
             // be added right before it.
@@ -363,7 +363,7 @@ namespace Pos_Move
             // prefixed with " - ", and Substring(3) removes the leading one.
             if (dataSet.Tables[lineTableName].Rows.Count > 1) {
                 cardPayment.Properties.ReadOnly = true;
-                itemsLabel.Visible = clearButton.Visible = true;
+                shareSummaryLabel.Visible = splitPaymentButton.Visible = true;
 
                 string text1 = string.Empty;
                 DataRow[] rowss = dataSet.Tables[lineTableName].Select("is_default = 0");
@@ -373,7 +373,7 @@ namespace Pos_Move
                 if (text1 != string.Empty) {
                     text1 = text1.Substring(3);
                 }
-                itemsLabel.Text = text1;
+                shareSummaryLabel.Text = text1;
             }
             if (FormPlugin.DefaultSettings.is_OF_DB) {
                 depositLookUp._moduleName = "m_module_organization";
