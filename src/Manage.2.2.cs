@@ -377,7 +377,7 @@ namespace Pos_Move
                     if (canCancelItems && !NULL.Contains(lookUpSupplier.EditValue) && !NULL.Contains(lookUpSupplier.GetColumnValue("RegNO")) && lookUpSupplier.GetColumnValue("RegNO").ToString().Trim() != string.Empty && lookUpSupplier.GetColumnValue("RegNO").ToString().Trim() != "11111111")
                     {
                         barimtNumberEdit.EditValue = lookUpSupplier.GetColumnValue("RegNO");
-                        currentSearchText = lookUpSupplier.GetColumnValue("RegNO").ToString();
+                        lastSearchedRegNo = lookUpSupplier.GetColumnValue("RegNO").ToString();
                         categoryCombo.Text = lookUpSupplier.GetColumnValue("Name").ToString();
 
                         // The registration is checked against the tax system only when VAT is
@@ -530,7 +530,7 @@ namespace Pos_Move
                 }
                         
                 barimtNumberEdit.EditValue = drCurrent["BarCode"];
-                currentSearchText = drCurrent["BarCode"].ToString();
+                lastSearchedRegNo = drCurrent["BarCode"].ToString();
                 categoryCombo.EditValue = drCurrent["BarCodeName"];
                 fiscalCodeText.EditValue = drCurrent[StringDecoder.bx(529899555)];
                 codeText.EditValue = drCurrent[StringDecoder.bx(529899544)];

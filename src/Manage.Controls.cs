@@ -42,8 +42,8 @@ public partial class Manage : PluginInterface.FormPlugin
 	private int lastDetailIndex = -1;
 	private bool isDiscountApplied = true;
 	private Panel loadingPanel = new Panel();
-	private bool isAutoSaveEnabled = true;
-	private string currentSearchText = string.Empty;
+	private bool isRecalcEnabled = true;
+	private string lastSearchedRegNo = string.Empty;
 	private bool clearFullIdOnError;
 	private DateTime baseDateTime;
 	private bool isEditLocked;
@@ -51,7 +51,7 @@ public partial class Manage : PluginInterface.FormPlugin
 	private bool canCancelItems;
 	private bool hasSecondaryLookup;
 	private bool hasValidationErrors;
-	private bool isRefreshing;
+	private bool isVoidSaved;
 	private DataView dataView;
 	private void Manage_CtorB()
 	{

@@ -134,7 +134,7 @@ namespace Pos_Move
             colStatus = Col(gvGrid, bandFooterF, new BandedGridColumn(), "status_name", "Төлөв", false);
             colDate = Col(gvGrid, bandFooterF, new BandedGridColumn(), "move_date", "Огноо", false);
 
-            // detail lines (ReceiptBandedView): SaveReceipt reads "id"
+            // detail lines (ReceiptBandedView): FillFromReceiptLine reads "id"
             DetailGrid = Grid(pageDetails, ReceiptBandedView = new BandedGridView(), null);
             bandJournal = Band(ReceiptBandedView, "Мөр"); bandJournalExtra = Band(ReceiptBandedView, "Дүнгүүд");
             bandJournalTotals = Band(ReceiptBandedView, "Өртөг"); bandJournalSummary = Band(ReceiptBandedView, "Нийт");
@@ -288,22 +288,22 @@ namespace Pos_Move
             };
             BtnDelete.Click += SaveAndClose; BtnSave.Click += ConfirmDocument; BtnEdit.Click += ConfirmAndRunFirst;
             BtnAdd.Click += ImportReceiptDetails; BtnClose.Click += ConfirmAndRunSecond; BtnDropDown.DropDownControl = popupExport;
-            buttonPick.Click += LookupCompany; btnSplitPayment.Click += SplitPayment; buttonEndApply.Click += OnAmountChanged;
+            buttonPick.Click += LookupCompany; btnSplitPayment.Click += SplitPayment; buttonEndApply.Click += OnRecalcButtonClick;
             buttonEndClear.Click += ShowDiscountHint; buttonEndRefresh.Click += OpenPayInfo;
             BtnPrevious.Click += VoidDigipay; BtnNext.Click += PrintDigipay;
             BarItemExport.ItemClick += AddLine; BarItemLast.ItemClick += EditLine; BarItemUnlink.ItemClick += DeleteLine;
-            BarItemRefresh.ItemClick += ImportBagItems; BarItemFilter.ItemClick += ImportFromExcel; BarItemFirst.ItemClick += SaveReceipt;
+            BarItemRefresh.ItemClick += ImportBagItems; BarItemFilter.ItemClick += ImportFromExcel; BarItemFirst.ItemClick += FillFromReceiptLine;
             BarItemSync.ItemClick += OnBarimtClick; BarItemApprove.ItemClick += PrintWithPaperSize;
             BarItemMarkA.ItemClick += PrintA5; BarItemMarkB.ItemClick += PrintSmall;
             BarItemPosAdd.ItemClick += VoidReceipt; BarItemPosRemove.ItemClick += PrintReceipt; MenuExport.Click += OnPrintClick;
-            terminalVoidItem.ItemClick += ReloadInBackground; slipPrintItem.ItemClick += PrintReceipt_B;
+            terminalVoidItem.ItemClick += StartTerminalVoid; slipPrintItem.ItemClick += PrintReceipt_B;
             slipPrintMenuItem.Click += (s, e) => PrintReceipt_B(s, null);
             voidWorker.DoWork += VoidAndReprintReceipt; voidWorker.RunWorkerCompleted += OnVoidCompleted;
             menuCopy.Click += EditLineClick; menuCustom.Click += DeleteLineClick;
             MainGrid.MouseDoubleClick += HandleGridMouseDown;
             bteFromWH.EditValueChanged += ApplyEditState;
             TotalAmount.EditValueChanged += OnTotalsEdited; DiscountAmount.EditValueChanged += OnTotalsEdited;
-            TaxAmount.EditValueChanged += OnGrossAmountChanged; TaxRatePercent.EditValueChanged += OnTaxRateChanged;
+            TaxAmount.EditValueChanged += OnTaxAmountChanged; TaxRatePercent.EditValueChanged += OnTaxRateChanged;
             DeductionAmount.EditValueChanged += OnDeductionChanged; CashAmount.EditValueChanged += OnCashPaidChanged;
             CardAmount.EditValueChanged += OnCardPaidChanged; BankAmount.EditValueChanged += OnBankPaidChanged;
             CreditAmount.EditValueChanged += OnCreditPaidChanged;

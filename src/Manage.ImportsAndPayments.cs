@@ -24,7 +24,7 @@ namespace Pos_Move
         /// FND_Line_Nup_Buulga and, for a saved document, Save_Tulult in one transaction, and
         /// reloads the form only after a commit.
         /// </summary>
-        private void SaveReceipt(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        private void FillFromReceiptLine(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             int targetLineId = -1;
             try
@@ -329,7 +329,7 @@ namespace Pos_Move
             RecalcTotals();
         }
 
-        private void OnAmountChanged(object sender, EventArgs e)
+        private void OnRecalcButtonClick(object sender, EventArgs e)
         {
             RecalcTotals();
         }
@@ -338,7 +338,7 @@ namespace Pos_Move
         /// Does nothing while a recalculation holds IsCalcEnabled off. It marks the form dirty only
         /// for edits made outside loading.
         /// </summary>
-        private void OnGrossAmountChanged(object sender, EventArgs e)
+        private void OnTaxAmountChanged(object sender, EventArgs e)
         {
             if (!IsCalcEnabled)
             {

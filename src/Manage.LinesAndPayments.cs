@@ -407,11 +407,11 @@ namespace Pos_Move
             // changeDue holds paid minus due. It is positive for overpayment and negative for
             // shortfall. Using the example above, paid 1000 gives 100.
             changeDue.Value = paidTotal.Value - dueAmount.Value;
-            // isAutoSaveEnabled doubles as a re-entrancy guard. It is cleared while countEdit is
+            // isRecalcEnabled is a re-entrancy guard. It is cleared while countEdit is
             // written so that the tax-rate change handler does not recurse back into here.
-            if (isAutoSaveEnabled)
+            if (isRecalcEnabled)
             {
-                isAutoSaveEnabled = false;
+                isRecalcEnabled = false;
                 decimal summ = grossAmount.Value;
                 // When isDiscountApplied is set, the percent base excludes baseAmount.
                 // OnTaxRateChanged uses the same base, so the two conversions stay inverse.
@@ -423,7 +423,7 @@ namespace Pos_Move
                     countEdit.Value = amountEdit.Value / summ * Convert.ToDecimal(100.00);
                 else
                     countEdit.Value = 0;
-                isAutoSaveEnabled = true;
+                isRecalcEnabled = true;
             }
         }
 
@@ -437,9 +437,9 @@ namespace Pos_Move
             RecalculateTotals();
         }
 
-        private void OnGrossAmountChanged_B(object sender, EventArgs e)
+        private void OnTaxAmountChanged_B(object sender, EventArgs e)
         {
-            if (!isAutoSaveEnabled)
+            if (!isRecalcEnabled)
                 return;
             else
             {
@@ -452,13 +452,13 @@ namespace Pos_Move
 
         private void OnTaxRateChanged_B(object sender, EventArgs e)
         {
-            if (!isAutoSaveEnabled)
+            if (!isRecalcEnabled)
                 return;
             else
             {
                 // The guard is dropped first because writing amountEdit raises its own change
                 // events, which would otherwise recompute the percent mid-update.
-                isAutoSaveEnabled = false;
+                isRecalcEnabled = false;
                 decimal cal_value = grossAmount.Value;
                 if (isDiscountApplied)
                     cal_value = grossAmount.Value - baseAmount.Value;
@@ -467,7 +467,7 @@ namespace Pos_Move
                 amountEdit.Value = cal_value / Convert.ToDecimal(100) *
                   countEdit.Value;
                 RecalculateTotals();
-                isAutoSaveEnabled = true;
+                isRecalcEnabled = true;
             }
         }
 
@@ -602,9 +602,9 @@ namespace Pos_Move
                     barimtNumberEdit.EditValue = lookUpSupplier.GetColumnValue("code");
                     // A lookup runs only when the number differs from the last one searched, so
                     // repeated change events do not reopen the dialog.
-                    if (barimtNumberEdit.Text.Trim() != (currentSearchText.Trim()))
+                    if (barimtNumberEdit.Text.Trim() != (lastSearchedRegNo.Trim()))
                     {
-                        currentSearchText = barimtNumberEdit.Text.Trim();
+                        lastSearchedRegNo = barimtNumberEdit.Text.Trim();
                         LookupCompanyByRegNo(null, null);
                     }
                 }
@@ -655,9 +655,9 @@ namespace Pos_Move
 
         private void OnRegNoKeyDown_B(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Return && barimtNumberEdit.Text.Trim() != (this.currentSearchText.Trim()))
+            if (e.KeyCode == Keys.Return && barimtNumberEdit.Text.Trim() != (this.lastSearchedRegNo.Trim()))
             {
-                this.currentSearchText = barimtNumberEdit.Text.Trim();
+                this.lastSearchedRegNo = barimtNumberEdit.Text.Trim();
                 LookupCompanyByRegNo(null, null);
             }
         }
@@ -665,10 +665,10 @@ namespace Pos_Move
         private void OnRegNoTextChanged_B(object sender, EventArgs e)
         {
             // The lookup fires automatically once 7 or more characters are typed, and on Enter for
-            // shorter input. Both paths share currentSearchText to avoid duplicate lookups.
-            if (barimtNumberEdit.Text.Trim().Length >= 7 && barimtNumberEdit.Text.Trim() != (this.currentSearchText.Trim()))
+            // shorter input. Both paths share lastSearchedRegNo to avoid duplicate lookups.
+            if (barimtNumberEdit.Text.Trim().Length >= 7 && barimtNumberEdit.Text.Trim() != (this.lastSearchedRegNo.Trim()))
             {
-                this.currentSearchText = barimtNumberEdit.Text.Trim();
+                this.lastSearchedRegNo = barimtNumberEdit.Text.Trim();
                 LookupCompanyByRegNo(null, null);
             }
         }
@@ -720,7 +720,7 @@ namespace Pos_Move
             }
         }
 
-        private void ReloadInBackground(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        private void StartTerminalVoid(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             // RunWorkerAsync throws if the worker is still busy from an earlier click.
             this.voidWorker.RunWorkerAsync();

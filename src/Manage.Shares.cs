@@ -75,7 +75,7 @@ namespace Pos_Move
             }
         }
 
-        private void SaveReceipt(object sender, EventArgs e)
+        private void ImportEmdReceiptDetails(object sender, EventArgs e)
         {
             // A receipt number and a loaded sale are both required before anything is read or
             // written.

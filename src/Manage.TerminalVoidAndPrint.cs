@@ -21,7 +21,7 @@ namespace Pos_Move
     {
         /// <summary>
         /// Runs on a BackgroundWorker (DoWorkEventArgs); OnVoidCompleted re-enables terminalVoidItem
-        /// and reloads the list when isRefreshing was set here.
+        /// and reloads the list when isVoidSaved was set here.
         /// </summary>
         private void VoidAndReprintReceipt(object sender, DoWorkEventArgs e) {
             int focused_order_id = -1;
@@ -202,7 +202,7 @@ namespace Pos_Move
             // Set only after the void record is saved, so the completion handler reloads the list
             // only when something was written.
             IsDBChanged = true;
-            isRefreshing = true;
+            isVoidSaved = true;
 
             // Slip layout chosen by configured paper width; widths other than 56 or 76 print
             // nothing, though the void is already saved.
@@ -266,17 +266,17 @@ namespace Pos_Move
             terminalVoidItem.Enabled = true;
             // The list is reloaded only when the worker reached the save step; the flag is cleared
             // afterwards so the next run starts false.
-            if (isRefreshing) {
+            if (isVoidSaved) {
                 LoadEPos();
             }
-            isRefreshing = false;
+            isVoidSaved = false;
         }
 
-        private void OnRefreshClick(object sender, System.EventArgs e) {
+        private void OnPrintSlipClick(object sender, System.EventArgs e) {
             PrintReceipt(null, null);
         }
 
-        private void OnLookupChanged(object sender, System.EventArgs e) {
+        private void OnWarehouseChanged(object sender, System.EventArgs e) {
             // Each permission flag keeps its previous value when the warehouse row has no value
             // for that column.
             if (!FormPlugin.NULL.Contains(bteFromWH._GetColumnValue("bIsInsertRow"))) {
