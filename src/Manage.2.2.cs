@@ -376,9 +376,9 @@ namespace Pos_Move
                     // non-blank and not equal to "11111111".
                     if (canCancelItems && !NULL.Contains(lookUpSupplier.EditValue) && !NULL.Contains(lookUpSupplier.GetColumnValue("RegNO")) && lookUpSupplier.GetColumnValue("RegNO").ToString().Trim() != string.Empty && lookUpSupplier.GetColumnValue("RegNO").ToString().Trim() != "11111111")
                     {
-                        barimtNumberEdit.EditValue = lookUpSupplier.GetColumnValue("RegNO");
+                        regNumberEdit.EditValue = lookUpSupplier.GetColumnValue("RegNO");
                         lastSearchedRegNo = lookUpSupplier.GetColumnValue("RegNO").ToString();
-                        categoryCombo.Text = lookUpSupplier.GetColumnValue("Name").ToString();
+                        companyNameCombo.Text = lookUpSupplier.GetColumnValue("Name").ToString();
 
                         // The registration is checked against the tax system only when VAT is
                         // enabled or POS API version 1 is set.
@@ -529,9 +529,9 @@ namespace Pos_Move
                     lastFocusedRow = Convert.ToInt32(lueCart.EditValue);
                 }
                         
-                barimtNumberEdit.EditValue = drCurrent["BarCode"];
+                regNumberEdit.EditValue = drCurrent["BarCode"];
                 lastSearchedRegNo = drCurrent["BarCode"].ToString();
-                categoryCombo.EditValue = drCurrent["BarCodeName"];
+                companyNameCombo.EditValue = drCurrent["BarCodeName"];
                 fiscalCodeText.EditValue = drCurrent[StringDecoder.bx(529899555)];
                 codeText.EditValue = drCurrent[StringDecoder.bx(529899544)];
                 bonusAmount.EditValue = drCurrent[StringDecoder.bx(529899636)];
@@ -576,8 +576,8 @@ namespace Pos_Move
                 // fields are locked.
                 if (pendingText != string.Empty)
                 {
-                    barimtNumberEdit.Properties.ReadOnly = true;
-                    categoryCombo.Properties.ReadOnly = true;
+                    regNumberEdit.Properties.ReadOnly = true;
+                    companyNameCombo.Properties.ReadOnly = true;
                     codeText.Properties.ReadOnly = true;
                 }
 

@@ -271,20 +271,20 @@ namespace Pos_Move
 
             // The registration number and the customer name must be given together or not at all.
             // The two checks below cover each half missing.
-            if (barimtNumberEdit.Text.Trim().Length > 0 &&
-                categoryCombo.Text.Trim().Length == 0)
+            if (regNumberEdit.Text.Trim().Length > 0 &&
+                companyNameCombo.Text.Trim().Length == 0)
             {
                 S = S + Resources.EnterPremiumCustomerNameTooi;
             }
 
-            if (barimtNumberEdit.Text.Trim().Length == 0 &&
-                categoryCombo.Text.Trim().Length > 0)
+            if (regNumberEdit.Text.Trim().Length == 0 &&
+                companyNameCombo.Text.Trim().Length > 0)
             {
                 S = S + Resources.EnterPremiumCustomerRegno;
             }
 
             // A registration number and a code may not both be filled in.
-            if (barimtNumberEdit.Text.Trim() != string.Empty && codeText.Text.Trim() != string.Empty)
+            if (regNumberEdit.Text.Trim() != string.Empty && codeText.Text.Trim() != string.Empty)
             {
                 S = S + Resources.ErrorCompanyRegnononOrgTypeIsPerson;
             }
@@ -292,7 +292,7 @@ namespace Pos_Move
             #endregion Хүний регистрийн дугаар-ын валидац
 
             // The value in Resources.xx is exempt from the branch comparison below.
-            if (barimtNumberEdit.Text.Trim().Length > 0 && barimtNumberEdit.Text.Trim() != Resources.xx)
+            if (regNumberEdit.Text.Trim().Length > 0 && regNumberEdit.Text.Trim() != Resources.xx)
             {
                 string s = string.Empty;
 
@@ -316,7 +316,7 @@ namespace Pos_Move
                 // The buyer's registration number may not equal this company's own number. The
                 // transaction is rolled back here, immediately, instead of at the end of the
                 // checks.
-                if (s == barimtNumberEdit.Text.Trim())
+                if (s == regNumberEdit.Text.Trim())
                 {
                     tran.Rollback();
                     SetOrShowErrMsg(Resources.FromWarehouseCompanyRegNOCanNotBeTheSameAsMyCompany);
@@ -596,31 +596,31 @@ namespace Pos_Move
                 sc.Parameters.Add(Resources.cart_id, SqlDbType.Int).Value = DBNull.Value;
             }
 
-            if (barimtNumberEdit.Text.Trim().Length > 0)
+            if (regNumberEdit.Text.Trim().Length > 0)
             {
                 sc.Parameters.Add(Resources.OrgRegNo, SqlDbType.NVarChar, 50).Value =
-                    ConvertAsciiToUnicode(barimtNumberEdit.Text.Trim());
+                    ConvertAsciiToUnicode(regNumberEdit.Text.Trim());
             }
             else
             {
                 sc.Parameters.Add(Resources.OrgRegNo, SqlDbType.NVarChar, 50).Value = DBNull.Value;
             }
 
-            if (categoryCombo.Text.Trim().Length > 0)
+            if (companyNameCombo.Text.Trim().Length > 0)
             {
                 #region
 
                 // A name of 50 or more characters is cut to its first 49. For example, a
                 // 60-character name is stored as 49 characters.
-                if (categoryCombo.Text.Trim().Length >= 50)
+                if (companyNameCombo.Text.Trim().Length >= 50)
                 {
                     sc.Parameters.Add(Resources.ClientName, SqlDbType.NVarChar, 200).Value =
-                        ConvertAsciiToUnicode(categoryCombo.Text.Trim().Substring(0, 49));
+                        ConvertAsciiToUnicode(companyNameCombo.Text.Trim().Substring(0, 49));
                 }
                 else
                 {
                     sc.Parameters.Add(Resources.ClientName, SqlDbType.NVarChar, 200).Value =
-                        ConvertAsciiToUnicode(categoryCombo.Text.Trim());
+                        ConvertAsciiToUnicode(companyNameCombo.Text.Trim());
                 }
 
                 #endregion

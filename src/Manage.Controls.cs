@@ -382,11 +382,11 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BandedGridColumn colExpiry;
 	private BandedGridColumn colWarehouse;
 	private BandedGridColumn colCreatedBy;
-	private TextEdit barimtNumberEdit;
+	private TextEdit regNumberEdit;
 	private LabelControl supplierCodeLabel;
 	private LabelControl dateLabel;
 	private LabelControl remarkLabel;
-	private ComboBoxEdit categoryCombo;
+	private ComboBoxEdit companyNameCombo;
 	private TextEdit codeText;
 	private LabelControl referenceLabel;
 	private LabelControl contactLabel;

@@ -339,8 +339,8 @@ namespace Pos_Move
 			contextMenuView = menuCopy; contextMenuEdit = menuCustom; detailGrid = DetailGrid; lookUpSupplier = PartnerLookup;
 			supplierLabel = lblSupplier; colLineNumber = colCode; colUnitPrice = colPrice; colTotal = colDiscount;
 			colBarcode = colStatus; colCategory = colDate; colExpiry = colVolume; colWarehouse = colReference;
-			colCreatedBy = colModified; barimtNumberEdit = RegNoEdit; supplierCodeLabel = lblSearch; dateLabel = lblFilter;
-			remarkLabel = lblCategory; categoryCombo = CompanyNameEdit; codeText = companyNameEdit; referenceLabel = lblCode;
+			colCreatedBy = colModified; regNumberEdit = RegNoEdit; supplierCodeLabel = lblSearch; dateLabel = lblFilter;
+			remarkLabel = lblCategory; companyNameCombo = CompanyNameEdit; codeText = companyNameEdit; referenceLabel = lblCode;
 			contactLabel = lblDescription; receiptDateLabel = lblDateFrom; memoLabel = lblDateTo;
 			commentMemo = memoHistoryNotes; tabPageNdJor = pageLog; ndJorGrid = NdJorGrid; gvNDJor = GridReceiptRows;
 			colDocNumber = colLogTime; colDocDate = colLogUser; colDocType = colLogEvent; colDocAmount = colLogSource;

@@ -596,21 +596,21 @@ namespace Pos_Move
             // supplier without a code leaves no stale number behind.
             if (canCancelItems)
             {
-                barimtNumberEdit.EditValue = DBNull.Value;
+                regNumberEdit.EditValue = DBNull.Value;
                 if (!NULL.Contains(lookUpSupplier.GetColumnValue("code")) && lookUpSupplier.GetColumnValue("code").ToString().Trim() != string.Empty)
                 {
-                    barimtNumberEdit.EditValue = lookUpSupplier.GetColumnValue("code");
+                    regNumberEdit.EditValue = lookUpSupplier.GetColumnValue("code");
                     // A lookup runs only when the number differs from the last one searched, so
                     // repeated change events do not reopen the dialog.
-                    if (barimtNumberEdit.Text.Trim() != (lastSearchedRegNo.Trim()))
+                    if (regNumberEdit.Text.Trim() != (lastSearchedRegNo.Trim()))
                     {
-                        lastSearchedRegNo = barimtNumberEdit.Text.Trim();
+                        lastSearchedRegNo = regNumberEdit.Text.Trim();
                         LookupCompanyByRegNo(null, null);
                     }
                 }
                 else
                 {
-                    categoryCombo.Text = string.Empty;
+                    companyNameCombo.Text = string.Empty;
                 }
             }
         }
@@ -655,9 +655,9 @@ namespace Pos_Move
 
         private void OnRegNoKeyDown_B(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Return && barimtNumberEdit.Text.Trim() != (this.lastSearchedRegNo.Trim()))
+            if (e.KeyCode == Keys.Return && regNumberEdit.Text.Trim() != (this.lastSearchedRegNo.Trim()))
             {
-                this.lastSearchedRegNo = barimtNumberEdit.Text.Trim();
+                this.lastSearchedRegNo = regNumberEdit.Text.Trim();
                 LookupCompanyByRegNo(null, null);
             }
         }
@@ -666,9 +666,9 @@ namespace Pos_Move
         {
             // The lookup fires automatically once 7 or more characters are typed, and on Enter for
             // shorter input. Both paths share lastSearchedRegNo to avoid duplicate lookups.
-            if (barimtNumberEdit.Text.Trim().Length >= 7 && barimtNumberEdit.Text.Trim() != (this.lastSearchedRegNo.Trim()))
+            if (regNumberEdit.Text.Trim().Length >= 7 && regNumberEdit.Text.Trim() != (this.lastSearchedRegNo.Trim()))
             {
-                this.lastSearchedRegNo = barimtNumberEdit.Text.Trim();
+                this.lastSearchedRegNo = regNumberEdit.Text.Trim();
                 LookupCompanyByRegNo(null, null);
             }
         }
@@ -678,18 +678,18 @@ namespace Pos_Move
             PluginForms.FGetComnameFromTatvar frm = new PluginForms.FGetComnameFromTatvar();
             // EditValue must be non-null here, or ToString throws. The callers reach this only
             // after checking the text.
-            frm.regno = barimtNumberEdit.EditValue.ToString().Trim().ToUpper();
+            frm.regno = regNumberEdit.EditValue.ToString().Trim().ToUpper();
             if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                categoryCombo.Text = frm.company_name;
+                companyNameCombo.Text = frm.company_name;
                 // The merchant TIN is filled only under POS API version 3.
                 if (FormPlugin.DefaultSettings.posapi_Version == FormPlugin.DefaultSettings.POSAPI_VERSION._3)
                     this.fiscalCodeText.EditValue = frm.merchantTin;
             }
             // Focus moves to the company name afterwards, whether or not the lookup succeeded, so
             // the user can type it by hand.
-            this.categoryCombo.Select();
-            this.categoryCombo.SelectAll();
+            this.companyNameCombo.Select();
+            this.companyNameCombo.SelectAll();
             frm.Dispose();
         }
 

@@ -421,7 +421,7 @@ namespace Pos_Move
                 bool is_update = false;
                 // A non-blank receipt number means the receipt already exists, so the dialog opens
                 // in update mode.
-                if (barimtNumberEdit.Text.Trim() != string.Empty) {
+                if (regNumberEdit.Text.Trim() != string.Empty) {
                     is_update = true;
                 }
                 SharedActions.ShowPosMoveBarimt(full_id, is_update, false, -1);
@@ -439,7 +439,7 @@ namespace Pos_Move
             FChoosePrintPaperSize frm = new FChoosePrintPaperSize();
             if (frm.ShowDialog() == DialogResult.OK) {
                 bool is_update = false;
-                if (barimtNumberEdit.Text.Trim() != string.Empty) {
+                if (regNumberEdit.Text.Trim() != string.Empty) {
                     is_update = true;
                 }
                 // -1 is the paper size used by the F11 and F12 paths; here the user's choice is
