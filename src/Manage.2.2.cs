@@ -14,13 +14,13 @@ namespace Pos_Move
     {
         /// <summary>
         /// The item list is loaded by document id and stored in the dataset under the name held in
-        /// deleteProcName.
+        /// itemsTableName.
         /// </summary>
         private void BindItemSource()
         {
             DBRes.AddParam(new SqlParameter("@pos_id", SqlDbType.NVarChar, 50)).Value = full_id;
-            DBRes.Fill(dataSet, "sp_pos_move_nd_surgalt_list", deleteProcName);
-            itemsGrid.DataSource = dataSet.Tables[deleteProcName];
+            DBRes.Fill(dataSet, "sp_pos_move_nd_surgalt_list", itemsTableName);
+            itemsGrid.DataSource = dataSet.Tables[itemsTableName];
         }
 
         /// <summary>
@@ -31,8 +31,8 @@ namespace Pos_Move
         {
             gvNDJor.PostEditor();
             DBRes.AddParam(new SqlParameter("@pos_id", SqlDbType.VarChar, 20)).Value = full_id;
-            DBRes.Fill(dataSet, "sp_pos_move_head_grid_list", confirmProcName, CommandType.StoredProcedure);
-            ndJorGrid.DataSource = dataSet.Tables[confirmProcName];
+            DBRes.Fill(dataSet, "sp_pos_move_head_grid_list", ndJorTableName, CommandType.StoredProcedure);
+            ndJorGrid.DataSource = dataSet.Tables[ndJorTableName];
         }
 
         private void BindLookUpSource()
@@ -79,8 +79,8 @@ namespace Pos_Move
         private void BindSummarySource()
         {
             DBRes.AddParam(new SqlParameter("@pos_id", SqlDbType.NVarChar, 50)).Value = full_id;
-            DBRes.Fill(dataSet, "sp_pos_move_nd_list_all", exportProcName);
-            auditGrid.DataSource = dataSet.Tables[exportProcName];
+            DBRes.Fill(dataSet, "sp_pos_move_nd_list_all", auditTableName);
+            auditGrid.DataSource = dataSet.Tables[auditTableName];
         }
 
         /// <summary>
@@ -208,9 +208,9 @@ namespace Pos_Move
         {
             ShowLoading(new FLoadingForm.TheProcess(LoadData_from_DB), "Ачааллаж байна. Түр хүлээнэ үү.");
 
-            lookUpSupplier.Properties.DataSource = dataSet.Tables[itemsProcName];
-            jorSupplierLookUp.Properties.DataSource = dataSet.Tables[headerProcName];
-            lueCart.Properties.DataSource = dataSet.Tables[saveProcName];
+            lookUpSupplier.Properties.DataSource = dataSet.Tables[supplierTableName];
+            jorSupplierLookUp.Properties.DataSource = dataSet.Tables[contactPersonTableName];
+            lueCart.Properties.DataSource = dataSet.Tables[cartListTableName];
 
             // Extra period, journal and end-date fields are shown only on the OF database setup.
             if (!DefaultSettings.is_OF_DB)

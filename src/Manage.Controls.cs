@@ -26,18 +26,18 @@ namespace Pos_Move
 public partial class Manage : PluginInterface.FormPlugin
 {
 	public DataSet dataSet = new DataSet();
-	private string itemsProcName = StringDecoder.bx(529906878);
-	private string headerProcName = StringDecoder.bx(529906863);
+	private string supplierTableName = StringDecoder.bx(529906878);
+	private string contactPersonTableName = StringDecoder.bx(529906863);
 	private string detailProcName = "t_Pos_Move_Detail_";
-	private string saveProcName = StringDecoder.bx(529906934);
-	private string deleteProcName = StringDecoder.bx(529906914);
+	private string cartListTableName = StringDecoder.bx(529906934);
+	private string itemsTableName = StringDecoder.bx(529906914);
 	private bool canEditItems = true;
 	private bool canEditBatches = true;
 	private int lastFocusedRow = -1;
 	private string pendingText = string.Empty;
-	private string confirmProcName = StringDecoder.bx(529923135);
+	private string ndJorTableName = StringDecoder.bx(529923135);
 	private string detailTableName = StringDecoder.bx(529906926);
-	private string exportProcName = StringDecoder.bx(529922551);
+	private string auditTableName = StringDecoder.bx(529922551);
 	private string lineTableName = StringDecoder.bx(529906911);
 	private int lastDetailIndex = -1;
 	private bool isDiscountApplied = true;

@@ -575,8 +575,8 @@ namespace Pos_Move
                         // this contract are listed.
                         FormPlugin.DBRes.Fill(dataSet,
                           "SELECT 0 AS ID,'Мөр сонгогүй' AS Name,NULL AS staff_number UNION ALL SELECT ID,l_name + ' овогтой ' + f_name AS Name,staff_number FROM emd_mt_staff WHERE [state]=1 AND contract_id=@contract_id ORDER BY Name",
-                          itemsProcName);
-                        lookUpSupplier.Properties.DataSource = dataSet.Tables[itemsProcName];
+                          supplierTableName);
+                        lookUpSupplier.Properties.DataSource = dataSet.Tables[supplierTableName];
                     }
                     // Only positive IDs are applied, so choosing the 0 row leaves the current
                     // value unchanged.
@@ -640,8 +640,8 @@ namespace Pos_Move
                         FormPlugin.DBRes.AddParam(new SqlParameter("@contract_id", SqlDbType.NVarChar, 50)).Value = full_id;
                         FormPlugin.DBRes.Fill(dataSet,
                           "SELECT 0 AS ID,'Мөр сонгогүй' AS Name,NULL AS staff_number UNION ALL SELECT ID,l_name + ' овогтой ' + f_name AS Name,staff_number FROM emd_mt_staff WHERE [state]=1 AND contract_id=@contract_id ORDER BY Name",
-                          headerProcName);
-                        jorSupplierLookUp.Properties.DataSource = dataSet.Tables[headerProcName];
+                          contactPersonTableName);
+                        jorSupplierLookUp.Properties.DataSource = dataSet.Tables[contactPersonTableName];
                     }
                     if (!NULL.Contains(result[0]) && Convert.ToInt32(result[0]) > 0)
                         jorSupplierLookUp.EditValue = Convert.ToInt32(result[0]);

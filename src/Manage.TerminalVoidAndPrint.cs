@@ -521,7 +521,7 @@ namespace Pos_Move
                 // Grid row handles differ from table indexes after sorting or filtering, so the
                 // handle is mapped to the data source row first.
                 int _focusedrowhandle = gvNDJor.GetDataSourceRowIndex(gvNDJor.FocusedRowHandle);
-                drU = dataSet.Tables[confirmProcName].Rows[_focusedrowhandle];
+                drU = dataSet.Tables[ndJorTableName].Rows[_focusedrowhandle];
 
                 // Totals are unit price times quantity; for example a price_in of 10, a price_out
                 // of 7 and amount_from of 3 give 30, 21 and a profit of 9.
