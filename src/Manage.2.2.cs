@@ -209,7 +209,7 @@ namespace Pos_Move
             ShowLoading(new FLoadingForm.TheProcess(LoadData_from_DB), "Ачааллаж байна. Түр хүлээнэ үү.");
 
             lookUpSupplier.Properties.DataSource = dataSet.Tables[supplierTableName];
-            jorSupplierLookUp.Properties.DataSource = dataSet.Tables[contactPersonTableName];
+            contactPersonLookUp.Properties.DataSource = dataSet.Tables[contactPersonTableName];
             lueCart.Properties.DataSource = dataSet.Tables[cartListTableName];
 
             // Extra period, journal and end-date fields are shown only on the OF database setup.
@@ -519,7 +519,7 @@ namespace Pos_Move
 
                 if (!NULL.Contains(drCurrent["FinishInvoiceNumber"]))
                 {
-                    jorSupplierLookUp.EditValue = Convert.ToInt32(drCurrent["FinishInvoiceNumber"]);
+                    contactPersonLookUp.EditValue = Convert.ToInt32(drCurrent["FinishInvoiceNumber"]);
                 }
 
                 if (!NULL.Contains(drCurrent["bsCurExchangeRate"]))

@@ -686,10 +686,10 @@ namespace Pos_Move
             sc.Parameters.Add(Resources.suulgats_id, SqlDbType.Int).Value =
                 FormPlugin.DefaultSettings.suulgats_id;
             // The employee is sent only when the secondary lookup is active and has a value.
-            if (!FormPlugin.NULL.Contains(jorSupplierLookUp.EditValue) && hasSecondaryLookup)
+            if (!FormPlugin.NULL.Contains(contactPersonLookUp.EditValue) && isContactPersonVisible)
             {
                 sc.Parameters.Add(Resources.employee_id, SqlDbType.Int).Value =
-                    jorSupplierLookUp.EditValue;
+                    contactPersonLookUp.EditValue;
             }
             else
             {

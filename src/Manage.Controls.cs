@@ -49,7 +49,7 @@ public partial class Manage : PluginInterface.FormPlugin
 	private bool isEditLocked;
 	private bool hasPendingChanges;
 	private bool canCancelItems;
-	private bool hasSecondaryLookup;
+	private bool isContactPersonVisible;
 	private bool hasValidationErrors;
 	private bool isVoidSaved;
 	private DataView dataView;
@@ -545,8 +545,8 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BandedGridColumn colJorLineQty;
 	private BandedGridColumn colJorLinePrice;
 	private TextEdit fiscalCodeText;
-	private LookUpEdit jorSupplierLookUp;
-	private LabelControl jorSearchLabel;
+	private LookUpEdit contactPersonLookUp;
+	private LabelControl contactPersonLabel;
 	private LabelControl jorSupplierLabel;
 	private TextEdit jorRemarkEdit;
 	private TextEdit jorCodeEdit;

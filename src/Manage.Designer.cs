@@ -381,7 +381,7 @@ namespace Pos_Move
 			bandJorExtras = bandJournalTotals; colJorSeq = colJournalTotal; colJorCode = colJournalTax;
 			colJorName = colJournalFee; colJorUnit = colJournalRound; bandJorLines = bandJournalSummary;
 			colJorLineNo = colJournalSum; colJorLineQty = colJournalBalance; colJorLinePrice = colJournalExtra;
-			fiscalCodeText = MerchantTinEdit; jorSupplierLookUp = ContactLookup; jorSearchLabel = labelPayType;
+			fiscalCodeText = MerchantTinEdit; contactPersonLookUp = ContactLookup; contactPersonLabel = labelPayType;
 			jorSupplierLabel = lblFooterB; jorRemarkEdit = receiptNoEdit; jorCodeEdit = receiptKindEdit;
             ResumeLayout(false);
         }

@@ -615,14 +615,14 @@ namespace Pos_Move
             }
         }
 
-        private void OnSecondaryButtonPressed(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
+        private void OnContactPersonButtonPressed(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
         {
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
             {
                 int state_hj_id = -1;
                 try
                 {
-                    state_hj_id = Convert.ToInt32(jorSupplierLookUp.EditValue);
+                    state_hj_id = Convert.ToInt32(contactPersonLookUp.EditValue);
                 }
                 catch { }
                 object[] methodArgs = new object[] { state_hj_id, FormPlugin.UserID };
@@ -641,15 +641,15 @@ namespace Pos_Move
                         FormPlugin.DBRes.Fill(dataSet,
                           "SELECT 0 AS ID,'Мөр сонгогүй' AS Name,NULL AS staff_number UNION ALL SELECT ID,l_name + ' овогтой ' + f_name AS Name,staff_number FROM emd_mt_staff WHERE [state]=1 AND contract_id=@contract_id ORDER BY Name",
                           contactPersonTableName);
-                        jorSupplierLookUp.Properties.DataSource = dataSet.Tables[contactPersonTableName];
+                        contactPersonLookUp.Properties.DataSource = dataSet.Tables[contactPersonTableName];
                     }
                     if (!NULL.Contains(result[0]) && Convert.ToInt32(result[0]) > 0)
-                        jorSupplierLookUp.EditValue = Convert.ToInt32(result[0]);
+                        contactPersonLookUp.EditValue = Convert.ToInt32(result[0]);
                 }
             }
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)
             {
-                jorSupplierLookUp.EditValue = null;
+                contactPersonLookUp.EditValue = null;
             }
         }
 

@@ -289,7 +289,7 @@ namespace Pos_Move
                 canCancelItems = Convert.ToBoolean(bteFromWH._GetColumnValue("bIsDeleteRow"));
             }
             if (!FormPlugin.NULL.Contains(bteFromWH._GetColumnValue("bIsUseDepartment"))) {
-                hasSecondaryLookup = Convert.ToBoolean(bteFromWH._GetColumnValue("bIsUseDepartment"));
+                isContactPersonVisible = Convert.ToBoolean(bteFromWH._GetColumnValue("bIsUseDepartment"));
             }
 
             // An empty receipt number means the movement is still open, so the buttons follow the
@@ -336,13 +336,13 @@ namespace Pos_Move
                 confirmButton.Enabled = true;
             }
 
-            if (hasSecondaryLookup) {
-                jorSearchLabel.Visible = true;
-                jorSupplierLookUp.Visible = true;
+            if (isContactPersonVisible) {
+                contactPersonLabel.Visible = true;
+                contactPersonLookUp.Visible = true;
             }
             else {
-                jorSearchLabel.Visible = false;
-                jorSupplierLookUp.Visible = false;
+                contactPersonLabel.Visible = false;
+                contactPersonLookUp.Visible = false;
             }
 
             // Reset first, so a warehouse with one or no list entry leaves the amount editable and
