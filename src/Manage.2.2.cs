@@ -526,7 +526,7 @@ namespace Pos_Move
                 {
 
                     lueCart.EditValue = Convert.ToInt32(drCurrent["bsCurExchangeRate"]);     
-                    lastFocusedRow = Convert.ToInt32(lueCart.EditValue);
+                    loadedCartId = Convert.ToInt32(lueCart.EditValue);
                 }
                         
                 regNumberEdit.EditValue = drCurrent["BarCode"];

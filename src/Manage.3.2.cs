@@ -124,7 +124,7 @@ namespace Pos_Move
             {
                 #region --Updaite BosgoCart if cart_id has changed	--
 
-                // -1 means no cart is chosen, matching the -1 convention of lastFocusedRow.
+                // -1 means no cart is chosen, matching the -1 convention of loadedCartId.
                 int cart_id = -1;
                 if (!FormPlugin.NULL.Contains(lueCart.EditValue))
                 {
@@ -135,9 +135,9 @@ namespace Pos_Move
 
                 // When the cart changed, the previously used cart is updated first so its state no
                 // longer reflects this record. The new cart is updated after that.
-                if (lastFocusedRow != -1 && cart_id != lastFocusedRow)
+                if (loadedCartId != -1 && cart_id != loadedCartId)
                 {
-                    var common_output = PluginForms.SharedActions.CheckAndUpdateCartBosgo(lastFocusedRow, Conn);
+                    var common_output = PluginForms.SharedActions.CheckAndUpdateCartBosgo(loadedCartId, Conn);
                     // A failure with an empty message is ignored, and only failures that carry
                     // text are shown.
                     if (!common_output.is_succeeded && common_output.msg != string.Empty)

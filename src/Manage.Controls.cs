@@ -33,7 +33,7 @@ public partial class Manage : PluginInterface.FormPlugin
 	private string itemsTableName = StringDecoder.bx(529906914);
 	private bool canEditItems = true;
 	private bool canEditBatches = true;
-	private int lastFocusedRow = -1;
+	private int loadedCartId = -1;
 	private string pendingText = string.Empty;
 	private string ndJorTableName = StringDecoder.bx(529923135);
 	private string detailTableName = StringDecoder.bx(529906926);
