@@ -473,7 +473,7 @@ namespace Pos_Move
                 }
 
                 object[] args = new object[] {selectedId, UserID};
-                object[] result = (object[])ShowModule("FCartRefAU", args).resultList;
+                object[] result = ShowModule("FCartRefAU", args).resultList;
                 // A null result shows a message. A result with only one element is ignored without
                 // a message.
                 if (result == null)
@@ -550,7 +550,7 @@ namespace Pos_Move
                 }
 
                 object[] args = new object[] { selectedId, UserID };
-                object[] result = (object[])ShowModule("FCartRefAU", args).resultList;
+                object[] result = ShowModule("FCartRefAU", args).resultList;
                 if (result == null)
                 {
                     SetOrShowErrMsg("Сонгосон утга байхгүй байна.");
