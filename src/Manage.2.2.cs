@@ -374,7 +374,7 @@ namespace Pos_Move
                     loanPayment.Value = dueAmount.Value;
                     // The receiver's registration number is copied in only when one is present,
                     // non-blank and not equal to "11111111".
-                    if (canCancelItems && !NULL.Contains(lookUpSupplier.EditValue) && !NULL.Contains(lookUpSupplier.GetColumnValue("RegNO")) && lookUpSupplier.GetColumnValue("RegNO").ToString().Trim() != string.Empty && lookUpSupplier.GetColumnValue("RegNO").ToString().Trim() != "11111111")
+                    if (fillsRegNoFromPartner && !NULL.Contains(lookUpSupplier.EditValue) && !NULL.Contains(lookUpSupplier.GetColumnValue("RegNO")) && lookUpSupplier.GetColumnValue("RegNO").ToString().Trim() != string.Empty && lookUpSupplier.GetColumnValue("RegNO").ToString().Trim() != "11111111")
                     {
                         regNumberEdit.EditValue = lookUpSupplier.GetColumnValue("RegNO");
                         lastSearchedRegNo = lookUpSupplier.GetColumnValue("RegNO").ToString();

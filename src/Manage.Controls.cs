@@ -32,7 +32,7 @@ public partial class Manage : PluginInterface.FormPlugin
 	private string cartListTableName = StringDecoder.bx(529906934);
 	private string itemsTableName = StringDecoder.bx(529906914);
 	private bool canEditItems = true;
-	private bool canEditBatches = true;
+	private bool canConfirm = true;
 	private int loadedCartId = -1;
 	private string pendingText = string.Empty;
 	private string ndJorTableName = StringDecoder.bx(529923135);
@@ -48,7 +48,7 @@ public partial class Manage : PluginInterface.FormPlugin
 	private DateTime baseDateTime;
 	private bool isEditLocked;
 	private bool hasPendingChanges;
-	private bool canCancelItems;
+	private bool fillsRegNoFromPartner;
 	private bool isContactPersonVisible;
 	private bool hasValidationErrors;
 	private bool isVoidSaved;

@@ -471,7 +471,7 @@ namespace Pos_Move
             }
         }
 
-        private void OnDiscountAfterTaxChanged(object sender, System.EventArgs e)
+        private void OnDiscountHintClick(object sender, System.EventArgs e)
         {
             if (!isDiscountApplied)
             {
@@ -592,9 +592,9 @@ namespace Pos_Move
 
         private void OnPartnerChanged(object sender, EventArgs e)
         {
-            // Reacts only when canCancelItems is set. Clearing the reg number first ensures that a
+            // Reacts only when fillsRegNoFromPartner is set. Clearing the reg number first ensures that a
             // supplier without a code leaves no stale number behind.
-            if (canCancelItems)
+            if (fillsRegNoFromPartner)
             {
                 regNumberEdit.EditValue = DBNull.Value;
                 if (!NULL.Contains(lookUpSupplier.GetColumnValue("code")) && lookUpSupplier.GetColumnValue("code").ToString().Trim() != string.Empty)

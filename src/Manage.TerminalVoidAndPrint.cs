@@ -283,10 +283,10 @@ namespace Pos_Move
                 canEditItems = Convert.ToBoolean(bteFromWH._GetColumnValue("bIsInsertRow"));
             }
             if (!FormPlugin.NULL.Contains(bteFromWH._GetColumnValue("bIsEditRow"))) {
-                canEditBatches = Convert.ToBoolean(bteFromWH._GetColumnValue("bIsEditRow"));
+                canConfirm = Convert.ToBoolean(bteFromWH._GetColumnValue("bIsEditRow"));
             }
             if (!FormPlugin.NULL.Contains(bteFromWH._GetColumnValue("bIsDeleteRow"))) {
-                canCancelItems = Convert.ToBoolean(bteFromWH._GetColumnValue("bIsDeleteRow"));
+                fillsRegNoFromPartner = Convert.ToBoolean(bteFromWH._GetColumnValue("bIsDeleteRow"));
             }
             if (!FormPlugin.NULL.Contains(bteFromWH._GetColumnValue("bIsUseDepartment"))) {
                 isContactPersonVisible = Convert.ToBoolean(bteFromWH._GetColumnValue("bIsUseDepartment"));
@@ -310,7 +310,7 @@ namespace Pos_Move
                 addLineItem.Enabled = isEditable & canEditItems;
                 contextMenuView.Enabled = true;
                 contextMenuEdit.Enabled = isEditable & canEditItems;
-                confirmButton.Enabled = isBatlah & canEditBatches;
+                confirmButton.Enabled = isBatlah & canConfirm;
 
                 // An unsaved movement (empty full_id) also allows editing when is_only_can_insert
                 // is set, even without warehouse edit rights.
@@ -323,7 +323,7 @@ namespace Pos_Move
                     addLineItem.Enabled = isEditable & canEditItems || is_only_can_insert;
                     contextMenuView.Enabled = true;
                     contextMenuEdit.Enabled = isEditable & canEditItems || is_only_can_insert;
-                    confirmButton.Enabled = isBatlah & canEditBatches || is_only_can_insert;
+                    confirmButton.Enabled = isBatlah & canConfirm || is_only_can_insert;
                 }
             }
             else {
@@ -490,7 +490,7 @@ namespace Pos_Move
             return base.ProcessCmdKey(ref msg, keyData);
         }
 
-        private void OnItemCellValueChanged(object sender, CellValueChangedEventArgs e) {
+        private void OnNdJorCellValueChanged(object sender, CellValueChangedEventArgs e) {
             if (e.Column.FieldName == "ResourceId") {
                 DataRow drU;
 
