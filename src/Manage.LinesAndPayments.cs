@@ -245,45 +245,45 @@ namespace Pos_Move
             Frm.date = deDate.DateTime;
             if (Frm.ShowDialog() == DialogResult.OK)
             {
-                string ress;
-                ress = string.Empty;
+                string description;
+                description = string.Empty;
                 SqlCommand cmd;
                 cmd = new SqlCommand(string.Empty, this.Conn);
                 cmd.CommandText = @"INSERT INTO Rtl_mt_move_q(nd,move_date,move_warehouse_person,good_id,quantity,price,measure_unit_id,move_price,amount,line_description, et_user,et_date,docno,epos_id,insert_mac_address ) VALUES
 (@nd,@move_date,@move_warehouse_person,@good_id,@quantity,@price,@measure_unit_id,@move_price,@amount,@line_description,@et_user,GETDATE(),@docno,@epos_id,@insert_mac_address)";
-                bool rm;
-                rm = false;
+                bool inserted;
+                inserted = false;
                 foreach (DataRow dr in Frm.ds.Tables[0].Rows)
                 {
                     if (!NULL.Contains(dr["nhnscode"]))
                     {
-                        string ncat;
-                        ncat = string.Empty;
+                        string itemName;
+                        itemName = string.Empty;
                         string cnt;
                         cnt = string.Empty;
                         if (!NULL.Contains(dr["name1"]))
-                            ncat = dr["name1"].ToString();
+                            itemName = dr["name1"].ToString();
                         if (!NULL.Contains(dr["cnt"]))
                             cnt = dr["cnt"].ToString();
-                        ress = dr["cnt"].ToString().Trim();
+                        description = dr["cnt"].ToString().Trim();
                         // Description format is "cnt;name1 ,Тун:cnt" when cnt is non-blank,
                         // otherwise just name1. For example cnt "2" and name1 "A" give "2;A
                         // ,Тун:2".
-                        ress = ress.Length > 0 ? ress+";"+ncat + (cnt.Trim() != string.Empty ? " ,Тун:" + cnt : string.Empty) : ncat + (cnt.Trim() != string.Empty ? " ,Тун:" + cnt : string.Empty);
+                        description = description.Length > 0 ? description+";"+itemName + (cnt.Trim() != string.Empty ? " ,Тун:" + cnt : string.Empty) : itemName + (cnt.Trim() != string.Empty ? " ,Тун:" + cnt : string.Empty);
                         decimal quant;
                         quant = 0;
                         decimal price;
                         price = 0;
                         decimal bprice;
                         bprice = 0;
-                        decimal roun;
-                        roun = 1;
+                        decimal conversion;
+                        conversion = 1;
                         if (!NULL.Contains(dr["qty"]))
                         {
                             quant = Convert.ToDecimal(dr["qty"]);
                         }
                         // Rows with zero or null quantity are skipped entirely, and so are rows
-                        // with no nhnscode. Neither writes anything nor sets rm.
+                        // with no nhnscode. Neither writes anything nor sets inserted.
                         if (quant != 0)
                         {
                             if (!NULL.Contains(dr["tulsunvnuniidvat"]))
@@ -296,14 +296,14 @@ namespace Pos_Move
                             }
                             if (!NULL.Contains(dr["otoos"]))
                             {
-                                roun = Convert.ToDecimal(dr["otoos"]);
+                                conversion = Convert.ToDecimal(dr["otoos"]);
                             }
                             // An "otoos" of zero or null falls back to 1, so the quantity
                             // multiplication below never zeroes the line. For example qty 3 with
                             // otoos 0 gives quantity 3.
-                            if (roun == 0)
+                            if (conversion == 0)
                             {
-                                roun = 1;
+                                conversion = 1;
                             }
                             // Parameters are cleared every row because the same command object is
                             // reused for the whole batch.
@@ -326,17 +326,17 @@ namespace Pos_Move
                             cmd.Parameters.Add("@good_id", SqlDbType.NVarChar, 200).Value = dr["nhnscode"] ;
                             // Quantity is qty scaled by otoos. For example qty 2 and otoos 10 give
                             // 20.
-                            cmd.Parameters.Add("@quantity", SqlDbType.Decimal).Value = quant*roun;
+                            cmd.Parameters.Add("@quantity", SqlDbType.Decimal).Value = quant*conversion;
                             cmd.Parameters.Add("@price", SqlDbType.Decimal).Value = price;
-                            cmd.Parameters.Add("@measure_unit_id",SqlDbType.Decimal).Value = roun;
+                            cmd.Parameters.Add("@measure_unit_id",SqlDbType.Decimal).Value = conversion;
                             // This value is the difference between the two VAT-inclusive columns.
                             // For example 1200 and 200 give 1000.
                             cmd.Parameters.Add("@move_price", SqlDbType.Decimal).Value = (price-bprice);
                             cmd.Parameters.Add("@amount", SqlDbType.Decimal).Value = bprice;
                             // The line description is built per row; memoNote later receives only
-                            // the last imported row's text, because ress is overwritten on each
+                            // the last imported row's text, because description is overwritten on each
                             // pass.
-                            cmd.Parameters.Add("@line_description", SqlDbType.NVarChar, 200).Value = ress;
+                            cmd.Parameters.Add("@line_description", SqlDbType.NVarChar, 200).Value = description;
                             cmd.Parameters.Add("@et_user", SqlDbType.Int).Value = FormPlugin.UserID;
                             cmd.Parameters.Add("@docno", SqlDbType.NVarChar, 100).Value = DBNull.Value;
                             cmd.Parameters.Add("@epos_id", SqlDbType.Decimal).Value = DBNull.Value;
@@ -357,22 +357,22 @@ namespace Pos_Move
                                 SetOrShowErrMsg("Алдаа: " + ex.Message);
                                 cmd.Dispose();
                                 Frm.Dispose();
-                                if (rm)
+                                if (inserted)
                                     this.LoadTable();
                                 return;
                             }
                             this.IsDBChanged = true;
-                            rm = true;
+                            inserted = true;
                         }
                     }
                 }
                
                 cmd.Parameters.Clear();
                 cmd.Dispose();
-                this.memoNote.Text = ress;
+                this.memoNote.Text = description;
 
                 // The grid is reloaded only if at least one row was actually inserted.
-                if (rm)
+                if (inserted)
                 {
                     this.LoadTable();
                 }
