@@ -559,8 +559,8 @@ namespace Pos_Move
 
             // The receipt JSON is the first cell of the first row of the filled table; blank text
             // stops with a message before any parsing.
-            string ss = Data.Tables[StringLookup.bz(-69713441)].Rows[0][0].ToString();
-            if (ss.Trim() == string.Empty)
+            string receiptJson = Data.Tables[StringLookup.bz(-69713441)].Rows[0][0].ToString();
+            if (receiptJson.Trim() == string.Empty)
             {
                 SetOrShowErrMsg("Жагсаалт хоосон байна");
                 return;
@@ -569,7 +569,7 @@ namespace Pos_Move
             try
             {
                 // A parse failure shows the exception text and stops before any row is inserted.
-                ReceiptRoot = JsonConvert.DeserializeObject<EMD3_Receipt_Head>(ss);
+                ReceiptRoot = JsonConvert.DeserializeObject<EMD3_Receipt_Head>(receiptJson);
             }
             catch (Exception err)
             {
@@ -597,9 +597,9 @@ namespace Pos_Move
                 // supplies both amounts.
                 if (Data.Tables[StringLookup.bz(-69697243)].Select("pos_move_detail_id=" + orr.id.ToString()).Length == 0)
                 {
-                    DataRow[] collapsPayRow = Data.Tables[s_OrderTable].Select("pos_order_id=" + orr.tbltId.ToString());
+                    DataRow[] orderRows = Data.Tables[s_OrderTable].Select("pos_order_id=" + orr.tbltId.ToString());
 
-                    if (collapsPayRow.Length > 0)
+                    if (orderRows.Length > 0)
                     {
                         n_oroo++;
                         cmd.Parameters.Clear();
@@ -610,8 +610,8 @@ namespace Pos_Move
                         cmd.Parameters.Add("@pos_order_id", SqlDbType.Int).Value = orr.tbltId;
                         // tbltSize is used for both @coty_id and @order_quantity.
                         cmd.Parameters.Add("@coty_id", SqlDbType.Int).Value = orr.tbltSize;
-                        cmd.Parameters.Add("@amount", SqlDbType.Decimal).Value = collapsPayRow[0][StringLookup.bz(-69702675)];
-                        cmd.Parameters.Add("@amount_main", SqlDbType.Decimal).Value = collapsPayRow[0][StringLookup.bz(-69702874)];
+                        cmd.Parameters.Add("@amount", SqlDbType.Decimal).Value = orderRows[0][StringLookup.bz(-69702675)];
+                        cmd.Parameters.Add("@amount_main", SqlDbType.Decimal).Value = orderRows[0][StringLookup.bz(-69702874)];
                         // An empty description or code is stored as DBNull rather than an empty
                         // string.
                         if (orr.tbltDesc != null && orr.tbltDesc.ToString().Length > 0)

@@ -365,15 +365,15 @@ namespace Pos_Move
                 cardPayment.Properties.ReadOnly = true;
                 shareSummaryLabel.Visible = splitPaymentButton.Visible = true;
 
-                string text1 = string.Empty;
-                DataRow[] rowss = dataSet.Tables[lineTableName].Select("is_default = 0");
-                foreach (DataRow rows in rowss) {
-                    text1 += " - " + rows["number_config"].ToString().Trim() + StringDecoder.bx(529883914) + string.Format("{0}", rows["name_config"]);
+                string shareText = string.Empty;
+                DataRow[] nonDefaultRows = dataSet.Tables[lineTableName].Select("is_default = 0");
+                foreach (DataRow row in nonDefaultRows) {
+                    shareText += " - " + row["number_config"].ToString().Trim() + StringDecoder.bx(529883914) + string.Format("{0}", row["name_config"]);
                 }
-                if (text1 != string.Empty) {
-                    text1 = text1.Substring(3);
+                if (shareText != string.Empty) {
+                    shareText = shareText.Substring(3);
                 }
-                shareSummaryLabel.Text = text1;
+                shareSummaryLabel.Text = shareText;
             }
             if (FormPlugin.DefaultSettings.is_OF_DB) {
                 depositLookUp._moduleName = "m_module_organization";
