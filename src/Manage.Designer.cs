@@ -107,7 +107,7 @@ namespace Pos_Move
             contextMenuRequests = new ContextMenuStrip(components);
             MenuPrintSlip = AddMenu(contextMenuRequests, "Слип хэвлэх");
             itemsContextMenu = new ContextMenuStrip(components);
-            itemsMenuItem = AddMenu(itemsContextMenu, "Слип хэвлэх");
+            slipPrintMenuItem = AddMenu(itemsContextMenu, "Слип хэвлэх");
 
             // lines (gvGrid): the columns the code reads carry its names; ArchiveNo1..5 get their
             // captions from ConfigureColumns.
@@ -134,7 +134,7 @@ namespace Pos_Move
             colStatus = Col(gvGrid, bandRecord, new BandedGridColumn(), "status_name", "Төлөв", false);
             colDate = Col(gvGrid, bandRecord, new BandedGridColumn(), "move_date", "Огноо", false);
 
-            // detail lines (ReceiptBandedView): SaveReceipt reads "id"
+            // detail lines (ReceiptBandedView): FillFromReceiptLine reads "id"
             DetailGrid = Grid(pageDetailLines, ReceiptBandedView = new BandedGridView(), null);
             bandJournal = Band(ReceiptBandedView, "Мөр"); bandJournalExtra = Band(ReceiptBandedView, "Дүнгүүд");
             bandJournalTotals = Band(ReceiptBandedView, "Өртөг"); bandJournalSummary = Band(ReceiptBandedView, "Нийт");
@@ -250,7 +250,7 @@ namespace Pos_Move
             colQty = Col(itemsGridView, null, new GridColumn(), "forder_id", "Захиалга");
             colSubtotal = Col(itemsGridView, null, new GridColumn(), "ftrans_code", "Гүйлгээ");
             colComment = Col(itemsGridView, null, new GridColumn(), "description", "Тэмдэглэл", false);
-            loadWorker = new BackgroundWorker();
+            voidWorker = new BackgroundWorker();
 
             // bars
             barManager = new BarManager(components); toolBar = new Bar();
@@ -273,8 +273,8 @@ namespace Pos_Move
             AddBar(barManagerRequests, barRequests, pageCardRequests, new[] { dockRequestsTop, dockRequestsBottom, dockRequestsRight }, BarItemVoidReceipt, BarItemPrintSlip);
             itemsBarManager = new BarManager(components); itemsBar = new Bar();
             itemsDockTop = DockAt(DockStyle.Top); itemsDockBottom = DockAt(DockStyle.Bottom); itemsDockLeft = DockAt(DockStyle.Left);
-            itemsAddItem = Item("Терминал дээр цуцлах"); itemsRemoveItem = Item("Слип хэвлэх");
-            AddBar(itemsBarManager, itemsBar, tabPageItems, new[] { itemsDockTop, itemsDockBottom, itemsDockLeft }, itemsAddItem, itemsRemoveItem);
+            terminalVoidItem = Item("Терминал дээр цуцлах"); slipPrintItem = Item("Слип хэвлэх");
+            AddBar(itemsBarManager, itemsBar, tabPageItems, new[] { itemsDockTop, itemsDockBottom, itemsDockLeft }, terminalVoidItem, slipPrintItem);
 
             // handlers (set A where both sets have the job)
             Load += LoadForm; Shown += InitializeForm;
@@ -288,22 +288,22 @@ namespace Pos_Move
             };
             BtnSaveAndClose.Click += SaveAndClose; BtnConfirm.Click += ConfirmDocument; BtnPrintBill.Click += PrintBill;
             BtnReceiptDetails.Click += ImportReceiptDetails; BtnReprintBarimt.Click += ReprintBarimt; BtnInvoice.DropDownControl = popupInvoice;
-            buttonLookupCompany.Click += LookupCompany; btnSplitPayment.Click += SplitPayment; buttonRecalc.Click += OnAmountChanged;
+            buttonLookupCompany.Click += LookupCompany; btnSplitPayment.Click += SplitPayment; buttonRecalc.Click += OnRecalcButtonClick;
             buttonDiscountHint.Click += ShowDiscountHint; buttonPayInfo.Click += OpenPayInfo;
             BtnVoidDigipay.Click += VoidDigipay; BtnPrintDigipay.Click += PrintDigipay;
             BarItemAddLine.ItemClick += AddLine; BarItemEditLine.ItemClick += EditLine; BarItemDeleteLine.ItemClick += DeleteLine;
-            BarItemImportBag.ItemClick += ImportBagItems; BarItemImportExcel.ItemClick += ImportFromExcel; BarItemFillFromReceipt.ItemClick += SaveReceipt;
+            BarItemImportBag.ItemClick += ImportBagItems; BarItemImportExcel.ItemClick += ImportFromExcel; BarItemFillFromReceipt.ItemClick += FillFromReceiptLine;
             BarItemBarimt.ItemClick += OnBarimtClick; BarItemPaperSize.ItemClick += PrintWithPaperSize;
             BarItemInvoiceA5.ItemClick += PrintA5; BarItemInvoiceSmall.ItemClick += PrintSmall;
             BarItemVoidReceipt.ItemClick += VoidReceipt; BarItemPrintSlip.ItemClick += PrintReceipt; MenuPrintSlip.Click += OnPrintClick;
-            itemsAddItem.ItemClick += ReloadInBackground; itemsRemoveItem.ItemClick += PrintReceipt_B;
-            itemsMenuItem.Click += (s, e) => PrintReceipt_B(s, null);
-            loadWorker.DoWork += VoidAndReprintReceipt; loadWorker.RunWorkerCompleted += OnVoidCompleted;
+            terminalVoidItem.ItemClick += StartTerminalVoid; slipPrintItem.ItemClick += PrintReceipt_B;
+            slipPrintMenuItem.Click += (s, e) => PrintReceipt_B(s, null);
+            voidWorker.DoWork += VoidAndReprintReceipt; voidWorker.RunWorkerCompleted += OnVoidCompleted;
             menuEditLine.Click += EditLineClick; menuDeleteLine.Click += DeleteLineClick;
             MainGrid.MouseDoubleClick += HandleGridMouseDown;
             bteFromWH.EditValueChanged += ApplyEditState;
             TotalAmount.EditValueChanged += OnTotalsEdited; DiscountAmount.EditValueChanged += OnTotalsEdited;
-            TaxAmount.EditValueChanged += OnGrossAmountChanged; TaxRatePercent.EditValueChanged += OnTaxRateChanged;
+            TaxAmount.EditValueChanged += OnTaxAmountChanged; TaxRatePercent.EditValueChanged += OnTaxRateChanged;
             DeductionAmount.EditValueChanged += OnDeductionChanged; CashAmount.EditValueChanged += OnCashPaidChanged;
             CardAmount.EditValueChanged += OnCardPaidChanged; BankAmount.EditValueChanged += OnBankPaidChanged;
             CreditAmount.EditValueChanged += OnCreditPaidChanged;
@@ -323,24 +323,24 @@ namespace Pos_Move
             StartPosition = FormStartPosition.CenterParent;
             // set B's names: the same objects as their set-A twins
             dataSet = Data;
-			topPanel = panelHeader; closeButton = BtnPrintBill; createReceiptButton = BtnReceiptDetails; statusLabel = lblStatus;
+			topPanel = panelHeader; printBillButton = BtnPrintBill; createReceiptButton = BtnReceiptDetails; statusLabel = lblStatus;
 			titleLabel = lblTitle; memoNote = RemarkMemo; noteLabel = lblRemarks; dockControlTop = dockTop;
-			dockControlBottom = dockBottom; dockControlLeft = dockLeft; addItem = BarItemImportBag; batchButton = BtnConfirm;
+			dockControlBottom = dockBottom; dockControlLeft = dockLeft; importBatchItem = BarItemImportBag; confirmButton = BtnConfirm;
 			dockControlRight = dockRight; hintLabel = lblHeader; tabPageMain = pageMain; tabPageDetails = pageDetailLines;
 			dockControlNorth = dockTopDetails; dockControlSouth = dockBottomDetails; dockControlWest = dockLeftDetails;
 			dockControlEast = dockRightDetails; barManagerSecondary = barManagerDetails; toolBarSecondary = barDetails;
-			btnDeleteItems = BarItemAddLine; mainTabPage = pagePayments; btnAddItems = BarItemFillFromReceipt; refreshItem = BarItemEditLine;
+			addLineItem = BarItemAddLine; mainTabPage = pagePayments; linkReceiptLineItem = BarItemFillFromReceipt; editLineItem = BarItemEditLine;
 			totalAmountLabel = lblAmount; grossAmount = TotalAmount; baseAmount = DiscountAmount; amountLabel = lblTotal;
-			quantityLabel = lblTax; amountEdit = TaxAmount; maxQuantity = AmountDue; priceLabel = lblDiscount;
-			discountLabel = lblSubtotal; discountEdit = ChangeAmount; taxLabel = lblShipping; quantity = PaymentTotal;
+			quantityLabel = lblTax; amountEdit = TaxAmount; dueAmount = AmountDue; priceLabel = lblDiscount;
+			discountLabel = lblSubtotal; changeDue = ChangeAmount; taxLabel = lblShipping; paidTotal = PaymentTotal;
 			subtotalLabel = lblFee; grandTotalLabel = lblBalance; paidLabel = lblPaid; loanPayment = CreditAmount;
-			changeEdit = BankAmount; amountEdit2 = CardAmount; balanceLabel = lblChange; balanceAmount = CashAmount;
+			bankPayment = BankAmount; cardPayment = CardAmount; balanceLabel = lblChange; cashPayment = CashAmount;
 			roundingLabel = lblRounding; bonusAmount = DeductionAmount; mainGrid = MainGrid; gridContextMenu = contextMenu;
 			contextMenuView = menuEditLine; contextMenuEdit = menuDeleteLine; detailGrid = DetailGrid; lookUpSupplier = PartnerLookup;
 			supplierLabel = lblSupplier; colLineNumber = colCode; colUnitPrice = colPrice; colTotal = colDiscount;
 			colBarcode = colStatus; colCategory = colDate; colExpiry = colArchiveNo2; colWarehouse = colArchiveNo3;
-			colCreatedBy = colArchiveNo5; barimtNumberEdit = RegNoEdit; supplierCodeLabel = lblSearch; dateLabel = lblFilter;
-			remarkLabel = lblCategory; categoryCombo = CompanyNameEdit; codeText = bankAccountEdit; referenceLabel = lblCode;
+			colCreatedBy = colArchiveNo5; regNumberEdit = RegNoEdit; supplierCodeLabel = lblSearch; dateLabel = lblFilter;
+			remarkLabel = lblCategory; companyNameCombo = CompanyNameEdit; codeText = bankAccountEdit; referenceLabel = lblCode;
 			contactLabel = lblDescription; receiptDateLabel = lblDateFrom; memoLabel = lblDateTo;
 			commentMemo = memoComment; tabPageNdJor = pageReceiptRows; ndJorGrid = NdJorGrid; gvNDJor = GridReceiptRows;
 			colDocNumber = colMovementDatetime; colDocDate = colRowUserId; colDocType = colRowSummary; colDocAmount = colRowReceiptId;
@@ -351,19 +351,19 @@ namespace Pos_Move
 			colNdJorName = colRowAmountMain; colNdJorQty = colRowFullId; colNdJorPrice = colNpmdId;
 			colNdJorAmount = colRowNote; ndJorStatusLabel = lblLogFilter; ndJorStatusEdit = receiptCodeEdit;
 			dockControlNdJor = dockReceiptRowsTop; actionDropDown = BtnInvoice; actionPopupMenu = popupInvoice;
-			printItem = BarItemInvoiceA5; exportItem = BarItemInvoiceSmall; repoLookUpItem = LookUpSource; bandAmounts = bandSums;
+			invoiceA5Item = BarItemInvoiceA5; invoiceSmallItem = BarItemInvoiceSmall; repoLookUpItem = LookUpSource; bandAmounts = bandSums;
 			bandTax = bandCost; bandTotals = bandSeries; bandNotes = bandArchive; colReceiptNo = colRowId;
 			colReceiptDate = colPosOrderId; colReceiptSupplier = colItemQuantity; colReceiptAmount = colItemUnit;
 			colReceiptTax = colItemPrice; colReceiptNet = colItemTotal; colReceiptStatus = colItemTax;
 			colReceiptRemark = colItemDiscount; colReceiptUser = colPosAjiltanKod; colReceiptBranch = colItemStatus;
 			bandSummary = bandGeneral; colReceiptFlag = colOrderQuantity; bandExtras = bandDetails;
-			ndReceiptDateLabel = lblReceipt; reprintItem = BarItemBarimt; clearButton = btnSplitPayment;
-			itemsLabel = labelShareSummary; jorLabel = bankLookupLabel; customerLookUp = BankLookup; browseButton = buttonLookupCompany;
-			browseLabel = creditLookupLabel; debtorLookUp = CreditLookup; exportExcelItem = BarItemImportExcel; periodLabel = cashLookupLabel;
+			ndReceiptDateLabel = lblReceipt; barimtItem = BarItemBarimt; splitPaymentButton = btnSplitPayment;
+			shareSummaryLabel = labelShareSummary; jorLabel = bankLookupLabel; customerLookUp = BankLookup; browseButton = buttonLookupCompany;
+			browseLabel = creditLookupLabel; debtorLookUp = CreditLookup; importExcelItem = BarItemImportExcel; periodLabel = cashLookupLabel;
 			depositLookUp = CashLookup; applyButton = BtnSaveAndClose; startDateEdit = confirmDateEdit;
 			startDateLabel = lblEndDateFrom; codeLabel = lblEndDateTo; codeEdit = notesEdit; nameLabel = lblEndRef;
-			nameEdit = titleEdit; clearButton2 = buttonDiscountHint; printPreviewItem = BarItemPaperSize;
-			deleteAllItem = BarItemDeleteLine; countEdit = TaxRatePercent; resetButton = buttonRecalc;
+			nameEdit = titleEdit; clearButton2 = buttonDiscountHint; paperSizeItem = BarItemPaperSize;
+			deleteLineItem = BarItemDeleteLine; countEdit = TaxRatePercent; resetButton = buttonRecalc;
 			barcodeEdit = lookupKeyEdit; barcodeLabel = lblEndNote; locationEdit = lookupNameEdit;
 			locationLabel = lblEndStatus; scanButton = buttonPayInfo; scanLabel = lblEndTime; vendorEdit = contactEdit;
 			vendorLabel = lblEndUser; batchEdit = addressEdit; batchLabel = lblEndDept; lotEdit = phoneEdit;
@@ -381,7 +381,7 @@ namespace Pos_Move
 			bandJorExtras = bandJournalTotals; colJorSeq = colJournalTotal; colJorCode = colJournalTax;
 			colJorName = colJournalFee; colJorUnit = colJournalRound; bandJorLines = bandJournalSummary;
 			colJorLineNo = colJournalSum; colJorLineQty = colJournalBalance; colJorLinePrice = colJournalExtra;
-			fiscalCodeText = MerchantTinEdit; jorSupplierLookUp = ContactLookup; jorSearchLabel = labelPayType;
+			fiscalCodeText = MerchantTinEdit; contactPersonLookUp = ContactLookup; contactPersonLabel = labelPayType;
 			jorSupplierLabel = lblNoSendReason; jorRemarkEdit = noSendReasonEdit; jorCodeEdit = receiptKindEdit;
             ResumeLayout(false);
         }

@@ -14,13 +14,13 @@ namespace Pos_Move
     {
         /// <summary>
         /// The item list is loaded by document id and stored in the dataset under the name held in
-        /// deleteProcName.
+        /// itemsTableName.
         /// </summary>
         private void BindItemSource()
         {
             DBRes.AddParam(new SqlParameter("@pos_id", SqlDbType.NVarChar, 50)).Value = full_id;
-            DBRes.Fill(dataSet, "sp_pos_move_nd_surgalt_list", deleteProcName);
-            itemsGrid.DataSource = dataSet.Tables[deleteProcName];
+            DBRes.Fill(dataSet, "sp_pos_move_nd_surgalt_list", itemsTableName);
+            itemsGrid.DataSource = dataSet.Tables[itemsTableName];
         }
 
         /// <summary>
@@ -31,8 +31,8 @@ namespace Pos_Move
         {
             gvNDJor.PostEditor();
             DBRes.AddParam(new SqlParameter("@pos_id", SqlDbType.VarChar, 20)).Value = full_id;
-            DBRes.Fill(dataSet, "sp_pos_move_head_grid_list", confirmProcName, CommandType.StoredProcedure);
-            ndJorGrid.DataSource = dataSet.Tables[confirmProcName];
+            DBRes.Fill(dataSet, "sp_pos_move_head_grid_list", ndJorTableName, CommandType.StoredProcedure);
+            ndJorGrid.DataSource = dataSet.Tables[ndJorTableName];
         }
 
         private void BindLookUpSource()
@@ -79,8 +79,8 @@ namespace Pos_Move
         private void BindSummarySource()
         {
             DBRes.AddParam(new SqlParameter("@pos_id", SqlDbType.NVarChar, 50)).Value = full_id;
-            DBRes.Fill(dataSet, "sp_pos_move_nd_list_all", exportProcName);
-            auditGrid.DataSource = dataSet.Tables[exportProcName];
+            DBRes.Fill(dataSet, "sp_pos_move_nd_list_all", auditTableName);
+            auditGrid.DataSource = dataSet.Tables[auditTableName];
         }
 
         /// <summary>
@@ -160,30 +160,30 @@ namespace Pos_Move
             loadingPanel.BringToFront();
 
             createReceiptButton.Image = (Image)_static.rm.GetObject("next");
-            closeButton.Image = (Image)_static.rm.GetObject("delete");
-            batchButton.Image = (Image)_static.rm.GetObject("refresh");
+            printBillButton.Image = (Image)_static.rm.GetObject("delete");
+            confirmButton.Image = (Image)_static.rm.GetObject("refresh");
             applyButton.Image = (Image)_static.rm.GetObject("save");
 
-            btnAddItems.Glyph = (Image)_static.rm.GetObject("reMove");
-            refreshItem.Glyph = (Image)_static.rm.GetObject("download2");
-            addItem.Glyph = (Image)_static.rm.GetObject("refresh");
-            btnDeleteItems.Glyph = (Image)_static.rm.GetObject("plussmall");
-            deleteAllItem.Glyph = (Image)_static.rm.GetObject("deletesmall");
+            linkReceiptLineItem.Glyph = (Image)_static.rm.GetObject("reMove");
+            editLineItem.Glyph = (Image)_static.rm.GetObject("download2");
+            importBatchItem.Glyph = (Image)_static.rm.GetObject("refresh");
+            addLineItem.Glyph = (Image)_static.rm.GetObject("plussmall");
+            deleteLineItem.Glyph = (Image)_static.rm.GetObject("deletesmall");
 
-            reprintItem.Glyph = (Image)_static.rm.GetObject("sendbarimt");
-            itemsAddItem.Glyph = (Image)_static.rm.GetObject("refresh");
+            barimtItem.Glyph = (Image)_static.rm.GetObject("sendbarimt");
+            terminalVoidItem.Glyph = (Image)_static.rm.GetObject("refresh");
 
-            itemsMenuItem.Image = (Image)_static.rm.GetObject("delete.gif");
+            slipPrintMenuItem.Image = (Image)_static.rm.GetObject("delete.gif");
 
-            itemsRemoveItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
+            slipPrintItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
 
             actionDropDown.Image = (Image)_static.rm.GetObject("delete.gif");
-            printItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
-            exportItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
+            invoiceA5Item.Glyph = (Image)_static.rm.GetObject("delete.gif");
+            invoiceSmallItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
 
-            exportExcelItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
+            importExcelItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
 
-            printPreviewItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
+            paperSizeItem.Glyph = (Image)_static.rm.GetObject("delete.gif");
 
             bteFromWH._moduleName = "Order_Entary";
             // The warehouse list is limited to warehouses linked to the current user; the user id
@@ -208,9 +208,9 @@ namespace Pos_Move
         {
             ShowLoading(new FLoadingForm.TheProcess(LoadData_from_DB), "Ачааллаж байна. Түр хүлээнэ үү.");
 
-            lookUpSupplier.Properties.DataSource = dataSet.Tables[itemsProcName];
-            jorSupplierLookUp.Properties.DataSource = dataSet.Tables[headerProcName];
-            lueCart.Properties.DataSource = dataSet.Tables[saveProcName];
+            lookUpSupplier.Properties.DataSource = dataSet.Tables[supplierTableName];
+            contactPersonLookUp.Properties.DataSource = dataSet.Tables[contactPersonTableName];
+            lueCart.Properties.DataSource = dataSet.Tables[cartListTableName];
 
             // Extra period, journal and end-date fields are shown only on the OF database setup.
             if (!DefaultSettings.is_OF_DB)
@@ -371,14 +371,14 @@ namespace Pos_Move
 
                 if (lastDetailIndex > -1)
                 {
-                    loanPayment.Value = maxQuantity.Value;
+                    loanPayment.Value = dueAmount.Value;
                     // The receiver's registration number is copied in only when one is present,
                     // non-blank and not equal to "11111111".
-                    if (canCancelItems && !NULL.Contains(lookUpSupplier.EditValue) && !NULL.Contains(lookUpSupplier.GetColumnValue("RegNO")) && lookUpSupplier.GetColumnValue("RegNO").ToString().Trim() != string.Empty && lookUpSupplier.GetColumnValue("RegNO").ToString().Trim() != "11111111")
+                    if (fillsRegNoFromPartner && !NULL.Contains(lookUpSupplier.EditValue) && !NULL.Contains(lookUpSupplier.GetColumnValue("RegNO")) && lookUpSupplier.GetColumnValue("RegNO").ToString().Trim() != string.Empty && lookUpSupplier.GetColumnValue("RegNO").ToString().Trim() != "11111111")
                     {
-                        barimtNumberEdit.EditValue = lookUpSupplier.GetColumnValue("RegNO");
-                        currentSearchText = lookUpSupplier.GetColumnValue("RegNO").ToString();
-                        categoryCombo.Text = lookUpSupplier.GetColumnValue("Name").ToString();
+                        regNumberEdit.EditValue = lookUpSupplier.GetColumnValue("RegNO");
+                        lastSearchedRegNo = lookUpSupplier.GetColumnValue("RegNO").ToString();
+                        companyNameCombo.Text = lookUpSupplier.GetColumnValue("Name").ToString();
 
                         // The registration is checked against the tax system only when VAT is
                         // enabled or POS API version 1 is set.
@@ -411,10 +411,10 @@ namespace Pos_Move
 
                     bteFromWH.Properties.ReadOnly = true;
 
-                    btnAddItems.Enabled = false;
-                    addItem.Enabled = false;
-                    btnDeleteItems.Enabled = false;
-                    deleteAllItem.Enabled = false;
+                    linkReceiptLineItem.Enabled = false;
+                    importBatchItem.Enabled = false;
+                    addLineItem.Enabled = false;
+                    deleteLineItem.Enabled = false;
                     // When the form comes from another screen, the warehouse and every
                     // line-editing command are locked so the handed-over lines cannot be changed
                     // here.
@@ -519,32 +519,32 @@ namespace Pos_Move
 
                 if (!NULL.Contains(drCurrent["FinishInvoiceNumber"]))
                 {
-                    jorSupplierLookUp.EditValue = Convert.ToInt32(drCurrent["FinishInvoiceNumber"]);
+                    contactPersonLookUp.EditValue = Convert.ToInt32(drCurrent["FinishInvoiceNumber"]);
                 }
 
                 if (!NULL.Contains(drCurrent["bsCurExchangeRate"]))
                 {
 
                     lueCart.EditValue = Convert.ToInt32(drCurrent["bsCurExchangeRate"]);     
-                    lastFocusedRow = Convert.ToInt32(lueCart.EditValue);
+                    loadedCartId = Convert.ToInt32(lueCart.EditValue);
                 }
                         
-                barimtNumberEdit.EditValue = drCurrent["BarCode"];
-                currentSearchText = drCurrent["BarCode"].ToString();
-                categoryCombo.EditValue = drCurrent["BarCodeName"];
+                regNumberEdit.EditValue = drCurrent["BarCode"];
+                lastSearchedRegNo = drCurrent["BarCode"].ToString();
+                companyNameCombo.EditValue = drCurrent["BarCodeName"];
                 fiscalCodeText.EditValue = drCurrent[StringDecoder.bx(529899555)];
                 codeText.EditValue = drCurrent[StringDecoder.bx(529899544)];
                 bonusAmount.EditValue = drCurrent[StringDecoder.bx(529899636)];
                 amountEdit.EditValue = drCurrent[StringDecoder.bx(529907157)];
-                balanceAmount.EditValue = drCurrent[StringDecoder.bx(529899618)];
-                amountEdit2.EditValue = drCurrent[StringDecoder.bx(529899600)];
-                changeEdit.EditValue = drCurrent[StringDecoder.bx(529899614)];
+                cashPayment.EditValue = drCurrent[StringDecoder.bx(529899618)];
+                cardPayment.EditValue = drCurrent[StringDecoder.bx(529899600)];
+                bankPayment.EditValue = drCurrent[StringDecoder.bx(529899614)];
                 loanPayment.EditValue = drCurrent[StringDecoder.bx(529899596)];
-                discountEdit.EditValue = drCurrent[StringDecoder.bx(529899962)];
+                changeDue.EditValue = drCurrent[StringDecoder.bx(529899962)];
                 // The discount value is added onto the balance shown, so a stored balance of 900
                 // with a discount of 100 displays as 1000; this line must stay after both fields
                 // have been loaded from the header row.
-                balanceAmount.Value = balanceAmount.Value + discountEdit.Value;
+                cashPayment.Value = cashPayment.Value + changeDue.Value;
                 // Transport provider, primary warehouse and end date are read only in the OF
                 // setup, since other setups hide those fields.
                 if (DefaultSettings.is_OF_DB)
@@ -576,8 +576,8 @@ namespace Pos_Move
                 // fields are locked.
                 if (pendingText != string.Empty)
                 {
-                    barimtNumberEdit.Properties.ReadOnly = true;
-                    categoryCombo.Properties.ReadOnly = true;
+                    regNumberEdit.Properties.ReadOnly = true;
+                    companyNameCombo.Properties.ReadOnly = true;
                     codeText.Properties.ReadOnly = true;
                 }
 

@@ -245,45 +245,45 @@ namespace Pos_Move
             Frm.date = deDate.DateTime;
             if (Frm.ShowDialog() == DialogResult.OK)
             {
-                string ress;
-                ress = string.Empty;
+                string description;
+                description = string.Empty;
                 SqlCommand cmd;
                 cmd = new SqlCommand(string.Empty, this.Conn);
                 cmd.CommandText = @"INSERT INTO Rtl_mt_move_q(nd,move_date,move_warehouse_person,good_id,quantity,price,measure_unit_id,move_price,amount,line_description, et_user,et_date,docno,epos_id,insert_mac_address ) VALUES
 (@nd,@move_date,@move_warehouse_person,@good_id,@quantity,@price,@measure_unit_id,@move_price,@amount,@line_description,@et_user,GETDATE(),@docno,@epos_id,@insert_mac_address)";
-                bool rm;
-                rm = false;
+                bool inserted;
+                inserted = false;
                 foreach (DataRow dr in Frm.ds.Tables[0].Rows)
                 {
                     if (!NULL.Contains(dr["nhnscode"]))
                     {
-                        string ncat;
-                        ncat = string.Empty;
+                        string itemName;
+                        itemName = string.Empty;
                         string cnt;
                         cnt = string.Empty;
                         if (!NULL.Contains(dr["name1"]))
-                            ncat = dr["name1"].ToString();
+                            itemName = dr["name1"].ToString();
                         if (!NULL.Contains(dr["cnt"]))
                             cnt = dr["cnt"].ToString();
-                        ress = dr["cnt"].ToString().Trim();
+                        description = dr["cnt"].ToString().Trim();
                         // Description format is "cnt;name1 ,Тун:cnt" when cnt is non-blank,
                         // otherwise just name1. For example cnt "2" and name1 "A" give "2;A
                         // ,Тун:2".
-                        ress = ress.Length > 0 ? ress+";"+ncat + (cnt.Trim() != string.Empty ? " ,Тун:" + cnt : string.Empty) : ncat + (cnt.Trim() != string.Empty ? " ,Тун:" + cnt : string.Empty);
+                        description = description.Length > 0 ? description+";"+itemName + (cnt.Trim() != string.Empty ? " ,Тун:" + cnt : string.Empty) : itemName + (cnt.Trim() != string.Empty ? " ,Тун:" + cnt : string.Empty);
                         decimal quant;
                         quant = 0;
                         decimal price;
                         price = 0;
                         decimal bprice;
                         bprice = 0;
-                        decimal roun;
-                        roun = 1;
+                        decimal conversion;
+                        conversion = 1;
                         if (!NULL.Contains(dr["qty"]))
                         {
                             quant = Convert.ToDecimal(dr["qty"]);
                         }
                         // Rows with zero or null quantity are skipped entirely, and so are rows
-                        // with no nhnscode. Neither writes anything nor sets rm.
+                        // with no nhnscode. Neither writes anything nor sets inserted.
                         if (quant != 0)
                         {
                             if (!NULL.Contains(dr["tulsunvnuniidvat"]))
@@ -296,14 +296,14 @@ namespace Pos_Move
                             }
                             if (!NULL.Contains(dr["otoos"]))
                             {
-                                roun = Convert.ToDecimal(dr["otoos"]);
+                                conversion = Convert.ToDecimal(dr["otoos"]);
                             }
                             // An "otoos" of zero or null falls back to 1, so the quantity
                             // multiplication below never zeroes the line. For example qty 3 with
                             // otoos 0 gives quantity 3.
-                            if (roun == 0)
+                            if (conversion == 0)
                             {
-                                roun = 1;
+                                conversion = 1;
                             }
                             // Parameters are cleared every row because the same command object is
                             // reused for the whole batch.
@@ -326,17 +326,17 @@ namespace Pos_Move
                             cmd.Parameters.Add("@good_id", SqlDbType.NVarChar, 200).Value = dr["nhnscode"] ;
                             // Quantity is qty scaled by otoos. For example qty 2 and otoos 10 give
                             // 20.
-                            cmd.Parameters.Add("@quantity", SqlDbType.Decimal).Value = quant*roun;
+                            cmd.Parameters.Add("@quantity", SqlDbType.Decimal).Value = quant*conversion;
                             cmd.Parameters.Add("@price", SqlDbType.Decimal).Value = price;
-                            cmd.Parameters.Add("@measure_unit_id",SqlDbType.Decimal).Value = roun;
+                            cmd.Parameters.Add("@measure_unit_id",SqlDbType.Decimal).Value = conversion;
                             // This value is the difference between the two VAT-inclusive columns.
                             // For example 1200 and 200 give 1000.
                             cmd.Parameters.Add("@move_price", SqlDbType.Decimal).Value = (price-bprice);
                             cmd.Parameters.Add("@amount", SqlDbType.Decimal).Value = bprice;
                             // The line description is built per row; memoNote later receives only
-                            // the last imported row's text, because ress is overwritten on each
+                            // the last imported row's text, because description is overwritten on each
                             // pass.
-                            cmd.Parameters.Add("@line_description", SqlDbType.NVarChar, 200).Value = ress;
+                            cmd.Parameters.Add("@line_description", SqlDbType.NVarChar, 200).Value = description;
                             cmd.Parameters.Add("@et_user", SqlDbType.Int).Value = FormPlugin.UserID;
                             cmd.Parameters.Add("@docno", SqlDbType.NVarChar, 100).Value = DBNull.Value;
                             cmd.Parameters.Add("@epos_id", SqlDbType.Decimal).Value = DBNull.Value;
@@ -357,22 +357,22 @@ namespace Pos_Move
                                 SetOrShowErrMsg("Алдаа: " + ex.Message);
                                 cmd.Dispose();
                                 Frm.Dispose();
-                                if (rm)
+                                if (inserted)
                                     this.LoadTable();
                                 return;
                             }
                             this.IsDBChanged = true;
-                            rm = true;
+                            inserted = true;
                         }
                     }
                 }
                
                 cmd.Parameters.Clear();
                 cmd.Dispose();
-                this.memoNote.Text = ress;
+                this.memoNote.Text = description;
 
                 // The grid is reloaded only if at least one row was actually inserted.
-                if (rm)
+                if (inserted)
                 {
                     this.LoadTable();
                 }
@@ -399,19 +399,19 @@ namespace Pos_Move
       
         private void RecalculateTotals()
         {
-            // maxQuantity is the amount left to pay, which is gross less the base, discount and
+            // dueAmount is the amount left to pay, which is gross less the base, discount and
             // bonus amounts. For example 1000 - 0 - 100 - 0 gives 900.
-            maxQuantity.Value = grossAmount.Value - baseAmount.Value - amountEdit.Value - bonusAmount.Value;
-            // quantity sums the four payment kinds: cash, card, credit and loan.
-            quantity.Value = balanceAmount.Value + amountEdit2.Value + changeEdit.Value + loanPayment.Value;
-            // discountEdit holds paid minus due. It is positive for overpayment and negative for
+            dueAmount.Value = grossAmount.Value - baseAmount.Value - amountEdit.Value - bonusAmount.Value;
+            // paidTotal sums the four payment kinds: cash, card, bank and loan.
+            paidTotal.Value = cashPayment.Value + cardPayment.Value + bankPayment.Value + loanPayment.Value;
+            // changeDue holds paid minus due. It is positive for overpayment and negative for
             // shortfall. Using the example above, paid 1000 gives 100.
-            discountEdit.Value = quantity.Value - maxQuantity.Value;
-            // isAutoSaveEnabled doubles as a re-entrancy guard. It is cleared while countEdit is
+            changeDue.Value = paidTotal.Value - dueAmount.Value;
+            // isRecalcEnabled is a re-entrancy guard. It is cleared while countEdit is
             // written so that the tax-rate change handler does not recurse back into here.
-            if (isAutoSaveEnabled)
+            if (isRecalcEnabled)
             {
-                isAutoSaveEnabled = false;
+                isRecalcEnabled = false;
                 decimal summ = grossAmount.Value;
                 // When isDiscountApplied is set, the percent base excludes baseAmount.
                 // OnTaxRateChanged uses the same base, so the two conversions stay inverse.
@@ -423,7 +423,7 @@ namespace Pos_Move
                     countEdit.Value = amountEdit.Value / summ * Convert.ToDecimal(100.00);
                 else
                     countEdit.Value = 0;
-                isAutoSaveEnabled = true;
+                isRecalcEnabled = true;
             }
         }
 
@@ -437,9 +437,9 @@ namespace Pos_Move
             RecalculateTotals();
         }
 
-        private void OnGrossAmountChanged_B(object sender, EventArgs e)
+        private void OnTaxAmountChanged_B(object sender, EventArgs e)
         {
-            if (!isAutoSaveEnabled)
+            if (!isRecalcEnabled)
                 return;
             else
             {
@@ -452,13 +452,13 @@ namespace Pos_Move
 
         private void OnTaxRateChanged_B(object sender, EventArgs e)
         {
-            if (!isAutoSaveEnabled)
+            if (!isRecalcEnabled)
                 return;
             else
             {
                 // The guard is dropped first because writing amountEdit raises its own change
                 // events, which would otherwise recompute the percent mid-update.
-                isAutoSaveEnabled = false;
+                isRecalcEnabled = false;
                 decimal cal_value = grossAmount.Value;
                 if (isDiscountApplied)
                     cal_value = grossAmount.Value - baseAmount.Value;
@@ -467,11 +467,11 @@ namespace Pos_Move
                 amountEdit.Value = cal_value / Convert.ToDecimal(100) *
                   countEdit.Value;
                 RecalculateTotals();
-                isAutoSaveEnabled = true;
+                isRecalcEnabled = true;
             }
         }
 
-        private void OnDiscountAfterTaxChanged(object sender, System.EventArgs e)
+        private void OnDiscountHintClick(object sender, System.EventArgs e)
         {
             if (!isDiscountApplied)
             {
@@ -490,7 +490,7 @@ namespace Pos_Move
             // In is_OF_DB mode each payment kind unlocks its counterparty picker only when its
             // amount is positive.
             if (DefaultSettings.is_OF_DB)
-                if (balanceAmount.Value > 0)
+                if (cashPayment.Value > 0)
                     this.depositLookUp.Properties.ReadOnly = false;
                 else
                     this.depositLookUp.Properties.ReadOnly = true;
@@ -503,14 +503,14 @@ namespace Pos_Move
             // cmp_income_amount. Several lines, or none, are left untouched.
             if (!isLoading && dataSet.Tables.IndexOf(lineTableName) > -1)
                 if (dataSet.Tables[lineTableName].Rows.Count == 1)
-                    dataSet.Tables[lineTableName].Rows[0]["cmp_income_amount"] = amountEdit2.Value;
+                    dataSet.Tables[lineTableName].Rows[0]["cmp_income_amount"] = cardPayment.Value;
             RecalculateTotals();
         }
 
-        private void OnCreditPaymentChanged(object sender, EventArgs e)
+        private void OnBankPaymentChanged(object sender, EventArgs e)
         {
             if (DefaultSettings.is_OF_DB)
-                if (changeEdit.Value > 0)
+                if (bankPayment.Value > 0)
                     this.customerLookUp.Properties.ReadOnly = false;
                 else
                     this.customerLookUp.Properties.ReadOnly = true;
@@ -575,8 +575,8 @@ namespace Pos_Move
                         // this contract are listed.
                         FormPlugin.DBRes.Fill(dataSet,
                           "SELECT 0 AS ID,'Мөр сонгогүй' AS Name,NULL AS staff_number UNION ALL SELECT ID,l_name + ' овогтой ' + f_name AS Name,staff_number FROM emd_mt_staff WHERE [state]=1 AND contract_id=@contract_id ORDER BY Name",
-                          itemsProcName);
-                        lookUpSupplier.Properties.DataSource = dataSet.Tables[itemsProcName];
+                          supplierTableName);
+                        lookUpSupplier.Properties.DataSource = dataSet.Tables[supplierTableName];
                     }
                     // Only positive IDs are applied, so choosing the 0 row leaves the current
                     // value unchanged.
@@ -592,37 +592,37 @@ namespace Pos_Move
 
         private void OnPartnerChanged(object sender, EventArgs e)
         {
-            // Reacts only when canCancelItems is set. Clearing the reg number first ensures that a
+            // Reacts only when fillsRegNoFromPartner is set. Clearing the reg number first ensures that a
             // supplier without a code leaves no stale number behind.
-            if (canCancelItems)
+            if (fillsRegNoFromPartner)
             {
-                barimtNumberEdit.EditValue = DBNull.Value;
+                regNumberEdit.EditValue = DBNull.Value;
                 if (!NULL.Contains(lookUpSupplier.GetColumnValue("code")) && lookUpSupplier.GetColumnValue("code").ToString().Trim() != string.Empty)
                 {
-                    barimtNumberEdit.EditValue = lookUpSupplier.GetColumnValue("code");
+                    regNumberEdit.EditValue = lookUpSupplier.GetColumnValue("code");
                     // A lookup runs only when the number differs from the last one searched, so
                     // repeated change events do not reopen the dialog.
-                    if (barimtNumberEdit.Text.Trim() != (currentSearchText.Trim()))
+                    if (regNumberEdit.Text.Trim() != (lastSearchedRegNo.Trim()))
                     {
-                        currentSearchText = barimtNumberEdit.Text.Trim();
+                        lastSearchedRegNo = regNumberEdit.Text.Trim();
                         LookupCompanyByRegNo(null, null);
                     }
                 }
                 else
                 {
-                    categoryCombo.Text = string.Empty;
+                    companyNameCombo.Text = string.Empty;
                 }
             }
         }
 
-        private void OnSecondaryButtonPressed(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
+        private void OnContactPersonButtonPressed(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
         {
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
             {
                 int state_hj_id = -1;
                 try
                 {
-                    state_hj_id = Convert.ToInt32(jorSupplierLookUp.EditValue);
+                    state_hj_id = Convert.ToInt32(contactPersonLookUp.EditValue);
                 }
                 catch { }
                 object[] methodArgs = new object[] { state_hj_id, FormPlugin.UserID };
@@ -640,24 +640,24 @@ namespace Pos_Move
                         FormPlugin.DBRes.AddParam(new SqlParameter("@contract_id", SqlDbType.NVarChar, 50)).Value = full_id;
                         FormPlugin.DBRes.Fill(dataSet,
                           "SELECT 0 AS ID,'Мөр сонгогүй' AS Name,NULL AS staff_number UNION ALL SELECT ID,l_name + ' овогтой ' + f_name AS Name,staff_number FROM emd_mt_staff WHERE [state]=1 AND contract_id=@contract_id ORDER BY Name",
-                          headerProcName);
-                        jorSupplierLookUp.Properties.DataSource = dataSet.Tables[headerProcName];
+                          contactPersonTableName);
+                        contactPersonLookUp.Properties.DataSource = dataSet.Tables[contactPersonTableName];
                     }
                     if (!NULL.Contains(result[0]) && Convert.ToInt32(result[0]) > 0)
-                        jorSupplierLookUp.EditValue = Convert.ToInt32(result[0]);
+                        contactPersonLookUp.EditValue = Convert.ToInt32(result[0]);
                 }
             }
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Delete)
             {
-                jorSupplierLookUp.EditValue = null;
+                contactPersonLookUp.EditValue = null;
             }
         }
 
         private void OnRegNoKeyDown_B(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Return && barimtNumberEdit.Text.Trim() != (this.currentSearchText.Trim()))
+            if (e.KeyCode == Keys.Return && regNumberEdit.Text.Trim() != (this.lastSearchedRegNo.Trim()))
             {
-                this.currentSearchText = barimtNumberEdit.Text.Trim();
+                this.lastSearchedRegNo = regNumberEdit.Text.Trim();
                 LookupCompanyByRegNo(null, null);
             }
         }
@@ -665,10 +665,10 @@ namespace Pos_Move
         private void OnRegNoTextChanged_B(object sender, EventArgs e)
         {
             // The lookup fires automatically once 7 or more characters are typed, and on Enter for
-            // shorter input. Both paths share currentSearchText to avoid duplicate lookups.
-            if (barimtNumberEdit.Text.Trim().Length >= 7 && barimtNumberEdit.Text.Trim() != (this.currentSearchText.Trim()))
+            // shorter input. Both paths share lastSearchedRegNo to avoid duplicate lookups.
+            if (regNumberEdit.Text.Trim().Length >= 7 && regNumberEdit.Text.Trim() != (this.lastSearchedRegNo.Trim()))
             {
-                this.currentSearchText = barimtNumberEdit.Text.Trim();
+                this.lastSearchedRegNo = regNumberEdit.Text.Trim();
                 LookupCompanyByRegNo(null, null);
             }
         }
@@ -678,18 +678,18 @@ namespace Pos_Move
             PluginForms.FGetComnameFromTatvar frm = new PluginForms.FGetComnameFromTatvar();
             // EditValue must be non-null here, or ToString throws. The callers reach this only
             // after checking the text.
-            frm.regno = barimtNumberEdit.EditValue.ToString().Trim().ToUpper();
+            frm.regno = regNumberEdit.EditValue.ToString().Trim().ToUpper();
             if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                categoryCombo.Text = frm.company_name;
+                companyNameCombo.Text = frm.company_name;
                 // The merchant TIN is filled only under POS API version 3.
                 if (FormPlugin.DefaultSettings.posapi_Version == FormPlugin.DefaultSettings.POSAPI_VERSION._3)
                     this.fiscalCodeText.EditValue = frm.merchantTin;
             }
             // Focus moves to the company name afterwards, whether or not the lookup succeeded, so
             // the user can type it by hand.
-            this.categoryCombo.Select();
-            this.categoryCombo.SelectAll();
+            this.companyNameCombo.Select();
+            this.companyNameCombo.SelectAll();
             frm.Dispose();
         }
 
@@ -720,10 +720,10 @@ namespace Pos_Move
             }
         }
 
-        private void ReloadInBackground(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        private void StartTerminalVoid(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             // RunWorkerAsync throws if the worker is still busy from an earlier click.
-            this.loadWorker.RunWorkerAsync();
+            this.voidWorker.RunWorkerAsync();
         }
 
         private void PrintReceipt_B(object sender, DevExpress.XtraBars.ItemClickEventArgs e)

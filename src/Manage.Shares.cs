@@ -51,7 +51,7 @@ namespace Pos_Move
                 }
                 // The total shown is the sum of the shares the widget returned, not a re-sum of
                 // the table.
-                amountEdit2.Value = sum;
+                cardPayment.Value = sum;
                 r.shares.Clear();
                 r = null;
 
@@ -71,11 +71,11 @@ namespace Pos_Move
                     result = result.Substring(2);
                 }
 
-                itemsLabel.Text = result;
+                shareSummaryLabel.Text = result;
             }
         }
 
-        private void SaveReceipt(object sender, EventArgs e)
+        private void ImportEmdReceiptDetails(object sender, EventArgs e)
         {
             // A receipt number and a loaded sale are both required before anything is read or
             // written.

@@ -20,8 +20,8 @@ namespace Pos_Move
     public partial class Manage : FormPlugin
     {
         /// <summary>
-        /// Runs on a BackgroundWorker (DoWorkEventArgs); OnVoidCompleted re-enables itemsAddItem
-        /// and reloads the list when isRefreshing was set here.
+        /// Runs on a BackgroundWorker (DoWorkEventArgs); OnVoidCompleted re-enables terminalVoidItem
+        /// and reloads the list when isVoidSaved was set here.
         /// </summary>
         private void VoidAndReprintReceipt(object sender, DoWorkEventArgs e) {
             int focused_order_id = -1;
@@ -38,7 +38,7 @@ namespace Pos_Move
 
             // Disabled for the whole void; only OnVoidCompleted turns it back on, so every return
             // path below relies on that handler running.
-            itemsAddItem.Enabled = false;
+            terminalVoidItem.Enabled = false;
             string epos_id = string.Empty;
             string trans_id = itemsGridView.GetFocusedDataRow()["ftrans_code"].ToString();
 
@@ -202,7 +202,7 @@ namespace Pos_Move
             // Set only after the void record is saved, so the completion handler reloads the list
             // only when something was written.
             IsDBChanged = true;
-            isRefreshing = true;
+            isVoidSaved = true;
 
             // Slip layout chosen by configured paper width; widths other than 56 or 76 print
             // nothing, though the void is already saved.
@@ -263,33 +263,33 @@ namespace Pos_Move
         }
 
         private void OnVoidCompleted(object sender, RunWorkerCompletedEventArgs e) {
-            itemsAddItem.Enabled = true;
+            terminalVoidItem.Enabled = true;
             // The list is reloaded only when the worker reached the save step; the flag is cleared
             // afterwards so the next run starts false.
-            if (isRefreshing) {
+            if (isVoidSaved) {
                 LoadEPos();
             }
-            isRefreshing = false;
+            isVoidSaved = false;
         }
 
-        private void OnRefreshClick(object sender, System.EventArgs e) {
+        private void OnPrintSlipClick(object sender, System.EventArgs e) {
             PrintReceipt(null, null);
         }
 
-        private void OnLookupChanged(object sender, System.EventArgs e) {
+        private void OnWarehouseChanged(object sender, System.EventArgs e) {
             // Each permission flag keeps its previous value when the warehouse row has no value
             // for that column.
             if (!FormPlugin.NULL.Contains(bteFromWH._GetColumnValue("bIsInsertRow"))) {
                 canEditItems = Convert.ToBoolean(bteFromWH._GetColumnValue("bIsInsertRow"));
             }
             if (!FormPlugin.NULL.Contains(bteFromWH._GetColumnValue("bIsEditRow"))) {
-                canEditBatches = Convert.ToBoolean(bteFromWH._GetColumnValue("bIsEditRow"));
+                canConfirm = Convert.ToBoolean(bteFromWH._GetColumnValue("bIsEditRow"));
             }
             if (!FormPlugin.NULL.Contains(bteFromWH._GetColumnValue("bIsDeleteRow"))) {
-                canCancelItems = Convert.ToBoolean(bteFromWH._GetColumnValue("bIsDeleteRow"));
+                fillsRegNoFromPartner = Convert.ToBoolean(bteFromWH._GetColumnValue("bIsDeleteRow"));
             }
             if (!FormPlugin.NULL.Contains(bteFromWH._GetColumnValue("bIsUseDepartment"))) {
-                hasSecondaryLookup = Convert.ToBoolean(bteFromWH._GetColumnValue("bIsUseDepartment"));
+                isContactPersonVisible = Convert.ToBoolean(bteFromWH._GetColumnValue("bIsUseDepartment"));
             }
 
             // An empty receipt number means the movement is still open, so the buttons follow the
@@ -305,12 +305,12 @@ namespace Pos_Move
                 if (set) {
                     createReceiptButton.Enabled = isEditable & canEditItems;
                 }
-                btnAddItems.Enabled = isEditable & canEditItems;
-                addItem.Enabled = isEditable & canEditItems;
-                btnDeleteItems.Enabled = isEditable & canEditItems;
+                linkReceiptLineItem.Enabled = isEditable & canEditItems;
+                importBatchItem.Enabled = isEditable & canEditItems;
+                addLineItem.Enabled = isEditable & canEditItems;
                 contextMenuView.Enabled = true;
                 contextMenuEdit.Enabled = isEditable & canEditItems;
-                batchButton.Enabled = isBatlah & canEditBatches;
+                confirmButton.Enabled = isBatlah & canConfirm;
 
                 // An unsaved movement (empty full_id) also allows editing when is_only_can_insert
                 // is set, even without warehouse edit rights.
@@ -318,37 +318,37 @@ namespace Pos_Move
                     if (set) {
                         createReceiptButton.Enabled = isEditable & canEditItems || is_only_can_insert;
                     }
-                    btnAddItems.Enabled = isEditable & canEditItems || is_only_can_insert;
-                    addItem.Enabled = isEditable & canEditItems || is_only_can_insert;
-                    btnDeleteItems.Enabled = isEditable & canEditItems || is_only_can_insert;
+                    linkReceiptLineItem.Enabled = isEditable & canEditItems || is_only_can_insert;
+                    importBatchItem.Enabled = isEditable & canEditItems || is_only_can_insert;
+                    addLineItem.Enabled = isEditable & canEditItems || is_only_can_insert;
                     contextMenuView.Enabled = true;
                     contextMenuEdit.Enabled = isEditable & canEditItems || is_only_can_insert;
-                    batchButton.Enabled = isBatlah & canEditBatches || is_only_can_insert;
+                    confirmButton.Enabled = isBatlah & canConfirm || is_only_can_insert;
                 }
             }
             else {
                 createReceiptButton.Enabled = true;
-                btnAddItems.Enabled = true;
-                addItem.Enabled = true;
-                btnDeleteItems.Enabled = true;
+                linkReceiptLineItem.Enabled = true;
+                importBatchItem.Enabled = true;
+                addLineItem.Enabled = true;
                 contextMenuView.Enabled = true;
                 contextMenuEdit.Enabled = true;
-                batchButton.Enabled = true;
+                confirmButton.Enabled = true;
             }
 
-            if (hasSecondaryLookup) {
-                jorSearchLabel.Visible = true;
-                jorSupplierLookUp.Visible = true;
+            if (isContactPersonVisible) {
+                contactPersonLabel.Visible = true;
+                contactPersonLookUp.Visible = true;
             }
             else {
-                jorSearchLabel.Visible = false;
-                jorSupplierLookUp.Visible = false;
+                contactPersonLabel.Visible = false;
+                contactPersonLookUp.Visible = false;
             }
 
             // Reset first, so a warehouse with one or no list entry leaves the amount editable and
             // the label hidden.
-            amountEdit2.Properties.ReadOnly = false;
-            itemsLabel.Visible = clearButton.Visible = false;
+            cardPayment.Properties.ReadOnly = false;
+            shareSummaryLabel.Visible = splitPaymentButton.Visible = false;
 
             // Parameters queued on the shared DBRes are used by the next Fill call, so they must
             // be added right before it.
@@ -362,18 +362,18 @@ namespace Pos_Move
             // More than one row locks the amount and lists the non-default entries; each is
             // prefixed with " - ", and Substring(3) removes the leading one.
             if (dataSet.Tables[lineTableName].Rows.Count > 1) {
-                amountEdit2.Properties.ReadOnly = true;
-                itemsLabel.Visible = clearButton.Visible = true;
+                cardPayment.Properties.ReadOnly = true;
+                shareSummaryLabel.Visible = splitPaymentButton.Visible = true;
 
-                string text1 = string.Empty;
-                DataRow[] rowss = dataSet.Tables[lineTableName].Select("is_default = 0");
-                foreach (DataRow rows in rowss) {
-                    text1 += " - " + rows["number_config"].ToString().Trim() + StringDecoder.bx(529883914) + string.Format("{0}", rows["name_config"]);
+                string shareText = string.Empty;
+                DataRow[] nonDefaultRows = dataSet.Tables[lineTableName].Select("is_default = 0");
+                foreach (DataRow row in nonDefaultRows) {
+                    shareText += " - " + row["number_config"].ToString().Trim() + StringDecoder.bx(529883914) + string.Format("{0}", row["name_config"]);
                 }
-                if (text1 != string.Empty) {
-                    text1 = text1.Substring(3);
+                if (shareText != string.Empty) {
+                    shareText = shareText.Substring(3);
                 }
-                itemsLabel.Text = text1;
+                shareSummaryLabel.Text = shareText;
             }
             if (FormPlugin.DefaultSettings.is_OF_DB) {
                 depositLookUp._moduleName = "m_module_organization";
@@ -421,7 +421,7 @@ namespace Pos_Move
                 bool is_update = false;
                 // A non-blank receipt number means the receipt already exists, so the dialog opens
                 // in update mode.
-                if (barimtNumberEdit.Text.Trim() != string.Empty) {
+                if (regNumberEdit.Text.Trim() != string.Empty) {
                     is_update = true;
                 }
                 SharedActions.ShowPosMoveBarimt(full_id, is_update, false, -1);
@@ -439,7 +439,7 @@ namespace Pos_Move
             FChoosePrintPaperSize frm = new FChoosePrintPaperSize();
             if (frm.ShowDialog() == DialogResult.OK) {
                 bool is_update = false;
-                if (barimtNumberEdit.Text.Trim() != string.Empty) {
+                if (regNumberEdit.Text.Trim() != string.Empty) {
                     is_update = true;
                 }
                 // -1 is the paper size used by the F11 and F12 paths; here the user's choice is
@@ -490,7 +490,7 @@ namespace Pos_Move
             return base.ProcessCmdKey(ref msg, keyData);
         }
 
-        private void OnItemCellValueChanged(object sender, CellValueChangedEventArgs e) {
+        private void OnNdJorCellValueChanged(object sender, CellValueChangedEventArgs e) {
             if (e.Column.FieldName == "ResourceId") {
                 DataRow drU;
 
@@ -521,7 +521,7 @@ namespace Pos_Move
                 // Grid row handles differ from table indexes after sorting or filtering, so the
                 // handle is mapped to the data source row first.
                 int _focusedrowhandle = gvNDJor.GetDataSourceRowIndex(gvNDJor.FocusedRowHandle);
-                drU = dataSet.Tables[confirmProcName].Rows[_focusedrowhandle];
+                drU = dataSet.Tables[ndJorTableName].Rows[_focusedrowhandle];
 
                 // Totals are unit price times quantity; for example a price_in of 10, a price_out
                 // of 7 and amount_from of 3 give 30, 21 and a profit of 9.

@@ -26,32 +26,32 @@ namespace Pos_Move
 public partial class Manage : PluginInterface.FormPlugin
 {
 	public DataSet dataSet = new DataSet();
-	private string itemsProcName = StringDecoder.bx(529906878);
-	private string headerProcName = StringDecoder.bx(529906863);
+	private string supplierTableName = StringDecoder.bx(529906878);
+	private string contactPersonTableName = StringDecoder.bx(529906863);
 	private string detailProcName = "t_Pos_Move_Detail_";
-	private string saveProcName = StringDecoder.bx(529906934);
-	private string deleteProcName = StringDecoder.bx(529906914);
+	private string cartListTableName = StringDecoder.bx(529906934);
+	private string itemsTableName = StringDecoder.bx(529906914);
 	private bool canEditItems = true;
-	private bool canEditBatches = true;
-	private int lastFocusedRow = -1;
+	private bool canConfirm = true;
+	private int loadedCartId = -1;
 	private string pendingText = string.Empty;
-	private string confirmProcName = StringDecoder.bx(529923135);
+	private string ndJorTableName = StringDecoder.bx(529923135);
 	private string detailTableName = StringDecoder.bx(529906926);
-	private string exportProcName = StringDecoder.bx(529922551);
+	private string auditTableName = StringDecoder.bx(529922551);
 	private string lineTableName = StringDecoder.bx(529906911);
 	private int lastDetailIndex = -1;
 	private bool isDiscountApplied = true;
 	private Panel loadingPanel = new Panel();
-	private bool isAutoSaveEnabled = true;
-	private string currentSearchText = string.Empty;
+	private bool isRecalcEnabled = true;
+	private string lastSearchedRegNo = string.Empty;
 	private bool clearFullIdOnError;
 	private DateTime baseDateTime;
 	private bool isEditLocked;
 	private bool hasPendingChanges;
-	private bool canCancelItems;
-	private bool hasSecondaryLookup;
+	private bool fillsRegNoFromPartner;
+	private bool isContactPersonVisible;
 	private bool hasValidationErrors;
-	private bool isRefreshing;
+	private bool isVoidSaved;
 	private DataView dataView;
 	private void Manage_CtorB()
 	{
@@ -87,16 +87,16 @@ public partial class Manage : PluginInterface.FormPlugin
 					confirmedFlag = false;
 					return;
 				}
-				batchButton.Text = "OrderConfirmed";
-				batchButton.Image = (Image)PluginInterface._static.rm.GetObject("DocumentCC");
+				confirmButton.Text = "OrderConfirmed";
+				confirmButton.Image = (Image)PluginInterface._static.rm.GetObject("DocumentCC");
 				statusLabel.Text = "Cannot modify because it is confirmed.";
 				contextMenuView.Enabled = true;
-				btnAddItems.Enabled = false;
+				linkReceiptLineItem.Enabled = false;
 				createReceiptButton.Enabled = false;
 				contextMenuEdit.Enabled = false;
-				addItem.Enabled = false;
-				btnDeleteItems.Enabled = false;
-				deleteAllItem.Enabled = false;
+				importBatchItem.Enabled = false;
+				addLineItem.Enabled = false;
+				deleteLineItem.Enabled = false;
 				gvNDJor.OptionsBehavior.Editable = false;
 				// applyButton stays open after confirmation while the form is editable, items may
 				// be edited and the edit lock is off. Every other editing control is turned off.
@@ -106,8 +106,8 @@ public partial class Manage : PluginInterface.FormPlugin
 			{
 				if (full_id == string.Empty)
 					return;
-				batchButton.Text = "ConfirmOrder";
-				batchButton.Image = (Image)PluginInterface._static.rm.GetObject("DocumentTickC");
+				confirmButton.Text = "ConfirmOrder";
+				confirmButton.Image = (Image)PluginInterface._static.rm.GetObject("DocumentTickC");
 				statusLabel.Text = "Cannot modify other information because it is confirmed.";
 				// When no receipt number has been entered yet, editing depends on isEditable,
 				// canEditItems and isEditLocked. Once a receipt number exists, only isEditLocked
@@ -127,10 +127,10 @@ public partial class Manage : PluginInterface.FormPlugin
 					{
 						createReceiptButton.Enabled = true;
 					}
-					btnAddItems.Enabled = isEditable && canEditItems && !isEditLocked;
-					addItem.Enabled = isEditable && canEditItems && !isEditLocked;
-					btnDeleteItems.Enabled = isEditable && canEditItems && !isEditLocked;
-					deleteAllItem.Enabled = isEditable && canEditItems && !isEditLocked;
+					linkReceiptLineItem.Enabled = isEditable && canEditItems && !isEditLocked;
+					importBatchItem.Enabled = isEditable && canEditItems && !isEditLocked;
+					addLineItem.Enabled = isEditable && canEditItems && !isEditLocked;
+					deleteLineItem.Enabled = isEditable && canEditItems && !isEditLocked;
 					contextMenuView.Enabled = true;
 					contextMenuEdit.Enabled = isEditable && canEditItems && !isEditLocked;
 					gvNDJor.OptionsBehavior.Editable = isEditable && canEditItems && !isEditLocked;
@@ -138,14 +138,14 @@ public partial class Manage : PluginInterface.FormPlugin
 				}
 				else 
 				{
-					// Only this branch sets batchButton.Enabled. The other paths leave it as it
+					// Only this branch sets confirmButton.Enabled. The other paths leave it as it
 					// was.
 					createReceiptButton.Enabled = !isEditLocked;
-					batchButton.Enabled = !isEditLocked;
-					btnAddItems.Enabled = !isEditLocked;
-					addItem.Enabled = !isEditLocked;
-					btnDeleteItems.Enabled = !isEditLocked;
-					deleteAllItem.Enabled = !isEditLocked;
+					confirmButton.Enabled = !isEditLocked;
+					linkReceiptLineItem.Enabled = !isEditLocked;
+					importBatchItem.Enabled = !isEditLocked;
+					addLineItem.Enabled = !isEditLocked;
+					deleteLineItem.Enabled = !isEditLocked;
 					contextMenuView.Enabled = true;
 					contextMenuEdit.Enabled = !isEditLocked;
 					gvNDJor.OptionsBehavior.Editable = !isEditLocked;
@@ -320,7 +320,7 @@ public partial class Manage : PluginInterface.FormPlugin
 	}
 
 	private PanelControl topPanel;
-	private SimpleButton closeButton;
+	private SimpleButton printBillButton;
 	private SimpleButton createReceiptButton;
 	private LabelControl statusLabel;
 	private LabelControl titleLabel;
@@ -329,8 +329,8 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BarDockControl dockControlTop;
 	private BarDockControl dockControlBottom;
 	private BarDockControl dockControlLeft;
-	private BarButtonItem addItem;
-	private SimpleButton batchButton;
+	private BarButtonItem importBatchItem;
+	private SimpleButton confirmButton;
 	private BarDockControl dockControlRight;
 	private LabelControl hintLabel;
 	private XtraTabPage tabPageMain;
@@ -341,30 +341,30 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BarDockControl dockControlEast;
 	private BarManager barManagerSecondary;
 	private Bar toolBarSecondary;
-	private BarButtonItem btnDeleteItems;
+	private BarButtonItem addLineItem;
 	private XtraTabPage mainTabPage;
-	private BarButtonItem btnAddItems;
-	private BarButtonItem refreshItem;
+	private BarButtonItem linkReceiptLineItem;
+	private BarButtonItem editLineItem;
 	private LabelControl totalAmountLabel;
 	private CalcEdit grossAmount;
 	private CalcEdit baseAmount;
 	private LabelControl amountLabel;
 	private LabelControl quantityLabel;
 	private CalcEdit amountEdit;
-	private CalcEdit maxQuantity;
+	private CalcEdit dueAmount;
 	private LabelControl priceLabel;
 	private LabelControl discountLabel;
-	private CalcEdit discountEdit;
+	private CalcEdit changeDue;
 	private LabelControl taxLabel;
-	private CalcEdit quantity;
+	private CalcEdit paidTotal;
 	private LabelControl subtotalLabel;
 	private LabelControl grandTotalLabel;
 	private LabelControl paidLabel;
 	private CalcEdit loanPayment;
-	private CalcEdit changeEdit;
-	private CalcEdit amountEdit2;
+	private CalcEdit bankPayment;
+	private CalcEdit cardPayment;
 	private LabelControl balanceLabel;
-	private CalcEdit balanceAmount;
+	private CalcEdit cashPayment;
 	private LabelControl roundingLabel;
 	private CalcEdit bonusAmount;
 	private GridControl mainGrid;
@@ -382,11 +382,11 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BandedGridColumn colExpiry;
 	private BandedGridColumn colWarehouse;
 	private BandedGridColumn colCreatedBy;
-	private TextEdit barimtNumberEdit;
+	private TextEdit regNumberEdit;
 	private LabelControl supplierCodeLabel;
 	private LabelControl dateLabel;
 	private LabelControl remarkLabel;
-	private ComboBoxEdit categoryCombo;
+	private ComboBoxEdit companyNameCombo;
 	private TextEdit codeText;
 	private LabelControl referenceLabel;
 	private LabelControl contactLabel;
@@ -403,11 +403,11 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BarDockControl itemsDockLeft;
 	private BarManager itemsBarManager;
 	private Bar itemsBar;
-	private BarButtonItem itemsAddItem;
-	private BarButtonItem itemsRemoveItem;
+	private BarButtonItem terminalVoidItem;
+	private BarButtonItem slipPrintItem;
 	private ContextMenuStrip itemsContextMenu;
-	private ToolStripMenuItem itemsMenuItem;
-	private BackgroundWorker loadWorker;
+	private ToolStripMenuItem slipPrintMenuItem;
+	private BackgroundWorker voidWorker;
 	private LabelControl receiptDateLabel;
 	private LabelControl memoLabel;
 	private MemoEdit commentMemo;
@@ -440,8 +440,8 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BarDockControl dockControlNdJor;
 	private DropDownButton actionDropDown;
 	private PopupMenu actionPopupMenu;
-	private BarButtonItem printItem;
-	private BarButtonItem exportItem;
+	private BarButtonItem invoiceA5Item;
+	private BarButtonItem invoiceSmallItem;
 	private RepositoryItemLookUpEdit repoLookUpItem;
 	private GridBand bandAmounts;
 	private GridBand bandTax;
@@ -461,15 +461,15 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BandedGridColumn colReceiptFlag;
 	private GridBand bandExtras;
 	private LabelControl ndReceiptDateLabel;
-	private BarButtonItem reprintItem;
-	private SimpleButton clearButton;
-	private LabelControl itemsLabel;
+	private BarButtonItem barimtItem;
+	private SimpleButton splitPaymentButton;
+	private LabelControl shareSummaryLabel;
 	private LabelControl jorLabel;
 	private PluginInterface._btnEdit customerLookUp;
 	private SimpleButton browseButton;
 	private LabelControl browseLabel;
 	private PluginInterface._btnEdit debtorLookUp;
-	private BarButtonItem exportExcelItem;
+	private BarButtonItem importExcelItem;
 	private LabelControl periodLabel;
 	private PluginInterface._btnEdit depositLookUp;
 	private SimpleButton applyButton;
@@ -480,8 +480,8 @@ public partial class Manage : PluginInterface.FormPlugin
 	private LabelControl nameLabel;
 	private TextEdit nameEdit;
 	private SimpleButton clearButton2;
-	private BarButtonItem printPreviewItem;
-	private BarButtonItem deleteAllItem;
+	private BarButtonItem paperSizeItem;
+	private BarButtonItem deleteLineItem;
 	private CalcEdit countEdit;
 	private SimpleButton resetButton;
 	private TextEdit barcodeEdit;
@@ -545,8 +545,8 @@ public partial class Manage : PluginInterface.FormPlugin
 	private BandedGridColumn colJorLineQty;
 	private BandedGridColumn colJorLinePrice;
 	private TextEdit fiscalCodeText;
-	private LookUpEdit jorSupplierLookUp;
-	private LabelControl jorSearchLabel;
+	private LookUpEdit contactPersonLookUp;
+	private LabelControl contactPersonLabel;
 	private LabelControl jorSupplierLabel;
 	private TextEdit jorRemarkEdit;
 	private TextEdit jorCodeEdit;
