@@ -1,7 +1,7 @@
 /*
  * The missing members of the line editor. ManageLine.LoadState.aby/abz are the process and the
  * success action that ManageLine_Shown hands to ShowLoading for a new line; they are written from
- * the inline delegates of ManageLine2.ManageLine_Shown (ManageLine.2.cs), with the same hidden
+ * the inline delegates of ManageLine2.ManageLine_Shown (ManageLine2.cs), with the same hidden
  * strings (StringDecoder.bx ids), since ManageLine.cs's own ids for them are not in the code.
  * ManageLine2 gets the productID list and semicolonSeparated that its Shown reads.
  */
