@@ -1,9 +1,9 @@
 /*
- * The missing members of the line editor. ManageLine.LoadState.aby/abz are the process and the
- * success action that ManageLine_Shown hands to ShowLoading for a new line; they are written from
- * the inline delegates of ManageLine2.ManageLine_Shown (ManageLine2.cs), with the same hidden
- * strings (StringDecoder.bx ids), since ManageLine.cs's own ids for them are not in the code.
- * ManageLine2 gets the productID list and semicolonSeparated that its Shown reads.
+ * The line editor's loading steps for a new line. ManageLine_Shown hands LoadLookupData (the
+ * process) and ApplyLookupSql (the success action) to ShowLoading; they do what the inline
+ * delegates of ManageLine2.ManageLine_Shown (ManageLine2.cs) do, with the same hidden strings
+ * (StringDecoder.bx ids). ManageLine2 gets the productID list and semicolonSeparated that its
+ * Shown reads.
  */
 using System.Collections.Generic;
 using System.Data;
@@ -17,7 +17,7 @@ namespace Pos_Move {
             /// Loading process: fills the product table the barcode search reads, and for a
             /// document reads the name and code that narrow the two lookups.
             /// </summary>
-            public void aby() {
+            public void LoadLookupData() {
                 // productTable is read by the barcode search and by btSave_Click in add mode, and
                 // nothing else fills it before then (ManageLine2's delegate does not load it).
                 owner.LoadProducts();
@@ -33,25 +33,25 @@ namespace Pos_Move {
                     return;
                 // The first field is the name and the second the code; missing fields stay empty.
                 string[] parts = value.Split(StringDecoder.bx(529911073)[0]);
-                searchText = parts[0];
+                productName = parts[0];
                 if (parts.Length > 1)
-                    searchKey = parts[1];
+                    productCode = parts[1];
             }
 
             /// <summary>
             /// Success action: gives both lookups their SQL, narrowed by the name and code when
             /// they were found, and restricted to the source warehouse when one is chosen.
             /// </summary>
-            public void abz() {
+            public void ApplyLookupSql() {
                 _btnEdit code = owner.beProductCode, name = owner.beProductName;
                 int wh = owner.parent_form.bteFromWH._choosed_id;
-                if (searchText != string.Empty || searchKey != string.Empty) {
+                if (productName != string.Empty || productCode != string.Empty) {
                     if (wh != -1) {
-                        code._sSQL = StringDecoder.bx(529849245) + FormPlugin.EscapeLikeValue(searchKey) + StringDecoder.bx(529908561);
-                        name._sSQL = StringDecoder.bx(529845754) + FormPlugin.EscapeLikeValue(searchText) + StringDecoder.bx(529908561);
+                        code._sSQL = StringDecoder.bx(529849245) + FormPlugin.EscapeLikeValue(productCode) + StringDecoder.bx(529908561);
+                        name._sSQL = StringDecoder.bx(529845754) + FormPlugin.EscapeLikeValue(productName) + StringDecoder.bx(529908561);
                     } else {
-                        code._sSQL = StringDecoder.bx(529921051) + FormPlugin.EscapeLikeValue(searchKey) + StringDecoder.bx(529908561);
-                        name._sSQL = StringDecoder.bx(529920078) + FormPlugin.EscapeLikeValue(searchText) + StringDecoder.bx(529908561);
+                        code._sSQL = StringDecoder.bx(529921051) + FormPlugin.EscapeLikeValue(productCode) + StringDecoder.bx(529908561);
+                        name._sSQL = StringDecoder.bx(529920078) + FormPlugin.EscapeLikeValue(productName) + StringDecoder.bx(529908561);
                     }
                     return;
                 }

@@ -182,14 +182,14 @@ namespace Pos_Move {
             LoadState state = new LoadState();
             state.owner = this;
             // For a new line, a fresh LoadState with empty search values and an empty DataSet is
-            // passed to ShowLoading, with state.aby as its TheProcess delegate and state.abz as
-            // TheActionIfSucceed.
+            // passed to ShowLoading, with state.LoadLookupData as its TheProcess delegate and
+            // state.ApplyLookupSql as TheActionIfSucceed.
             if (i_ID == -1) {
                 this.Text = StringLookup.bz(-69682525);
                 state.resultSet = new System.Data.DataSet();
-                state.searchKey = string.Empty;
-                state.searchText = string.Empty;
-                PluginInterface.FormPlugin.ShowLoading(new PluginInterface.FLoadingForm.TheProcess(state.aby), new PluginInterface.FLoadingForm.TheActionIfSucceed(state.abz), StringLookup.bz(-69682450));
+                state.productCode = string.Empty;
+                state.productName = string.Empty;
+                PluginInterface.FormPlugin.ShowLoading(new PluginInterface.FLoadingForm.TheProcess(state.LoadLookupData), new PluginInterface.FLoadingForm.TheActionIfSucceed(state.ApplyLookupSql), StringLookup.bz(-69682450));
             } else {
                 this.Text = StringLookup.bz(-69682651);
                 // Edit mode joins the query text with i_ID and reads the result into a table.
@@ -2010,15 +2010,16 @@ namespace Pos_Move {
 
         private sealed partial class LoadState {
             /// <summary>
-            /// Back-reference to the form, set in ManageLine_Shown before aby and abz are handed to
-            /// ShowLoading.
+            /// Back-reference to the form, set in ManageLine_Shown before LoadLookupData and
+            /// ApplyLookupSql are handed to ShowLoading.
             /// </summary>
             public ManageLine owner;
             /// <summary>
+            /// The product name and code that narrow the two lookups.
             /// Both search values start empty for a new line.
             /// </summary>
-            public string searchText;
-            public string searchKey;
+            public string productName;
+            public string productCode;
             /// <summary>
             /// Starts as an empty DataSet for each new line.
             /// </summary>
