@@ -450,7 +450,7 @@ namespace Pos_Move
         /// together, so one save attempt lists all problems. Nothing is written unless the list is
         /// empty.
         /// </summary>
-        void getSeriesNo(object sender, EventArgs e)
+        void btnOK_Click(object sender, EventArgs e)
         {
             if (!this.isEditable)
             {
@@ -1486,21 +1486,21 @@ namespace Pos_Move
         {
             if (e.KeyCode == Keys.Return)
             {
-                getSeriesNo(null, null);
+                btnOK_Click(null, null);
             }
         }
         void NewVatPayerPercent_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return)
             {
-                getSeriesNo(null, null);
+                btnOK_Click(null, null);
             }
         }
         void tbIntax_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return)
             {
-                getSeriesNo(null, null);
+                btnOK_Click(null, null);
             }
         }
 
@@ -1849,7 +1849,7 @@ namespace Pos_Move
             this.btnOK.Size = new System.Drawing.Size(91, 23);
             this.btnOK.TabIndex = 0;
             this.btnOK.Text = StringDecoder.bx(529891613);
-            this.btnOK.Click += new System.EventHandler(this.getSeriesNo);
+            this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             // 
             // lblPrice
             // 
