@@ -220,9 +220,9 @@ namespace Pos_Move
                     packprice = Convert.ToDecimal(dr[StringDecoder.bx(529848902)]);
                 }
 
-                decimal old_price_intax = 0.0M;
-                decimal old_price_sell = 0.0M;
-                decimal diff_price = 0.0M;
+                decimal qty = 0.0M;
+                decimal price = 0.0M;
+                decimal netPrice = 0.0M;
 
                 // Under the is_no_hasah_strict setting, when the column checked here is null, the
                 // quantity comes from the alternative column. Otherwise it comes from the usual
@@ -231,25 +231,25 @@ namespace Pos_Move
                 {
                     if (!FormPlugin.NULL.Contains(dr[StringDecoder.bx(529849258)]))
                     {
-                        old_price_intax = Convert.ToDecimal(dr[StringDecoder.bx(529849258)]);
+                        qty = Convert.ToDecimal(dr[StringDecoder.bx(529849258)]);
                     }
                 }
                 else
                 {
                     if (!FormPlugin.NULL.Contains(dr[StringDecoder.bx(529909843)]))
                     {
-                        old_price_intax = Convert.ToDecimal(dr[StringDecoder.bx(529909843)]);
+                        qty = Convert.ToDecimal(dr[StringDecoder.bx(529909843)]);
                     }
                 }
 
                 if (!FormPlugin.NULL.Contains(dr[StringDecoder.bx(529907177)]))
                 {
-                    old_price_sell = Convert.ToDecimal(dr[StringDecoder.bx(529907177)]);
+                    price = Convert.ToDecimal(dr[StringDecoder.bx(529907177)]);
                 }
 
                 if (!FormPlugin.NULL.Contains(dr[StringDecoder.bx(529907157)]))
                 {
-                    diff_price = Convert.ToDecimal(dr[StringDecoder.bx(529907157)]);
+                    netPrice = Convert.ToDecimal(dr[StringDecoder.bx(529907157)]);
                 }
 
                 Remark.Text = dr[StringDecoder.bx(529895138)].ToString();
@@ -266,9 +266,9 @@ namespace Pos_Move
                 // Stored figures are per pack. Quantity is multiplied and prices divided by the
                 // pack size to show them per piece. For example, 2 packs of 12 at 240 show as 24
                 // pieces at 20.
-                QtyToSave.EditValue = old_price_intax * showPackSize();
-                ProductPriceOld.EditValue = old_price_sell / showPackSize();
-                tbProductPrice.EditValue = diff_price / showPackSize();
+                QtyToSave.EditValue = qty * showPackSize();
+                ProductPriceOld.EditValue = price / showPackSize();
+                tbProductPrice.EditValue = netPrice / showPackSize();
                 // The intax amount is not stored directly. It is rebuilt as the old price minus
                 // the stored difference price, and its total follows from the quantity.
                 tbIntax.Value = ProductPriceOld.Value - tbProductPrice.Value;
