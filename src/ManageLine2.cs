@@ -32,9 +32,9 @@ namespace Pos_Move
         string last_Control = string.Empty;
         Control the_active_control;
         Keys keydata;
-        bool isLoaded = true;
-        bool isLoaded1 = true;
-        bool isLoaded2 = true;
+        bool syncingLookups = true;
+        bool amountSync = true;
+        bool percentSync = true;
 
         private System.ComponentModel.IContainer components = null;
         private DevExpress.XtraEditors.PanelControl pnlButtons;
@@ -856,22 +856,22 @@ namespace Pos_Move
         }
 
         /// <summary>
-        /// isLoaded blocks the echo when setting ProductName._choosed_id raises ProductName's own
+        /// syncingLookups blocks the echo when setting ProductName._choosed_id raises ProductName's own
         /// change event, which would copy the id straight back. The field values are refreshed only
         /// in add mode.
         /// </summary>
         void ProductCode_PopupClick(object[] p)
         {
-            if (!isLoaded)
+            if (!syncingLookups)
             {
                 return;
             }
 
-            isLoaded = false;
+            syncingLookups = false;
 
             ProductName._choosed_id = ProductCode._choosed_id;
 
-            isLoaded = true;
+            syncingLookups = true;
 
             if (i_ID == -1)
             {
@@ -879,20 +879,20 @@ namespace Pos_Move
             }
         }
         /// <summary>
-        /// Mirror of ProductCode_PopupClick; the same isLoaded flag guards both directions.
+        /// Mirror of ProductCode_PopupClick; the same syncingLookups flag guards both directions.
         /// </summary>
         void ProductName_PopupClick(object[] p)
         {
-            if (!isLoaded)
+            if (!syncingLookups)
             {
                 return;
             }
 
-            isLoaded = false;
+            syncingLookups = false;
 
             ProductCode._choosed_id = ProductName._choosed_id;
 
-            isLoaded = true;
+            syncingLookups = true;
 
             if (i_ID == -1)
             {
@@ -1355,17 +1355,17 @@ namespace Pos_Move
 
             if (parent_form.tbNdReceiptNumber.EditValue == null || parent_form.tbNdReceiptNumber.EditValue.ToString() == string.Empty)
             {
-                // isLoaded1 is cleared so that writing newVatPayerValue does not run
+                // amountSync is cleared so that writing newVatPayerValue does not run
                 // calcProductPrice. That handler would divide the value back into ProductPriceOld
                 // and raise this event again.
-                isLoaded1 = false;
+                amountSync = false;
 
                 newVatPayerValue.Value = QtyToSave.Value * ProductPriceOld.Value;
 
-                isLoaded1 = true;
+                amountSync = true;
             }
 
-            isLoaded2 = false;
+            percentSync = false;
 
             if (ProductPriceOld.Value != 0.0M)
             {
@@ -1376,7 +1376,7 @@ namespace Pos_Move
                 NewVatPayerPercent.Value = 0.0M;
             }
 
-            isLoaded2 = true;
+            percentSync = true;
         }
         void calcDiffIntax(object sender, EventArgs e)
         {
@@ -1385,7 +1385,7 @@ namespace Pos_Move
 
         /// <summary>
         /// Runs when tbIntax changes. It keeps the net price and, outside receipt mode, the intax
-        /// total in step, then recomputes the percent. isLoaded2 is false while
+        /// total in step, then recomputes the percent. percentSync is false while
         /// calcSellIntaxPercent writes tbIntax, so the percent the user typed is not overwritten by
         /// a rounded value.
         /// </summary>
@@ -1398,14 +1398,14 @@ namespace Pos_Move
                 NewOrOldIntax.Value = QtyToSave.Value * tbIntax.Value;
             }
 
-            if (!isLoaded2)
+            if (!percentSync)
             {
                 return;
             }
 
-            // Clearing isLoaded2 before writing NewVatPayerPercent stops calcSellIntaxPercent from
+            // Clearing percentSync before writing NewVatPayerPercent stops calcSellIntaxPercent from
             // writing tbIntax back, which would re-enter this method without end.
-            isLoaded2 = false;
+            percentSync = false;
 
             if (ProductPriceOld.Value != 0.0M)
             {
@@ -1416,25 +1416,25 @@ namespace Pos_Move
                 NewVatPayerPercent.Value = 0.0M;
             }
 
-            isLoaded2 = true;
+            percentSync = true;
         }
         /// <summary>
         /// Turns the percent back into an amount: ProductPriceOld / 100 * percent. For example, a
-        /// price of 20 at 15 percent gives 3. The isLoaded2 flag stops the tbIntax change from
+        /// price of 20 at 15 percent gives 3. The percentSync flag stops the tbIntax change from
         /// recomputing the percent while this write is in progress.
         /// </summary>
         void calcSellIntaxPercent(object sender, EventArgs e)
         {
-            if (!isLoaded2)
+            if (!percentSync)
             {
                 return;
             }
 
-            isLoaded2 = false;
+            percentSync = false;
 
             tbIntax.Value = (ProductPriceOld.Value / Convert.ToDecimal(100)) * NewVatPayerPercent.Value;
 
-            isLoaded2 = true;
+            percentSync = true;
         }
         /// <summary>
         /// Receipt mode. The total is the number of purchase units × packprice, and the per-piece
@@ -1462,7 +1462,7 @@ namespace Pos_Move
         /// </summary>
         void calcProductPrice(object sender, EventArgs e)
         {
-            if (!isLoaded1)
+            if (!amountSync)
             {
                 return;
             }
