@@ -26,8 +26,8 @@ namespace Pos_Move
 
         int nd_line_id = -1;
         int total_qty;
-        decimal packsize = 0.0M;
-        decimal packprice = 0.0M;
+        decimal receiptDiscount = 0.0M;
+        decimal receiptPrice = 0.0M;
         string joritem_id = string.Empty;
         string last_Control = string.Empty;
         Control the_active_control;
@@ -216,8 +216,8 @@ namespace Pos_Move
                     tbPurchaseUnitNew.EditValue = dr[StringDecoder.bx(529920111)];
 
                     total_qty = Convert.ToInt32(dr[StringDecoder.bx(529848937)]);
-                    packsize = Convert.ToDecimal(dr[StringDecoder.bx(529848919)]);
-                    packprice = Convert.ToDecimal(dr[StringDecoder.bx(529848902)]);
+                    receiptDiscount = Convert.ToDecimal(dr[StringDecoder.bx(529848919)]);
+                    receiptPrice = Convert.ToDecimal(dr[StringDecoder.bx(529848902)]);
                 }
 
                 decimal qty = 0.0M;
@@ -387,16 +387,16 @@ namespace Pos_Move
                             DataRow dr11 = ds.Tables[StringDecoder.bx(529915621)].Rows[0];
 
                             this.total_qty = Convert.ToInt32(dr11[StringDecoder.bx(529850289)]);
-                            this.packsize = Convert.ToDecimal(dr11[StringDecoder.bx(529920482)]);
-                            this.packprice = Convert.ToDecimal(dr11[StringDecoder.bx(529920445)]);
+                            this.receiptDiscount = Convert.ToDecimal(dr11[StringDecoder.bx(529920482)]);
+                            this.receiptPrice = Convert.ToDecimal(dr11[StringDecoder.bx(529920445)]);
 
-                            // Totals are derived from the receipt row: price = packprice × units
-                            // and intax = packsize × units. For example, 3 units at packprice 50
+                            // Totals are derived from the receipt row: price = receiptPrice × units
+                            // and intax = receiptDiscount × units. For example, 3 units at receiptPrice 50
                             // give 150.
                             tbPurchaseUnitNew.EditValue = total_qty;
-                            ProductPriceOld.EditValue = packprice * total_qty;
-                            tbIntax.EditValue = packsize * total_qty;
-                            NewOrOldIntax.EditValue = packsize * total_qty;
+                            ProductPriceOld.EditValue = receiptPrice * total_qty;
+                            tbIntax.EditValue = receiptDiscount * total_qty;
+                            NewOrOldIntax.EditValue = receiptDiscount * total_qty;
                         }
                     }
                 }
@@ -1437,22 +1437,22 @@ namespace Pos_Move
             percentSync = true;
         }
         /// <summary>
-        /// Receipt mode. The total is the number of purchase units × packprice, and the per-piece
-        /// intax is the number of purchase units × packsize spread over the quantity. For example,
-        /// 2 units with packprice 50 give 100; with packsize 6 and a quantity of 4, the intax is 3.
+        /// Receipt mode. The total is the number of purchase units × receiptPrice, and the per-piece
+        /// intax is the number of purchase units × receiptDiscount spread over the quantity. For example,
+        /// 2 units with receiptPrice 50 give 100; with receiptDiscount 6 and a quantity of 4, the intax is 3.
         /// A zero quantity falls back to the undivided amount.
         /// </summary>
         void podGetBackPrice(object sender, EventArgs e)
         {
-            newVatPayerValue.EditValue = (tbPurchaseUnitNew.Value * packprice);
+            newVatPayerValue.EditValue = (tbPurchaseUnitNew.Value * receiptPrice);
 
             if (QtyToSave.Value != 0.0M)
             {
-                tbIntax.EditValue = (tbPurchaseUnitNew.Value * packsize) / QtyToSave.Value;
+                tbIntax.EditValue = (tbPurchaseUnitNew.Value * receiptDiscount) / QtyToSave.Value;
             }
             else
             {
-                tbIntax.EditValue = (tbPurchaseUnitNew.Value * packsize);
+                tbIntax.EditValue = (tbPurchaseUnitNew.Value * receiptDiscount);
             }
         }
         /// <summary>
