@@ -210,13 +210,13 @@ namespace Pos_Move {
                 // value is taken only when it is not in FormPlugin.NULL, so a missing value leaves
                 // receiptMaxQty at 0 and the amounts at zero.
                 if (parent_form.tbNdReceiptNumber.EditValue != null && parent_form.tbNdReceiptNumber.EditValue.ToString() != string.Empty) {
-                    if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(row[StringLookup.bz(-69702733)]))
+                    if (!PluginInterface.FormPlugin.NULL.Contains(row[StringLookup.bz(-69702733)]))
                         calcReceiptQty.EditValue = row[StringLookup.bz(-69702733)];
-                    if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(row[StringLookup.bz(-69647948)]))
+                    if (!PluginInterface.FormPlugin.NULL.Contains(row[StringLookup.bz(-69647948)]))
                         receiptMaxQty = System.Convert.ToInt32(row[StringLookup.bz(-69647948)]);
-                    if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(row[StringLookup.bz(-69647930)]))
+                    if (!PluginInterface.FormPlugin.NULL.Contains(row[StringLookup.bz(-69647930)]))
                         receiptDiscount = System.Convert.ToDecimal(row[StringLookup.bz(-69647930)]);
-                    if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(row[StringLookup.bz(-69647915)]))
+                    if (!PluginInterface.FormPlugin.NULL.Contains(row[StringLookup.bz(-69647915)]))
                         receiptPrice = System.Convert.ToDecimal(row[StringLookup.bz(-69647915)]);
                 }
                 decimal qty = decimal.Zero;
@@ -225,15 +225,15 @@ namespace Pos_Move {
                 // With is_no_hasah_strict on and one column null, the quantity comes from a second
                 // column; otherwise it comes from a third column. If the chosen column is null,
                 // qty stays 0.
-                if (PluginInterface.FormPlugin.DefaultSettings.is_no_hasah_strict && ((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(row[StringLookup.bz(-69647877)])) {
-                    if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(row[StringLookup.bz(-69648119)]))
+                if (PluginInterface.FormPlugin.DefaultSettings.is_no_hasah_strict && PluginInterface.FormPlugin.NULL.Contains(row[StringLookup.bz(-69647877)])) {
+                    if (!PluginInterface.FormPlugin.NULL.Contains(row[StringLookup.bz(-69648119)]))
                         qty = System.Convert.ToDecimal(row[StringLookup.bz(-69648119)]);
-                } else if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(row[StringLookup.bz(-69707927)])) {
+                } else if (!PluginInterface.FormPlugin.NULL.Contains(row[StringLookup.bz(-69707927)])) {
                     qty = System.Convert.ToDecimal(row[StringLookup.bz(-69707927)]);
                 }
-                if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(row[StringLookup.bz(-69718189)]))
+                if (!PluginInterface.FormPlugin.NULL.Contains(row[StringLookup.bz(-69718189)]))
                     price = System.Convert.ToDecimal(row[StringLookup.bz(-69718189)]);
-                if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(row[StringLookup.bz(-69718161)]))
+                if (!PluginInterface.FormPlugin.NULL.Contains(row[StringLookup.bz(-69718161)]))
                     netPrice = System.Convert.ToDecimal(row[StringLookup.bz(-69718161)]);
                 memoChangeLog.Text = row[StringLookup.bz(-69725617)].ToString();
                 // Selects the product in the name lookup by matching the stored row's code. This
@@ -261,12 +261,12 @@ namespace Pos_Move {
                 deExpireDate.EditValue = row[StringLookup.bz(-69713008)];
                 // seriesQty stays unscaled for the batch filter below, while calcSeriesQty shows
                 // it divided by the rate.
-                decimal seriesQty = !((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(row[StringLookup.bz(-69717706)]) ? System.Convert.ToDecimal(row[StringLookup.bz(-69717706)]) : decimal.Zero;
+                decimal seriesQty = !PluginInterface.FormPlugin.NULL.Contains(row[StringLookup.bz(-69717706)]) ? System.Convert.ToDecimal(row[StringLookup.bz(-69717706)]) : decimal.Zero;
                 calcSeriesQty.EditValue = seriesQty / GetUnitRate();
                 // When the warehouse's first column flag is null or false, the remainder is taken
                 // from one stored procedure's first row. Otherwise a second procedure returns rows
                 // per batch, which are filtered by series number and batch quantity.
-                if (((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066))) || !System.Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066)))) {
+                if (PluginInterface.FormPlugin.NULL.Contains(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066))) || !System.Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066)))) {
                     // These parameters go to DBRes right before the Fill that uses them; keep each
                     // group together with its Fill when changing either.
                     PluginInterface.FormPlugin.DBRes.AddParam(new System.Data.SqlClient.SqlParameter(StringLookup.bz(-69707450), System.Data.SqlDbType.NVarChar, 200)).Value = beProductName._GetColumnValue(StringLookup.bz(-69707956));
@@ -275,7 +275,7 @@ namespace Pos_Move {
                     // The first row is read without a row-count check, so the procedure must
                     // return at least one row.
                     PluginInterface.FormPlugin.DBRes.Fill(dataSet, StringLookup.bz(-69648062), lineTable, System.Data.CommandType.StoredProcedure);
-                    if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69709261)]))
+                    if (!PluginInterface.FormPlugin.NULL.Contains(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69709261)]))
                         calcRemainQty.Value = System.Convert.ToDecimal(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69709261)]) * GetUnitRate();
                 } else {
                     PluginInterface.FormPlugin.DBRes.AddParam(new System.Data.SqlClient.SqlParameter(StringLookup.bz(-69707450), System.Data.SqlDbType.NVarChar, 200)).Value = beProductName._GetColumnValue(StringLookup.bz(-69707956));
@@ -286,7 +286,7 @@ namespace Pos_Move {
                     // multiplies its remainder by the rate. When no row matches, calcRemainQty
                     // keeps its previous value.
                     DataRow[] seriesRows = dataSet.Tables[lineTable].Select(StringLookup.bz(-69648250) + PluginInterface.FormPlugin.EscapeEqualOperator(tbSeriesNo.Text) + StringLookup.bz(-69648210) + seriesQty.ToString(System.Globalization.CultureInfo.InvariantCulture));
-                    if (seriesRows.Length != 0 && !((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(seriesRows[0][StringLookup.bz(-69709261)]))
+                    if (seriesRows.Length != 0 && !PluginInterface.FormPlugin.NULL.Contains(seriesRows[0][StringLookup.bz(-69709261)]))
                         calcRemainQty.Value = System.Convert.ToDecimal(seriesRows[0][StringLookup.bz(-69709261)]) * GetUnitRate();
                 }
                 // When there is a parent document, the line's own quantity is added back before
@@ -358,7 +358,7 @@ namespace Pos_Move {
             // For new lines with a tbJorNumber value, picks the item in the same way. One row is
             // taken, several open FEJorChooseLine (a cancel leaves jorItemId empty), and no row
             // shows an error. Every branch returns here, ending the method.
-            if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(parent_form.tbJorNumber.EditValue) && parent_form.tbJorNumber.EditValue.ToString() != string.Empty && i_ID == -1) {
+            if (!PluginInterface.FormPlugin.NULL.Contains(parent_form.tbJorNumber.EditValue) && parent_form.tbJorNumber.EditValue.ToString() != string.Empty && i_ID == -1) {
                 PluginInterface.FormPlugin.DBRes.AddParam(new System.Data.SqlClient.SqlParameter(StringLookup.bz(-69709106), System.Data.SqlDbType.NVarChar, 50)).Value = full_id;
                 PluginInterface.FormPlugin.DBRes.Fill(dataSet, StringLookup.bz(-69644807), StringLookup.bz(-69713441));
                 if (dataSet.Tables[StringLookup.bz(-69713441)].Rows.Count > 0) {
@@ -394,8 +394,8 @@ namespace Pos_Move {
             string controlName = ((System.Windows.Forms.Control)sender).Name;
             if (lastControlName == StringLookup.bz(-69645205) || lastControlName == StringLookup.bz(-69645186)) {
                 if (controlName != StringLookup.bz(-69645205) && controlName != StringLookup.bz(-69645186) && controlName != StringLookup.bz(-69713109) && controlName != StringLookup.bz(-69702253) && controlName != StringLookup.bz(-69644415)) {
-                    if ((!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066))) && System.Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066))))
-                        || (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69644399))) && System.Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69644399)))))
+                    if ((!PluginInterface.FormPlugin.NULL.Contains(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066))) && System.Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066))))
+                        || (!PluginInterface.FormPlugin.NULL.Contains(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69644399))) && System.Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69644399)))))
                         ChooseSeries();
                 }
             }
@@ -468,7 +468,7 @@ namespace Pos_Move {
                 command.Parameters.Add(StringLookup.bz(-69707435), System.Data.SqlDbType.Decimal).Value = calcQty.Value;
                 command.Parameters.Add(StringLookup.bz(-69667840), System.Data.SqlDbType.Decimal).Value = GetUnitRate();
                 command.Parameters.Add(StringLookup.bz(-69717506), System.Data.SqlDbType.Decimal).Value = calcPrice.Value;
-                if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(calcNetPrice.EditValue))
+                if (!PluginInterface.FormPlugin.NULL.Contains(calcNetPrice.EditValue))
                     command.Parameters.Add(StringLookup.bz(-69717751), System.Data.SqlDbType.Decimal).Value = calcNetPrice.Value;
                 else
                     command.Parameters.Add(StringLookup.bz(-69717751), System.Data.SqlDbType.Decimal).Value = System.DBNull.Value;
@@ -480,11 +480,11 @@ namespace Pos_Move {
                     command.Parameters.Add(StringLookup.bz(-69726641), System.Data.SqlDbType.NVarChar, 100).Value = tbSeriesNo.Text.Trim();
                 else
                     command.Parameters.Add(StringLookup.bz(-69726641), System.Data.SqlDbType.NVarChar, 100).Value = System.DBNull.Value;
-                if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(calcSeriesQty.EditValue) && calcSeriesQty.EditValue.ToString().Trim().Length > 0)
+                if (!PluginInterface.FormPlugin.NULL.Contains(calcSeriesQty.EditValue) && calcSeriesQty.EditValue.ToString().Trim().Length > 0)
                     command.Parameters.Add(StringLookup.bz(-69717692), System.Data.SqlDbType.Decimal).Value = calcSeriesQty.EditValue;
                 else
                     command.Parameters.Add(StringLookup.bz(-69717692), System.Data.SqlDbType.Decimal).Value = System.DBNull.Value;
-                if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(deExpireDate.EditValue) && deExpireDate.EditValue.ToString().Trim().Length > 0)
+                if (!PluginInterface.FormPlugin.NULL.Contains(deExpireDate.EditValue) && deExpireDate.EditValue.ToString().Trim().Length > 0)
                     command.Parameters.Add(StringLookup.bz(-69726638), System.Data.SqlDbType.DateTime).Value = deExpireDate.EditValue;
                 else
                     command.Parameters.Add(StringLookup.bz(-69726638), System.Data.SqlDbType.DateTime).Value = System.DBNull.Value;
@@ -562,7 +562,7 @@ namespace Pos_Move {
                 command.Parameters.Add(StringLookup.bz(-69707435), System.Data.SqlDbType.Decimal).Value = calcQty.Text.Trim();
                 command.Parameters.Add(StringLookup.bz(-69667840), System.Data.SqlDbType.Decimal).Value = GetUnitRate();
                 command.Parameters.Add(StringLookup.bz(-69717506), System.Data.SqlDbType.Decimal).Value = calcPrice.Value;
-                if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(calcNetPrice.EditValue))
+                if (!PluginInterface.FormPlugin.NULL.Contains(calcNetPrice.EditValue))
                     command.Parameters.Add(StringLookup.bz(-69717751), System.Data.SqlDbType.Decimal).Value = calcNetPrice.Value;
                 else
                     command.Parameters.Add(StringLookup.bz(-69717751), System.Data.SqlDbType.Decimal).Value = System.DBNull.Value;
@@ -571,11 +571,11 @@ namespace Pos_Move {
                     command.Parameters.Add(StringLookup.bz(-69726641), System.Data.SqlDbType.NVarChar, 100).Value = tbSeriesNo.Text.Trim();
                 else
                     command.Parameters.Add(StringLookup.bz(-69726641), System.Data.SqlDbType.NVarChar, 100).Value = System.DBNull.Value;
-                if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(calcSeriesQty.EditValue) && calcSeriesQty.EditValue.ToString().Trim().Length > 0)
+                if (!PluginInterface.FormPlugin.NULL.Contains(calcSeriesQty.EditValue) && calcSeriesQty.EditValue.ToString().Trim().Length > 0)
                     command.Parameters.Add(StringLookup.bz(-69717692), System.Data.SqlDbType.Decimal).Value = calcSeriesQty.EditValue;
                 else
                     command.Parameters.Add(StringLookup.bz(-69717692), System.Data.SqlDbType.Decimal).Value = System.DBNull.Value;
-                if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(deExpireDate.EditValue) && deExpireDate.EditValue.ToString().Trim().Length > 0)
+                if (!PluginInterface.FormPlugin.NULL.Contains(deExpireDate.EditValue) && deExpireDate.EditValue.ToString().Trim().Length > 0)
                     command.Parameters.Add(StringLookup.bz(-69726638), System.Data.SqlDbType.DateTime).Value = deExpireDate.EditValue;
                 else
                     command.Parameters.Add(StringLookup.bz(-69726638), System.Data.SqlDbType.DateTime).Value = System.DBNull.Value;
@@ -745,8 +745,8 @@ namespace Pos_Move {
                     return;
                 }
                 beProductName._choosed_id = System.Convert.ToInt32(products[0][StringLookup.bz(-69713368)]);
-                if ((!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066))) && System.Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066))))
-                    || (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69644399))) && System.Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69644399)))))
+                if ((!PluginInterface.FormPlugin.NULL.Contains(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066))) && System.Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066))))
+                    || (!PluginInterface.FormPlugin.NULL.Contains(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69644399))) && System.Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69644399)))))
                     ChooseSeries();
                 calcQty.Select();
                 calcQty.SelectAll();
@@ -768,7 +768,7 @@ namespace Pos_Move {
                 // Before the attach-barcode dialog opens, a query result with a non-zero value in
                 // its first row is refused while is_only_import_price_from_0 is set.
                 PluginInterface.FormPlugin.DBRes.Fill(dataSet, StringLookup.bz(-69640866), StringLookup.bz(-69640843));
-                if (dataSet.Tables[StringLookup.bz(-69640843)].Rows.Count > 0 && (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(dataSet.Tables[StringLookup.bz(-69640843)].Rows[0][StringLookup.bz(-69641082)])) && System.Convert.ToInt32(dataSet.Tables[StringLookup.bz(-69640843)].Rows[0][StringLookup.bz(-69641082)]) != 0
+                if (dataSet.Tables[StringLookup.bz(-69640843)].Rows.Count > 0 && (!PluginInterface.FormPlugin.NULL.Contains(dataSet.Tables[StringLookup.bz(-69640843)].Rows[0][StringLookup.bz(-69641082)])) && System.Convert.ToInt32(dataSet.Tables[StringLookup.bz(-69640843)].Rows[0][StringLookup.bz(-69641082)]) != 0
                 && PluginInterface.FormPlugin.DefaultSettings.is_only_import_price_from_0) {
                     PluginInterface.FormPlugin.SetOrShowErrMsg(StringLookup.bz(-69641067)); return;
                 }
@@ -827,12 +827,12 @@ namespace Pos_Move {
                 // For warehouses without the first flag, the remainder is the procedure's first
                 // row times the rate, less the quantity of the first parent grid line with the
                 // same product code. Example: 10 × 1 − 3 = 7.
-                if (((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066))) || !System.Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066)))) {
+                if (PluginInterface.FormPlugin.NULL.Contains(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066))) || !System.Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066)))) {
                     PluginInterface.FormPlugin.DBRes.AddParam(new System.Data.SqlClient.SqlParameter(StringLookup.bz(-69707450), System.Data.SqlDbType.NVarChar, 200)).Value = beProductName._GetColumnValue(StringLookup.bz(-69707956));
                     PluginInterface.FormPlugin.DBRes.AddParam(new System.Data.SqlClient.SqlParameter(StringLookup.bz(-69712427), System.Data.SqlDbType.DateTime)).Value = parent_form.deDate.EditValue;
                     PluginInterface.FormPlugin.DBRes.AddParam(new System.Data.SqlClient.SqlParameter(StringLookup.bz(-69711102), System.Data.SqlDbType.Int)).Value = parent_form.bteFromWH._choosed_id;
                     PluginInterface.FormPlugin.DBRes.Fill(dataSet, StringLookup.bz(-69648062), lineTable, System.Data.CommandType.StoredProcedure);
-                    if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69709261)]))
+                    if (!PluginInterface.FormPlugin.NULL.Contains(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69709261)]))
                         calcRemainQty.Value = System.Convert.ToDecimal(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69709261)]) * GetUnitRate();
                     decimal usedQty = decimal.Zero;
                     // The lookup by id takes element [0] directly, so the selected id must exist
@@ -846,7 +846,7 @@ namespace Pos_Move {
                 if (parent_form.tbNdReceiptNumber.EditValue == null || parent_form.tbNdReceiptNumber.EditValue.ToString() == string.Empty) {
                     this.calcPrice.EditValue = beProductName._GetColumnValue(StringLookup.bz(-69707929));
                     this.calcPrice.Value = this.calcPrice.Value / GetUnitRate();
-                    if (((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066))) || !System.Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066)))) {
+                    if (PluginInterface.FormPlugin.NULL.Contains(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066))) || !System.Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066)))) {
                         // The automatic discount applies when lineTable exists, a column of its
                         // first row is non-empty, and its threshold quantity is at most calcQty;
                         // the discount is then price − eventPrice. Example: threshold 3, quantity
@@ -854,7 +854,7 @@ namespace Pos_Move {
                         // memoChangeLog. Otherwise the discount is 0 and the memo is cleared.
                         if (dataSet.Tables.IndexOf(lineTable) >= 0 && dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69641108)].ToString() != string.Empty && System.Convert.ToDecimal(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69641089)]) <= calcQty.Value) {
                             decimal eventPrice = decimal.Zero;
-                            if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69640308)]))
+                            if (!PluginInterface.FormPlugin.NULL.Contains(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69640308)]))
                                 eventPrice = System.Convert.ToDecimal(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69640308)]);
                             this.calcDiscount.EditValue = this.calcPrice.Value - eventPrice;
                             this.memoChangeLog.EditValue = dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69640297)];
@@ -919,7 +919,7 @@ namespace Pos_Move {
                 selrow = null;
                 // Takes the first row whose check column is true.
                 foreach (DataRow trow in fcse.ds.Tables[fcse.tSeries].Rows) {
-                    if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(trow[StringLookup.bz(-69713369)]) && System.Convert.ToBoolean(trow[StringLookup.bz(-69713369)])) {
+                    if (!PluginInterface.FormPlugin.NULL.Contains(trow[StringLookup.bz(-69713369)]) && System.Convert.ToBoolean(trow[StringLookup.bz(-69713369)])) {
                         selrow = trow;
                         break;
                     }
@@ -931,8 +931,8 @@ namespace Pos_Move {
                 // Remainder = batch remainder × rate minus the quantities of all parent lines with
                 // the same product, series number and batch quantity. Example: 20 × 1 − (3 + 2) =
                 // 15.
-                if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066))) && System.Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066)))) {
-                    if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(selrow[StringLookup.bz(-69709261)]))
+                if (!PluginInterface.FormPlugin.NULL.Contains(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066))) && System.Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringLookup.bz(-69648066)))) {
+                    if (!PluginInterface.FormPlugin.NULL.Contains(selrow[StringLookup.bz(-69709261)]))
                         calcRemainQty.Value = System.Convert.ToDecimal(selrow[StringLookup.bz(-69709261)]) * GetUnitRate();
                     Decimal usedQty = decimal.Zero;
                     // Element [0] is taken directly, so the selected product id must exist in the
@@ -940,7 +940,7 @@ namespace Pos_Move {
                     string productCode = beProductName.ds.Tables[0].Select(StringLookup.bz(-69699740) + beProductName._choosed_id.ToString())[0][StringLookup.bz(-69707956)].ToString();
                     string seriesNo = selrow[StringLookup.bz(-69717726)].ToString();
                     decimal seriesQty = decimal.Zero;
-                    if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(selrow[StringLookup.bz(-69717706)]))
+                    if (!PluginInterface.FormPlugin.NULL.Contains(selrow[StringLookup.bz(-69717706)]))
                         seriesQty = System.Convert.ToDecimal(selrow[StringLookup.bz(-69717706)]);
                     foreach (DataRow usedLine in parent_form.Data.Tables[parent_form.tMainTable].Select(StringLookup.bz(-69641128) + PluginInterface.FormPlugin.EscapeEqualOperator(productCode) + StringLookup.bz(-69640240) + PluginInterface.FormPlugin.EscapeEqualOperator(seriesNo) + StringLookup.bz(-69640434) + seriesQty.ToString(System.Globalization.CultureInfo.InvariantCulture))) {
                         usedQty += System.Convert.ToDecimal(usedLine[StringLookup.bz(-69707927)]);
@@ -950,10 +950,10 @@ namespace Pos_Move {
                 // Same discount rule as FillProductInfo, but read from the chosen batch row and
                 // compared with the quantity returned by the chooser.
                 if (parent_form.tbNdReceiptNumber.EditValue == null || parent_form.tbNdReceiptNumber.EditValue.ToString() == string.Empty) {
-                    if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(selrow[StringLookup.bz(-69641108)])
+                    if (!PluginInterface.FormPlugin.NULL.Contains(selrow[StringLookup.bz(-69641108)])
                         && selrow[StringLookup.bz(-69641108)].ToString().Trim() != string.Empty && System.Convert.ToDecimal(selrow[StringLookup.bz(-69641089)]) <= calcQty.Value) {
                         decimal eventPrice = decimal.Zero;
-                        if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(selrow[StringLookup.bz(-69640308)]))
+                        if (!PluginInterface.FormPlugin.NULL.Contains(selrow[StringLookup.bz(-69640308)]))
                             eventPrice = System.Convert.ToDecimal(selrow[StringLookup.bz(-69640308)]);
                         this.calcDiscount.EditValue = this.calcPrice.Value - eventPrice;
                         this.memoChangeLog.EditValue = selrow[StringLookup.bz(-69640297)];
@@ -974,7 +974,7 @@ namespace Pos_Move {
         private decimal GetUnitRate()
         {
             decimal i_rate1 = decimal.One;
-            if (!((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(beProductName._GetColumnValue(StringLookup.bz(-69667595))))
+            if (!PluginInterface.FormPlugin.NULL.Contains(beProductName._GetColumnValue(StringLookup.bz(-69667595))))
                 i_rate1 = System.Convert.ToDecimal(beProductName._GetColumnValue(StringLookup.bz(-69667595)));
             if (i_rate1 < decimal.One) i_rate1 = decimal.One;
             return i_rate1;
@@ -1007,7 +1007,7 @@ namespace Pos_Move {
                 // clears the memo.
                 if (dataSet.Tables.Contains(lineTable)) {
                     if (dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69641108)].ToString() != string.Empty && System.Convert.ToDecimal(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69641089)]) <= this.calcQty.Value) {
-                        this.calcDiscount.EditValue = this.calcPrice.Value - (((System.Collections.Generic.List<object>)PluginInterface.FormPlugin.NULL).Contains(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69640308)]) ? decimal.Zero : System.Convert.ToDecimal(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69640308)]));
+                        this.calcDiscount.EditValue = this.calcPrice.Value - (PluginInterface.FormPlugin.NULL.Contains(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69640308)]) ? decimal.Zero : System.Convert.ToDecimal(dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69640308)]));
                         this.memoChangeLog.EditValue = dataSet.Tables[lineTable].Rows[0][StringLookup.bz(-69640297)];
                     } else {
                         this.calcDiscount.Value = decimal.Zero;
