@@ -53,13 +53,13 @@ namespace Pos_Move
         private DevExpress.XtraEditors.ComboBoxEdit ProductCodeBeforeRule;
         private DevExpress.XtraEditors.CalcEdit tbProductPrice;
         private DevExpress.XtraEditors.LabelControl lblProductPrice;
-        private DevExpress.XtraEditors.CalcEdit tbIntax;
-        private DevExpress.XtraEditors.LabelControl tbUnitPrice2;
+        private DevExpress.XtraEditors.CalcEdit Discount;
+        private DevExpress.XtraEditors.LabelControl lblDiscount;
         private PluginInterface._btnEdit ProductCode;
         private DevExpress.XtraEditors.LabelControl lblProductCode;
         private PluginInterface._btnEdit ProductName;
         private DevExpress.XtraEditors.LabelControl lblProductName;
-        private DevExpress.XtraEditors.CalcEdit NewVatPayerPercent;
+        private DevExpress.XtraEditors.CalcEdit DiscountPercent;
         private DevExpress.XtraEditors.LabelControl lblWarrantyToDate;
         private DevExpress.XtraEditors.DateEdit WarrantyToDate;
         private DevExpress.XtraEditors.TextEdit SeriesNo;
@@ -68,10 +68,10 @@ namespace Pos_Move
         private DevExpress.XtraEditors.CalcEdit WHSeriesQty;
         private DevExpress.XtraEditors.LabelControl lblInvQty;
         private DevExpress.XtraEditors.CalcEdit InvQty;
-        private DevExpress.XtraEditors.CalcEdit newVatPayerValue;
+        private DevExpress.XtraEditors.CalcEdit Amount;
         private DevExpress.XtraEditors.LabelControl lblTotal1;
         private DevExpress.XtraEditors.LabelControl lblTotal2;
-        private DevExpress.XtraEditors.CalcEdit NewOrOldIntax;
+        private DevExpress.XtraEditors.CalcEdit DiscountAmount;
         private DevExpress.XtraEditors.LabelControl lblTotal3;
         private DevExpress.XtraEditors.CalcEdit tbPurchaseUnitNew;
         private DevExpress.XtraEditors.LabelControl lbTotalQty;
@@ -106,15 +106,15 @@ namespace Pos_Move
 
             if (parent_form.tbNdReceiptNumber.EditValue != null && parent_form.tbNdReceiptNumber.EditValue.ToString() != string.Empty)
             {
-                tbUnitPrice2.Text = StringDecoder.bx(529867017);
-                tbIntax.Properties.ReadOnly = true;
+                lblDiscount.Text = StringDecoder.bx(529867017);
+                Discount.Properties.ReadOnly = true;
 
                 lbTotalQty.Visible = true;
                 tbPurchaseUnitNew.Visible = true;
 
                 ProductPriceOld.Properties.ReadOnly = true;
 
-                newVatPayerValue.Properties.ReadOnly = false;
+                Amount.Properties.ReadOnly = false;
             }
         }
         /// <summary>
@@ -269,14 +269,14 @@ namespace Pos_Move
                 QtyToSave.EditValue = qty * showPackSize();
                 ProductPriceOld.EditValue = price / showPackSize();
                 tbProductPrice.EditValue = netPrice / showPackSize();
-                // The intax amount is not stored directly. It is rebuilt as the old price minus
-                // the stored difference price, and its total follows from the quantity.
-                tbIntax.Value = ProductPriceOld.Value - tbProductPrice.Value;
-                NewOrOldIntax.Value = tbIntax.Value * QtyToSave.Value;
+                // The discount is not stored directly. It is rebuilt as the price minus the
+                // stored net price, and its total follows from the quantity.
+                Discount.Value = ProductPriceOld.Value - tbProductPrice.Value;
+                DiscountAmount.Value = Discount.Value * QtyToSave.Value;
 
                 if (parent_form.tbNdReceiptNumber.EditValue != null && parent_form.tbNdReceiptNumber.EditValue.ToString() != string.Empty)
                 {
-                    newVatPayerValue.Value = QtyToSave.Value * ProductPriceOld.Value;
+                    Amount.Value = QtyToSave.Value * ProductPriceOld.Value;
                 }
 
                 // Warehouses without the series flag (null or false) take the product-level stock.
@@ -337,7 +337,7 @@ namespace Pos_Move
 
             if (parent_form.tbNdReceiptNumber.EditValue != null && parent_form.tbNdReceiptNumber.EditValue.ToString() != string.Empty)
             {
-                NewVatPayerPercent.Properties.ReadOnly = true;
+                DiscountPercent.Properties.ReadOnly = true;
 
                 // A new receipt line must map to a receipt row. A single row is taken as is,
                 // several open a chooser, and cancel leaves without loading prices. No rows shows
@@ -391,19 +391,19 @@ namespace Pos_Move
                             this.receiptPrice = Convert.ToDecimal(dr11[StringDecoder.bx(529920445)]);
 
                             // Totals are derived from the receipt row: price = receiptPrice × units
-                            // and intax = receiptDiscount × units. For example, 3 units at receiptPrice 50
-                            // give 150.
+                            // and discount = receiptDiscount × units. For example, 3 units at
+                            // receiptPrice 50 give 150.
                             tbPurchaseUnitNew.EditValue = total_qty;
                             ProductPriceOld.EditValue = receiptPrice * total_qty;
-                            tbIntax.EditValue = receiptDiscount * total_qty;
-                            NewOrOldIntax.EditValue = receiptDiscount * total_qty;
+                            Discount.EditValue = receiptDiscount * total_qty;
+                            DiscountAmount.EditValue = receiptDiscount * total_qty;
                         }
                     }
                 }
             }
             else
             {
-                NewVatPayerPercent.Properties.ReadOnly = false;
+                DiscountPercent.Properties.ReadOnly = false;
             }
 
             // Journal link: a single row is taken directly and several open a chooser. Cancelling
@@ -637,7 +637,7 @@ namespace Pos_Move
                 // the next entry without reloading.
                 InvQty.Value = InvQty.Value - QtyToSave.Value;
                 QtyToSave.Value = showPackSize();
-                tbIntax.Value = 0.0M;
+                Discount.Value = 0.0M;
 
                 // Focus returns to the control used to pick the product, so scanning can go on.
                 // For the barcode box, its text is selected so that the next scan replaces it.
@@ -1090,7 +1090,7 @@ namespace Pos_Move
         /// <summary>
         /// Resets the series fields, then fills quantity, unit, stock and price for the product in
         /// ProductName._choosed_id. With no product chosen (-1), everything returns to neutral:
-        /// quantity 1, stock 0, and outside receipt mode a price and intax of 0.
+        /// quantity 1, stock 0, and outside receipt mode a price and discount of 0.
         /// </summary>
         void ProductCodeOrNameChange()
         {
@@ -1140,7 +1140,7 @@ namespace Pos_Move
                     if (FormPlugin.NULL.Contains(parent_form.bteFromWH._GetColumnValue(StringDecoder.bx(529849343))) || !Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringDecoder.bx(529849343))))
                     {
                         // The rule fields are read only when the details table exists and the rule
-                        // column is not empty. Otherwise the intax amount and remark are reset.
+                        // column is not empty. Otherwise the discount and remark are reset.
                         if (ds.Tables.IndexOf(getDetailsSp) >= 0 && ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845297)].ToString() != string.Empty && Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845308)]) <= QtyToSave.Value)
                         {
                             decimal tulbur = 0.0M;
@@ -1150,12 +1150,12 @@ namespace Pos_Move
                                 tulbur = Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845265)]);
                             }
 
-                            tbIntax.EditValue = ProductPriceOld.Value - tulbur;
+                            Discount.EditValue = ProductPriceOld.Value - tulbur;
                             Remark.EditValue = ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845252)];
                         }
                         else
                         {
-                            tbIntax.Value = 0.0M;
+                            Discount.Value = 0.0M;
                             Remark.EditValue = string.Empty;
                         }
                     }
@@ -1185,7 +1185,7 @@ namespace Pos_Move
                 if (parent_form.tbNdReceiptNumber.EditValue == null || parent_form.tbNdReceiptNumber.EditValue.ToString() == string.Empty)
                 {
                     ProductPriceOld.Value = 0.0M;
-                    tbIntax.Value = 0.0M;
+                    Discount.Value = 0.0M;
                 }
 
                 InvQty.Value = 0.0M;
@@ -1242,7 +1242,7 @@ namespace Pos_Move
                 }
 
                 // Outside receipt mode, the series row's own rule, when its threshold is reached,
-                // replaces the product-level intax amount and remark.
+                // replaces the product-level discount and remark.
                 if (parent_form.tbNdReceiptNumber.EditValue == null || parent_form.tbNdReceiptNumber.EditValue.ToString() == string.Empty)
                 {
                     if (!(FormPlugin.NULL.Contains(fChooseSeriesNo.gvSeries.GetFocusedDataRow()[StringDecoder.bx(529845297)])) && fChooseSeriesNo.gvSeries.GetFocusedDataRow()[StringDecoder.bx(529845297)].ToString().Trim() != string.Empty && (Convert.ToDecimal(fChooseSeriesNo.gvSeries.GetFocusedDataRow()[StringDecoder.bx(529845308)]) <= QtyToSave.Value))
@@ -1254,12 +1254,12 @@ namespace Pos_Move
                             tulbur = Convert.ToDecimal(fChooseSeriesNo.gvSeries.GetFocusedDataRow()[StringDecoder.bx(529845265)]);
                         }
 
-                        tbIntax.EditValue = ProductPriceOld.Value - tulbur;
+                        Discount.EditValue = ProductPriceOld.Value - tulbur;
                         Remark.EditValue = fChooseSeriesNo.gvSeries.GetFocusedDataRow()[StringDecoder.bx(529845252)];
                     }
                     else
                     {
-                        tbIntax.Value = 0.0M;
+                        Discount.Value = 0.0M;
                         Remark.EditValue = string.Empty;
                     }
                 }
@@ -1308,17 +1308,17 @@ namespace Pos_Move
             {
                 if (QtyToSave.Value != 0.0M)
                 {
-                    ProductPriceOld.Value = newVatPayerValue.Value / QtyToSave.Value;
-                    tbIntax.Value = NewOrOldIntax.Value / QtyToSave.Value;
+                    ProductPriceOld.Value = Amount.Value / QtyToSave.Value;
+                    Discount.Value = DiscountAmount.Value / QtyToSave.Value;
                 }
             }
             else
             {
-                newVatPayerValue.Value = QtyToSave.Value * ProductPriceOld.Value;
-                NewOrOldIntax.Value = QtyToSave.Value * tbIntax.Value;
+                Amount.Value = QtyToSave.Value * ProductPriceOld.Value;
+                DiscountAmount.Value = QtyToSave.Value * Discount.Value;
                 tbProductPriceTotal.Value = QtyToSave.Value * tbProductPrice.Value;
 
-                // While the form is still loading, the stored intax amount and remark of an edited
+                // While the form is still loading, the stored discount and remark of an edited
                 // line must survive. Only the totals are recalculated here.
                 if (isLoading)
                 {
@@ -1328,39 +1328,39 @@ namespace Pos_Move
                 if (ds.Tables.Contains(getDetailsSp))
                 {
                     // The rule from the details result applies once the quantity reaches the
-                    // threshold in its row. It then sets the intax amount to the price minus the
+                    // threshold in its row. It then sets the discount to the price minus the
                     // rule amount and copies the rule's remark. Below the threshold, both are
                     // cleared.
                     if (ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845297)].ToString() != string.Empty && Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845308)]) <= QtyToSave.Value)
                     {
-                        tbIntax.EditValue = ProductPriceOld.Value - (FormPlugin.NULL.Contains(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845265)]) ? 0.0M : Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845265)]));
+                        Discount.EditValue = ProductPriceOld.Value - (FormPlugin.NULL.Contains(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845265)]) ? 0.0M : Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845265)]));
                         Remark.EditValue = ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845252)];
                         return;
                     }
 
-                    tbIntax.Value = 0.0M;
+                    Discount.Value = 0.0M;
                     Remark.EditValue = string.Empty;
                 }
             }
         }
 
         /// <summary>
-        /// Runs when ProductPriceOld changes. The net price is the price minus the intax amount;
-        /// for example, 20 - 3 gives 17. The percent is intax / price * 100, so 3 / 20 * 100 gives
+        /// Runs when ProductPriceOld changes. The net price is the price minus the discount;
+        /// for example, 20 - 3 gives 17. The percent is discount / price * 100, so 3 / 20 * 100 gives
         /// 15. A zero price gives a percent of 0 rather than a division by zero.
         /// </summary>
         void calcOldNew(object sender, EventArgs e)
         {
-            tbProductPrice.Value = ProductPriceOld.Value - tbIntax.Value;
+            tbProductPrice.Value = ProductPriceOld.Value - Discount.Value;
 
             if (parent_form.tbNdReceiptNumber.EditValue == null || parent_form.tbNdReceiptNumber.EditValue.ToString() == string.Empty)
             {
-                // amountSync is cleared so that writing newVatPayerValue does not run
+                // amountSync is cleared so that writing Amount does not run
                 // calcProductPrice. That handler would divide the value back into ProductPriceOld
                 // and raise this event again.
                 amountSync = false;
 
-                newVatPayerValue.Value = QtyToSave.Value * ProductPriceOld.Value;
+                Amount.Value = QtyToSave.Value * ProductPriceOld.Value;
 
                 amountSync = true;
             }
@@ -1369,11 +1369,11 @@ namespace Pos_Move
 
             if (ProductPriceOld.Value != 0.0M)
             {
-                NewVatPayerPercent.Value = tbIntax.Value / ProductPriceOld.Value * 100;
+                DiscountPercent.Value = Discount.Value / ProductPriceOld.Value * 100;
             }
             else
             {
-                NewVatPayerPercent.Value = 0.0M;
+                DiscountPercent.Value = 0.0M;
             }
 
             percentSync = true;
@@ -1384,18 +1384,18 @@ namespace Pos_Move
         }
 
         /// <summary>
-        /// Runs when tbIntax changes. It keeps the net price and, outside receipt mode, the intax
+        /// Runs when Discount changes. It keeps the net price and, outside receipt mode, the discount
         /// total in step, then recomputes the percent. percentSync is false while
-        /// calcSellIntaxPercent writes tbIntax, so the percent the user typed is not overwritten by
+        /// calcSellIntaxPercent writes Discount, so the percent the user typed is not overwritten by
         /// a rounded value.
         /// </summary>
         void calcOldNew2(object sender, EventArgs e)
         {
-            tbProductPrice.Value = ProductPriceOld.Value - tbIntax.Value;
+            tbProductPrice.Value = ProductPriceOld.Value - Discount.Value;
 
             if (parent_form.tbNdReceiptNumber.EditValue == null || parent_form.tbNdReceiptNumber.EditValue.ToString() == string.Empty)
             {
-                NewOrOldIntax.Value = QtyToSave.Value * tbIntax.Value;
+                DiscountAmount.Value = QtyToSave.Value * Discount.Value;
             }
 
             if (!percentSync)
@@ -1403,24 +1403,24 @@ namespace Pos_Move
                 return;
             }
 
-            // Clearing percentSync before writing NewVatPayerPercent stops calcSellIntaxPercent from
-            // writing tbIntax back, which would re-enter this method without end.
+            // Clearing percentSync before writing DiscountPercent stops calcSellIntaxPercent from
+            // writing Discount back, which would re-enter this method without end.
             percentSync = false;
 
             if (ProductPriceOld.Value != 0.0M)
             {
-                NewVatPayerPercent.Value = tbIntax.Value / ProductPriceOld.Value * 100;
+                DiscountPercent.Value = Discount.Value / ProductPriceOld.Value * 100;
             }
             else
             {
-                NewVatPayerPercent.Value = 0.0M;
+                DiscountPercent.Value = 0.0M;
             }
 
             percentSync = true;
         }
         /// <summary>
         /// Turns the percent back into an amount: ProductPriceOld / 100 * percent. For example, a
-        /// price of 20 at 15 percent gives 3. The percentSync flag stops the tbIntax change from
+        /// price of 20 at 15 percent gives 3. The percentSync flag stops the Discount change from
         /// recomputing the percent while this write is in progress.
         /// </summary>
         void calcSellIntaxPercent(object sender, EventArgs e)
@@ -1432,31 +1432,32 @@ namespace Pos_Move
 
             percentSync = false;
 
-            tbIntax.Value = (ProductPriceOld.Value / Convert.ToDecimal(100)) * NewVatPayerPercent.Value;
+            Discount.Value = (ProductPriceOld.Value / Convert.ToDecimal(100)) * DiscountPercent.Value;
 
             percentSync = true;
         }
         /// <summary>
         /// Receipt mode. The total is the number of purchase units × receiptPrice, and the per-piece
-        /// intax is the number of purchase units × receiptDiscount spread over the quantity. For example,
-        /// 2 units with receiptPrice 50 give 100; with receiptDiscount 6 and a quantity of 4, the intax is 3.
+        /// discount is the number of purchase units × receiptDiscount spread over the quantity. For
+        /// example, 2 units with receiptPrice 50 give 100; with receiptDiscount 6 and a quantity of
+        /// 4, the discount is 3.
         /// A zero quantity falls back to the undivided amount.
         /// </summary>
         void podGetBackPrice(object sender, EventArgs e)
         {
-            newVatPayerValue.EditValue = (tbPurchaseUnitNew.Value * receiptPrice);
+            Amount.EditValue = (tbPurchaseUnitNew.Value * receiptPrice);
 
             if (QtyToSave.Value != 0.0M)
             {
-                tbIntax.EditValue = (tbPurchaseUnitNew.Value * receiptDiscount) / QtyToSave.Value;
+                Discount.EditValue = (tbPurchaseUnitNew.Value * receiptDiscount) / QtyToSave.Value;
             }
             else
             {
-                tbIntax.EditValue = (tbPurchaseUnitNew.Value * receiptDiscount);
+                Discount.EditValue = (tbPurchaseUnitNew.Value * receiptDiscount);
             }
         }
         /// <summary>
-        /// Derives the unit price from a total typed into newVatPayerValue, as total / quantity;
+        /// Derives the unit price from a total typed into Amount, as total / quantity;
         /// for example, 100 / 4 gives 25. This is skipped while calcOldNew itself writes the total,
         /// when the field is read-only, or when the quantity is zero.
         /// </summary>
@@ -1467,9 +1468,9 @@ namespace Pos_Move
                 return;
             }
 
-            if (!(newVatPayerValue.Properties.ReadOnly) && QtyToSave.Value != 0.0M)
+            if (!(Amount.Properties.ReadOnly) && QtyToSave.Value != 0.0M)
             {
-                ProductPriceOld.Value = newVatPayerValue.Value / QtyToSave.Value;
+                ProductPriceOld.Value = Amount.Value / QtyToSave.Value;
             }
         }
 
@@ -1489,14 +1490,14 @@ namespace Pos_Move
                 btnOK_Click(null, null);
             }
         }
-        void NewVatPayerPercent_KeyDown(object sender, KeyEventArgs e)
+        void DiscountPercent_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return)
             {
                 btnOK_Click(null, null);
             }
         }
-        void tbIntax_KeyDown(object sender, KeyEventArgs e)
+        void Discount_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return)
             {
@@ -1772,13 +1773,13 @@ namespace Pos_Move
             this.ProductCodeBeforeRule = new DevExpress.XtraEditors.ComboBoxEdit();
             this.tbProductPrice = new DevExpress.XtraEditors.CalcEdit();
             this.lblProductPrice = new DevExpress.XtraEditors.LabelControl();
-            this.tbIntax = new DevExpress.XtraEditors.CalcEdit();
-            this.tbUnitPrice2 = new DevExpress.XtraEditors.LabelControl();
+            this.Discount = new DevExpress.XtraEditors.CalcEdit();
+            this.lblDiscount = new DevExpress.XtraEditors.LabelControl();
             this.ProductCode = new PluginInterface._btnEdit();
             this.lblProductCode = new DevExpress.XtraEditors.LabelControl();
             this.ProductName = new PluginInterface._btnEdit();
             this.lblProductName = new DevExpress.XtraEditors.LabelControl();
-            this.NewVatPayerPercent = new DevExpress.XtraEditors.CalcEdit();
+            this.DiscountPercent = new DevExpress.XtraEditors.CalcEdit();
             this.lblWarrantyToDate = new DevExpress.XtraEditors.LabelControl();
             this.WarrantyToDate = new DevExpress.XtraEditors.DateEdit();
             this.SeriesNo = new DevExpress.XtraEditors.TextEdit();
@@ -1787,10 +1788,10 @@ namespace Pos_Move
             this.WHSeriesQty = new DevExpress.XtraEditors.CalcEdit();
             this.lblInvQty = new DevExpress.XtraEditors.LabelControl();
             this.InvQty = new DevExpress.XtraEditors.CalcEdit();
-            this.newVatPayerValue = new DevExpress.XtraEditors.CalcEdit();
+            this.Amount = new DevExpress.XtraEditors.CalcEdit();
             this.lblTotal1 = new DevExpress.XtraEditors.LabelControl();
             this.lblTotal2 = new DevExpress.XtraEditors.LabelControl();
-            this.NewOrOldIntax = new DevExpress.XtraEditors.CalcEdit();
+            this.DiscountAmount = new DevExpress.XtraEditors.CalcEdit();
             this.lblTotal3 = new DevExpress.XtraEditors.LabelControl();
             this.tbPurchaseUnitNew = new DevExpress.XtraEditors.CalcEdit();
             this.lbTotalQty = new DevExpress.XtraEditors.LabelControl();
@@ -1805,17 +1806,17 @@ namespace Pos_Move
             ((System.ComponentModel.ISupportInitialize)(this.tbProductPriceTotal.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.ProductCodeBeforeRule.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.tbProductPrice.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.tbIntax.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.Discount.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.ProductCode.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.ProductName.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.NewVatPayerPercent.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.DiscountPercent.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.WarrantyToDate.Properties.CalendarTimeProperties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.WarrantyToDate.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.SeriesNo.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.WHSeriesQty.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.InvQty.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.newVatPayerValue.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.NewOrOldIntax.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.Amount.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.DiscountAmount.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.tbPurchaseUnitNew.Properties)).BeginInit();
             this.SuspendLayout();
             // 
@@ -1998,30 +1999,30 @@ namespace Pos_Move
             this.lblProductPrice.TabIndex = 22;
             this.lblProductPrice.Text = StringDecoder.bx(529842813);
             // 
-            // tbIntax
+            // Discount
             // 
-            this.tbIntax.Location = new System.Drawing.Point(150, 144);
-            this.tbIntax.Name = StringDecoder.bx(529858647);
-            this.tbIntax.Properties.DisplayFormat.FormatString = StringDecoder.bx(529910532);
-            this.tbIntax.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            this.tbIntax.Properties.EditFormat.FormatString = StringDecoder.bx(529910532);
-            this.tbIntax.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            this.tbIntax.Properties.Mask.EditMask = StringDecoder.bx(529910532);
-            this.tbIntax.Properties.Mask.UseMaskAsDisplayFormat = true;
-            this.tbIntax.Properties.NullText = StringDecoder.bx(529919727);
-            this.tbIntax.RightToLeft = System.Windows.Forms.RightToLeft.No;
-            this.tbIntax.Size = new System.Drawing.Size(81, 20);
-            this.tbIntax.TabIndex = 5;
-            this.tbIntax.EditValueChanged += new System.EventHandler(this.calcOldNew2);
-            this.tbIntax.KeyDown += new System.Windows.Forms.KeyEventHandler(this.tbIntax_KeyDown);
+            this.Discount.Location = new System.Drawing.Point(150, 144);
+            this.Discount.Name = StringDecoder.bx(529858647);
+            this.Discount.Properties.DisplayFormat.FormatString = StringDecoder.bx(529910532);
+            this.Discount.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+            this.Discount.Properties.EditFormat.FormatString = StringDecoder.bx(529910532);
+            this.Discount.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+            this.Discount.Properties.Mask.EditMask = StringDecoder.bx(529910532);
+            this.Discount.Properties.Mask.UseMaskAsDisplayFormat = true;
+            this.Discount.Properties.NullText = StringDecoder.bx(529919727);
+            this.Discount.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.Discount.Size = new System.Drawing.Size(81, 20);
+            this.Discount.TabIndex = 5;
+            this.Discount.EditValueChanged += new System.EventHandler(this.calcOldNew2);
+            this.Discount.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Discount_KeyDown);
             // 
-            // tbUnitPrice2
+            // lblDiscount
             // 
-            this.tbUnitPrice2.Location = new System.Drawing.Point(66, 147);
-            this.tbUnitPrice2.Name = StringDecoder.bx(529842778);
-            this.tbUnitPrice2.Size = new System.Drawing.Size(78, 13);
-            this.tbUnitPrice2.TabIndex = 24;
-            this.tbUnitPrice2.Text = StringDecoder.bx(529842765);
+            this.lblDiscount.Location = new System.Drawing.Point(66, 147);
+            this.lblDiscount.Name = StringDecoder.bx(529842778);
+            this.lblDiscount.Size = new System.Drawing.Size(78, 13);
+            this.lblDiscount.TabIndex = 24;
+            this.lblDiscount.Text = StringDecoder.bx(529842765);
             // 
             // ProductCode
             // 
@@ -2087,24 +2088,24 @@ namespace Pos_Move
             this.lblProductName.TabIndex = 42;
             this.lblProductName.Text = StringDecoder.bx(529843087);
             // 
-            // NewVatPayerPercent
+            // DiscountPercent
             // 
-            this.NewVatPayerPercent.EditValue = new decimal(new int[] { 0, 0, 0, 0 });
-            this.NewVatPayerPercent.Location = new System.Drawing.Point(379, 144);
-            this.NewVatPayerPercent.Name = StringDecoder.bx(529843182);
-            this.NewVatPayerPercent.Properties.DisplayFormat.FormatString = StringDecoder.bx(529843166);
-            this.NewVatPayerPercent.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Custom;
-            this.NewVatPayerPercent.Properties.EditFormat.FormatString = StringDecoder.bx(529843166);
-            this.NewVatPayerPercent.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Custom;
-            this.NewVatPayerPercent.Properties.Mask.EditMask = StringDecoder.bx(529843148);
-            this.NewVatPayerPercent.Properties.Mask.UseMaskAsDisplayFormat = true;
-            this.NewVatPayerPercent.Properties.NullText = StringDecoder.bx(529842999);
-            this.NewVatPayerPercent.RightToLeft = System.Windows.Forms.RightToLeft.No;
-            this.NewVatPayerPercent.Size = new System.Drawing.Size(48, 20);
-            this.NewVatPayerPercent.TabIndex = 44;
-            this.NewVatPayerPercent.TabStop = false;
-            this.NewVatPayerPercent.EditValueChanged += new System.EventHandler(this.calcSellIntaxPercent);
-            this.NewVatPayerPercent.KeyDown += new System.Windows.Forms.KeyEventHandler(this.NewVatPayerPercent_KeyDown);
+            this.DiscountPercent.EditValue = new decimal(new int[] { 0, 0, 0, 0 });
+            this.DiscountPercent.Location = new System.Drawing.Point(379, 144);
+            this.DiscountPercent.Name = StringDecoder.bx(529843182);
+            this.DiscountPercent.Properties.DisplayFormat.FormatString = StringDecoder.bx(529843166);
+            this.DiscountPercent.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Custom;
+            this.DiscountPercent.Properties.EditFormat.FormatString = StringDecoder.bx(529843166);
+            this.DiscountPercent.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Custom;
+            this.DiscountPercent.Properties.Mask.EditMask = StringDecoder.bx(529843148);
+            this.DiscountPercent.Properties.Mask.UseMaskAsDisplayFormat = true;
+            this.DiscountPercent.Properties.NullText = StringDecoder.bx(529842999);
+            this.DiscountPercent.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.DiscountPercent.Size = new System.Drawing.Size(48, 20);
+            this.DiscountPercent.TabIndex = 44;
+            this.DiscountPercent.TabStop = false;
+            this.DiscountPercent.EditValueChanged += new System.EventHandler(this.calcSellIntaxPercent);
+            this.DiscountPercent.KeyDown += new System.Windows.Forms.KeyEventHandler(this.DiscountPercent_KeyDown);
             // 
             // lblWarrantyToDate
             // 
@@ -2202,22 +2203,22 @@ namespace Pos_Move
             this.InvQty.TabIndex = 95;
             this.InvQty.ToolTip = StringDecoder.bx(529842426);
             // 
-            // newVatPayerValue
+            // Amount
             // 
-            this.newVatPayerValue.Location = new System.Drawing.Point(279, 122);
-            this.newVatPayerValue.Name = StringDecoder.bx(529858977);
-            this.newVatPayerValue.Properties.DisplayFormat.FormatString = StringDecoder.bx(529910532);
-            this.newVatPayerValue.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            this.newVatPayerValue.Properties.EditFormat.FormatString = StringDecoder.bx(529910532);
-            this.newVatPayerValue.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            this.newVatPayerValue.Properties.Mask.EditMask = StringDecoder.bx(529910532);
-            this.newVatPayerValue.Properties.Mask.UseMaskAsDisplayFormat = true;
-            this.newVatPayerValue.Properties.NullText = StringDecoder.bx(529919727);
-            this.newVatPayerValue.RightToLeft = System.Windows.Forms.RightToLeft.No;
-            this.newVatPayerValue.Size = new System.Drawing.Size(98, 20);
-            this.newVatPayerValue.TabIndex = 97;
-            this.newVatPayerValue.TabStop = false;
-            this.newVatPayerValue.EditValueChanged += new System.EventHandler(this.calcProductPrice);
+            this.Amount.Location = new System.Drawing.Point(279, 122);
+            this.Amount.Name = StringDecoder.bx(529858977);
+            this.Amount.Properties.DisplayFormat.FormatString = StringDecoder.bx(529910532);
+            this.Amount.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+            this.Amount.Properties.EditFormat.FormatString = StringDecoder.bx(529910532);
+            this.Amount.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+            this.Amount.Properties.Mask.EditMask = StringDecoder.bx(529910532);
+            this.Amount.Properties.Mask.UseMaskAsDisplayFormat = true;
+            this.Amount.Properties.NullText = StringDecoder.bx(529919727);
+            this.Amount.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.Amount.Size = new System.Drawing.Size(98, 20);
+            this.Amount.TabIndex = 97;
+            this.Amount.TabStop = false;
+            this.Amount.EditValueChanged += new System.EventHandler(this.calcProductPrice);
             // 
             // lblTotal1
             // 
@@ -2235,22 +2236,22 @@ namespace Pos_Move
             this.lblTotal2.TabIndex = 100;
             this.lblTotal2.Text = StringDecoder.bx(529842209);
             // 
-            // NewOrOldIntax
+            // DiscountAmount
             // 
-            this.NewOrOldIntax.Location = new System.Drawing.Point(279, 144);
-            this.NewOrOldIntax.Name = StringDecoder.bx(529842198);
-            this.NewOrOldIntax.Properties.DisplayFormat.FormatString = StringDecoder.bx(529910532);
-            this.NewOrOldIntax.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            this.NewOrOldIntax.Properties.EditFormat.FormatString = StringDecoder.bx(529910532);
-            this.NewOrOldIntax.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            this.NewOrOldIntax.Properties.Mask.EditMask = StringDecoder.bx(529910532);
-            this.NewOrOldIntax.Properties.Mask.UseMaskAsDisplayFormat = true;
-            this.NewOrOldIntax.Properties.NullText = StringDecoder.bx(529919727);
-            this.NewOrOldIntax.Properties.ReadOnly = true;
-            this.NewOrOldIntax.RightToLeft = System.Windows.Forms.RightToLeft.No;
-            this.NewOrOldIntax.Size = new System.Drawing.Size(98, 20);
-            this.NewOrOldIntax.TabIndex = 99;
-            this.NewOrOldIntax.TabStop = false;
+            this.DiscountAmount.Location = new System.Drawing.Point(279, 144);
+            this.DiscountAmount.Name = StringDecoder.bx(529842198);
+            this.DiscountAmount.Properties.DisplayFormat.FormatString = StringDecoder.bx(529910532);
+            this.DiscountAmount.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+            this.DiscountAmount.Properties.EditFormat.FormatString = StringDecoder.bx(529910532);
+            this.DiscountAmount.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+            this.DiscountAmount.Properties.Mask.EditMask = StringDecoder.bx(529910532);
+            this.DiscountAmount.Properties.Mask.UseMaskAsDisplayFormat = true;
+            this.DiscountAmount.Properties.NullText = StringDecoder.bx(529919727);
+            this.DiscountAmount.Properties.ReadOnly = true;
+            this.DiscountAmount.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.DiscountAmount.Size = new System.Drawing.Size(98, 20);
+            this.DiscountAmount.TabIndex = 99;
+            this.DiscountAmount.TabStop = false;
             // 
             // lblTotal3
             // 
@@ -2325,9 +2326,9 @@ namespace Pos_Move
             this.Controls.Add(this.lbTotalQty);
             this.Controls.Add(this.lblTotal3);
             this.Controls.Add(this.lblTotal2);
-            this.Controls.Add(this.NewOrOldIntax);
+            this.Controls.Add(this.DiscountAmount);
             this.Controls.Add(this.lblTotal1);
-            this.Controls.Add(this.newVatPayerValue);
+            this.Controls.Add(this.Amount);
             this.Controls.Add(this.lblInvQty);
             this.Controls.Add(this.InvQty);
             this.Controls.Add(this.lblWHSeriesQty);
@@ -2336,13 +2337,13 @@ namespace Pos_Move
             this.Controls.Add(this.WarrantyToDate);
             this.Controls.Add(this.SeriesNo);
             this.Controls.Add(this.lblSeriesNo);
-            this.Controls.Add(this.NewVatPayerPercent);
+            this.Controls.Add(this.DiscountPercent);
             this.Controls.Add(this.ProductCode);
             this.Controls.Add(this.lblProductCode);
             this.Controls.Add(this.ProductName);
             this.Controls.Add(this.lblProductName);
-            this.Controls.Add(this.tbUnitPrice2);
-            this.Controls.Add(this.tbIntax);
+            this.Controls.Add(this.lblDiscount);
+            this.Controls.Add(this.Discount);
             this.Controls.Add(this.tbProductPrice);
             this.Controls.Add(this.lblProductPrice);
             this.Controls.Add(this.btnConfirm);
@@ -2374,17 +2375,17 @@ namespace Pos_Move
             ((System.ComponentModel.ISupportInitialize)(this.tbProductPriceTotal.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ProductCodeBeforeRule.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.tbProductPrice.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.tbIntax.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.Discount.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ProductCode.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ProductName.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.NewVatPayerPercent.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.DiscountPercent.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.WarrantyToDate.Properties.CalendarTimeProperties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.WarrantyToDate.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.SeriesNo.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.WHSeriesQty.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.InvQty.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.newVatPayerValue.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.NewOrOldIntax.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.Amount.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.DiscountAmount.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.tbPurchaseUnitNew.Properties)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
