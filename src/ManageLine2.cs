@@ -1349,7 +1349,7 @@ namespace Pos_Move
         /// for example, 20 - 3 gives 17. The percent is discount / price * 100, so 3 / 20 * 100 gives
         /// 15. A zero price gives a percent of 0 rather than a division by zero.
         /// </summary>
-        void calcOldNew(object sender, EventArgs e)
+        void calcPriceChange(object sender, EventArgs e)
         {
             tbProductPrice.Value = ProductPriceOld.Value - Discount.Value;
 
@@ -1378,7 +1378,7 @@ namespace Pos_Move
 
             percentSync = true;
         }
-        void calcDiffIntax(object sender, EventArgs e)
+        void calcNetPriceChange(object sender, EventArgs e)
         {
             tbProductPriceTotal.Value = QtyToSave.Value * tbProductPrice.Value;
         }
@@ -1386,10 +1386,10 @@ namespace Pos_Move
         /// <summary>
         /// Runs when Discount changes. It keeps the net price and, outside receipt mode, the discount
         /// total in step, then recomputes the percent. percentSync is false while
-        /// calcSellIntaxPercent writes Discount, so the percent the user typed is not overwritten by
+        /// calcDiscountPercentChange writes Discount, so the percent the user typed is not overwritten by
         /// a rounded value.
         /// </summary>
-        void calcOldNew2(object sender, EventArgs e)
+        void calcDiscountChange(object sender, EventArgs e)
         {
             tbProductPrice.Value = ProductPriceOld.Value - Discount.Value;
 
@@ -1403,7 +1403,7 @@ namespace Pos_Move
                 return;
             }
 
-            // Clearing percentSync before writing DiscountPercent stops calcSellIntaxPercent from
+            // Clearing percentSync before writing DiscountPercent stops calcDiscountPercentChange from
             // writing Discount back, which would re-enter this method without end.
             percentSync = false;
 
@@ -1423,7 +1423,7 @@ namespace Pos_Move
         /// price of 20 at 15 percent gives 3. The percentSync flag stops the Discount change from
         /// recomputing the percent while this write is in progress.
         /// </summary>
-        void calcSellIntaxPercent(object sender, EventArgs e)
+        void calcDiscountPercentChange(object sender, EventArgs e)
         {
             if (!percentSync)
             {
@@ -1443,7 +1443,7 @@ namespace Pos_Move
         /// 4, the discount is 3.
         /// A zero quantity falls back to the undivided amount.
         /// </summary>
-        void podGetBackPrice(object sender, EventArgs e)
+        void calcReceiptQtyChange(object sender, EventArgs e)
         {
             Amount.EditValue = (tbPurchaseUnitNew.Value * receiptPrice);
 
@@ -1458,7 +1458,7 @@ namespace Pos_Move
         }
         /// <summary>
         /// Derives the unit price from a total typed into Amount, as total / quantity;
-        /// for example, 100 / 4 gives 25. This is skipped while calcOldNew itself writes the total,
+        /// for example, 100 / 4 gives 25. This is skipped while calcPriceChange itself writes the total,
         /// when the field is read-only, or when the quantity is zero.
         /// </summary>
         void calcProductPrice(object sender, EventArgs e)
@@ -1720,7 +1720,7 @@ namespace Pos_Move
         {
             if (keyData == Keys.F4)
             {
-                MainMenu_qtycalc(null, null);
+                btnQtyCalc_Click(null, null);
             }
 
             return base.ProcessCmdKey(ref msg, keyData);
@@ -1729,7 +1729,7 @@ namespace Pos_Move
         /// Only OK copies the calculated weight into the quantity. That change goes through
         /// calcQtyChange like a typed value.
         /// </summary>
-        private void MainMenu_qtycalc(object sender, EventArgs e)
+        private void btnQtyCalc_Click(object sender, EventArgs e)
         {
             PluginForms.FQtyCalc fQtyCalc = new PluginForms.FQtyCalc();
 
@@ -1741,7 +1741,7 @@ namespace Pos_Move
             fQtyCalc.Dispose();
         }
 
-        private void GetSeries(object sender, EventArgs e)
+        private void btnGetSeries_Click(object sender, EventArgs e)
         {
             getSeriesNo();
         }
@@ -1917,7 +1917,7 @@ namespace Pos_Move
             this.ProductPriceOld.RightToLeft = System.Windows.Forms.RightToLeft.No;
             this.ProductPriceOld.Size = new System.Drawing.Size(81, 20);
             this.ProductPriceOld.TabIndex = 4;
-            this.ProductPriceOld.EditValueChanged += new System.EventHandler(this.calcOldNew);
+            this.ProductPriceOld.EditValueChanged += new System.EventHandler(this.calcPriceChange);
             this.ProductPriceOld.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ProductPriceOld_KeyDown);
             // 
             // tbProductPriceTotal
@@ -1989,7 +1989,7 @@ namespace Pos_Move
             this.tbProductPrice.Size = new System.Drawing.Size(81, 20);
             this.tbProductPrice.TabIndex = 6;
             this.tbProductPrice.TabStop = false;
-            this.tbProductPrice.EditValueChanged += new System.EventHandler(this.calcDiffIntax);
+            this.tbProductPrice.EditValueChanged += new System.EventHandler(this.calcNetPriceChange);
             // 
             // lblProductPrice
             // 
@@ -2013,7 +2013,7 @@ namespace Pos_Move
             this.Discount.RightToLeft = System.Windows.Forms.RightToLeft.No;
             this.Discount.Size = new System.Drawing.Size(81, 20);
             this.Discount.TabIndex = 5;
-            this.Discount.EditValueChanged += new System.EventHandler(this.calcOldNew2);
+            this.Discount.EditValueChanged += new System.EventHandler(this.calcDiscountChange);
             this.Discount.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Discount_KeyDown);
             // 
             // lblDiscount
@@ -2104,7 +2104,7 @@ namespace Pos_Move
             this.DiscountPercent.Size = new System.Drawing.Size(48, 20);
             this.DiscountPercent.TabIndex = 44;
             this.DiscountPercent.TabStop = false;
-            this.DiscountPercent.EditValueChanged += new System.EventHandler(this.calcSellIntaxPercent);
+            this.DiscountPercent.EditValueChanged += new System.EventHandler(this.calcDiscountPercentChange);
             this.DiscountPercent.KeyDown += new System.Windows.Forms.KeyEventHandler(this.DiscountPercent_KeyDown);
             // 
             // lblWarrantyToDate
@@ -2279,7 +2279,7 @@ namespace Pos_Move
             this.tbPurchaseUnitNew.TabIndex = 102;
             this.tbPurchaseUnitNew.ToolTip = StringDecoder.bx(529842298);
             this.tbPurchaseUnitNew.Visible = false;
-            this.tbPurchaseUnitNew.EditValueChanged += new System.EventHandler(this.podGetBackPrice);
+            this.tbPurchaseUnitNew.EditValueChanged += new System.EventHandler(this.calcReceiptQtyChange);
             // 
             // lbTotalQty
             // 
@@ -2299,7 +2299,7 @@ namespace Pos_Move
             this.btnQtyCalc.TabIndex = 104;
             this.btnQtyCalc.Text = StringDecoder.bx(529842682);
             this.btnQtyCalc.ToolTip = StringDecoder.bx(529842661);
-            this.btnQtyCalc.Click += new System.EventHandler(this.MainMenu_qtycalc);
+            this.btnQtyCalc.Click += new System.EventHandler(this.btnQtyCalc_Click);
             // 
             // btnGetSeries
             // 
@@ -2312,7 +2312,7 @@ namespace Pos_Move
             this.btnGetSeries.TabIndex = 106;
             this.btnGetSeries.Text = StringDecoder.bx(529923071);
             this.btnGetSeries.ToolTip = StringDecoder.bx(529843869);
-            this.btnGetSeries.Click += new System.EventHandler(this.GetSeries);
+            this.btnGetSeries.Click += new System.EventHandler(this.btnGetSeries_Click);
             // 
             // ManageLine
             // 
