@@ -992,7 +992,7 @@ namespace Pos_Move
 
             ProductCodeBeforeRule.EditValue = tru;
 
-            FD1 fChooseAddOrNot = new FD1();
+            ProductChoiceForm fChooseAddOrNot = new ProductChoiceForm();
 
             if (fChooseAddOrNot.ShowDialog() != DialogResult.OK)
             {

@@ -125,8 +125,6 @@ namespace PluginForms
         }
     }
 
-    public class FD1 : ProductChoiceForm { }
-
     /// <summary>Weight/quantity entry: the typed net weight comes back in tbWeightPure.</summary>
     public class FQtyCalc : HostDialog
     {
