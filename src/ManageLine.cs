@@ -1235,7 +1235,7 @@ namespace Pos_Move {
         /// the keyboard layout produced. Other keys pass through unchanged.
         /// </summary>
         private void cbBarcode_KeyPress(object sender, KeyPressEventArgs e){
-            if ((int)lastKey >= 48 && (int)lastKey <= 57) {
+            if (lastKey >= Keys.D0 && lastKey <= Keys.D9) {
                 switch (lastKey) {
                     case Keys.D0:
                         e.KeyChar = '0';

@@ -1674,7 +1674,7 @@ namespace Pos_Move
         {
             // Only the top-row digit keys are remapped. Every other key, including the numeric
             // keypad, passes through unchanged.
-            if (((int)keydata) >= 48 && ((int)keydata) <= 57)
+            if (keydata >= Keys.D0 && keydata <= Keys.D9)
             {
                 switch (keydata)
                 {
