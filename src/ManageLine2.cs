@@ -48,7 +48,7 @@ namespace Pos_Move
         private DevExpress.XtraEditors.CalcEdit ProductPriceOld;
         private DevExpress.XtraEditors.CalcEdit tbProductPriceTotal;
         private DevExpress.XtraEditors.LabelControl lblRemark;
-        private DevExpress.XtraEditors.SimpleButton btnConfirm;
+        private DevExpress.XtraEditors.SimpleButton btnSearch;
         private DevExpress.XtraEditors.LabelControl lblBarcode;
         private DevExpress.XtraEditors.ComboBoxEdit ProductCodeBeforeRule;
         private DevExpress.XtraEditors.CalcEdit tbProductPrice;
@@ -326,7 +326,7 @@ namespace Pos_Move
                 ProductName.Properties.ReadOnly = true;
                 ProductCodeBeforeRule.Properties.ReadOnly = true;
 
-                btnConfirm.Enabled = false;
+                btnSearch.Enabled = false;
             }
 
             btnOK.Enabled = this.isEditable;
@@ -901,8 +901,7 @@ namespace Pos_Move
         }
         /// <summary>
         /// Stores the last key code for ProductCodeBeforeRule_KeyPress, which runs after KeyDown.
-        /// In add mode, Enter runs the barcode lookup at once instead of waiting for focus to
-        /// leave.
+        /// In add mode, Enter runs the barcode search, as btnSearch does.
         /// </summary>
         void ProductCodeBeforeRule_KeyDown(object sender, KeyEventArgs e)
         {
@@ -912,7 +911,7 @@ namespace Pos_Move
 
                 if (i_ID == -1)
                 {
-                    ProductCodeBeforeRule_Leave(null, null);
+                    btnSearch_Click(null, null);
                     return;
                 }
             }
@@ -930,18 +929,18 @@ namespace Pos_Move
             the_active_control = ProductName;
         }
         /// <summary>
-        /// Looks the barcode up in the getWithQtySp table filled by fillLookUp. btnConfirm is
+        /// Looks the barcode up in the getWithQtySp table filled by fillLookUp. btnSearch is
         /// disabled in edit mode, so this does nothing there and the product of an existing line
         /// cannot change.
         /// </summary>
-        void ProductCodeBeforeRule_Leave(object sender, EventArgs e)
+        void btnSearch_Click(object sender, EventArgs e)
         {
             if (ProductCodeBeforeRule.Text.Trim().Length == 0)
             {
                 return;
             }
 
-            if (!btnConfirm.Enabled)
+            if (!btnSearch.Enabled)
             {
                 return;
             }
@@ -1050,7 +1049,7 @@ namespace Pos_Move
 
                     fAddBarcode.Dispose();
 
-                    ProductCodeBeforeRule_Leave(null, null);
+                    btnSearch_Click(null, null);
                 }
                 else
                 {
@@ -1078,7 +1077,7 @@ namespace Pos_Move
 
                     fCreateProduct.Dispose();
 
-                    ProductCodeBeforeRule_Leave(null, null);
+                    btnSearch_Click(null, null);
                 }
                 else
                 {
@@ -1768,7 +1767,7 @@ namespace Pos_Move
             this.ProductPriceOld = new DevExpress.XtraEditors.CalcEdit();
             this.tbProductPriceTotal = new DevExpress.XtraEditors.CalcEdit();
             this.lblRemark = new DevExpress.XtraEditors.LabelControl();
-            this.btnConfirm = new DevExpress.XtraEditors.SimpleButton();
+            this.btnSearch = new DevExpress.XtraEditors.SimpleButton();
             this.lblBarcode = new DevExpress.XtraEditors.LabelControl();
             this.ProductCodeBeforeRule = new DevExpress.XtraEditors.ComboBoxEdit();
             this.tbProductPrice = new DevExpress.XtraEditors.CalcEdit();
@@ -1945,16 +1944,16 @@ namespace Pos_Move
             this.lblRemark.TabIndex = 10;
             this.lblRemark.Text = StringDecoder.bx(529891681);
             // 
-            // btnConfirm
+            // btnSearch
             // 
-            this.btnConfirm.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-            this.btnConfirm.Location = new System.Drawing.Point(303, 11);
-            this.btnConfirm.Name = StringDecoder.bx(529842727);
-            this.btnConfirm.Size = new System.Drawing.Size(74, 21);
-            this.btnConfirm.TabIndex = 18;
-            this.btnConfirm.TabStop = false;
-            this.btnConfirm.Text = StringDecoder.bx(529915002);
-            this.btnConfirm.Click += new System.EventHandler(this.ProductCodeBeforeRule_Leave);
+            this.btnSearch.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+            this.btnSearch.Location = new System.Drawing.Point(303, 11);
+            this.btnSearch.Name = StringDecoder.bx(529842727);
+            this.btnSearch.Size = new System.Drawing.Size(74, 21);
+            this.btnSearch.TabIndex = 18;
+            this.btnSearch.TabStop = false;
+            this.btnSearch.Text = StringDecoder.bx(529915002);
+            this.btnSearch.Click += new System.EventHandler(this.btnSearch_Click);
             // 
             // lblBarcode
             // 
@@ -2346,7 +2345,7 @@ namespace Pos_Move
             this.Controls.Add(this.Discount);
             this.Controls.Add(this.tbProductPrice);
             this.Controls.Add(this.lblProductPrice);
-            this.Controls.Add(this.btnConfirm);
+            this.Controls.Add(this.btnSearch);
             this.Controls.Add(this.lblBarcode);
             this.Controls.Add(this.ProductCodeBeforeRule);
             this.Controls.Add(this.tbProductPriceTotal);
