@@ -145,12 +145,12 @@ namespace Pos_Move
                         {
                             // The first field is the name and the second the code. If fewer fields
                             // are present, the catch leaves the missing ones empty.
-                            string[] ams = loadedData.Tables[StringDecoder.bx(529849366)].Rows[0][0].ToString().Split(new char[] { StringDecoder.bx(529911073)[0] });
+                            string[] parts = loadedData.Tables[StringDecoder.bx(529849366)].Rows[0][0].ToString().Split(new char[] { StringDecoder.bx(529911073)[0] });
 
                             try
                             {
-                                productName = ams[0];
-                                productCode = ams[1];
+                                productName = parts[0];
+                                productCode = parts[1];
                             }
                             catch
                             {
@@ -953,11 +953,11 @@ namespace Pos_Move
 
             // A match selects the product through ProductName._choosed_id only. A match whose flag
             // column is false is refused and the barcode text is selected again for retyping.
-            DataRow[] ds_length = ds.Tables[getWithQtySp].Select(StringDecoder.bx(529845875) + FormPlugin.EscapeEqualOperator(ProductCodeBeforeRule.EditValue.ToString().Trim()) + StringDecoder.bx(529908561));
+            DataRow[] products = ds.Tables[getWithQtySp].Select(StringDecoder.bx(529845875) + FormPlugin.EscapeEqualOperator(ProductCodeBeforeRule.EditValue.ToString().Trim()) + StringDecoder.bx(529908561));
             
-            if (ds_length.Length > 0)
+            if (products.Length > 0)
             {
-                if (!Convert.ToBoolean(ds_length[0][StringDecoder.bx(529844728)]))
+                if (!Convert.ToBoolean(products[0][StringDecoder.bx(529844728)]))
                 {
                     ProductCodeBeforeRule.Select();
                     ProductCodeBeforeRule.SelectAll();
@@ -967,7 +967,7 @@ namespace Pos_Move
                 }
                 else
                 {
-                    ProductName._choosed_id = Convert.ToInt32(ds_length[0][StringDecoder.bx(529915154)]);
+                    ProductName._choosed_id = Convert.ToInt32(products[0][StringDecoder.bx(529915154)]);
 
                     // The series picker opens when either of the warehouse's two flag columns is
                     // true. Null counts as false.
@@ -985,11 +985,11 @@ namespace Pos_Move
 
             // When nothing matches, the product is cleared but the trimmed barcode text is kept,
             // so the add-barcode or create-product dialog can reuse it.
-            string tru = ProductCodeBeforeRule.EditValue.ToString().Trim();
+            string barcode = ProductCodeBeforeRule.EditValue.ToString().Trim();
 
             ProductName._choosed_id = -1;
 
-            ProductCodeBeforeRule.EditValue = tru;
+            ProductCodeBeforeRule.EditValue = barcode;
 
             ProductChoiceForm fChooseAddOrNot = new ProductChoiceForm();
 
@@ -1027,7 +1027,7 @@ namespace Pos_Move
 
                 FAddBarcode fAddBarcode = new FAddBarcode();
                 fAddBarcode.Conn = Conn;
-                fAddBarcode.tbBarcode.Text = tru;
+                fAddBarcode.tbBarcode.Text = barcode;
 
                 // The add-barcode lookups get a copy of the product table, so their binding does
                 // not disturb the rows behind ProductCode and ProductName.
@@ -1116,17 +1116,17 @@ namespace Pos_Move
                         InvQty.Value = Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529911077)]) * showPackSize();
                     }
 
-                    decimal ddd = 0.0M;
+                    decimal usedQty = 0.0M;
 
                     if (parent_form.dataSet.Tables[parent_form.tMainTable].Select(StringDecoder.bx(529845469) + FormPlugin.EscapeEqualOperator(ProductName.ds.Tables[0].Select(StringDecoder.bx(529921316) + ProductName._choosed_id.ToString())[0][StringDecoder.bx(529909878)].ToString()) + StringDecoder.bx(529908561)).Length > 0)
                     {
-                        ddd = Convert.ToDecimal(parent_form.dataSet.Tables[parent_form.tMainTable].Select(StringDecoder.bx(529845469) + FormPlugin.EscapeEqualOperator(ProductName._GetColumnValue(StringDecoder.bx(529909878)).ToString()) + StringDecoder.bx(529908561))[0][StringDecoder.bx(529909843)]);
+                        usedQty = Convert.ToDecimal(parent_form.dataSet.Tables[parent_form.tMainTable].Select(StringDecoder.bx(529845469) + FormPlugin.EscapeEqualOperator(ProductName._GetColumnValue(StringDecoder.bx(529909878)).ToString()) + StringDecoder.bx(529908561))[0][StringDecoder.bx(529909843)]);
                     }
 
                     // Stock already used by lines of this document in the parent grid for the same
                     // product is subtracted, so the shown available quantity does not count it
                     // twice. Only the first matching grid row is taken.
-                    InvQty.Value = InvQty.Value - ddd;
+                    InvQty.Value = InvQty.Value - usedQty;
                 }
 
                 // The catalogue price is per pack and is divided down to a piece price. Receipt
@@ -1219,7 +1219,7 @@ namespace Pos_Move
                         InvQty.Value = Convert.ToDecimal(fChooseSeriesNo.gvSeries.GetFocusedDataRow()[StringDecoder.bx(529911077)]) * showPackSize();
                     }
 
-                    decimal ddd = 0.0M;
+                    decimal usedQty = 0.0M;
                     string pro = ProductName.ds.Tables[0].Select(StringDecoder.bx(529921316) + ProductName._choosed_id.ToString())[0][StringDecoder.bx(529909878)].ToString();
                     string se = fChooseSeriesNo.gvSeries.GetFocusedDataRow()[StringDecoder.bx(529902123)].ToString();
 
@@ -1234,10 +1234,10 @@ namespace Pos_Move
                     // series quantity is summed, because several lines can draw on one lot.
                     foreach (DataRow dr in parent_form.dataSet.Tables[parent_form.tMainTable].Select(StringDecoder.bx(529845469) + FormPlugin.EscapeEqualOperator(pro) + StringDecoder.bx(529845368) + FormPlugin.EscapeEqualOperator(se) + StringDecoder.bx(529845314) + wqt.ToString(System.Globalization.CultureInfo.InvariantCulture)))
                     {
-                        ddd = ddd + Convert.ToDecimal(dr[StringDecoder.bx(529909843)]);
+                        usedQty = usedQty + Convert.ToDecimal(dr[StringDecoder.bx(529909843)]);
                     }
 
-                    InvQty.Value = InvQty.Value - ddd;
+                    InvQty.Value = InvQty.Value - usedQty;
                 }
 
                 // Outside receipt mode, the series row's own rule, when its threshold is reached,
