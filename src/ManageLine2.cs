@@ -780,7 +780,7 @@ namespace Pos_Move
         /// absent, or present but with its flag column false, and shows a message for the value
         /// that was given. An empty result with only a name given returns false without a message.
         /// </summary>
-        Boolean addWithConfirm(string p_code, string p_name)
+        Boolean isProductBlocked(string p_code, string p_name)
         {
             Boolean rtrn = false;
 
@@ -1507,7 +1507,7 @@ namespace Pos_Move
         /// <summary>
         /// Enter while the drop-down is open and the text still matches a row only selects the
         /// text, so the user can keep narrowing the list. Enter with no exact match asks
-        /// addWithConfirm, and on true keeps the typed text with no product chosen.
+        /// isProductBlocked, and on true keeps the typed text with no product chosen.
         /// </summary>
         void ProductCode_KeyDown(object sender, KeyEventArgs e)
         {
@@ -1524,7 +1524,7 @@ namespace Pos_Move
 
                 if (ProductCode.ds.Tables[0].Select(StringDecoder.bx(529849245) + FormPlugin.EscapeEqualOperator(ProductCode.Text.Trim()) + StringDecoder.bx(529908561)).Length == 0 && ProductCode.Text.Trim().Length > 0)
                 {
-                    if (addWithConfirm(ProductCode.Text.Trim(), string.Empty))
+                    if (isProductBlocked(ProductCode.Text.Trim(), string.Empty))
                     {
                         string try_s = ProductCode.Text.Trim();
 
@@ -1563,7 +1563,7 @@ namespace Pos_Move
                 {
                     // MessageBoxDefaultButton.Button2 makes No the default, so a stray Enter does
                     // not create a product.
-                    if (addWithConfirm(string.Empty, ProductName.Text.Trim()) && MessageBox.Show(ProductName.Text.Trim() + StringDecoder.bx(529845737), StringDecoder.bx(529917699), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
+                    if (isProductBlocked(string.Empty, ProductName.Text.Trim()) && MessageBox.Show(ProductName.Text.Trim() + StringDecoder.bx(529845737), StringDecoder.bx(529917699), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                     {
                         FCreateProduct fCreateProduct = new FCreateProduct();
                         fCreateProduct.Conn = Conn;
