@@ -11,6 +11,10 @@ using PluginForms;
 
 namespace Pos_Move
 {
+    /// <summary>
+    /// Another version of the line editor (ManageLine): the same dialog and jobs under other
+    /// control names. Nothing opens it.
+    /// </summary>
     public partial class ManageLine2 : FormPlugin
     {
         DataSet ds = new DataSet();
@@ -21,6 +25,8 @@ namespace Pos_Move
         public int i_ID = -1;
         public bool is_confirmed;
 
+        // Names of the DataSet tables that the stock procedures (getDetailsSp) and the
+        // warehouse's product list (getWithQtySp, filled by fillLookUp) are read into.
         string getDetailsSp = StringDecoder.bx(529867051);
         string getWithQtySp = StringDecoder.bx(529867032);
 
@@ -45,12 +51,16 @@ namespace Pos_Move
         private DevExpress.XtraEditors.TextEdit ProductUnit;
         private DevExpress.XtraEditors.MemoEdit Remark;
         private DevExpress.XtraEditors.CalcEdit QtyToSave;
+        // The line's price per piece.
         private DevExpress.XtraEditors.CalcEdit ProductPriceOld;
+        // Net amount: quantity × net price.
         private DevExpress.XtraEditors.CalcEdit tbProductPriceTotal;
         private DevExpress.XtraEditors.LabelControl lblRemark;
         private DevExpress.XtraEditors.SimpleButton btnSearch;
         private DevExpress.XtraEditors.LabelControl lblBarcode;
+        // The barcode box.
         private DevExpress.XtraEditors.ComboBoxEdit ProductCodeBeforeRule;
+        // Net price: price − discount.
         private DevExpress.XtraEditors.CalcEdit tbProductPrice;
         private DevExpress.XtraEditors.LabelControl lblProductPrice;
         private DevExpress.XtraEditors.CalcEdit Discount;
@@ -73,6 +83,7 @@ namespace Pos_Move
         private DevExpress.XtraEditors.LabelControl lblTotal2;
         private DevExpress.XtraEditors.CalcEdit DiscountAmount;
         private DevExpress.XtraEditors.LabelControl lblTotal3;
+        // Receipt quantity and its label, shown only in receipt mode.
         private DevExpress.XtraEditors.CalcEdit tbPurchaseUnitNew;
         private DevExpress.XtraEditors.LabelControl lbTotalQty;
         private DevExpress.XtraEditors.SimpleButton btnQtyCalc;
