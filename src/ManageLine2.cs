@@ -11,6 +11,10 @@ using PluginForms;
 
 namespace Pos_Move
 {
+    /// <summary>
+    /// Another version of the line editor (ManageLine): the same dialog and jobs under other
+    /// control names. Nothing opens it.
+    /// </summary>
     public partial class ManageLine2 : FormPlugin
     {
         DataSet ds = new DataSet();
@@ -21,20 +25,22 @@ namespace Pos_Move
         public int i_ID = -1;
         public bool is_confirmed;
 
+        // Names of the DataSet tables that the stock procedures (getDetailsSp) and the
+        // warehouse's product list (getWithQtySp, filled by fillLookUp) are read into.
         string getDetailsSp = StringDecoder.bx(529867051);
         string getWithQtySp = StringDecoder.bx(529867032);
 
         int nd_line_id = -1;
         int total_qty;
-        decimal packsize = 0.0M;
-        decimal packprice = 0.0M;
+        decimal receiptDiscount = 0.0M;
+        decimal receiptPrice = 0.0M;
         string joritem_id = string.Empty;
         string last_Control = string.Empty;
         Control the_active_control;
         Keys keydata;
-        bool isLoaded = true;
-        bool isLoaded1 = true;
-        bool isLoaded2 = true;
+        bool syncingLookups = true;
+        bool amountSync = true;
+        bool percentSync = true;
 
         private System.ComponentModel.IContainer components = null;
         private DevExpress.XtraEditors.PanelControl pnlButtons;
@@ -45,21 +51,25 @@ namespace Pos_Move
         private DevExpress.XtraEditors.TextEdit ProductUnit;
         private DevExpress.XtraEditors.MemoEdit Remark;
         private DevExpress.XtraEditors.CalcEdit QtyToSave;
+        // The line's price per piece.
         private DevExpress.XtraEditors.CalcEdit ProductPriceOld;
+        // Net amount: quantity × net price.
         private DevExpress.XtraEditors.CalcEdit tbProductPriceTotal;
         private DevExpress.XtraEditors.LabelControl lblRemark;
-        private DevExpress.XtraEditors.SimpleButton btnConfirm;
+        private DevExpress.XtraEditors.SimpleButton btnSearch;
         private DevExpress.XtraEditors.LabelControl lblBarcode;
+        // The barcode box.
         private DevExpress.XtraEditors.ComboBoxEdit ProductCodeBeforeRule;
+        // Net price: price − discount.
         private DevExpress.XtraEditors.CalcEdit tbProductPrice;
         private DevExpress.XtraEditors.LabelControl lblProductPrice;
-        private DevExpress.XtraEditors.CalcEdit tbIntax;
-        private DevExpress.XtraEditors.LabelControl tbUnitPrice2;
+        private DevExpress.XtraEditors.CalcEdit Discount;
+        private DevExpress.XtraEditors.LabelControl lblDiscount;
         private PluginInterface._btnEdit ProductCode;
         private DevExpress.XtraEditors.LabelControl lblProductCode;
         private PluginInterface._btnEdit ProductName;
         private DevExpress.XtraEditors.LabelControl lblProductName;
-        private DevExpress.XtraEditors.CalcEdit NewVatPayerPercent;
+        private DevExpress.XtraEditors.CalcEdit DiscountPercent;
         private DevExpress.XtraEditors.LabelControl lblWarrantyToDate;
         private DevExpress.XtraEditors.DateEdit WarrantyToDate;
         private DevExpress.XtraEditors.TextEdit SeriesNo;
@@ -68,11 +78,12 @@ namespace Pos_Move
         private DevExpress.XtraEditors.CalcEdit WHSeriesQty;
         private DevExpress.XtraEditors.LabelControl lblInvQty;
         private DevExpress.XtraEditors.CalcEdit InvQty;
-        private DevExpress.XtraEditors.CalcEdit newVatPayerValue;
+        private DevExpress.XtraEditors.CalcEdit Amount;
         private DevExpress.XtraEditors.LabelControl lblTotal1;
         private DevExpress.XtraEditors.LabelControl lblTotal2;
-        private DevExpress.XtraEditors.CalcEdit NewOrOldIntax;
+        private DevExpress.XtraEditors.CalcEdit DiscountAmount;
         private DevExpress.XtraEditors.LabelControl lblTotal3;
+        // Receipt quantity and its label, shown only in receipt mode.
         private DevExpress.XtraEditors.CalcEdit tbPurchaseUnitNew;
         private DevExpress.XtraEditors.LabelControl lbTotalQty;
         private DevExpress.XtraEditors.SimpleButton btnQtyCalc;
@@ -106,15 +117,15 @@ namespace Pos_Move
 
             if (parent_form.tbNdReceiptNumber.EditValue != null && parent_form.tbNdReceiptNumber.EditValue.ToString() != string.Empty)
             {
-                tbUnitPrice2.Text = StringDecoder.bx(529867017);
-                tbIntax.Properties.ReadOnly = true;
+                lblDiscount.Text = StringDecoder.bx(529867017);
+                Discount.Properties.ReadOnly = true;
 
                 lbTotalQty.Visible = true;
                 tbPurchaseUnitNew.Visible = true;
 
                 ProductPriceOld.Properties.ReadOnly = true;
 
-                newVatPayerValue.Properties.ReadOnly = false;
+                Amount.Properties.ReadOnly = false;
             }
         }
         /// <summary>
@@ -145,12 +156,12 @@ namespace Pos_Move
                         {
                             // The first field is the name and the second the code. If fewer fields
                             // are present, the catch leaves the missing ones empty.
-                            string[] ams = loadedData.Tables[StringDecoder.bx(529849366)].Rows[0][0].ToString().Split(new char[] { StringDecoder.bx(529911073)[0] });
+                            string[] parts = loadedData.Tables[StringDecoder.bx(529849366)].Rows[0][0].ToString().Split(new char[] { StringDecoder.bx(529911073)[0] });
 
                             try
                             {
-                                productName = ams[0];
-                                productCode = ams[1];
+                                productName = parts[0];
+                                productCode = parts[1];
                             }
                             catch
                             {
@@ -216,13 +227,13 @@ namespace Pos_Move
                     tbPurchaseUnitNew.EditValue = dr[StringDecoder.bx(529920111)];
 
                     total_qty = Convert.ToInt32(dr[StringDecoder.bx(529848937)]);
-                    packsize = Convert.ToDecimal(dr[StringDecoder.bx(529848919)]);
-                    packprice = Convert.ToDecimal(dr[StringDecoder.bx(529848902)]);
+                    receiptDiscount = Convert.ToDecimal(dr[StringDecoder.bx(529848919)]);
+                    receiptPrice = Convert.ToDecimal(dr[StringDecoder.bx(529848902)]);
                 }
 
-                decimal old_price_intax = 0.0M;
-                decimal old_price_sell = 0.0M;
-                decimal diff_price = 0.0M;
+                decimal qty = 0.0M;
+                decimal price = 0.0M;
+                decimal netPrice = 0.0M;
 
                 // Under the is_no_hasah_strict setting, when the column checked here is null, the
                 // quantity comes from the alternative column. Otherwise it comes from the usual
@@ -231,25 +242,25 @@ namespace Pos_Move
                 {
                     if (!FormPlugin.NULL.Contains(dr[StringDecoder.bx(529849258)]))
                     {
-                        old_price_intax = Convert.ToDecimal(dr[StringDecoder.bx(529849258)]);
+                        qty = Convert.ToDecimal(dr[StringDecoder.bx(529849258)]);
                     }
                 }
                 else
                 {
                     if (!FormPlugin.NULL.Contains(dr[StringDecoder.bx(529909843)]))
                     {
-                        old_price_intax = Convert.ToDecimal(dr[StringDecoder.bx(529909843)]);
+                        qty = Convert.ToDecimal(dr[StringDecoder.bx(529909843)]);
                     }
                 }
 
                 if (!FormPlugin.NULL.Contains(dr[StringDecoder.bx(529907177)]))
                 {
-                    old_price_sell = Convert.ToDecimal(dr[StringDecoder.bx(529907177)]);
+                    price = Convert.ToDecimal(dr[StringDecoder.bx(529907177)]);
                 }
 
                 if (!FormPlugin.NULL.Contains(dr[StringDecoder.bx(529907157)]))
                 {
-                    diff_price = Convert.ToDecimal(dr[StringDecoder.bx(529907157)]);
+                    netPrice = Convert.ToDecimal(dr[StringDecoder.bx(529907157)]);
                 }
 
                 Remark.Text = dr[StringDecoder.bx(529895138)].ToString();
@@ -266,17 +277,17 @@ namespace Pos_Move
                 // Stored figures are per pack. Quantity is multiplied and prices divided by the
                 // pack size to show them per piece. For example, 2 packs of 12 at 240 show as 24
                 // pieces at 20.
-                QtyToSave.EditValue = old_price_intax * showPackSize();
-                ProductPriceOld.EditValue = old_price_sell / showPackSize();
-                tbProductPrice.EditValue = diff_price / showPackSize();
-                // The intax amount is not stored directly. It is rebuilt as the old price minus
-                // the stored difference price, and its total follows from the quantity.
-                tbIntax.Value = ProductPriceOld.Value - tbProductPrice.Value;
-                NewOrOldIntax.Value = tbIntax.Value * QtyToSave.Value;
+                QtyToSave.EditValue = qty * showPackSize();
+                ProductPriceOld.EditValue = price / showPackSize();
+                tbProductPrice.EditValue = netPrice / showPackSize();
+                // The discount is not stored directly. It is rebuilt as the price minus the
+                // stored net price, and its total follows from the quantity.
+                Discount.Value = ProductPriceOld.Value - tbProductPrice.Value;
+                DiscountAmount.Value = Discount.Value * QtyToSave.Value;
 
                 if (parent_form.tbNdReceiptNumber.EditValue != null && parent_form.tbNdReceiptNumber.EditValue.ToString() != string.Empty)
                 {
-                    newVatPayerValue.Value = QtyToSave.Value * ProductPriceOld.Value;
+                    Amount.Value = QtyToSave.Value * ProductPriceOld.Value;
                 }
 
                 // Warehouses without the series flag (null or false) take the product-level stock.
@@ -326,7 +337,7 @@ namespace Pos_Move
                 ProductName.Properties.ReadOnly = true;
                 ProductCodeBeforeRule.Properties.ReadOnly = true;
 
-                btnConfirm.Enabled = false;
+                btnSearch.Enabled = false;
             }
 
             btnOK.Enabled = this.isEditable;
@@ -337,7 +348,7 @@ namespace Pos_Move
 
             if (parent_form.tbNdReceiptNumber.EditValue != null && parent_form.tbNdReceiptNumber.EditValue.ToString() != string.Empty)
             {
-                NewVatPayerPercent.Properties.ReadOnly = true;
+                DiscountPercent.Properties.ReadOnly = true;
 
                 // A new receipt line must map to a receipt row. A single row is taken as is,
                 // several open a chooser, and cancel leaves without loading prices. No rows shows
@@ -387,23 +398,23 @@ namespace Pos_Move
                             DataRow dr11 = ds.Tables[StringDecoder.bx(529915621)].Rows[0];
 
                             this.total_qty = Convert.ToInt32(dr11[StringDecoder.bx(529850289)]);
-                            this.packsize = Convert.ToDecimal(dr11[StringDecoder.bx(529920482)]);
-                            this.packprice = Convert.ToDecimal(dr11[StringDecoder.bx(529920445)]);
+                            this.receiptDiscount = Convert.ToDecimal(dr11[StringDecoder.bx(529920482)]);
+                            this.receiptPrice = Convert.ToDecimal(dr11[StringDecoder.bx(529920445)]);
 
-                            // Totals are derived from the receipt row: price = packprice × units
-                            // and intax = packsize × units. For example, 3 units at packprice 50
-                            // give 150.
+                            // Totals are derived from the receipt row: price = receiptPrice × units
+                            // and discount = receiptDiscount × units. For example, 3 units at
+                            // receiptPrice 50 give 150.
                             tbPurchaseUnitNew.EditValue = total_qty;
-                            ProductPriceOld.EditValue = packprice * total_qty;
-                            tbIntax.EditValue = packsize * total_qty;
-                            NewOrOldIntax.EditValue = packsize * total_qty;
+                            ProductPriceOld.EditValue = receiptPrice * total_qty;
+                            Discount.EditValue = receiptDiscount * total_qty;
+                            DiscountAmount.EditValue = receiptDiscount * total_qty;
                         }
                     }
                 }
             }
             else
             {
-                NewVatPayerPercent.Properties.ReadOnly = false;
+                DiscountPercent.Properties.ReadOnly = false;
             }
 
             // Journal link: a single row is taken directly and several open a chooser. Cancelling
@@ -450,7 +461,7 @@ namespace Pos_Move
         /// together, so one save attempt lists all problems. Nothing is written unless the list is
         /// empty.
         /// </summary>
-        void getSeriesNo(object sender, EventArgs e)
+        void btnOK_Click(object sender, EventArgs e)
         {
             if (!this.isEditable)
             {
@@ -637,7 +648,7 @@ namespace Pos_Move
                 // the next entry without reloading.
                 InvQty.Value = InvQty.Value - QtyToSave.Value;
                 QtyToSave.Value = showPackSize();
-                tbIntax.Value = 0.0M;
+                Discount.Value = 0.0M;
 
                 // Focus returns to the control used to pick the product, so scanning can go on.
                 // For the barcode box, its text is selected so that the next scan replaces it.
@@ -780,7 +791,7 @@ namespace Pos_Move
         /// absent, or present but with its flag column false, and shows a message for the value
         /// that was given. An empty result with only a name given returns false without a message.
         /// </summary>
-        Boolean addWithConfirm(string p_code, string p_name)
+        Boolean isProductBlocked(string p_code, string p_name)
         {
             Boolean rtrn = false;
 
@@ -856,22 +867,22 @@ namespace Pos_Move
         }
 
         /// <summary>
-        /// isLoaded blocks the echo when setting ProductName._choosed_id raises ProductName's own
+        /// syncingLookups blocks the echo when setting ProductName._choosed_id raises ProductName's own
         /// change event, which would copy the id straight back. The field values are refreshed only
         /// in add mode.
         /// </summary>
         void ProductCode_PopupClick(object[] p)
         {
-            if (!isLoaded)
+            if (!syncingLookups)
             {
                 return;
             }
 
-            isLoaded = false;
+            syncingLookups = false;
 
             ProductName._choosed_id = ProductCode._choosed_id;
 
-            isLoaded = true;
+            syncingLookups = true;
 
             if (i_ID == -1)
             {
@@ -879,20 +890,20 @@ namespace Pos_Move
             }
         }
         /// <summary>
-        /// Mirror of ProductCode_PopupClick; the same isLoaded flag guards both directions.
+        /// Mirror of ProductCode_PopupClick; the same syncingLookups flag guards both directions.
         /// </summary>
         void ProductName_PopupClick(object[] p)
         {
-            if (!isLoaded)
+            if (!syncingLookups)
             {
                 return;
             }
 
-            isLoaded = false;
+            syncingLookups = false;
 
             ProductCode._choosed_id = ProductName._choosed_id;
 
-            isLoaded = true;
+            syncingLookups = true;
 
             if (i_ID == -1)
             {
@@ -901,8 +912,7 @@ namespace Pos_Move
         }
         /// <summary>
         /// Stores the last key code for ProductCodeBeforeRule_KeyPress, which runs after KeyDown.
-        /// In add mode, Enter runs the barcode lookup at once instead of waiting for focus to
-        /// leave.
+        /// In add mode, Enter runs the barcode search, as btnSearch does.
         /// </summary>
         void ProductCodeBeforeRule_KeyDown(object sender, KeyEventArgs e)
         {
@@ -912,7 +922,7 @@ namespace Pos_Move
 
                 if (i_ID == -1)
                 {
-                    ProductCodeBeforeRule_Leave(null, null);
+                    btnSearch_Click(null, null);
                     return;
                 }
             }
@@ -930,18 +940,18 @@ namespace Pos_Move
             the_active_control = ProductName;
         }
         /// <summary>
-        /// Looks the barcode up in the getWithQtySp table filled by fillLookUp. btnConfirm is
+        /// Looks the barcode up in the getWithQtySp table filled by fillLookUp. btnSearch is
         /// disabled in edit mode, so this does nothing there and the product of an existing line
         /// cannot change.
         /// </summary>
-        void ProductCodeBeforeRule_Leave(object sender, EventArgs e)
+        void btnSearch_Click(object sender, EventArgs e)
         {
             if (ProductCodeBeforeRule.Text.Trim().Length == 0)
             {
                 return;
             }
 
-            if (!btnConfirm.Enabled)
+            if (!btnSearch.Enabled)
             {
                 return;
             }
@@ -954,11 +964,11 @@ namespace Pos_Move
 
             // A match selects the product through ProductName._choosed_id only. A match whose flag
             // column is false is refused and the barcode text is selected again for retyping.
-            DataRow[] ds_length = ds.Tables[getWithQtySp].Select(StringDecoder.bx(529845875) + FormPlugin.EscapeEqualOperator(ProductCodeBeforeRule.EditValue.ToString().Trim()) + StringDecoder.bx(529908561));
+            DataRow[] products = ds.Tables[getWithQtySp].Select(StringDecoder.bx(529845875) + FormPlugin.EscapeEqualOperator(ProductCodeBeforeRule.EditValue.ToString().Trim()) + StringDecoder.bx(529908561));
             
-            if (ds_length.Length > 0)
+            if (products.Length > 0)
             {
-                if (!Convert.ToBoolean(ds_length[0][StringDecoder.bx(529844728)]))
+                if (!Convert.ToBoolean(products[0][StringDecoder.bx(529844728)]))
                 {
                     ProductCodeBeforeRule.Select();
                     ProductCodeBeforeRule.SelectAll();
@@ -968,7 +978,7 @@ namespace Pos_Move
                 }
                 else
                 {
-                    ProductName._choosed_id = Convert.ToInt32(ds_length[0][StringDecoder.bx(529915154)]);
+                    ProductName._choosed_id = Convert.ToInt32(products[0][StringDecoder.bx(529915154)]);
 
                     // The series picker opens when either of the warehouse's two flag columns is
                     // true. Null counts as false.
@@ -986,13 +996,13 @@ namespace Pos_Move
 
             // When nothing matches, the product is cleared but the trimmed barcode text is kept,
             // so the add-barcode or create-product dialog can reuse it.
-            string tru = ProductCodeBeforeRule.EditValue.ToString().Trim();
+            string barcode = ProductCodeBeforeRule.EditValue.ToString().Trim();
 
             ProductName._choosed_id = -1;
 
-            ProductCodeBeforeRule.EditValue = tru;
+            ProductCodeBeforeRule.EditValue = barcode;
 
-            FD1 fChooseAddOrNot = new FD1();
+            ProductChoiceForm fChooseAddOrNot = new ProductChoiceForm();
 
             if (fChooseAddOrNot.ShowDialog() != DialogResult.OK)
             {
@@ -1028,7 +1038,7 @@ namespace Pos_Move
 
                 FAddBarcode fAddBarcode = new FAddBarcode();
                 fAddBarcode.Conn = Conn;
-                fAddBarcode.tbBarcode.Text = tru;
+                fAddBarcode.tbBarcode.Text = barcode;
 
                 // The add-barcode lookups get a copy of the product table, so their binding does
                 // not disturb the rows behind ProductCode and ProductName.
@@ -1050,7 +1060,7 @@ namespace Pos_Move
 
                     fAddBarcode.Dispose();
 
-                    ProductCodeBeforeRule_Leave(null, null);
+                    btnSearch_Click(null, null);
                 }
                 else
                 {
@@ -1078,7 +1088,7 @@ namespace Pos_Move
 
                     fCreateProduct.Dispose();
 
-                    ProductCodeBeforeRule_Leave(null, null);
+                    btnSearch_Click(null, null);
                 }
                 else
                 {
@@ -1090,7 +1100,7 @@ namespace Pos_Move
         /// <summary>
         /// Resets the series fields, then fills quantity, unit, stock and price for the product in
         /// ProductName._choosed_id. With no product chosen (-1), everything returns to neutral:
-        /// quantity 1, stock 0, and outside receipt mode a price and intax of 0.
+        /// quantity 1, stock 0, and outside receipt mode a price and discount of 0.
         /// </summary>
         void ProductCodeOrNameChange()
         {
@@ -1117,17 +1127,17 @@ namespace Pos_Move
                         InvQty.Value = Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529911077)]) * showPackSize();
                     }
 
-                    decimal ddd = 0.0M;
+                    decimal usedQty = 0.0M;
 
                     if (parent_form.dataSet.Tables[parent_form.tMainTable].Select(StringDecoder.bx(529845469) + FormPlugin.EscapeEqualOperator(ProductName.ds.Tables[0].Select(StringDecoder.bx(529921316) + ProductName._choosed_id.ToString())[0][StringDecoder.bx(529909878)].ToString()) + StringDecoder.bx(529908561)).Length > 0)
                     {
-                        ddd = Convert.ToDecimal(parent_form.dataSet.Tables[parent_form.tMainTable].Select(StringDecoder.bx(529845469) + FormPlugin.EscapeEqualOperator(ProductName._GetColumnValue(StringDecoder.bx(529909878)).ToString()) + StringDecoder.bx(529908561))[0][StringDecoder.bx(529909843)]);
+                        usedQty = Convert.ToDecimal(parent_form.dataSet.Tables[parent_form.tMainTable].Select(StringDecoder.bx(529845469) + FormPlugin.EscapeEqualOperator(ProductName._GetColumnValue(StringDecoder.bx(529909878)).ToString()) + StringDecoder.bx(529908561))[0][StringDecoder.bx(529909843)]);
                     }
 
                     // Stock already used by lines of this document in the parent grid for the same
                     // product is subtracted, so the shown available quantity does not count it
                     // twice. Only the first matching grid row is taken.
-                    InvQty.Value = InvQty.Value - ddd;
+                    InvQty.Value = InvQty.Value - usedQty;
                 }
 
                 // The catalogue price is per pack and is divided down to a piece price. Receipt
@@ -1140,7 +1150,7 @@ namespace Pos_Move
                     if (FormPlugin.NULL.Contains(parent_form.bteFromWH._GetColumnValue(StringDecoder.bx(529849343))) || !Convert.ToBoolean(parent_form.bteFromWH._GetColumnValue(StringDecoder.bx(529849343))))
                     {
                         // The rule fields are read only when the details table exists and the rule
-                        // column is not empty. Otherwise the intax amount and remark are reset.
+                        // column is not empty. Otherwise the discount and remark are reset.
                         if (ds.Tables.IndexOf(getDetailsSp) >= 0 && ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845297)].ToString() != string.Empty && Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845308)]) <= QtyToSave.Value)
                         {
                             decimal tulbur = 0.0M;
@@ -1150,12 +1160,12 @@ namespace Pos_Move
                                 tulbur = Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845265)]);
                             }
 
-                            tbIntax.EditValue = ProductPriceOld.Value - tulbur;
+                            Discount.EditValue = ProductPriceOld.Value - tulbur;
                             Remark.EditValue = ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845252)];
                         }
                         else
                         {
-                            tbIntax.Value = 0.0M;
+                            Discount.Value = 0.0M;
                             Remark.EditValue = string.Empty;
                         }
                     }
@@ -1185,7 +1195,7 @@ namespace Pos_Move
                 if (parent_form.tbNdReceiptNumber.EditValue == null || parent_form.tbNdReceiptNumber.EditValue.ToString() == string.Empty)
                 {
                     ProductPriceOld.Value = 0.0M;
-                    tbIntax.Value = 0.0M;
+                    Discount.Value = 0.0M;
                 }
 
                 InvQty.Value = 0.0M;
@@ -1220,7 +1230,7 @@ namespace Pos_Move
                         InvQty.Value = Convert.ToDecimal(fChooseSeriesNo.gvSeries.GetFocusedDataRow()[StringDecoder.bx(529911077)]) * showPackSize();
                     }
 
-                    decimal ddd = 0.0M;
+                    decimal usedQty = 0.0M;
                     string pro = ProductName.ds.Tables[0].Select(StringDecoder.bx(529921316) + ProductName._choosed_id.ToString())[0][StringDecoder.bx(529909878)].ToString();
                     string se = fChooseSeriesNo.gvSeries.GetFocusedDataRow()[StringDecoder.bx(529902123)].ToString();
 
@@ -1235,14 +1245,14 @@ namespace Pos_Move
                     // series quantity is summed, because several lines can draw on one lot.
                     foreach (DataRow dr in parent_form.dataSet.Tables[parent_form.tMainTable].Select(StringDecoder.bx(529845469) + FormPlugin.EscapeEqualOperator(pro) + StringDecoder.bx(529845368) + FormPlugin.EscapeEqualOperator(se) + StringDecoder.bx(529845314) + wqt.ToString(System.Globalization.CultureInfo.InvariantCulture)))
                     {
-                        ddd = ddd + Convert.ToDecimal(dr[StringDecoder.bx(529909843)]);
+                        usedQty = usedQty + Convert.ToDecimal(dr[StringDecoder.bx(529909843)]);
                     }
 
-                    InvQty.Value = InvQty.Value - ddd;
+                    InvQty.Value = InvQty.Value - usedQty;
                 }
 
                 // Outside receipt mode, the series row's own rule, when its threshold is reached,
-                // replaces the product-level intax amount and remark.
+                // replaces the product-level discount and remark.
                 if (parent_form.tbNdReceiptNumber.EditValue == null || parent_form.tbNdReceiptNumber.EditValue.ToString() == string.Empty)
                 {
                     if (!(FormPlugin.NULL.Contains(fChooseSeriesNo.gvSeries.GetFocusedDataRow()[StringDecoder.bx(529845297)])) && fChooseSeriesNo.gvSeries.GetFocusedDataRow()[StringDecoder.bx(529845297)].ToString().Trim() != string.Empty && (Convert.ToDecimal(fChooseSeriesNo.gvSeries.GetFocusedDataRow()[StringDecoder.bx(529845308)]) <= QtyToSave.Value))
@@ -1254,12 +1264,12 @@ namespace Pos_Move
                             tulbur = Convert.ToDecimal(fChooseSeriesNo.gvSeries.GetFocusedDataRow()[StringDecoder.bx(529845265)]);
                         }
 
-                        tbIntax.EditValue = ProductPriceOld.Value - tulbur;
+                        Discount.EditValue = ProductPriceOld.Value - tulbur;
                         Remark.EditValue = fChooseSeriesNo.gvSeries.GetFocusedDataRow()[StringDecoder.bx(529845252)];
                     }
                     else
                     {
-                        tbIntax.Value = 0.0M;
+                        Discount.Value = 0.0M;
                         Remark.EditValue = string.Empty;
                     }
                 }
@@ -1308,17 +1318,17 @@ namespace Pos_Move
             {
                 if (QtyToSave.Value != 0.0M)
                 {
-                    ProductPriceOld.Value = newVatPayerValue.Value / QtyToSave.Value;
-                    tbIntax.Value = NewOrOldIntax.Value / QtyToSave.Value;
+                    ProductPriceOld.Value = Amount.Value / QtyToSave.Value;
+                    Discount.Value = DiscountAmount.Value / QtyToSave.Value;
                 }
             }
             else
             {
-                newVatPayerValue.Value = QtyToSave.Value * ProductPriceOld.Value;
-                NewOrOldIntax.Value = QtyToSave.Value * tbIntax.Value;
+                Amount.Value = QtyToSave.Value * ProductPriceOld.Value;
+                DiscountAmount.Value = QtyToSave.Value * Discount.Value;
                 tbProductPriceTotal.Value = QtyToSave.Value * tbProductPrice.Value;
 
-                // While the form is still loading, the stored intax amount and remark of an edited
+                // While the form is still loading, the stored discount and remark of an edited
                 // line must survive. Only the totals are recalculated here.
                 if (isLoading)
                 {
@@ -1328,148 +1338,149 @@ namespace Pos_Move
                 if (ds.Tables.Contains(getDetailsSp))
                 {
                     // The rule from the details result applies once the quantity reaches the
-                    // threshold in its row. It then sets the intax amount to the price minus the
+                    // threshold in its row. It then sets the discount to the price minus the
                     // rule amount and copies the rule's remark. Below the threshold, both are
                     // cleared.
                     if (ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845297)].ToString() != string.Empty && Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845308)]) <= QtyToSave.Value)
                     {
-                        tbIntax.EditValue = ProductPriceOld.Value - (FormPlugin.NULL.Contains(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845265)]) ? 0.0M : Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845265)]));
+                        Discount.EditValue = ProductPriceOld.Value - (FormPlugin.NULL.Contains(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845265)]) ? 0.0M : Convert.ToDecimal(ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845265)]));
                         Remark.EditValue = ds.Tables[getDetailsSp].Rows[0][StringDecoder.bx(529845252)];
                         return;
                     }
 
-                    tbIntax.Value = 0.0M;
+                    Discount.Value = 0.0M;
                     Remark.EditValue = string.Empty;
                 }
             }
         }
 
         /// <summary>
-        /// Runs when ProductPriceOld changes. The net price is the price minus the intax amount;
-        /// for example, 20 - 3 gives 17. The percent is intax / price * 100, so 3 / 20 * 100 gives
+        /// Runs when ProductPriceOld changes. The net price is the price minus the discount;
+        /// for example, 20 - 3 gives 17. The percent is discount / price * 100, so 3 / 20 * 100 gives
         /// 15. A zero price gives a percent of 0 rather than a division by zero.
         /// </summary>
-        void calcOldNew(object sender, EventArgs e)
+        void calcPriceChange(object sender, EventArgs e)
         {
-            tbProductPrice.Value = ProductPriceOld.Value - tbIntax.Value;
+            tbProductPrice.Value = ProductPriceOld.Value - Discount.Value;
 
             if (parent_form.tbNdReceiptNumber.EditValue == null || parent_form.tbNdReceiptNumber.EditValue.ToString() == string.Empty)
             {
-                // isLoaded1 is cleared so that writing newVatPayerValue does not run
+                // amountSync is cleared so that writing Amount does not run
                 // calcProductPrice. That handler would divide the value back into ProductPriceOld
                 // and raise this event again.
-                isLoaded1 = false;
+                amountSync = false;
 
-                newVatPayerValue.Value = QtyToSave.Value * ProductPriceOld.Value;
+                Amount.Value = QtyToSave.Value * ProductPriceOld.Value;
 
-                isLoaded1 = true;
+                amountSync = true;
             }
 
-            isLoaded2 = false;
+            percentSync = false;
 
             if (ProductPriceOld.Value != 0.0M)
             {
-                NewVatPayerPercent.Value = tbIntax.Value / ProductPriceOld.Value * 100;
+                DiscountPercent.Value = Discount.Value / ProductPriceOld.Value * 100;
             }
             else
             {
-                NewVatPayerPercent.Value = 0.0M;
+                DiscountPercent.Value = 0.0M;
             }
 
-            isLoaded2 = true;
+            percentSync = true;
         }
-        void calcDiffIntax(object sender, EventArgs e)
+        void calcNetPriceChange(object sender, EventArgs e)
         {
             tbProductPriceTotal.Value = QtyToSave.Value * tbProductPrice.Value;
         }
 
         /// <summary>
-        /// Runs when tbIntax changes. It keeps the net price and, outside receipt mode, the intax
-        /// total in step, then recomputes the percent. isLoaded2 is false while
-        /// calcSellIntaxPercent writes tbIntax, so the percent the user typed is not overwritten by
+        /// Runs when Discount changes. It keeps the net price and, outside receipt mode, the discount
+        /// total in step, then recomputes the percent. percentSync is false while
+        /// calcDiscountPercentChange writes Discount, so the percent the user typed is not overwritten by
         /// a rounded value.
         /// </summary>
-        void calcOldNew2(object sender, EventArgs e)
+        void calcDiscountChange(object sender, EventArgs e)
         {
-            tbProductPrice.Value = ProductPriceOld.Value - tbIntax.Value;
+            tbProductPrice.Value = ProductPriceOld.Value - Discount.Value;
 
             if (parent_form.tbNdReceiptNumber.EditValue == null || parent_form.tbNdReceiptNumber.EditValue.ToString() == string.Empty)
             {
-                NewOrOldIntax.Value = QtyToSave.Value * tbIntax.Value;
+                DiscountAmount.Value = QtyToSave.Value * Discount.Value;
             }
 
-            if (!isLoaded2)
+            if (!percentSync)
             {
                 return;
             }
 
-            // Clearing isLoaded2 before writing NewVatPayerPercent stops calcSellIntaxPercent from
-            // writing tbIntax back, which would re-enter this method without end.
-            isLoaded2 = false;
+            // Clearing percentSync before writing DiscountPercent stops calcDiscountPercentChange from
+            // writing Discount back, which would re-enter this method without end.
+            percentSync = false;
 
             if (ProductPriceOld.Value != 0.0M)
             {
-                NewVatPayerPercent.Value = tbIntax.Value / ProductPriceOld.Value * 100;
+                DiscountPercent.Value = Discount.Value / ProductPriceOld.Value * 100;
             }
             else
             {
-                NewVatPayerPercent.Value = 0.0M;
+                DiscountPercent.Value = 0.0M;
             }
 
-            isLoaded2 = true;
+            percentSync = true;
         }
         /// <summary>
         /// Turns the percent back into an amount: ProductPriceOld / 100 * percent. For example, a
-        /// price of 20 at 15 percent gives 3. The isLoaded2 flag stops the tbIntax change from
+        /// price of 20 at 15 percent gives 3. The percentSync flag stops the Discount change from
         /// recomputing the percent while this write is in progress.
         /// </summary>
-        void calcSellIntaxPercent(object sender, EventArgs e)
+        void calcDiscountPercentChange(object sender, EventArgs e)
         {
-            if (!isLoaded2)
+            if (!percentSync)
             {
                 return;
             }
 
-            isLoaded2 = false;
+            percentSync = false;
 
-            tbIntax.Value = (ProductPriceOld.Value / Convert.ToDecimal(100)) * NewVatPayerPercent.Value;
+            Discount.Value = (ProductPriceOld.Value / Convert.ToDecimal(100)) * DiscountPercent.Value;
 
-            isLoaded2 = true;
+            percentSync = true;
         }
         /// <summary>
-        /// Receipt mode. The total is the number of purchase units × packprice, and the per-piece
-        /// intax is the number of purchase units × packsize spread over the quantity. For example,
-        /// 2 units with packprice 50 give 100; with packsize 6 and a quantity of 4, the intax is 3.
+        /// Receipt mode. The total is the number of purchase units × receiptPrice, and the per-piece
+        /// discount is the number of purchase units × receiptDiscount spread over the quantity. For
+        /// example, 2 units with receiptPrice 50 give 100; with receiptDiscount 6 and a quantity of
+        /// 4, the discount is 3.
         /// A zero quantity falls back to the undivided amount.
         /// </summary>
-        void podGetBackPrice(object sender, EventArgs e)
+        void calcReceiptQtyChange(object sender, EventArgs e)
         {
-            newVatPayerValue.EditValue = (tbPurchaseUnitNew.Value * packprice);
+            Amount.EditValue = (tbPurchaseUnitNew.Value * receiptPrice);
 
             if (QtyToSave.Value != 0.0M)
             {
-                tbIntax.EditValue = (tbPurchaseUnitNew.Value * packsize) / QtyToSave.Value;
+                Discount.EditValue = (tbPurchaseUnitNew.Value * receiptDiscount) / QtyToSave.Value;
             }
             else
             {
-                tbIntax.EditValue = (tbPurchaseUnitNew.Value * packsize);
+                Discount.EditValue = (tbPurchaseUnitNew.Value * receiptDiscount);
             }
         }
         /// <summary>
-        /// Derives the unit price from a total typed into newVatPayerValue, as total / quantity;
-        /// for example, 100 / 4 gives 25. This is skipped while calcOldNew itself writes the total,
+        /// Derives the unit price from a total typed into Amount, as total / quantity;
+        /// for example, 100 / 4 gives 25. This is skipped while calcPriceChange itself writes the total,
         /// when the field is read-only, or when the quantity is zero.
         /// </summary>
         void calcProductPrice(object sender, EventArgs e)
         {
-            if (!isLoaded1)
+            if (!amountSync)
             {
                 return;
             }
 
-            if (!(newVatPayerValue.Properties.ReadOnly) && QtyToSave.Value != 0.0M)
+            if (!(Amount.Properties.ReadOnly) && QtyToSave.Value != 0.0M)
             {
-                ProductPriceOld.Value = newVatPayerValue.Value / QtyToSave.Value;
+                ProductPriceOld.Value = Amount.Value / QtyToSave.Value;
             }
         }
 
@@ -1486,28 +1497,28 @@ namespace Pos_Move
         {
             if (e.KeyCode == Keys.Return)
             {
-                getSeriesNo(null, null);
+                btnOK_Click(null, null);
             }
         }
-        void NewVatPayerPercent_KeyDown(object sender, KeyEventArgs e)
+        void DiscountPercent_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return)
             {
-                getSeriesNo(null, null);
+                btnOK_Click(null, null);
             }
         }
-        void tbIntax_KeyDown(object sender, KeyEventArgs e)
+        void Discount_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return)
             {
-                getSeriesNo(null, null);
+                btnOK_Click(null, null);
             }
         }
 
         /// <summary>
         /// Enter while the drop-down is open and the text still matches a row only selects the
         /// text, so the user can keep narrowing the list. Enter with no exact match asks
-        /// addWithConfirm, and on true keeps the typed text with no product chosen.
+        /// isProductBlocked, and on true keeps the typed text with no product chosen.
         /// </summary>
         void ProductCode_KeyDown(object sender, KeyEventArgs e)
         {
@@ -1524,7 +1535,7 @@ namespace Pos_Move
 
                 if (ProductCode.ds.Tables[0].Select(StringDecoder.bx(529849245) + FormPlugin.EscapeEqualOperator(ProductCode.Text.Trim()) + StringDecoder.bx(529908561)).Length == 0 && ProductCode.Text.Trim().Length > 0)
                 {
-                    if (addWithConfirm(ProductCode.Text.Trim(), string.Empty))
+                    if (isProductBlocked(ProductCode.Text.Trim(), string.Empty))
                     {
                         string try_s = ProductCode.Text.Trim();
 
@@ -1563,7 +1574,7 @@ namespace Pos_Move
                 {
                     // MessageBoxDefaultButton.Button2 makes No the default, so a stray Enter does
                     // not create a product.
-                    if (addWithConfirm(string.Empty, ProductName.Text.Trim()) && MessageBox.Show(ProductName.Text.Trim() + StringDecoder.bx(529845737), StringDecoder.bx(529917699), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
+                    if (isProductBlocked(string.Empty, ProductName.Text.Trim()) && MessageBox.Show(ProductName.Text.Trim() + StringDecoder.bx(529845737), StringDecoder.bx(529917699), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                     {
                         FCreateProduct fCreateProduct = new FCreateProduct();
                         fCreateProduct.Conn = Conn;
@@ -1673,7 +1684,7 @@ namespace Pos_Move
         {
             // Only the top-row digit keys are remapped. Every other key, including the numeric
             // keypad, passes through unchanged.
-            if (((int)keydata) >= 48 && ((int)keydata) <= 57)
+            if (keydata >= Keys.D0 && keydata <= Keys.D9)
             {
                 switch (keydata)
                 {
@@ -1719,7 +1730,7 @@ namespace Pos_Move
         {
             if (keyData == Keys.F4)
             {
-                MainMenu_qtycalc(null, null);
+                btnQtyCalc_Click(null, null);
             }
 
             return base.ProcessCmdKey(ref msg, keyData);
@@ -1728,7 +1739,7 @@ namespace Pos_Move
         /// Only OK copies the calculated weight into the quantity. That change goes through
         /// calcQtyChange like a typed value.
         /// </summary>
-        private void MainMenu_qtycalc(object sender, EventArgs e)
+        private void btnQtyCalc_Click(object sender, EventArgs e)
         {
             PluginForms.FQtyCalc fQtyCalc = new PluginForms.FQtyCalc();
 
@@ -1740,7 +1751,7 @@ namespace Pos_Move
             fQtyCalc.Dispose();
         }
 
-        private void GetSeries(object sender, EventArgs e)
+        private void btnGetSeries_Click(object sender, EventArgs e)
         {
             getSeriesNo();
         }
@@ -1767,18 +1778,18 @@ namespace Pos_Move
             this.ProductPriceOld = new DevExpress.XtraEditors.CalcEdit();
             this.tbProductPriceTotal = new DevExpress.XtraEditors.CalcEdit();
             this.lblRemark = new DevExpress.XtraEditors.LabelControl();
-            this.btnConfirm = new DevExpress.XtraEditors.SimpleButton();
+            this.btnSearch = new DevExpress.XtraEditors.SimpleButton();
             this.lblBarcode = new DevExpress.XtraEditors.LabelControl();
             this.ProductCodeBeforeRule = new DevExpress.XtraEditors.ComboBoxEdit();
             this.tbProductPrice = new DevExpress.XtraEditors.CalcEdit();
             this.lblProductPrice = new DevExpress.XtraEditors.LabelControl();
-            this.tbIntax = new DevExpress.XtraEditors.CalcEdit();
-            this.tbUnitPrice2 = new DevExpress.XtraEditors.LabelControl();
+            this.Discount = new DevExpress.XtraEditors.CalcEdit();
+            this.lblDiscount = new DevExpress.XtraEditors.LabelControl();
             this.ProductCode = new PluginInterface._btnEdit();
             this.lblProductCode = new DevExpress.XtraEditors.LabelControl();
             this.ProductName = new PluginInterface._btnEdit();
             this.lblProductName = new DevExpress.XtraEditors.LabelControl();
-            this.NewVatPayerPercent = new DevExpress.XtraEditors.CalcEdit();
+            this.DiscountPercent = new DevExpress.XtraEditors.CalcEdit();
             this.lblWarrantyToDate = new DevExpress.XtraEditors.LabelControl();
             this.WarrantyToDate = new DevExpress.XtraEditors.DateEdit();
             this.SeriesNo = new DevExpress.XtraEditors.TextEdit();
@@ -1787,10 +1798,10 @@ namespace Pos_Move
             this.WHSeriesQty = new DevExpress.XtraEditors.CalcEdit();
             this.lblInvQty = new DevExpress.XtraEditors.LabelControl();
             this.InvQty = new DevExpress.XtraEditors.CalcEdit();
-            this.newVatPayerValue = new DevExpress.XtraEditors.CalcEdit();
+            this.Amount = new DevExpress.XtraEditors.CalcEdit();
             this.lblTotal1 = new DevExpress.XtraEditors.LabelControl();
             this.lblTotal2 = new DevExpress.XtraEditors.LabelControl();
-            this.NewOrOldIntax = new DevExpress.XtraEditors.CalcEdit();
+            this.DiscountAmount = new DevExpress.XtraEditors.CalcEdit();
             this.lblTotal3 = new DevExpress.XtraEditors.LabelControl();
             this.tbPurchaseUnitNew = new DevExpress.XtraEditors.CalcEdit();
             this.lbTotalQty = new DevExpress.XtraEditors.LabelControl();
@@ -1805,17 +1816,17 @@ namespace Pos_Move
             ((System.ComponentModel.ISupportInitialize)(this.tbProductPriceTotal.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.ProductCodeBeforeRule.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.tbProductPrice.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.tbIntax.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.Discount.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.ProductCode.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.ProductName.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.NewVatPayerPercent.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.DiscountPercent.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.WarrantyToDate.Properties.CalendarTimeProperties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.WarrantyToDate.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.SeriesNo.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.WHSeriesQty.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.InvQty.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.newVatPayerValue.Properties)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.NewOrOldIntax.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.Amount.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.DiscountAmount.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.tbPurchaseUnitNew.Properties)).BeginInit();
             this.SuspendLayout();
             // 
@@ -1849,7 +1860,7 @@ namespace Pos_Move
             this.btnOK.Size = new System.Drawing.Size(91, 23);
             this.btnOK.TabIndex = 0;
             this.btnOK.Text = StringDecoder.bx(529891613);
-            this.btnOK.Click += new System.EventHandler(this.getSeriesNo);
+            this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             // 
             // lblPrice
             // 
@@ -1916,7 +1927,7 @@ namespace Pos_Move
             this.ProductPriceOld.RightToLeft = System.Windows.Forms.RightToLeft.No;
             this.ProductPriceOld.Size = new System.Drawing.Size(81, 20);
             this.ProductPriceOld.TabIndex = 4;
-            this.ProductPriceOld.EditValueChanged += new System.EventHandler(this.calcOldNew);
+            this.ProductPriceOld.EditValueChanged += new System.EventHandler(this.calcPriceChange);
             this.ProductPriceOld.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ProductPriceOld_KeyDown);
             // 
             // tbProductPriceTotal
@@ -1944,16 +1955,16 @@ namespace Pos_Move
             this.lblRemark.TabIndex = 10;
             this.lblRemark.Text = StringDecoder.bx(529891681);
             // 
-            // btnConfirm
+            // btnSearch
             // 
-            this.btnConfirm.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-            this.btnConfirm.Location = new System.Drawing.Point(303, 11);
-            this.btnConfirm.Name = StringDecoder.bx(529842727);
-            this.btnConfirm.Size = new System.Drawing.Size(74, 21);
-            this.btnConfirm.TabIndex = 18;
-            this.btnConfirm.TabStop = false;
-            this.btnConfirm.Text = StringDecoder.bx(529915002);
-            this.btnConfirm.Click += new System.EventHandler(this.ProductCodeBeforeRule_Leave);
+            this.btnSearch.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+            this.btnSearch.Location = new System.Drawing.Point(303, 11);
+            this.btnSearch.Name = StringDecoder.bx(529842727);
+            this.btnSearch.Size = new System.Drawing.Size(74, 21);
+            this.btnSearch.TabIndex = 18;
+            this.btnSearch.TabStop = false;
+            this.btnSearch.Text = StringDecoder.bx(529915002);
+            this.btnSearch.Click += new System.EventHandler(this.btnSearch_Click);
             // 
             // lblBarcode
             // 
@@ -1988,7 +1999,7 @@ namespace Pos_Move
             this.tbProductPrice.Size = new System.Drawing.Size(81, 20);
             this.tbProductPrice.TabIndex = 6;
             this.tbProductPrice.TabStop = false;
-            this.tbProductPrice.EditValueChanged += new System.EventHandler(this.calcDiffIntax);
+            this.tbProductPrice.EditValueChanged += new System.EventHandler(this.calcNetPriceChange);
             // 
             // lblProductPrice
             // 
@@ -1998,30 +2009,30 @@ namespace Pos_Move
             this.lblProductPrice.TabIndex = 22;
             this.lblProductPrice.Text = StringDecoder.bx(529842813);
             // 
-            // tbIntax
+            // Discount
             // 
-            this.tbIntax.Location = new System.Drawing.Point(150, 144);
-            this.tbIntax.Name = StringDecoder.bx(529858647);
-            this.tbIntax.Properties.DisplayFormat.FormatString = StringDecoder.bx(529910532);
-            this.tbIntax.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            this.tbIntax.Properties.EditFormat.FormatString = StringDecoder.bx(529910532);
-            this.tbIntax.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            this.tbIntax.Properties.Mask.EditMask = StringDecoder.bx(529910532);
-            this.tbIntax.Properties.Mask.UseMaskAsDisplayFormat = true;
-            this.tbIntax.Properties.NullText = StringDecoder.bx(529919727);
-            this.tbIntax.RightToLeft = System.Windows.Forms.RightToLeft.No;
-            this.tbIntax.Size = new System.Drawing.Size(81, 20);
-            this.tbIntax.TabIndex = 5;
-            this.tbIntax.EditValueChanged += new System.EventHandler(this.calcOldNew2);
-            this.tbIntax.KeyDown += new System.Windows.Forms.KeyEventHandler(this.tbIntax_KeyDown);
+            this.Discount.Location = new System.Drawing.Point(150, 144);
+            this.Discount.Name = StringDecoder.bx(529858647);
+            this.Discount.Properties.DisplayFormat.FormatString = StringDecoder.bx(529910532);
+            this.Discount.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+            this.Discount.Properties.EditFormat.FormatString = StringDecoder.bx(529910532);
+            this.Discount.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+            this.Discount.Properties.Mask.EditMask = StringDecoder.bx(529910532);
+            this.Discount.Properties.Mask.UseMaskAsDisplayFormat = true;
+            this.Discount.Properties.NullText = StringDecoder.bx(529919727);
+            this.Discount.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.Discount.Size = new System.Drawing.Size(81, 20);
+            this.Discount.TabIndex = 5;
+            this.Discount.EditValueChanged += new System.EventHandler(this.calcDiscountChange);
+            this.Discount.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Discount_KeyDown);
             // 
-            // tbUnitPrice2
+            // lblDiscount
             // 
-            this.tbUnitPrice2.Location = new System.Drawing.Point(66, 147);
-            this.tbUnitPrice2.Name = StringDecoder.bx(529842778);
-            this.tbUnitPrice2.Size = new System.Drawing.Size(78, 13);
-            this.tbUnitPrice2.TabIndex = 24;
-            this.tbUnitPrice2.Text = StringDecoder.bx(529842765);
+            this.lblDiscount.Location = new System.Drawing.Point(66, 147);
+            this.lblDiscount.Name = StringDecoder.bx(529842778);
+            this.lblDiscount.Size = new System.Drawing.Size(78, 13);
+            this.lblDiscount.TabIndex = 24;
+            this.lblDiscount.Text = StringDecoder.bx(529842765);
             // 
             // ProductCode
             // 
@@ -2087,24 +2098,24 @@ namespace Pos_Move
             this.lblProductName.TabIndex = 42;
             this.lblProductName.Text = StringDecoder.bx(529843087);
             // 
-            // NewVatPayerPercent
+            // DiscountPercent
             // 
-            this.NewVatPayerPercent.EditValue = new decimal(new int[] { 0, 0, 0, 0 });
-            this.NewVatPayerPercent.Location = new System.Drawing.Point(379, 144);
-            this.NewVatPayerPercent.Name = StringDecoder.bx(529843182);
-            this.NewVatPayerPercent.Properties.DisplayFormat.FormatString = StringDecoder.bx(529843166);
-            this.NewVatPayerPercent.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Custom;
-            this.NewVatPayerPercent.Properties.EditFormat.FormatString = StringDecoder.bx(529843166);
-            this.NewVatPayerPercent.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Custom;
-            this.NewVatPayerPercent.Properties.Mask.EditMask = StringDecoder.bx(529843148);
-            this.NewVatPayerPercent.Properties.Mask.UseMaskAsDisplayFormat = true;
-            this.NewVatPayerPercent.Properties.NullText = StringDecoder.bx(529842999);
-            this.NewVatPayerPercent.RightToLeft = System.Windows.Forms.RightToLeft.No;
-            this.NewVatPayerPercent.Size = new System.Drawing.Size(48, 20);
-            this.NewVatPayerPercent.TabIndex = 44;
-            this.NewVatPayerPercent.TabStop = false;
-            this.NewVatPayerPercent.EditValueChanged += new System.EventHandler(this.calcSellIntaxPercent);
-            this.NewVatPayerPercent.KeyDown += new System.Windows.Forms.KeyEventHandler(this.NewVatPayerPercent_KeyDown);
+            this.DiscountPercent.EditValue = new decimal(new int[] { 0, 0, 0, 0 });
+            this.DiscountPercent.Location = new System.Drawing.Point(379, 144);
+            this.DiscountPercent.Name = StringDecoder.bx(529843182);
+            this.DiscountPercent.Properties.DisplayFormat.FormatString = StringDecoder.bx(529843166);
+            this.DiscountPercent.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Custom;
+            this.DiscountPercent.Properties.EditFormat.FormatString = StringDecoder.bx(529843166);
+            this.DiscountPercent.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Custom;
+            this.DiscountPercent.Properties.Mask.EditMask = StringDecoder.bx(529843148);
+            this.DiscountPercent.Properties.Mask.UseMaskAsDisplayFormat = true;
+            this.DiscountPercent.Properties.NullText = StringDecoder.bx(529842999);
+            this.DiscountPercent.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.DiscountPercent.Size = new System.Drawing.Size(48, 20);
+            this.DiscountPercent.TabIndex = 44;
+            this.DiscountPercent.TabStop = false;
+            this.DiscountPercent.EditValueChanged += new System.EventHandler(this.calcDiscountPercentChange);
+            this.DiscountPercent.KeyDown += new System.Windows.Forms.KeyEventHandler(this.DiscountPercent_KeyDown);
             // 
             // lblWarrantyToDate
             // 
@@ -2202,22 +2213,22 @@ namespace Pos_Move
             this.InvQty.TabIndex = 95;
             this.InvQty.ToolTip = StringDecoder.bx(529842426);
             // 
-            // newVatPayerValue
+            // Amount
             // 
-            this.newVatPayerValue.Location = new System.Drawing.Point(279, 122);
-            this.newVatPayerValue.Name = StringDecoder.bx(529858977);
-            this.newVatPayerValue.Properties.DisplayFormat.FormatString = StringDecoder.bx(529910532);
-            this.newVatPayerValue.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            this.newVatPayerValue.Properties.EditFormat.FormatString = StringDecoder.bx(529910532);
-            this.newVatPayerValue.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            this.newVatPayerValue.Properties.Mask.EditMask = StringDecoder.bx(529910532);
-            this.newVatPayerValue.Properties.Mask.UseMaskAsDisplayFormat = true;
-            this.newVatPayerValue.Properties.NullText = StringDecoder.bx(529919727);
-            this.newVatPayerValue.RightToLeft = System.Windows.Forms.RightToLeft.No;
-            this.newVatPayerValue.Size = new System.Drawing.Size(98, 20);
-            this.newVatPayerValue.TabIndex = 97;
-            this.newVatPayerValue.TabStop = false;
-            this.newVatPayerValue.EditValueChanged += new System.EventHandler(this.calcProductPrice);
+            this.Amount.Location = new System.Drawing.Point(279, 122);
+            this.Amount.Name = StringDecoder.bx(529858977);
+            this.Amount.Properties.DisplayFormat.FormatString = StringDecoder.bx(529910532);
+            this.Amount.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+            this.Amount.Properties.EditFormat.FormatString = StringDecoder.bx(529910532);
+            this.Amount.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+            this.Amount.Properties.Mask.EditMask = StringDecoder.bx(529910532);
+            this.Amount.Properties.Mask.UseMaskAsDisplayFormat = true;
+            this.Amount.Properties.NullText = StringDecoder.bx(529919727);
+            this.Amount.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.Amount.Size = new System.Drawing.Size(98, 20);
+            this.Amount.TabIndex = 97;
+            this.Amount.TabStop = false;
+            this.Amount.EditValueChanged += new System.EventHandler(this.calcProductPrice);
             // 
             // lblTotal1
             // 
@@ -2235,22 +2246,22 @@ namespace Pos_Move
             this.lblTotal2.TabIndex = 100;
             this.lblTotal2.Text = StringDecoder.bx(529842209);
             // 
-            // NewOrOldIntax
+            // DiscountAmount
             // 
-            this.NewOrOldIntax.Location = new System.Drawing.Point(279, 144);
-            this.NewOrOldIntax.Name = StringDecoder.bx(529842198);
-            this.NewOrOldIntax.Properties.DisplayFormat.FormatString = StringDecoder.bx(529910532);
-            this.NewOrOldIntax.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            this.NewOrOldIntax.Properties.EditFormat.FormatString = StringDecoder.bx(529910532);
-            this.NewOrOldIntax.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
-            this.NewOrOldIntax.Properties.Mask.EditMask = StringDecoder.bx(529910532);
-            this.NewOrOldIntax.Properties.Mask.UseMaskAsDisplayFormat = true;
-            this.NewOrOldIntax.Properties.NullText = StringDecoder.bx(529919727);
-            this.NewOrOldIntax.Properties.ReadOnly = true;
-            this.NewOrOldIntax.RightToLeft = System.Windows.Forms.RightToLeft.No;
-            this.NewOrOldIntax.Size = new System.Drawing.Size(98, 20);
-            this.NewOrOldIntax.TabIndex = 99;
-            this.NewOrOldIntax.TabStop = false;
+            this.DiscountAmount.Location = new System.Drawing.Point(279, 144);
+            this.DiscountAmount.Name = StringDecoder.bx(529842198);
+            this.DiscountAmount.Properties.DisplayFormat.FormatString = StringDecoder.bx(529910532);
+            this.DiscountAmount.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+            this.DiscountAmount.Properties.EditFormat.FormatString = StringDecoder.bx(529910532);
+            this.DiscountAmount.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
+            this.DiscountAmount.Properties.Mask.EditMask = StringDecoder.bx(529910532);
+            this.DiscountAmount.Properties.Mask.UseMaskAsDisplayFormat = true;
+            this.DiscountAmount.Properties.NullText = StringDecoder.bx(529919727);
+            this.DiscountAmount.Properties.ReadOnly = true;
+            this.DiscountAmount.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.DiscountAmount.Size = new System.Drawing.Size(98, 20);
+            this.DiscountAmount.TabIndex = 99;
+            this.DiscountAmount.TabStop = false;
             // 
             // lblTotal3
             // 
@@ -2278,7 +2289,7 @@ namespace Pos_Move
             this.tbPurchaseUnitNew.TabIndex = 102;
             this.tbPurchaseUnitNew.ToolTip = StringDecoder.bx(529842298);
             this.tbPurchaseUnitNew.Visible = false;
-            this.tbPurchaseUnitNew.EditValueChanged += new System.EventHandler(this.podGetBackPrice);
+            this.tbPurchaseUnitNew.EditValueChanged += new System.EventHandler(this.calcReceiptQtyChange);
             // 
             // lbTotalQty
             // 
@@ -2298,7 +2309,7 @@ namespace Pos_Move
             this.btnQtyCalc.TabIndex = 104;
             this.btnQtyCalc.Text = StringDecoder.bx(529842682);
             this.btnQtyCalc.ToolTip = StringDecoder.bx(529842661);
-            this.btnQtyCalc.Click += new System.EventHandler(this.MainMenu_qtycalc);
+            this.btnQtyCalc.Click += new System.EventHandler(this.btnQtyCalc_Click);
             // 
             // btnGetSeries
             // 
@@ -2311,7 +2322,7 @@ namespace Pos_Move
             this.btnGetSeries.TabIndex = 106;
             this.btnGetSeries.Text = StringDecoder.bx(529923071);
             this.btnGetSeries.ToolTip = StringDecoder.bx(529843869);
-            this.btnGetSeries.Click += new System.EventHandler(this.GetSeries);
+            this.btnGetSeries.Click += new System.EventHandler(this.btnGetSeries_Click);
             // 
             // ManageLine
             // 
@@ -2325,9 +2336,9 @@ namespace Pos_Move
             this.Controls.Add(this.lbTotalQty);
             this.Controls.Add(this.lblTotal3);
             this.Controls.Add(this.lblTotal2);
-            this.Controls.Add(this.NewOrOldIntax);
+            this.Controls.Add(this.DiscountAmount);
             this.Controls.Add(this.lblTotal1);
-            this.Controls.Add(this.newVatPayerValue);
+            this.Controls.Add(this.Amount);
             this.Controls.Add(this.lblInvQty);
             this.Controls.Add(this.InvQty);
             this.Controls.Add(this.lblWHSeriesQty);
@@ -2336,16 +2347,16 @@ namespace Pos_Move
             this.Controls.Add(this.WarrantyToDate);
             this.Controls.Add(this.SeriesNo);
             this.Controls.Add(this.lblSeriesNo);
-            this.Controls.Add(this.NewVatPayerPercent);
+            this.Controls.Add(this.DiscountPercent);
             this.Controls.Add(this.ProductCode);
             this.Controls.Add(this.lblProductCode);
             this.Controls.Add(this.ProductName);
             this.Controls.Add(this.lblProductName);
-            this.Controls.Add(this.tbUnitPrice2);
-            this.Controls.Add(this.tbIntax);
+            this.Controls.Add(this.lblDiscount);
+            this.Controls.Add(this.Discount);
             this.Controls.Add(this.tbProductPrice);
             this.Controls.Add(this.lblProductPrice);
-            this.Controls.Add(this.btnConfirm);
+            this.Controls.Add(this.btnSearch);
             this.Controls.Add(this.lblBarcode);
             this.Controls.Add(this.ProductCodeBeforeRule);
             this.Controls.Add(this.tbProductPriceTotal);
@@ -2374,17 +2385,17 @@ namespace Pos_Move
             ((System.ComponentModel.ISupportInitialize)(this.tbProductPriceTotal.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ProductCodeBeforeRule.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.tbProductPrice.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.tbIntax.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.Discount.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ProductCode.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ProductName.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.NewVatPayerPercent.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.DiscountPercent.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.WarrantyToDate.Properties.CalendarTimeProperties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.WarrantyToDate.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.SeriesNo.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.WHSeriesQty.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.InvQty.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.newVatPayerValue.Properties)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.NewOrOldIntax.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.Amount.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.DiscountAmount.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.tbPurchaseUnitNew.Properties)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
