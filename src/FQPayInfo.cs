@@ -54,11 +54,11 @@ namespace Pos_Move
             InitializeComponent();
         }
 
-        private void FAHelpViewForm_Load(object sender, EventArgs e)
+        private void FQPayInfo_Load(object sender, EventArgs e)
         {
         }
 
-        private void FAHelpViewForm_Shown(object sender, EventArgs e)
+        private void FQPayInfo_Shown(object sender, EventArgs e)
         {
             // Loading starts on Shown rather than Load so the window is visible while GetData
             // runs; DataBind then fills the controls from dsData.
@@ -430,8 +430,8 @@ namespace Pos_Move
             this.Name = StringDecoder.bx(529919258);
             this.ShowIcon = false;
             this.Text = StringDecoder.bx(529919242);
-            this.Load += new EventHandler(this.FAHelpViewForm_Load);
-            this.Shown += new EventHandler(this.FAHelpViewForm_Shown);
+            this.Load += new EventHandler(this.FQPayInfo_Load);
+            this.Shown += new EventHandler(this.FQPayInfo_Shown);
             ((ISupportInitialize)(this.panelControl1)).EndInit();
             this.panelControl1.ResumeLayout(false);
             ((ISupportInitialize)(this.ceMoney.Properties)).EndInit();
