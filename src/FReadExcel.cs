@@ -41,7 +41,7 @@ namespace Pos_Move {
         private DevExpress.XtraEditors.SimpleButton btnCancel;
         private DevExpress.XtraEditors.SimpleButton btnPrint;
         private DevExpress.XtraEditors.LabelControl lblInfo;
-        private DevExpress.XtraEditors.SimpleButton barbtnClear;
+        private DevExpress.XtraEditors.SimpleButton btnTemplate;
         private BackgroundWorker backgroundWorker;
 
         public FReadExcel() {
@@ -445,7 +445,7 @@ namespace Pos_Move {
         /// Opens the template workbook from the application folder with its associated program, or
         /// reports that the file is missing.
         /// </summary>
-        private void barbtnClear_Click(object sender, EventArgs e) {
+        private void btnTemplate_Click(object sender, EventArgs e) {
             if (System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + "\\Template.xls")) {
                 Process.Start(new ProcessStartInfo() { FileName = Application.StartupPath + "\\Template.xls" });
                 return;
@@ -479,7 +479,7 @@ namespace Pos_Move {
             this.btnCancel = new DevExpress.XtraEditors.SimpleButton();
             this.btnPrint = new DevExpress.XtraEditors.SimpleButton();
             this.lblInfo = new DevExpress.XtraEditors.LabelControl();
-            this.barbtnClear = new DevExpress.XtraEditors.SimpleButton();
+            this.btnTemplate = new DevExpress.XtraEditors.SimpleButton();
             this.backgroundWorker = new System.ComponentModel.BackgroundWorker();
             ((System.ComponentModel.ISupportInitialize)(this.gridControl1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.gridView1)).BeginInit();
@@ -588,12 +588,12 @@ namespace Pos_Move {
             this.lblInfo.TabIndex = 29;
             this.lblInfo.Text = StringDecoder.bx(529897124);
 
-            this.barbtnClear.Location = new System.Drawing.Point(412, 62);
-            this.barbtnClear.Name = "barbtnClear";
-            this.barbtnClear.Size = new System.Drawing.Size(118, 23);
-            this.barbtnClear.TabIndex = 30;
-            this.barbtnClear.Text = StringDecoder.bx(529897059);
-            this.barbtnClear.Click += new System.EventHandler(this.barbtnClear_Click);
+            this.btnTemplate.Location = new System.Drawing.Point(412, 62);
+            this.btnTemplate.Name = "btnTemplate";
+            this.btnTemplate.Size = new System.Drawing.Size(118, 23);
+            this.btnTemplate.TabIndex = 30;
+            this.btnTemplate.Text = StringDecoder.bx(529897059);
+            this.btnTemplate.Click += new System.EventHandler(this.btnTemplate_Click);
 
             this.backgroundWorker.WorkerSupportsCancellation = true;
             this.backgroundWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backgroundWorker_DoWork);
@@ -603,7 +603,7 @@ namespace Pos_Move {
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnCancel;
             this.ClientSize = new System.Drawing.Size(591, 432);
-            this.Controls.Add(this.barbtnClear);
+            this.Controls.Add(this.btnTemplate);
             this.Controls.Add(this.lblInfo);
             this.Controls.Add(this.btnPrint);
             this.Controls.Add(this.progressBar);

@@ -142,7 +142,7 @@ namespace Pos_Move.Tests
                 Assert.Equal("Хөрвүүлэх төрөл сонгоогүй байна !", FormPlugin.LastErrMsg);
                 // The shipped template is found and handed to the desktop (with no program for .xls, as here, the desktop refuses it).
                 FormPlugin.LastErrMsg = null;
-                try { F<SimpleButton>(form, "barbtnClear").PerformClick(); } catch (System.ComponentModel.Win32Exception) { }
+                try { F<SimpleButton>(form, "btnTemplate").PerformClick(); } catch (System.ComponentModel.Win32Exception) { }
                 Assert.Null(FormPlugin.LastErrMsg);
                 F<SimpleButton>(form, "btnPrint").PerformClick();
                 Form print = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Формат Excel");
