@@ -28,7 +28,7 @@ namespace Pos_Move {
 
         private IContainer components = null;
         private ProgressBar progressBar;
-        private DevExpress.XtraEditors.SimpleButton barbtnSave;
+        private DevExpress.XtraEditors.SimpleButton btnSave;
         private DevExpress.XtraEditors.SimpleButton btnView;
         private DevExpress.XtraGrid.GridControl gridControl1;
         private DevExpress.XtraGrid.Views.Grid.GridView gridView1;
@@ -48,13 +48,13 @@ namespace Pos_Move {
             InitializeComponent();
             btnChoseFile.Image = (System.Drawing.Image)_static.rm.GetObject("_truck_delivery_usethisupdate");
             btnView.Image = (System.Drawing.Image)_static.rm.GetObject("_edit_delete_icon");
-            barbtnSave.Image = (System.Drawing.Image)_static.rm.GetObject("_edit_delete_icon");
+            btnSave.Image = (System.Drawing.Image)_static.rm.GetObject("_edit_delete_icon");
             btnPrint.Image = (System.Drawing.Image)_static.rm.GetObject("_printer_printer");
         }
 
         private void FReadExcel_Load(object sender, EventArgs e) {
             // Saving is allowed only when the plugin reports the form as editable.
-            barbtnSave.Enabled = isEditable;
+            btnSave.Enabled = isEditable;
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace Pos_Move {
             }
         }
 
-        private void barbtnView_Click(object sender, EventArgs e) {
+        private void btnView_Click(object sender, EventArgs e) {
             // Nothing can be read until a file has been picked.
             if (excel_path == string.Empty) {
                 SetOrShowErrMsg("Хөрвүүлэх төрөл сонгоогүй байна !");
@@ -123,7 +123,7 @@ namespace Pos_Move {
             gridControl1.DataSource = ds.Tables["Table1"];
         }
 
-        private void barbtnSave_Click(object sender, EventArgs e) {
+        private void btnSave_Click(object sender, EventArgs e) {
             // Nothing can be saved until a sheet has been read.
             if (ds.Tables["Table1"] == null) {
                 SetOrShowErrMsg("Хөрвүүлэх төрөл сонгоогүй байна !");
@@ -164,7 +164,7 @@ namespace Pos_Move {
             // cannot change under Save. RunWorkerCompleted enables them again.
             btnChoseFile.Enabled = false;
             btnView.Enabled = false;
-            barbtnSave.Enabled = false;
+            btnSave.Enabled = false;
             gridControl1.Enabled = false;
 
             backgroundWorker.RunWorkerAsync();
@@ -232,7 +232,7 @@ namespace Pos_Move {
                 if(row[0].ToString().Trim().Length==0 && row[1].ToString().Trim().Length == 0) {
                     is_HaveError = true;
                     // The error text goes into the last column, which is the error column appended
-                    // in barbtnView_Click. Adding columns after it would move this target.
+                    // in btnView_Click. Adding columns after it would move this target.
                     row[ds.Tables["Table1"].Columns.Count - 1] = "Бараа сонгоогүй байна!";
                     continue;
                 } else if (row[2].ToString().Trim().Length == 0 || !FormPlugin.MiniFunc.isFloat(row[2].ToString().Trim())) {
@@ -405,7 +405,7 @@ namespace Pos_Move {
             closewithcancel = false;  
             btnChoseFile.Enabled = true;
             btnView.Enabled = true;
-            barbtnSave.Enabled = true;
+            btnSave.Enabled = true;
             gridControl1.Enabled = true;
 
             // A failure that Save does not catch ends the run: the row's open transaction is
@@ -466,7 +466,7 @@ namespace Pos_Move {
 
         private void InitializeComponent() {
             this.progressBar = new System.Windows.Forms.ProgressBar();
-            this.barbtnSave = new DevExpress.XtraEditors.SimpleButton();
+            this.btnSave = new DevExpress.XtraEditors.SimpleButton();
             this.btnView = new DevExpress.XtraEditors.SimpleButton();
             this.gridControl1 = new DevExpress.XtraGrid.GridControl();
             this.gridView1 = new DevExpress.XtraGrid.Views.Grid.GridView();
@@ -495,20 +495,20 @@ namespace Pos_Move {
             this.progressBar.Step = 1;
             this.progressBar.TabIndex = 27;
 
-            this.barbtnSave.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.barbtnSave.Location = new System.Drawing.Point(12, 368);
-            this.barbtnSave.Name = "barbtnSave";
-            this.barbtnSave.Size = new System.Drawing.Size(186, 23);
-            this.barbtnSave.TabIndex = 26;
-            this.barbtnSave.Text = StringDecoder.bx(529895820);
-            this.barbtnSave.Click += new System.EventHandler(this.barbtnSave_Click);
+            this.btnSave.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.btnSave.Location = new System.Drawing.Point(12, 368);
+            this.btnSave.Name = "btnSave";
+            this.btnSave.Size = new System.Drawing.Size(186, 23);
+            this.btnSave.TabIndex = 26;
+            this.btnSave.Text = StringDecoder.bx(529895820);
+            this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
 
             this.btnView.Location = new System.Drawing.Point(412, 33);
             this.btnView.Name = "btnView";
             this.btnView.Size = new System.Drawing.Size(118, 23);
             this.btnView.TabIndex = 25;
             this.btnView.Text = StringDecoder.bx(529895874);
-            this.btnView.Click += new System.EventHandler(this.barbtnView_Click);
+            this.btnView.Click += new System.EventHandler(this.btnView_Click);
 
             this.gridControl1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
             this.gridControl1.Location = new System.Drawing.Point(12, 92);
@@ -607,7 +607,7 @@ namespace Pos_Move {
             this.Controls.Add(this.lblInfo);
             this.Controls.Add(this.btnPrint);
             this.Controls.Add(this.progressBar);
-            this.Controls.Add(this.barbtnSave);
+            this.Controls.Add(this.btnSave);
             this.Controls.Add(this.btnView);
             this.Controls.Add(this.gridControl1);
             this.Controls.Add(this.lblSheetName);

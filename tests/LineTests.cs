@@ -82,7 +82,7 @@ namespace Pos_Move.Tests
             using (FReadExcel form = new FReadExcel { Conn = Host.Conn, full_id = "1", systemdate = DateTime.Today.AddHours(9), warehouse_id = 1, isEditable = true })
             {
                 form.Show();
-                F<SimpleButton>(form, "barbtnSave").PerformClick();
+                F<SimpleButton>(form, "btnSave").PerformClick();
                 Assert.Equal("Хөрвүүлэх төрөл сонгоогүй байна !", FormPlugin.LastErrMsg);
                 // A file that is no workbook is refused and let go.
                 Dialogs.Run(() => F<SimpleButton>(form, "btnChoseFile").PerformClick(), PickFile(text));
@@ -104,8 +104,8 @@ namespace Pos_Move.Tests
                 Control.CheckForIllegalCrossThreadCalls = true;
                 try
                 {
-                    F<SimpleButton>(form, "barbtnSave").PerformClick();
-                    Until(() => F<SimpleButton>(form, "barbtnSave").Enabled);
+                    F<SimpleButton>(form, "btnSave").PerformClick();
+                    Until(() => F<SimpleButton>(form, "btnSave").Enabled);
                 }
                 finally { Control.CheckForIllegalCrossThreadCalls = false; }
                 // The price 1e3 is no decimal: the run stops at that row, which shows why, and rolls it back.
@@ -118,14 +118,14 @@ namespace Pos_Move.Tests
                 Assert.Equal(104, Scalar("SELECT product_id FROM T_PRODUCT_BARCODES WHERE barcode = '8650001040'"));
 
                 // A second save finds the day's report: answering No leaves it as it is.
-                Dialogs.Run(() => F<SimpleButton>(form, "barbtnSave").PerformClick(), Dialogs.Answer(DialogResult.No));
+                Dialogs.Run(() => F<SimpleButton>(form, "btnSave").PerformClick(), Dialogs.Answer(DialogResult.No));
                 Assert.Equal(3L, Scalar("SELECT count(*) FROM POS_STD_HEADER WHERE posID = '1'"));
 
                 // Closing while a save runs keeps the form open until the run has stopped.
-                Dialogs.Run(() => F<SimpleButton>(form, "barbtnSave").PerformClick(), Dialogs.Answer(DialogResult.Yes));
+                Dialogs.Run(() => F<SimpleButton>(form, "btnSave").PerformClick(), Dialogs.Answer(DialogResult.Yes));
                 form.Close();
                 Assert.True(form.Visible);
-                Until(() => F<SimpleButton>(form, "barbtnSave").Enabled);
+                Until(() => F<SimpleButton>(form, "btnSave").Enabled);
             }
             File.Delete(file);
             File.Delete(text);
@@ -137,7 +137,7 @@ namespace Pos_Move.Tests
             using (FReadExcel form = new FReadExcel { Conn = Host.Conn, isEditable = false })
             {
                 form.Show();
-                Assert.False(F<SimpleButton>(form, "barbtnSave").Enabled);
+                Assert.False(F<SimpleButton>(form, "btnSave").Enabled);
                 F<SimpleButton>(form, "btnView").PerformClick();
                 Assert.Equal("Хөрвүүлэх төрөл сонгоогүй байна !", FormPlugin.LastErrMsg);
                 // The shipped template is found and handed to the desktop (with no program for .xls, as here, the desktop refuses it).
