@@ -61,7 +61,7 @@ namespace Pos_Move {
         /// Closing while a save runs only raises the cancel flag, resets DialogResult to None and
         /// keeps the form open. The completion handler then decides the final result.
         /// </summary>
-        private void FormPlugin_FormClosed(object sender, FormClosingEventArgs e) {
+        private void FReadExcel_FormClosing(object sender, FormClosingEventArgs e) {
             is_Closing = true;
             if (this.DialogResult != System.Windows.Forms.DialogResult.OK) {
                 if (backgroundWorker.IsBusy) {
@@ -619,7 +619,7 @@ namespace Pos_Move {
             this.Name = "FReadExcel";
             this.ShowIcon = false;
             this.Text = StringDecoder.bx(529897405);
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormPlugin_FormClosed);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FReadExcel_FormClosing);
             this.Load += new System.EventHandler(this.FReadExcel_Load);
             ((System.ComponentModel.ISupportInitialize)(this.gridControl1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.gridView1)).EndInit();
