@@ -20,7 +20,7 @@ namespace Pos_Move
 
         private IContainer components;
         private Panel panel1;
-        private DevExpress.XtraEditors.SimpleButton simpleButton2;
+        private DevExpress.XtraEditors.SimpleButton btnEdit;
         private DevExpress.XtraGrid.GridControl gridControl1;
         private DevExpress.XtraGrid.Views.Grid.GridView gridView1;
         private DevExpress.XtraGrid.Columns.GridColumn gridColumn1;
@@ -28,23 +28,23 @@ namespace Pos_Move
         private DevExpress.XtraGrid.Columns.GridColumn gridColumn3;
         private DevExpress.XtraGrid.Columns.GridColumn gridColumn4;
         private DevExpress.XtraGrid.Columns.GridColumn gridColumn5;
-        private DevExpress.XtraEditors.SimpleButton simpleButton4;
-        private DevExpress.XtraEditors.SimpleButton simpleButton3;
+        private DevExpress.XtraEditors.SimpleButton btnDelete;
+        private DevExpress.XtraEditors.SimpleButton btnAdd;
         private ContextMenuStrip contextMenuStrip1;
         private ToolStripMenuItem toolStripMenuItemEdit;
-        private ToolStripMenuItem toolStripMenuItemInsert;
-        private DevExpress.XtraEditors.SimpleButton simpleButton1;
+        private ToolStripMenuItem toolStripMenuItemDelete;
+        private DevExpress.XtraEditors.SimpleButton btnClose;
 
         public FZeelTulultuud()
         {
             InitializeComponent();
 
-            simpleButton3.Image = (Image)_static.rm.GetObject("add");
-            simpleButton2.Image = (Image)_static.rm.GetObject("edit");
-            simpleButton4.Image = (Image)_static.rm.GetObject("delete");
+            btnAdd.Image = (Image)_static.rm.GetObject("add");
+            btnEdit.Image = (Image)_static.rm.GetObject("edit");
+            btnDelete.Image = (Image)_static.rm.GetObject("delete");
 
             toolStripMenuItemEdit.Image = (Image)_static.rm.GetObject("edit");
-            toolStripMenuItemInsert.Image = (Image)_static.rm.GetObject("delete");
+            toolStripMenuItemDelete.Image = (Image)_static.rm.GetObject("delete");
 
             gridView1.RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(gridView1_RowCellStyle);
             gridView1.KeyDown += new KeyEventHandler(gridView1_KeyDown);
@@ -121,9 +121,9 @@ namespace Pos_Move
             // isEditable is handed on to the detail dialog.
             if (!isEditable)
             {
-                simpleButton3.Enabled = false;
-                simpleButton4.Enabled = false;
-                toolStripMenuItemInsert.Enabled = false;
+                btnAdd.Enabled = false;
+                btnDelete.Enabled = false;
+                toolStripMenuItemDelete.Enabled = false;
             }
         }
 
@@ -162,10 +162,10 @@ namespace Pos_Move
 
             // A double-click on a data row, as accepted by _MouseCheck, goes through the same
             // amount and status checks as the edit button.
-            simpleButton2_Click(null, null);
+            btnEdit_Click(null, null);
         }
 
-        private void simpleButton3_Click(object sender, EventArgs e)
+        private void btnAdd_Click(object sender, EventArgs e)
         {
 
             FZeelTuluh f1 = new FZeelTuluh();
@@ -187,7 +187,7 @@ namespace Pos_Move
             f1.Dispose();
         }
 
-        private void simpleButton2_Click(object sender, EventArgs e)
+        private void btnEdit_Click(object sender, EventArgs e)
         {
             if (gridView1.FocusedRowHandle < 0)
                 return;
@@ -236,7 +236,7 @@ namespace Pos_Move
             f1.Dispose();
         }
 
-        private void toolStripMenuItemInsert_Click(object sender, EventArgs e)
+        private void btnDelete_Click(object sender, EventArgs e)
         {
             if (gridView1.FocusedRowHandle < 0)
                 return;
@@ -308,14 +308,14 @@ namespace Pos_Move
             LoadGridData_1();
         }
 
-        private void toolStripMenuItem1_Click(object sender, EventArgs e)
+        private void toolStripMenuItemEdit_Click(object sender, EventArgs e)
         {
-            simpleButton2_Click(null, null);
+            btnEdit_Click(null, null);
         }
 
-        private void toolStripMenuItem2_Click(object sender, EventArgs e)
+        private void toolStripMenuItemDelete_Click(object sender, EventArgs e)
         {
-            toolStripMenuItemInsert_Click(null, null);
+            btnDelete_Click(null, null);
         }
 
         protected override void Dispose(bool disposing)
@@ -331,14 +331,14 @@ namespace Pos_Move
         {
             components = new Container();
             panel1 = new Panel();
-            simpleButton4 = new DevExpress.XtraEditors.SimpleButton();
-            simpleButton3 = new DevExpress.XtraEditors.SimpleButton();
-            simpleButton2 = new DevExpress.XtraEditors.SimpleButton();
-            simpleButton1 = new DevExpress.XtraEditors.SimpleButton();
+            btnDelete = new DevExpress.XtraEditors.SimpleButton();
+            btnAdd = new DevExpress.XtraEditors.SimpleButton();
+            btnEdit = new DevExpress.XtraEditors.SimpleButton();
+            btnClose = new DevExpress.XtraEditors.SimpleButton();
             gridControl1 = new DevExpress.XtraGrid.GridControl();
             contextMenuStrip1 = new ContextMenuStrip(components);
             toolStripMenuItemEdit = new ToolStripMenuItem();
-            toolStripMenuItemInsert = new ToolStripMenuItem();
+            toolStripMenuItemDelete = new ToolStripMenuItem();
             gridView1 = new DevExpress.XtraGrid.Views.Grid.GridView();
             gridColumn1 = new DevExpress.XtraGrid.Columns.GridColumn();
             gridColumn2 = new DevExpress.XtraGrid.Columns.GridColumn();
@@ -353,93 +353,93 @@ namespace Pos_Move
             // 
             // panel1
             // 
-            panel1.Controls.Add(simpleButton4);
-            panel1.Controls.Add(simpleButton3);
-            panel1.Controls.Add(simpleButton2);
-            panel1.Controls.Add(simpleButton1);
+            panel1.Controls.Add(btnDelete);
+            panel1.Controls.Add(btnAdd);
+            panel1.Controls.Add(btnEdit);
+            panel1.Controls.Add(btnClose);
             panel1.Dock = DockStyle.Top;
             panel1.Location = new Point(0, 0);
             panel1.Name = StringDecoder.bx(529914914);
             panel1.Size = new Size(673, 49);
             panel1.TabIndex = 5;
             // 
-            // simpleButton4
+            // btnDelete
             // 
-            simpleButton4.Appearance.BackColor = Color.FromArgb(192, 255, 255);
-            simpleButton4.Appearance.BackColor2 = Color.FromArgb(192, 255, 255);
-            simpleButton4.Appearance.BorderColor = Color.Transparent;
-            simpleButton4.Appearance.Font = new Font(StringDecoder.bx(529891630), 10f);
-            simpleButton4.Appearance.ForeColor = Color.Black;
-            simpleButton4.Appearance.Options.UseBackColor = true;
-            simpleButton4.Appearance.Options.UseBorderColor = true;
-            simpleButton4.Appearance.Options.UseFont = true;
-            simpleButton4.Appearance.Options.UseForeColor = true;
-            simpleButton4.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-            simpleButton4.Location = new Point(266, 14);
-            simpleButton4.Name = StringDecoder.bx(529907353);
-            simpleButton4.Size = new Size(84, 23);
-            simpleButton4.TabIndex = 3;
-            simpleButton4.Text = StringDecoder.bx(529907334);
-            simpleButton4.Click += new EventHandler(toolStripMenuItemInsert_Click);
+            btnDelete.Appearance.BackColor = Color.FromArgb(192, 255, 255);
+            btnDelete.Appearance.BackColor2 = Color.FromArgb(192, 255, 255);
+            btnDelete.Appearance.BorderColor = Color.Transparent;
+            btnDelete.Appearance.Font = new Font(StringDecoder.bx(529891630), 10f);
+            btnDelete.Appearance.ForeColor = Color.Black;
+            btnDelete.Appearance.Options.UseBackColor = true;
+            btnDelete.Appearance.Options.UseBorderColor = true;
+            btnDelete.Appearance.Options.UseFont = true;
+            btnDelete.Appearance.Options.UseForeColor = true;
+            btnDelete.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+            btnDelete.Location = new Point(266, 14);
+            btnDelete.Name = StringDecoder.bx(529907353);
+            btnDelete.Size = new Size(84, 23);
+            btnDelete.TabIndex = 3;
+            btnDelete.Text = StringDecoder.bx(529907334);
+            btnDelete.Click += new EventHandler(btnDelete_Click);
             // 
-            // simpleButton3
+            // btnAdd
             // 
-            simpleButton3.Appearance.BackColor = Color.FromArgb(192, 255, 255);
-            simpleButton3.Appearance.BackColor2 = Color.FromArgb(192, 255, 255);
-            simpleButton3.Appearance.BorderColor = Color.Transparent;
-            simpleButton3.Appearance.Font = new Font(StringDecoder.bx(529891630), 10f);
-            simpleButton3.Appearance.ForeColor = Color.Black;
-            simpleButton3.Appearance.Options.UseBackColor = true;
-            simpleButton3.Appearance.Options.UseBorderColor = true;
-            simpleButton3.Appearance.Options.UseFont = true;
-            simpleButton3.Appearance.Options.UseForeColor = true;
-            simpleButton3.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-            simpleButton3.Location = new Point(12, 13);
-            simpleButton3.Name = StringDecoder.bx(529907451);
-            simpleButton3.Size = new Size(158, 23);
-            simpleButton3.TabIndex = 2;
-            simpleButton3.Text = StringDecoder.bx(529907431);
-            simpleButton3.Click += new EventHandler(simpleButton3_Click);
+            btnAdd.Appearance.BackColor = Color.FromArgb(192, 255, 255);
+            btnAdd.Appearance.BackColor2 = Color.FromArgb(192, 255, 255);
+            btnAdd.Appearance.BorderColor = Color.Transparent;
+            btnAdd.Appearance.Font = new Font(StringDecoder.bx(529891630), 10f);
+            btnAdd.Appearance.ForeColor = Color.Black;
+            btnAdd.Appearance.Options.UseBackColor = true;
+            btnAdd.Appearance.Options.UseBorderColor = true;
+            btnAdd.Appearance.Options.UseFont = true;
+            btnAdd.Appearance.Options.UseForeColor = true;
+            btnAdd.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+            btnAdd.Location = new Point(12, 13);
+            btnAdd.Name = StringDecoder.bx(529907451);
+            btnAdd.Size = new Size(158, 23);
+            btnAdd.TabIndex = 2;
+            btnAdd.Text = StringDecoder.bx(529907431);
+            btnAdd.Click += new EventHandler(btnAdd_Click);
             // 
-            // simpleButton2
+            // btnEdit
             // 
-            simpleButton2.Appearance.BackColor = Color.FromArgb(192, 255, 255);
-            simpleButton2.Appearance.BackColor2 = Color.FromArgb(192, 255, 255);
-            simpleButton2.Appearance.BorderColor = Color.Transparent;
-            simpleButton2.Appearance.Font = new Font(StringDecoder.bx(529891630), 10f);
-            simpleButton2.Appearance.ForeColor = Color.Black;
-            simpleButton2.Appearance.Options.UseBackColor = true;
-            simpleButton2.Appearance.Options.UseBorderColor = true;
-            simpleButton2.Appearance.Options.UseFont = true;
-            simpleButton2.Appearance.Options.UseForeColor = true;
-            simpleButton2.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-            simpleButton2.Location = new Point(176, 13);
-            simpleButton2.Name = StringDecoder.bx(529907250);
-            simpleButton2.Size = new Size(84, 23);
-            simpleButton2.TabIndex = 0;
-            simpleButton2.Text = StringDecoder.bx(529907233);
-            simpleButton2.Click += new EventHandler(simpleButton2_Click);
+            btnEdit.Appearance.BackColor = Color.FromArgb(192, 255, 255);
+            btnEdit.Appearance.BackColor2 = Color.FromArgb(192, 255, 255);
+            btnEdit.Appearance.BorderColor = Color.Transparent;
+            btnEdit.Appearance.Font = new Font(StringDecoder.bx(529891630), 10f);
+            btnEdit.Appearance.ForeColor = Color.Black;
+            btnEdit.Appearance.Options.UseBackColor = true;
+            btnEdit.Appearance.Options.UseBorderColor = true;
+            btnEdit.Appearance.Options.UseFont = true;
+            btnEdit.Appearance.Options.UseForeColor = true;
+            btnEdit.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+            btnEdit.Location = new Point(176, 13);
+            btnEdit.Name = StringDecoder.bx(529907250);
+            btnEdit.Size = new Size(84, 23);
+            btnEdit.TabIndex = 0;
+            btnEdit.Text = StringDecoder.bx(529907233);
+            btnEdit.Click += new EventHandler(btnEdit_Click);
             // 
-            // simpleButton1
+            // btnClose
             // 
-            simpleButton1.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            simpleButton1.Appearance.BackColor = Color.FromArgb(192, 255, 255);
-            simpleButton1.Appearance.BackColor2 = Color.FromArgb(192, 255, 255);
-            simpleButton1.Appearance.BorderColor = Color.Transparent;
-            simpleButton1.Appearance.Font = new Font(StringDecoder.bx(529891630), 10f);
-            simpleButton1.Appearance.ForeColor = Color.Black;
-            simpleButton1.Appearance.Options.UseBackColor = true;
-            simpleButton1.Appearance.Options.UseBorderColor = true;
-            simpleButton1.Appearance.Options.UseFont = true;
-            simpleButton1.Appearance.Options.UseForeColor = true;
-            simpleButton1.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.Flat;
-            simpleButton1.DialogResult = DialogResult.Cancel;
-            simpleButton1.Location = new Point(586, 13);
-            simpleButton1.Name = StringDecoder.bx(529914897);
-            simpleButton1.Size = new Size(75, 23);
-            simpleButton1.TabIndex = 1;
-            simpleButton1.Text = StringDecoder.bx(529915232);
-            simpleButton1.Visible = false;
+            btnClose.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            btnClose.Appearance.BackColor = Color.FromArgb(192, 255, 255);
+            btnClose.Appearance.BackColor2 = Color.FromArgb(192, 255, 255);
+            btnClose.Appearance.BorderColor = Color.Transparent;
+            btnClose.Appearance.Font = new Font(StringDecoder.bx(529891630), 10f);
+            btnClose.Appearance.ForeColor = Color.Black;
+            btnClose.Appearance.Options.UseBackColor = true;
+            btnClose.Appearance.Options.UseBorderColor = true;
+            btnClose.Appearance.Options.UseFont = true;
+            btnClose.Appearance.Options.UseForeColor = true;
+            btnClose.ButtonStyle = DevExpress.XtraEditors.Controls.BorderStyles.Flat;
+            btnClose.DialogResult = DialogResult.Cancel;
+            btnClose.Location = new Point(586, 13);
+            btnClose.Name = StringDecoder.bx(529914897);
+            btnClose.Size = new Size(75, 23);
+            btnClose.TabIndex = 1;
+            btnClose.Text = StringDecoder.bx(529915232);
+            btnClose.Visible = false;
             // 
             // gridControl1
             // 
@@ -458,7 +458,7 @@ namespace Pos_Move
             // 
             // contextMenuStrip1
             // 
-            contextMenuStrip1.Items.AddRange(new ToolStripItem[] { toolStripMenuItemEdit, toolStripMenuItemInsert });
+            contextMenuStrip1.Items.AddRange(new ToolStripItem[] { toolStripMenuItemEdit, toolStripMenuItemDelete });
             contextMenuStrip1.Name = StringDecoder.bx(529907216);
             contextMenuStrip1.Size = new Size(110, 48);
             // 
@@ -467,14 +467,14 @@ namespace Pos_Move
             toolStripMenuItemEdit.Name = StringDecoder.bx(529907208);
             toolStripMenuItemEdit.Size = new Size(109, 22);
             toolStripMenuItemEdit.Text = StringDecoder.bx(529907233);
-            toolStripMenuItemEdit.Click += new EventHandler(toolStripMenuItem1_Click);
+            toolStripMenuItemEdit.Click += new EventHandler(toolStripMenuItemEdit_Click);
             // 
-            // toolStripMenuItemInsert
+            // toolStripMenuItemDelete
             // 
-            toolStripMenuItemInsert.Name = StringDecoder.bx(529907318);
-            toolStripMenuItemInsert.Size = new Size(109, 22);
-            toolStripMenuItemInsert.Text = StringDecoder.bx(529907334);
-            toolStripMenuItemInsert.Click += new EventHandler(toolStripMenuItem2_Click);
+            toolStripMenuItemDelete.Name = StringDecoder.bx(529907318);
+            toolStripMenuItemDelete.Size = new Size(109, 22);
+            toolStripMenuItemDelete.Text = StringDecoder.bx(529907334);
+            toolStripMenuItemDelete.Click += new EventHandler(toolStripMenuItemDelete_Click);
             // 
             // gridView1
             // 
@@ -608,7 +608,7 @@ namespace Pos_Move
             Appearance.Options.UseBackColor = true;
             AutoScaleDimensions = new SizeF(6f, 13f);
             AutoScaleMode = AutoScaleMode.Font;
-            CancelButton = simpleButton1;
+            CancelButton = btnClose;
             ClientSize = new Size(673, 227);
             Controls.Add(gridControl1);
             Controls.Add(panel1);

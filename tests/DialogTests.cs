@@ -121,7 +121,7 @@ namespace Pos_Move.Tests
                 Dialogs.Run(() => Menu(m, "Зээлийн төлөлтүүд", "2"), f =>
                 {
                     Pump();
-                    Click(F<SimpleButton>(f, "simpleButton3"), Repayment(DateTime.Today.AddDays(10), 1500m, "Z2 нэмэлт"));
+                    Click(F<SimpleButton>(f, "btnAdd"), Repayment(DateTime.Today.AddDays(10), 1500m, "Z2 нэмэлт"));
                     focused = F<GridView>(f, "gridView1").GetFocusedDataRow()["acc_move_id"];
                     f.DialogResult = DialogResult.Cancel;
                 });
@@ -141,9 +141,9 @@ namespace Pos_Move.Tests
                 {
                     Pump();
                     Focus(f, paid);
-                    Click(F<SimpleButton>(f, "simpleButton2"), Dialogs.Answer(DialogResult.OK));
+                    Click(F<SimpleButton>(f, "btnEdit"), Dialogs.Answer(DialogResult.OK));
                     Focus(f, planned);
-                    Click(F<SimpleButton>(f, "simpleButton2"), d =>
+                    Click(F<SimpleButton>(f, "btnEdit"), d =>
                     {
                         loaded = F<CalcEdit>(d, "calcAmount").Value;
                         Repayment(DateTime.Today.AddDays(6), 2500m, "Z3")(d);
@@ -170,9 +170,9 @@ namespace Pos_Move.Tests
                     Pump();
                     FormPlugin.LastErrMsg = null;
                     Focus(f, paid);
-                    F<SimpleButton>(f, "simpleButton4").PerformClick();
+                    F<SimpleButton>(f, "btnDelete").PerformClick();
                     gate = FormPlugin.LastErrMsg;
-                    SimpleButton delete = F<SimpleButton>(f, "simpleButton4");
+                    SimpleButton delete = F<SimpleButton>(f, "btnDelete");
                     Focus(f, planned);
                     Click(delete, Dialogs.Answer(DialogResult.No));
                     Click(delete, Dialogs.Answer(DialogResult.Yes));
