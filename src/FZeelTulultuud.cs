@@ -133,7 +133,7 @@ namespace Pos_Move
         /// </summary>
         private void FZeelTulultuud_Shown(object sender, EventArgs e)
         {
-            LoadGridData_1();
+            ReloadGrid();
         }
 
         void LoadGridData()
@@ -148,7 +148,7 @@ namespace Pos_Move
         /// <summary>
         /// The data source is rebound after every reload.
         /// </summary>
-        void LoadGridData_1()
+        void ReloadGrid()
         {
             ShowLoading(LoadGridData);
 
@@ -178,7 +178,7 @@ namespace Pos_Move
             if (f1.ShowDialog() == DialogResult.OK)
             {
                 IsDBChanged = true;
-                LoadGridData_1();
+                ReloadGrid();
 
                 // After a save, focus moves to the row whose acc_move_id the dialog reports, so a
                 // newly added row becomes the current one.
@@ -229,7 +229,7 @@ namespace Pos_Move
             if (f1.ShowDialog() == DialogResult.OK)
             {
                 IsDBChanged = true;
-                LoadGridData_1();
+                ReloadGrid();
 
                 SetFocusNewRow_OnGrid(gridView1, ds.Tables[table_name], f1.acc_move_id, "acc_move_id");
             }
@@ -305,7 +305,7 @@ namespace Pos_Move
             comm.Dispose();
 
             IsDBChanged = true;
-            LoadGridData_1();
+            ReloadGrid();
         }
 
         private void toolStripMenuItemEdit_Click(object sender, EventArgs e)
