@@ -55,21 +55,21 @@ namespace Pos_Move
         /// joined with a tab and rows with "\r\n". If no cells are selected, an empty string is
         /// returned.
         /// </summary>
-        private string copy_gridView(DevExpress.XtraGrid.Views.Grid.GridView gridView1)
+        private string copy_gridView(DevExpress.XtraGrid.Views.Grid.GridView view)
         {
             string temp;
             string temp1 = "\t", temp2 = "\r\n";
             temp = string.Empty;
 
-            for (int i = 0; i < gridView1.SelectedRowsCount; ++i)
+            for (int i = 0; i < view.SelectedRowsCount; ++i)
             {
                 // GetSelectedRows() is called again on every pass, so the handle order follows
                 // that array. The count comes from SelectedRowsCount.
-                int rowHandle = gridView1.GetSelectedRows()[i];
+                int rowHandle = view.GetSelectedRows()[i];
                 string line = string.Empty, separator = string.Empty;
-                foreach (DevExpress.XtraGrid.Columns.GridColumn column in gridView1.GetSelectedCells(rowHandle))
+                foreach (DevExpress.XtraGrid.Columns.GridColumn column in view.GetSelectedCells(rowHandle))
                 {
-                    line += separator + gridView1.GetRowCellDisplayText(rowHandle, column);
+                    line += separator + view.GetRowCellDisplayText(rowHandle, column);
                     separator = temp1;
                 }
                 temp += (i > 0 ? temp2 : string.Empty) + line;
