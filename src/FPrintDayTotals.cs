@@ -24,8 +24,8 @@ namespace Pos_Move
         #region ####  Төрөл  ####
 
         private DevExpress.XtraEditors.PanelControl panelControl1;
-        private DevExpress.XtraEditors.SimpleButton simpleButton1;
-        private DevExpress.XtraEditors.SimpleButton simpleButton2;
+        private DevExpress.XtraEditors.SimpleButton btnClose;
+        private DevExpress.XtraEditors.SimpleButton btnPrint;
         private DevExpress.XtraEditors.LabelControl lbHeader;
         private DevExpress.XtraEditors.LabelControl lb1;
         private DevExpress.XtraEditors.LabelControl lb2;
@@ -52,9 +52,9 @@ namespace Pos_Move
         public FPrintDayTotals()
         {
             InitializeComponent();
-            // Set after InitializeComponent, because simpleButton2 only exists once that call has
+            // Set after InitializeComponent, because btnPrint only exists once that call has
             // run.
-            simpleButton2.Image = (Image)_static.rm.GetObject("icons8_Print_16px_16");
+            btnPrint.Image = (Image)_static.rm.GetObject("icons8_Print_16px_16");
         }
         private void LoadMainProcess(object sender, EventArgs e)
         {
@@ -102,7 +102,7 @@ namespace Pos_Move
             // the date-only masks.
             cbIsFullDay.SelectedIndex = 0;
         }
-        private void simpleButton2_Click(object sender, EventArgs e)
+        private void btnPrint_Click(object sender, EventArgs e)
         {
             // Printing stops with a message when the sales point value is one of NULL's entries.
             if (NULL.Contains(lkReportFace.EditValue))
@@ -218,8 +218,8 @@ namespace Pos_Move
         private void InitializeComponent()
         {
             this.panelControl1 = new DevExpress.XtraEditors.PanelControl();
-            this.simpleButton2 = new DevExpress.XtraEditors.SimpleButton();
-            this.simpleButton1 = new DevExpress.XtraEditors.SimpleButton();
+            this.btnPrint = new DevExpress.XtraEditors.SimpleButton();
+            this.btnClose = new DevExpress.XtraEditors.SimpleButton();
             this.lbHeader = new DevExpress.XtraEditors.LabelControl();
             this.lb1 = new DevExpress.XtraEditors.LabelControl();
             this.lb2 = new DevExpress.XtraEditors.LabelControl();
@@ -245,33 +245,33 @@ namespace Pos_Move
             // 
             // panelControl1
             // 
-            this.panelControl1.Controls.Add(this.simpleButton2);
-            this.panelControl1.Controls.Add(this.simpleButton1);
+            this.panelControl1.Controls.Add(this.btnPrint);
+            this.panelControl1.Controls.Add(this.btnClose);
             this.panelControl1.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.panelControl1.Location = new System.Drawing.Point(0, 172);
             this.panelControl1.Name = "panelControl1";
             this.panelControl1.Size = new System.Drawing.Size(379, 46);
             this.panelControl1.TabIndex = 6;
             // 
-            // simpleButton2
+            // btnPrint
             // 
-            this.simpleButton2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.simpleButton2.Location = new System.Drawing.Point(181, 11);
-            this.simpleButton2.Name = "simpleButton2";
-            this.simpleButton2.Size = new System.Drawing.Size(91, 23);
-            this.simpleButton2.TabIndex = 0;
-            this.simpleButton2.Text = "Хэвлэх";
-            this.simpleButton2.Click += new System.EventHandler(this.simpleButton2_Click);
+            this.btnPrint.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnPrint.Location = new System.Drawing.Point(181, 11);
+            this.btnPrint.Name = "btnPrint";
+            this.btnPrint.Size = new System.Drawing.Size(91, 23);
+            this.btnPrint.TabIndex = 0;
+            this.btnPrint.Text = "Хэвлэх";
+            this.btnPrint.Click += new System.EventHandler(this.btnPrint_Click);
             // 
-            // simpleButton1
+            // btnClose
             // 
-            this.simpleButton1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.simpleButton1.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.simpleButton1.Location = new System.Drawing.Point(278, 11);
-            this.simpleButton1.Name = "simpleButton1";
-            this.simpleButton1.Size = new System.Drawing.Size(91, 23);
-            this.simpleButton1.TabIndex = 1;
-            this.simpleButton1.Text = "Хаах";
+            this.btnClose.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnClose.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btnClose.Location = new System.Drawing.Point(278, 11);
+            this.btnClose.Name = "btnClose";
+            this.btnClose.Size = new System.Drawing.Size(91, 23);
+            this.btnClose.TabIndex = 1;
+            this.btnClose.Text = "Хаах";
             // 
             // lbHeader
             // 
@@ -411,10 +411,10 @@ namespace Pos_Move
             // 
             // FPrintDayTotals
             // 
-            this.AcceptButton = this.simpleButton2;
+            this.AcceptButton = this.btnPrint;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.CancelButton = this.simpleButton1;
+            this.CancelButton = this.btnClose;
             this.ClientSize = new System.Drawing.Size(379, 218);
             this.Controls.Add(this.deDateEnd);
             this.Controls.Add(this.deDateStart);

@@ -220,7 +220,7 @@ namespace Pos_Move.Tests
                         cashier.EditValue = 2;
                         d.deDateStart.EditValue = DateTime.Today.AddHours(11);
                         d.deDateEnd.EditValue = DateTime.Today.AddHours(12);
-                        SimpleButton print = F<SimpleButton>(d, "simpleButton2");
+                        SimpleButton print = F<SimpleButton>(d, "btnPrint");
                         print.PerformClick();
                         d.cbIsFullDay.SelectedIndex = 1;
                         print.PerformClick();
@@ -257,7 +257,7 @@ namespace Pos_Move.Tests
                 {
                     Dialogs.Run(() => f.ShowDialog(), d =>
                     {
-                        SimpleButton print = F<SimpleButton>(d, "simpleButton2");
+                        SimpleButton print = F<SimpleButton>(d, "btnPrint");
                         foreach (int w in new[] { 56, 5, 80 })
                         {
                             FormPlugin.DefaultSettings.PrinterPaperWidth = w;
@@ -275,7 +275,7 @@ namespace Pos_Move.Tests
                 using (FPrintDayTotals f = new FPrintDayTotals { Conn = Host.Conn })
                     Dialogs.Run(() => f.ShowDialog(), d =>
                     {
-                        F<SimpleButton>(d, "simpleButton2").PerformClick();
+                        F<SimpleButton>(d, "btnPrint").PerformClick();
                         d.DialogResult = DialogResult.Cancel;
                     });
             }
