@@ -31,7 +31,7 @@ namespace Pos_Move
             this.gridColumn_check = new DevExpress.XtraGrid.Columns.GridColumn();
             this.repositoryItemCheckEdit1 = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
             this.gridColumn_code = new DevExpress.XtraGrid.Columns.GridColumn();
-            this.gridColumn_name = new DevExpress.XtraGrid.Columns.GridColumn();
+            this.gridColumn_date = new DevExpress.XtraGrid.Columns.GridColumn();
             this.gridColumn_orgprice = new DevExpress.XtraGrid.Columns.GridColumn();
             this.gridColumn_quantity = new DevExpress.XtraGrid.Columns.GridColumn();
             this.panel_bottom.SuspendLayout();
@@ -113,7 +113,7 @@ namespace Pos_Move
             this.gridView_List.Columns.AddRange(new DevExpress.XtraGrid.Columns.GridColumn[] {
             this.gridColumn_check,
             this.gridColumn_code,
-            this.gridColumn_name,
+            this.gridColumn_date,
             this.gridColumn_orgprice,
             this.gridColumn_quantity});
             this.gridView_List.GridControl = this.gridControl_List;
@@ -157,25 +157,25 @@ namespace Pos_Move
             this.gridColumn_code.VisibleIndex = 1;
             this.gridColumn_code.Width = 100;
             // 
-            // gridColumn_name
+            // gridColumn_date
             // 
-            this.gridColumn_name.AppearanceHeader.Options.UseTextOptions = true;
-            this.gridColumn_name.AppearanceHeader.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Center;
-            this.gridColumn_name.AppearanceHeader.TextOptions.WordWrap = DevExpress.Utils.WordWrap.NoWrap;
-            this.gridColumn_name.Caption = "Барааны нэр";
-            this.gridColumn_name.DisplayFormat.FormatString = "i";
-            this.gridColumn_name.DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
-            this.gridColumn_name.FieldName = "doc_date";
-            this.gridColumn_name.FilterMode = DevExpress.XtraGrid.ColumnFilterMode.DisplayText;
-            this.gridColumn_name.Name = "gridColumn_name";
-            this.gridColumn_name.OptionsColumn.AllowEdit = false;
-            this.gridColumn_name.OptionsColumn.AllowMerge = DevExpress.Utils.DefaultBoolean.False;
-            this.gridColumn_name.OptionsColumn.AllowMove = false;
-            this.gridColumn_name.Summary.AddRange(new DevExpress.XtraGrid.GridSummaryItem[] {
+            this.gridColumn_date.AppearanceHeader.Options.UseTextOptions = true;
+            this.gridColumn_date.AppearanceHeader.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Center;
+            this.gridColumn_date.AppearanceHeader.TextOptions.WordWrap = DevExpress.Utils.WordWrap.NoWrap;
+            this.gridColumn_date.Caption = "Барааны нэр";
+            this.gridColumn_date.DisplayFormat.FormatString = "i";
+            this.gridColumn_date.DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
+            this.gridColumn_date.FieldName = "doc_date";
+            this.gridColumn_date.FilterMode = DevExpress.XtraGrid.ColumnFilterMode.DisplayText;
+            this.gridColumn_date.Name = "gridColumn_date";
+            this.gridColumn_date.OptionsColumn.AllowEdit = false;
+            this.gridColumn_date.OptionsColumn.AllowMerge = DevExpress.Utils.DefaultBoolean.False;
+            this.gridColumn_date.OptionsColumn.AllowMove = false;
+            this.gridColumn_date.Summary.AddRange(new DevExpress.XtraGrid.GridSummaryItem[] {
             new DevExpress.XtraGrid.GridColumnSummaryItem(DevExpress.Data.SummaryItemType.Count, "doc_date", "{0:d0}")});
-            this.gridColumn_name.Visible = true;
-            this.gridColumn_name.VisibleIndex = 2;
-            this.gridColumn_name.Width = 100;
+            this.gridColumn_date.Visible = true;
+            this.gridColumn_date.VisibleIndex = 2;
+            this.gridColumn_date.Width = 100;
             // 
             // gridColumn_orgprice
             // 
@@ -374,7 +374,7 @@ namespace Pos_Move
         private DevExpress.XtraGrid.Views.Grid.GridView gridView_List;
         private DevExpress.XtraGrid.Columns.GridColumn gridColumn_check;
         private DevExpress.XtraGrid.Columns.GridColumn gridColumn_code;
-        private DevExpress.XtraGrid.Columns.GridColumn gridColumn_name;
+        private DevExpress.XtraGrid.Columns.GridColumn gridColumn_date;
         private DevExpress.XtraGrid.Columns.GridColumn gridColumn_orgprice;
         private DevExpress.XtraGrid.Columns.GridColumn gridColumn_quantity;
         private DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit repositoryItemCheckEdit1;
