@@ -211,7 +211,7 @@ namespace Pos_Move
             this.gridColumn_quantity.OptionsColumn.AllowMerge = DevExpress.Utils.DefaultBoolean.False;
             this.gridColumn_quantity.OptionsColumn.AllowMove = false;
             this.gridColumn_quantity.Summary.AddRange(new DevExpress.XtraGrid.GridSummaryItem[] {
-            new DevExpress.XtraGrid.GridColumnSummaryItem(DevExpress.Data.SummaryItemType.Sum, "quantity", "{0:n2}", (object)"")});
+            new DevExpress.XtraGrid.GridColumnSummaryItem(DevExpress.Data.SummaryItemType.Sum, "quantity", "{0:n2}", "")});
             this.gridColumn_quantity.Visible = true;
             this.gridColumn_quantity.VisibleIndex = 4;
             this.gridColumn_quantity.Width = 100;
