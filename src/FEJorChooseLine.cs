@@ -39,7 +39,7 @@ namespace Pos_Move
         private System.Windows.Forms.Panel panel2;
         private DevExpress.XtraGrid.GridControl gcEJor;
         private DevExpress.XtraGrid.Columns.GridColumn gcJorLineNumber;
-        private DevExpress.XtraGrid.Columns.GridColumn gcJorBarcode;
+        private DevExpress.XtraGrid.Columns.GridColumn gcReportNumber;
         public DevExpress.XtraGrid.Views.Grid.GridView lineView;
         private DevExpress.XtraGrid.Columns.GridColumn gcTotalAmount;
         private DevExpress.XtraGrid.Columns.GridColumn gcJorItem;
@@ -122,7 +122,7 @@ namespace Pos_Move
             this.gcEJor = new DevExpress.XtraGrid.GridControl();
             this.lineView = new DevExpress.XtraGrid.Views.Grid.GridView();
             this.gcJorLineNumber = new DevExpress.XtraGrid.Columns.GridColumn();
-            this.gcJorBarcode = new DevExpress.XtraGrid.Columns.GridColumn();
+            this.gcReportNumber = new DevExpress.XtraGrid.Columns.GridColumn();
             this.gcTotalAmount = new DevExpress.XtraGrid.Columns.GridColumn();
             this.gcJorItem = new DevExpress.XtraGrid.Columns.GridColumn();
             this.repositoryItemMemoEdit2 = new DevExpress.XtraEditors.Repository.RepositoryItemMemoEdit();
@@ -204,7 +204,7 @@ namespace Pos_Move
             this.lineView.ColumnPanelRowHeight = 35;
             this.lineView.Columns.AddRange(new DevExpress.XtraGrid.Columns.GridColumn[] {
             this.gcJorLineNumber,
-            this.gcJorBarcode,
+            this.gcReportNumber,
             this.gcTotalAmount,
             this.gcJorItem});
             this.lineView.GridControl = this.gcEJor;
@@ -234,23 +234,23 @@ namespace Pos_Move
             this.gcJorLineNumber.VisibleIndex = 0;
             this.gcJorLineNumber.Width = 100;
             // 
-            // gcJorBarcode
+            // gcReportNumber
             // 
-            this.gcJorBarcode.AppearanceHeader.Options.UseTextOptions = true;
-            this.gcJorBarcode.AppearanceHeader.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Center;
-            this.gcJorBarcode.AppearanceHeader.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
-            this.gcJorBarcode.Caption = "Тайлангийн дугаар";
-            this.gcJorBarcode.FieldName = "print_id";
-            this.gcJorBarcode.Name = "gcJorBarcode";
-            this.gcJorBarcode.OptionsColumn.AllowEdit = false;
-            this.gcJorBarcode.OptionsColumn.AllowGroup = DevExpress.Utils.DefaultBoolean.False;
-            this.gcJorBarcode.OptionsColumn.AllowMove = false;
-            this.gcJorBarcode.OptionsColumn.AllowSort = DevExpress.Utils.DefaultBoolean.False;
-            this.gcJorBarcode.OptionsFilter.AllowAutoFilter = false;
-            this.gcJorBarcode.OptionsFilter.AllowFilter = false;
-            this.gcJorBarcode.Visible = true;
-            this.gcJorBarcode.VisibleIndex = 1;
-            this.gcJorBarcode.Width = 150;
+            this.gcReportNumber.AppearanceHeader.Options.UseTextOptions = true;
+            this.gcReportNumber.AppearanceHeader.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Center;
+            this.gcReportNumber.AppearanceHeader.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
+            this.gcReportNumber.Caption = "Тайлангийн дугаар";
+            this.gcReportNumber.FieldName = "print_id";
+            this.gcReportNumber.Name = "gcReportNumber";
+            this.gcReportNumber.OptionsColumn.AllowEdit = false;
+            this.gcReportNumber.OptionsColumn.AllowGroup = DevExpress.Utils.DefaultBoolean.False;
+            this.gcReportNumber.OptionsColumn.AllowMove = false;
+            this.gcReportNumber.OptionsColumn.AllowSort = DevExpress.Utils.DefaultBoolean.False;
+            this.gcReportNumber.OptionsFilter.AllowAutoFilter = false;
+            this.gcReportNumber.OptionsFilter.AllowFilter = false;
+            this.gcReportNumber.Visible = true;
+            this.gcReportNumber.VisibleIndex = 1;
+            this.gcReportNumber.Width = 150;
             // 
             // gcTotalAmount
             // 
