@@ -66,7 +66,7 @@ namespace Pos_Move
         private DevExpress.XtraReports.UI.XRTableRow rowMed_Med;
         private DevExpress.XtraReports.UI.XRTableCell capMed_Med;
         private DevExpress.XtraReports.UI.XRTableCell lblMed_Med;
-        private DevExpress.XtraReports.UI.XRLabel lblCashierInfo;
+        private DevExpress.XtraReports.UI.XRLabel lblWarehouseInfo;
         private DevExpress.XtraReports.UI.XRLabel lblDates;
         private DevExpress.XtraReports.UI.XRLabel lblMerchantInfo;
         private DevExpress.XtraReports.UI.XRLabel lblTitle;
@@ -108,7 +108,7 @@ namespace Pos_Move
             lblMerchantInfo.Text = dsMain.Tables["mdwBaseInfo"].Rows[0]["rName"].ToString() + "   /" + dsMain.Tables["mdwBaseInfo"].Rows[0]["rAdress"].ToString();
             //Агуулахын нэр
             PluginInterface.FormPlugin.DBRes.Fill(dsMain, "SELECT warehouse FROM pos_warehouse WITH(NOLOCK) WHERE rID = " + warehouse_id.ToString(), "mdwBaseInfo");
-            lblCashierInfo.Text = "Агуулах: " + dsMain.Tables["mdwBaseInfo"].Rows[0]["warehouse"].ToString();
+            lblWarehouseInfo.Text = "Агуулах: " + dsMain.Tables["mdwBaseInfo"].Rows[0]["warehouse"].ToString();
             // Only the date part is shown, so the time of day in date_start and date_end does not
             // appear here, even for partial days.
             lblDates.Text = "ХУГАЦАА: " + string.Format("{0:yyyy-MM-dd}", date_start) + " - " + string.Format("{0:yyyy-MM-dd}", date_end);
@@ -218,7 +218,7 @@ namespace Pos_Move
             this.rowMed_Med = new DevExpress.XtraReports.UI.XRTableRow();
             this.capMed_Med = new DevExpress.XtraReports.UI.XRTableCell();
             this.lblMed_Med = new DevExpress.XtraReports.UI.XRTableCell();
-            this.lblCashierInfo = new DevExpress.XtraReports.UI.XRLabel();
+            this.lblWarehouseInfo = new DevExpress.XtraReports.UI.XRLabel();
             this.lblDates = new DevExpress.XtraReports.UI.XRLabel();
             this.lblMerchantInfo = new DevExpress.XtraReports.UI.XRLabel();
             this.lblTitle = new DevExpress.XtraReports.UI.XRLabel();
@@ -274,7 +274,7 @@ namespace Pos_Move
             this.ReportHeader.Controls.AddRange(new DevExpress.XtraReports.UI.XRControl[] {
             this.tblTotals,
             this.tblMedTotals,
-            this.lblCashierInfo,
+            this.lblWarehouseInfo,
             this.lblDates,
             this.lblMerchantInfo,
             this.lblTitle,
@@ -722,17 +722,17 @@ namespace Pos_Move
             this.lblMed_Med.TextAlignment = DevExpress.XtraPrinting.TextAlignment.MiddleRight;
             this.lblMed_Med.Weight = 0.10373414180646653D;
             // 
-            // lblCashierInfo
+            // lblWarehouseInfo
             // 
-            this.lblCashierInfo.Dpi = 254F;
-            this.lblCashierInfo.Font = new System.Drawing.Font(fontName, 8F, System.Drawing.FontStyle.Bold);
-            this.lblCashierInfo.LocationFloat = new DevExpress.Utils.PointFloat(625.4791F, 55F);
-            this.lblCashierInfo.Name = StringDecoder.Decode(529837368);
-            this.lblCashierInfo.Padding = new DevExpress.XtraPrinting.PaddingInfo(5, 5, 0, 0, 254F);
-            this.lblCashierInfo.SizeF = new System.Drawing.SizeF(611.7748F, 40F);
-            this.lblCashierInfo.StylePriority.UseFont = false;
-            this.lblCashierInfo.StylePriority.UseTextAlignment = false;
-            this.lblCashierInfo.TextAlignment = DevExpress.XtraPrinting.TextAlignment.MiddleCenter;
+            this.lblWarehouseInfo.Dpi = 254F;
+            this.lblWarehouseInfo.Font = new System.Drawing.Font(fontName, 8F, System.Drawing.FontStyle.Bold);
+            this.lblWarehouseInfo.LocationFloat = new DevExpress.Utils.PointFloat(625.4791F, 55F);
+            this.lblWarehouseInfo.Name = StringDecoder.Decode(529837368);
+            this.lblWarehouseInfo.Padding = new DevExpress.XtraPrinting.PaddingInfo(5, 5, 0, 0, 254F);
+            this.lblWarehouseInfo.SizeF = new System.Drawing.SizeF(611.7748F, 40F);
+            this.lblWarehouseInfo.StylePriority.UseFont = false;
+            this.lblWarehouseInfo.StylePriority.UseTextAlignment = false;
+            this.lblWarehouseInfo.TextAlignment = DevExpress.XtraPrinting.TextAlignment.MiddleCenter;
             // 
             // lblDates
             // 
