@@ -29,7 +29,7 @@ namespace Pos_Move
         private DevExpress.XtraEditors.LabelControl lbHeader;
         private DevExpress.XtraEditors.LabelControl lb1;
         private DevExpress.XtraEditors.LabelControl lb2;
-        private DevExpress.XtraEditors.LookUpEdit lkReportFace;
+        private DevExpress.XtraEditors.LookUpEdit lkWarehouse;
         private DevExpress.XtraEditors.LabelControl lb3;
         private DevExpress.XtraEditors.LabelControl lb4;
         private DevExpress.XtraEditors.LookUpEdit lkCashier;
@@ -84,18 +84,18 @@ namespace Pos_Move
             //Хэрэглэгчийн үйл ажиллагаатай холбоотой 
             DBRes.Fill(ds, "sp_report_warehouses", "warehousesTBL");
             
-            lkReportFace.Properties.DataSource = ds.Tables["warehousesTBL"];
+            lkWarehouse.Properties.DataSource = ds.Tables["warehousesTBL"];
 
             // The active sales point is preselected only if it is among the returned rows,
             // otherwise the first row is used. For example, with active id 3 and rows 1 and 3, 3
             // is chosen; with rows 1 and 2, 1 is chosen.
             if (this.ds.Tables["warehousesTBL"].Select("warehouse_id=" + DefaultSettings.active_warehouse_id).Length > 0)
             {
-                lkReportFace.EditValue = DefaultSettings.active_warehouse_id;
+                lkWarehouse.EditValue = DefaultSettings.active_warehouse_id;
             }
             else if (this.ds.Tables["warehousesTBL"].Rows.Count > 0)
             {
-                lkReportFace.EditValue = this.ds.Tables["warehousesTBL"].Rows[0]["warehouse_id"];
+                lkWarehouse.EditValue = this.ds.Tables["warehousesTBL"].Rows[0]["warehouse_id"];
             }
 
             // Moving the index from -1 to 0 fires cbIsFullDay_SelectedIndexChanged, which applies
@@ -105,7 +105,7 @@ namespace Pos_Move
         private void btnPrint_Click(object sender, EventArgs e)
         {
             // Printing stops with a message when the sales point value is one of NULL's entries.
-            if (NULL.Contains(lkReportFace.EditValue))
+            if (NULL.Contains(lkWarehouse.EditValue))
             {
                 SetOrShowErrMsg(DevLang.repStaff_lkAppUserInfo_err);
                 return;
@@ -122,7 +122,7 @@ namespace Pos_Move
             if (DefaultSettings.PrinterPaperWidth == 76)
             {
                 repDayTotals76 d = new repDayTotals76();
-                d.warehouse_id = Convert.ToInt32(lkReportFace.EditValue);
+                d.warehouse_id = Convert.ToInt32(lkWarehouse.EditValue);
                 d.date_start = deDateStart.DateTime;
                 d.date_end = deDateEnd.DateTime;
                 d.JorUserID = Convert.ToInt32(lkCashier.EditValue);
@@ -140,7 +140,7 @@ namespace Pos_Move
             if (DefaultSettings.PrinterPaperWidth == 56)
             {
                 repDayTotals56 d = new repDayTotals56();
-                d.warehouse_id = Convert.ToInt32(lkReportFace.EditValue);
+                d.warehouse_id = Convert.ToInt32(lkWarehouse.EditValue);
                 d.date_start = deDateStart.DateTime;
                 d.date_end = deDateEnd.DateTime;
                 d.JorUserID = Convert.ToInt32(lkCashier.EditValue);
@@ -156,7 +156,7 @@ namespace Pos_Move
             if (DefaultSettings.PrinterPaperWidth == 5)
             {
                 repDayTotalsA5 d = new repDayTotalsA5();
-                d.warehouse_id = Convert.ToInt32(lkReportFace.EditValue);
+                d.warehouse_id = Convert.ToInt32(lkWarehouse.EditValue);
                 d.date_start = deDateStart.DateTime;
                 d.date_end = deDateEnd.DateTime;
                 d.JorUserID = Convert.ToInt32(lkCashier.EditValue);
@@ -223,7 +223,7 @@ namespace Pos_Move
             this.lbHeader = new DevExpress.XtraEditors.LabelControl();
             this.lb1 = new DevExpress.XtraEditors.LabelControl();
             this.lb2 = new DevExpress.XtraEditors.LabelControl();
-            this.lkReportFace = new DevExpress.XtraEditors.LookUpEdit();
+            this.lkWarehouse = new DevExpress.XtraEditors.LookUpEdit();
             this.lb3 = new DevExpress.XtraEditors.LabelControl();
             this.lb4 = new DevExpress.XtraEditors.LabelControl();
             this.lkCashier = new DevExpress.XtraEditors.LookUpEdit();
@@ -233,7 +233,7 @@ namespace Pos_Move
             this.deDateEnd = new DevExpress.XtraEditors.DateEdit();
             ((System.ComponentModel.ISupportInitialize)(this.panelControl1)).BeginInit();
             this.panelControl1.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.lkReportFace.Properties)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lkWarehouse.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.lkCashier.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.cbTT.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.cbIsFullDay.Properties)).BeginInit();
@@ -299,19 +299,19 @@ namespace Pos_Move
             this.lb2.TabIndex = 40;
             this.lb2.Text = "-";
             // 
-            // lkReportFace
+            // lkWarehouse
             // 
-            this.lkReportFace.Location = new System.Drawing.Point(110, 88);
-            this.lkReportFace.Name = "lkReportFace";
-            this.lkReportFace.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
+            this.lkWarehouse.Location = new System.Drawing.Point(110, 88);
+            this.lkWarehouse.Name = "lkWarehouse";
+            this.lkWarehouse.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
-            this.lkReportFace.Properties.Columns.AddRange(new DevExpress.XtraEditors.Controls.LookUpColumnInfo[] {
+            this.lkWarehouse.Properties.Columns.AddRange(new DevExpress.XtraEditors.Controls.LookUpColumnInfo[] {
             new DevExpress.XtraEditors.Controls.LookUpColumnInfo("warehouse_name", "Нэр")});
-            this.lkReportFace.Properties.DisplayMember = "warehouse_name";
-            this.lkReportFace.Properties.NullText = "";
-            this.lkReportFace.Properties.ValueMember = "warehouse_id";
-            this.lkReportFace.Size = new System.Drawing.Size(236, 20);
-            this.lkReportFace.TabIndex = 3;
+            this.lkWarehouse.Properties.DisplayMember = "warehouse_name";
+            this.lkWarehouse.Properties.NullText = "";
+            this.lkWarehouse.Properties.ValueMember = "warehouse_id";
+            this.lkWarehouse.Size = new System.Drawing.Size(236, 20);
+            this.lkWarehouse.TabIndex = 3;
             // 
             // lb3
             // 
@@ -423,7 +423,7 @@ namespace Pos_Move
             this.Controls.Add(this.lb4);
             this.Controls.Add(this.lkCashier);
             this.Controls.Add(this.lb3);
-            this.Controls.Add(this.lkReportFace);
+            this.Controls.Add(this.lkWarehouse);
             this.Controls.Add(this.lb2);
             this.Controls.Add(this.lb1);
             this.Controls.Add(this.lbHeader);
@@ -434,7 +434,7 @@ namespace Pos_Move
             this.Load += new System.EventHandler(this.LoadMainProcess);
             ((System.ComponentModel.ISupportInitialize)(this.panelControl1)).EndInit();
             this.panelControl1.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.lkReportFace.Properties)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lkWarehouse.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.lkCashier.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.cbTT.Properties)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.cbIsFullDay.Properties)).EndInit();

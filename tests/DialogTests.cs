@@ -216,7 +216,7 @@ namespace Pos_Move.Tests
                     {
                         FPrintDayTotals d = (FPrintDayTotals)f;
                         LookUpEdit cashier = F<LookUpEdit>(d, "lkCashier");
-                        preset = new[] { cashier.EditValue, F<LookUpEdit>(d, "lkReportFace").EditValue };
+                        preset = new[] { cashier.EditValue, F<LookUpEdit>(d, "lkWarehouse").EditValue };
                         cashier.EditValue = 2;
                         d.deDateStart.EditValue = DateTime.Today.AddHours(11);
                         d.deDateEnd.EditValue = DateTime.Today.AddHours(12);
@@ -263,7 +263,7 @@ namespace Pos_Move.Tests
                             FormPlugin.DefaultSettings.PrinterPaperWidth = w;
                             print.PerformClick();
                         }
-                        F<LookUpEdit>(d, "lkReportFace").EditValue = null;
+                        F<LookUpEdit>(d, "lkWarehouse").EditValue = null;
                         FormPlugin.DefaultSettings.PrinterPaperWidth = 5;
                         print.PerformClick();
                         d.DialogResult = DialogResult.Cancel;
