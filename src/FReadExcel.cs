@@ -89,8 +89,8 @@ namespace Pos_Move {
                 return;
             }
 
-            // Removing ']' keeps the sheet name inside the brackets of the query. The "$" suffix
-            // addresses a worksheet rather than a named range.
+            // The sheet is looked up by this name among the workbook's sheets; a ']', which no
+            // sheet name can hold, is dropped.
             excelSheet = tbSheetName.Text.Trim().Replace("]", string.Empty);
 
             // The first sheet row holds the column headers, so data starts on the second row.
