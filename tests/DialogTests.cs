@@ -121,7 +121,7 @@ namespace Pos_Move.Tests
                 Dialogs.Run(() => Menu(m, "Зээлийн төлөлтүүд", "2"), f =>
                 {
                     Pump();
-                    Click(F<SimpleButton>(f, "simpleButton3"), Repayment(DateTime.Today.AddDays(10), 1500m, "Z2 нэмэлт"));
+                    Click(F<SimpleButton>(f, "btnAdd"), Repayment(DateTime.Today.AddDays(10), 1500m, "Z2 нэмэлт"));
                     focused = F<GridView>(f, "gridView1").GetFocusedDataRow()["acc_move_id"];
                     f.DialogResult = DialogResult.Cancel;
                 });
@@ -141,9 +141,9 @@ namespace Pos_Move.Tests
                 {
                     Pump();
                     Focus(f, paid);
-                    Click(F<SimpleButton>(f, "simpleButton2"), Dialogs.Answer(DialogResult.OK));
+                    Click(F<SimpleButton>(f, "btnEdit"), Dialogs.Answer(DialogResult.OK));
                     Focus(f, planned);
-                    Click(F<SimpleButton>(f, "simpleButton2"), d =>
+                    Click(F<SimpleButton>(f, "btnEdit"), d =>
                     {
                         loaded = F<CalcEdit>(d, "calcAmount").Value;
                         Repayment(DateTime.Today.AddDays(6), 2500m, "Z3")(d);
@@ -170,9 +170,9 @@ namespace Pos_Move.Tests
                     Pump();
                     FormPlugin.LastErrMsg = null;
                     Focus(f, paid);
-                    F<SimpleButton>(f, "simpleButton4").PerformClick();
+                    F<SimpleButton>(f, "btnDelete").PerformClick();
                     gate = FormPlugin.LastErrMsg;
-                    SimpleButton delete = F<SimpleButton>(f, "simpleButton4");
+                    SimpleButton delete = F<SimpleButton>(f, "btnDelete");
                     Focus(f, planned);
                     Click(delete, Dialogs.Answer(DialogResult.No));
                     Click(delete, Dialogs.Answer(DialogResult.Yes));
@@ -216,11 +216,11 @@ namespace Pos_Move.Tests
                     {
                         FPrintDayTotals d = (FPrintDayTotals)f;
                         LookUpEdit cashier = F<LookUpEdit>(d, "lkCashier");
-                        preset = new[] { cashier.EditValue, F<LookUpEdit>(d, "lkReportFace").EditValue };
+                        preset = new[] { cashier.EditValue, F<LookUpEdit>(d, "lkWarehouse").EditValue };
                         cashier.EditValue = 2;
                         d.deDateStart.EditValue = DateTime.Today.AddHours(11);
                         d.deDateEnd.EditValue = DateTime.Today.AddHours(12);
-                        SimpleButton print = F<SimpleButton>(d, "simpleButton2");
+                        SimpleButton print = F<SimpleButton>(d, "btnPrint");
                         print.PerformClick();
                         d.cbIsFullDay.SelectedIndex = 1;
                         print.PerformClick();
@@ -257,13 +257,13 @@ namespace Pos_Move.Tests
                 {
                     Dialogs.Run(() => f.ShowDialog(), d =>
                     {
-                        SimpleButton print = F<SimpleButton>(d, "simpleButton2");
+                        SimpleButton print = F<SimpleButton>(d, "btnPrint");
                         foreach (int w in new[] { 56, 5, 80 })
                         {
                             FormPlugin.DefaultSettings.PrinterPaperWidth = w;
                             print.PerformClick();
                         }
-                        F<LookUpEdit>(d, "lkReportFace").EditValue = null;
+                        F<LookUpEdit>(d, "lkWarehouse").EditValue = null;
                         FormPlugin.DefaultSettings.PrinterPaperWidth = 5;
                         print.PerformClick();
                         d.DialogResult = DialogResult.Cancel;
@@ -275,7 +275,7 @@ namespace Pos_Move.Tests
                 using (FPrintDayTotals f = new FPrintDayTotals { Conn = Host.Conn })
                     Dialogs.Run(() => f.ShowDialog(), d =>
                     {
-                        F<SimpleButton>(d, "simpleButton2").PerformClick();
+                        F<SimpleButton>(d, "btnPrint").PerformClick();
                         d.DialogResult = DialogResult.Cancel;
                     });
             }
