@@ -443,26 +443,26 @@ namespace Pos_Move
         /// </summary>
         void OpenNewRecordDialog(object sender, ItemClickEventArgs e)
         {
-            Manage IRESI = new Manage();
-            IRESI.Conn = this.Conn;
-            IRESI.isBatlah = isBatlah || is_only_can_insert;
-            IRESI.isEditable = isEditable || is_only_can_insert;
-            IRESI.isDeletable = isEditable || is_only_can_insert;
-            IRESI.is_only_can_insert = is_only_can_insert;
-            IRESI.is_can_see_cost = is_can_see_cost;
-            IRESI.ShowDialog();
-            if (IRESI.IsDBChanged)
+            Manage editor = new Manage();
+            editor.Conn = this.Conn;
+            editor.isBatlah = isBatlah || is_only_can_insert;
+            editor.isEditable = isEditable || is_only_can_insert;
+            editor.isDeletable = isEditable || is_only_can_insert;
+            editor.is_only_can_insert = is_only_can_insert;
+            editor.is_can_see_cost = is_can_see_cost;
+            editor.ShowDialog();
+            if (editor.IsDBChanged)
             {
                 IsDBChanged = true;
 
                 RefreshMainGrid();
-                SetFocusNewRow_OnGrid(mainView, dataSet.Tables[firstProcedureName], IRESI.full_id, "full_id", true);
+                SetFocusNewRow_OnGrid(mainView, dataSet.Tables[firstProcedureName], editor.full_id, "full_id", true);
                 LoadDetailData();
                 UpdateButtonStates();
 
 
             }
-            IRESI.Dispose();
+            editor.Dispose();
         }
         /// <summary>
         /// Opens Manage for the focused document. Without a focused row, the lookup throws and the
@@ -487,23 +487,23 @@ namespace Pos_Move
 
 
 
-            Manage IRESI = new Manage();
-            IRESI.full_id = guid;
-            IRESI.Conn = this.Conn;
-            IRESI.isBatlah = isBatlah && (!is_related_to_barter);
-            IRESI.isEditable = isEditable && (!is_related_to_barter);
-            IRESI.isDeletable = isEditable && (!is_related_to_barter);
-            IRESI.is_can_repair_others = is_can_repair_others;
-            IRESI.is_can_see_cost = is_can_see_cost;
+            Manage editor = new Manage();
+            editor.full_id = guid;
+            editor.Conn = this.Conn;
+            editor.isBatlah = isBatlah && (!is_related_to_barter);
+            editor.isEditable = isEditable && (!is_related_to_barter);
+            editor.isDeletable = isEditable && (!is_related_to_barter);
+            editor.is_can_repair_others = is_can_repair_others;
+            editor.is_can_see_cost = is_can_see_cost;
             // A setting can grant editing and deleting even to barter-linked documents, when the
             // bz column of the row is not empty.
             if (DefaultSettings.IsJorBarigchCanEditTsahim && mainView.GetFocusedDataRow()[StringLookup.bz(-69715814)].ToString().Length > 0)
             {
-                IRESI.isEditable = true;
-                IRESI.isDeletable = true;
+                editor.isEditable = true;
+                editor.isDeletable = true;
             }
-            IRESI.ShowDialog();
-            if (IRESI.IsDBChanged)
+            editor.ShowDialog();
+            if (editor.IsDBChanged)
             {
                 IsDBChanged = true;
 
@@ -511,7 +511,7 @@ namespace Pos_Move
                 LoadDetailData();
                 UpdateButtonStates();
             }
-            IRESI.Dispose();
+            editor.Dispose();
         }
 
         /// <summary>

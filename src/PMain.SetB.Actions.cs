@@ -386,34 +386,34 @@ namespace Pos_Move
 
         private void AddNewItem(object sender, ItemClickEventArgs e)
         {
-            Manage action = new Manage();
+            Manage editor = new Manage();
 
-            action.Conn = this.Conn;
+            editor.Conn = this.Conn;
 
             // Insert-only callers always get edit and delete rights inside the new-document
             // dialog.
-            action.isBatlah = this.isBatlah || is_only_can_insert;
-            action.isEditable = this.isEditable || is_only_can_insert;
-            action.isDeletable = this.isEditable || is_only_can_insert;
-            action.is_only_can_insert = is_only_can_insert;
+            editor.isBatlah = this.isBatlah || is_only_can_insert;
+            editor.isEditable = this.isEditable || is_only_can_insert;
+            editor.isDeletable = this.isEditable || is_only_can_insert;
+            editor.is_only_can_insert = is_only_can_insert;
 
-            action.is_can_see_cost = is_can_see_cost;
+            editor.is_can_see_cost = is_can_see_cost;
 
-            action.ShowDialog();
+            editor.ShowDialog();
 
             // The grid is rebuilt only when the dialog reports a change, and focus moves to the
             // document it created.
-            if (action.IsDBChanged)
+            if (editor.IsDBChanged)
             {
                 IsDBChanged = true;
 
                 ReloadMainGrid();
-                SetFocusNewRow_OnGrid(TenthBandedView, dataSet.Tables[firstProcedure], action.full_id, "full_id", true);
+                SetFocusNewRow_OnGrid(TenthBandedView, dataSet.Tables[firstProcedure], editor.full_id, "full_id", true);
                 LoadDetailGrid();
                 UpdateButtonStates();
             }
 
-            action.Dispose();
+            editor.Dispose();
         }
 
         private void EditItem(object sender, ItemClickEventArgs e)
@@ -438,18 +438,18 @@ namespace Pos_Move
             {
                 is_doc_locked = true;
             }
-            Manage action = new Manage();
+            Manage editor = new Manage();
 
-            action.full_id = sel_id;
+            editor.full_id = sel_id;
 
-            action.Conn = this.Conn;
+            editor.Conn = this.Conn;
 
-            action.isBatlah = this.isBatlah && !is_doc_locked;
-            action.isEditable = this.isEditable && !is_doc_locked;
-            action.isDeletable = this.isEditable && !is_doc_locked;
+            editor.isBatlah = this.isBatlah && !is_doc_locked;
+            editor.isEditable = this.isEditable && !is_doc_locked;
+            editor.isDeletable = this.isEditable && !is_doc_locked;
 
-            action.is_can_repair_others = is_can_repair_others;
-            action.is_can_see_cost = is_can_see_cost;
+            editor.is_can_repair_others = is_can_repair_others;
+            editor.is_can_see_cost = is_can_see_cost;
 
             // With this setting on, a row that has a receipt id is editable and deletable even
             // when locked or when the user lacks edit rights.
@@ -457,14 +457,14 @@ namespace Pos_Move
             {
                 if (TenthBandedView.GetFocusedDataRow()["ebarimt_id"].ToString().Length > 0)
                 {
-                    action.isEditable = true;
-                    action.isDeletable = true;
+                    editor.isEditable = true;
+                    editor.isDeletable = true;
                 }
             }
 
-            action.ShowDialog();
+            editor.ShowDialog();
 
-            if (action.IsDBChanged)
+            if (editor.IsDBChanged)
             {
                 IsDBChanged = true;
 
@@ -473,7 +473,7 @@ namespace Pos_Move
                 UpdateButtonStates();
             }
 
-            action.Dispose();
+            editor.Dispose();
         }
 
         private void DeleteItem(object sender, ItemClickEventArgs e)
