@@ -465,13 +465,10 @@ public partial class Manage : PluginInterface.FormPlugin
 	private SimpleButton splitPaymentButton;
 	private LabelControl shareSummaryLabel;
 	private LabelControl jorLabel;
-	private PluginInterface._btnEdit customerLookUp;
 	private SimpleButton browseButton;
 	private LabelControl browseLabel;
-	private PluginInterface._btnEdit debtorLookUp;
 	private BarButtonItem importExcelItem;
 	private LabelControl periodLabel;
-	private PluginInterface._btnEdit depositLookUp;
 	private SimpleButton applyButton;
 	private DateEdit startDateEdit;
 	private LabelControl startDateLabel;

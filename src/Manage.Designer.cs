@@ -358,9 +358,9 @@ namespace Pos_Move
 			colReceiptRemark = colItemDiscount; colReceiptUser = colPosAjiltanKod; colReceiptBranch = colItemStatus;
 			bandSummary = bandGeneral; colReceiptFlag = colOrderQuantity; bandExtras = bandDetails;
 			ndReceiptDateLabel = lblReceipt; barimtItem = BarItemBarimt; splitPaymentButton = btnSplitPayment;
-			shareSummaryLabel = labelShareSummary; jorLabel = bankLookupLabel; customerLookUp = BankLookup; browseButton = buttonLookupCompany;
-			browseLabel = creditLookupLabel; debtorLookUp = CreditLookup; importExcelItem = BarItemImportExcel; periodLabel = cashLookupLabel;
-			depositLookUp = CashLookup; applyButton = BtnSaveAndClose; startDateEdit = confirmDateEdit;
+			shareSummaryLabel = labelShareSummary; jorLabel = bankLookupLabel; browseButton = buttonLookupCompany;
+			browseLabel = creditLookupLabel; importExcelItem = BarItemImportExcel; periodLabel = cashLookupLabel;
+			applyButton = BtnSaveAndClose; startDateEdit = confirmDateEdit;
 			startDateLabel = lblEndDateFrom; codeLabel = lblEndDateTo; codeEdit = notesEdit; nameLabel = lblEndRef;
 			nameEdit = titleEdit; clearButton2 = buttonDiscountHint; paperSizeItem = BarItemPaperSize;
 			deleteLineItem = BarItemDeleteLine; countEdit = TaxRatePercent; resetButton = buttonRecalc;

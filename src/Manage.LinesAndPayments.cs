@@ -491,9 +491,9 @@ namespace Pos_Move
             // amount is positive.
             if (DefaultSettings.is_OF_DB)
                 if (cashPayment.Value > 0)
-                    this.depositLookUp.Properties.ReadOnly = false;
+                    this.CashLookup.Properties.ReadOnly = false;
                 else
-                    this.depositLookUp.Properties.ReadOnly = true;
+                    this.CashLookup.Properties.ReadOnly = true;
             RecalculateTotals();
         }
 
@@ -511,9 +511,9 @@ namespace Pos_Move
         {
             if (DefaultSettings.is_OF_DB)
                 if (bankPayment.Value > 0)
-                    this.customerLookUp.Properties.ReadOnly = false;
+                    this.BankLookup.Properties.ReadOnly = false;
                 else
-                    this.customerLookUp.Properties.ReadOnly = true;
+                    this.BankLookup.Properties.ReadOnly = true;
             RecalculateTotals();
         }
 
@@ -522,9 +522,9 @@ namespace Pos_Move
             if (DefaultSettings.is_OF_DB)
             {
                 if (loanPayment.Value > 0)
-                    this.debtorLookUp.Properties.ReadOnly = false;
+                    this.CreditLookup.Properties.ReadOnly = false;
                 else
-                    this.debtorLookUp.Properties.ReadOnly = true;
+                    this.CreditLookup.Properties.ReadOnly = true;
                 // The loan end date is editable only while a loan amount is entered.
                 if (loanPayment.Value > 0)
                 {

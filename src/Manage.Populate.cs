@@ -216,11 +216,11 @@ namespace Pos_Move
             if (!DefaultSettings.is_OF_DB)
             {
                 periodLabel.Visible = false;
-                depositLookUp.Visible = false;
+                CashLookup.Visible = false;
                 jorLabel.Visible = false;
-                customerLookUp.Visible = false;
+                BankLookup.Visible = false;
                 browseLabel.Visible = false;
-                debtorLookUp.Visible = false;
+                CreditLookup.Visible = false;
                 endDateLabel.Visible = false;
                 deDateEndAU.Visible = false;
             }
@@ -550,13 +550,13 @@ namespace Pos_Move
                 if (DefaultSettings.is_OF_DB)
                 {
                     if (!NULL.Contains(drCurrent["TransPortProviderID"]))
-                        depositLookUp._choosed_id = Convert.ToInt32(drCurrent["TransPortProviderID"]);
+                        CashLookup._choosed_id = Convert.ToInt32(drCurrent["TransPortProviderID"]);
                     // The primary warehouse column wins; the underscore-prefixed column is used
                     // only when the first is null.
                     if (!NULL.Contains(drCurrent["PrimaryEntryWarehouseID"]))
-                        debtorLookUp._choosed_id = Convert.ToInt32(drCurrent["PrimaryEntryWarehouseID"]);
+                        CreditLookup._choosed_id = Convert.ToInt32(drCurrent["PrimaryEntryWarehouseID"]);
                     else if (!NULL.Contains(drCurrent["_PrimaryEntryWarehouseID"]))
-                        debtorLookUp._choosed_id = Convert.ToInt32(drCurrent["_PrimaryEntryWarehouseID"]);
+                        CreditLookup._choosed_id = Convert.ToInt32(drCurrent["_PrimaryEntryWarehouseID"]);
                     deDateEndAU.EditValue = drCurrent["ExpeireDate"];
                 }
                 codeEdit.EditValue = drCurrent["bdDeliverWorkerID"];

@@ -941,7 +941,7 @@ namespace Pos_Move
 
                 // The receiver-warehouse line is written only for an OF database, a chosen
                 // customer and a non-zero bankPayment. bankPayment serves as the price.
-                if (FormPlugin.DefaultSettings.is_OF_DB && customerLookUp._choosed_id > -1 && bankPayment.Value != 0)
+                if (FormPlugin.DefaultSettings.is_OF_DB && BankLookup._choosed_id > -1 && bankPayment.Value != 0)
                 {
                     #region
 
@@ -958,7 +958,7 @@ namespace Pos_Move
                     #region
 
                     sc.Parameters.Add(Resources.fullid, SqlDbType.NVarChar, 200).Value = full_id;
-                    sc.Parameters.Add(Resources.SupplierID, SqlDbType.Int).Value = customerLookUp._choosed_id;
+                    sc.Parameters.Add(Resources.SupplierID, SqlDbType.Int).Value = BankLookup._choosed_id;
                     sc.Parameters.Add(Resources.unitprice, SqlDbType.Decimal).Value = bankPayment.Value;
                     sc.Parameters.Add(Resources.CreatedByID, SqlDbType.Int).Value = FormPlugin.UserID;
 
@@ -1198,19 +1198,19 @@ namespace Pos_Move
             sc.Parameters.Add(Resources.fullid, SqlDbType.NVarChar, 50).Value = full_id;
 
             // -1 in a lookup means nothing is chosen, and it is stored as NULL.
-            if (depositLookUp._choosed_id > -1)
+            if (CashLookup._choosed_id > -1)
             {
                 sc.Parameters.Add(Resources.opos_wal_id, SqlDbType.Int).Value =
-                    depositLookUp._choosed_id;
+                    CashLookup._choosed_id;
             }
             else
             {
                 sc.Parameters.Add(Resources.opos_wal_id, SqlDbType.Int).Value = DBNull.Value;
             }
-            if (debtorLookUp._choosed_id > -1)
+            if (CreditLookup._choosed_id > -1)
             {
                 sc.Parameters.Add(Resources.pos_wal_id, SqlDbType.Int).Value =
-                    debtorLookUp._choosed_id;
+                    CreditLookup._choosed_id;
             }
             else
             {

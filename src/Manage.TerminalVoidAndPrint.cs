@@ -376,42 +376,42 @@ namespace Pos_Move
                 shareSummaryLabel.Text = shareText;
             }
             if (FormPlugin.DefaultSettings.is_OF_DB) {
-                depositLookUp._moduleName = "m_module_organization";
-                // The trailing " --" comments out the rest of the SQL text; customerLookUp appends
+                CashLookup._moduleName = "m_module_organization";
+                // The trailing " --" comments out the rest of the SQL text; BankLookup appends
                 // full_id and a filter after it, which are ignored by the server.
-                depositLookUp._sSQL = "pr_COMPANY_Select_DepartmentName_Lookup " + bteFromWH._choosed_id.ToString() + " --";
-                depositLookUp._sViewValue = "number_config";
-                depositLookUp._topmost -= new _btnEdit.topmost(ClearTopMost);
-                depositLookUp._topmost += new _btnEdit.topmost(ClearTopMost);
-                DataRow[] row3s = depositLookUp.ds.Tables[0].Select("is_default = 1");
+                CashLookup._sSQL = "pr_COMPANY_Select_DepartmentName_Lookup " + bteFromWH._choosed_id.ToString() + " --";
+                CashLookup._sViewValue = "number_config";
+                CashLookup._topmost -= new _btnEdit.topmost(ClearTopMost);
+                CashLookup._topmost += new _btnEdit.topmost(ClearTopMost);
+                DataRow[] row3s = CashLookup.ds.Tables[0].Select("is_default = 1");
                 if (row3s.Length > 0) {
-                    depositLookUp._choosed_id = Convert.ToInt32(row3s[0]["forder_id"]);
+                    CashLookup._choosed_id = Convert.ToInt32(row3s[0]["forder_id"]);
                 }
-                customerLookUp._moduleName = "m_module_organization";
-                customerLookUp._sSQL = "pr_COMPANY_Select_DepartmentName_Lookup " + bteFromWH._choosed_id.ToString() + " --" + full_id + "--Reg=0";
-                customerLookUp._sViewValue = "number_config";
-                customerLookUp._topmost -= new _btnEdit.topmost(ClearTopMost);
-                customerLookUp._topmost += new _btnEdit.topmost(ClearTopMost);
-                DataRow[] row4s = customerLookUp.ds.Tables[0].Select("is_default = 1");
+                BankLookup._moduleName = "m_module_organization";
+                BankLookup._sSQL = "pr_COMPANY_Select_DepartmentName_Lookup " + bteFromWH._choosed_id.ToString() + " --" + full_id + "--Reg=0";
+                BankLookup._sViewValue = "number_config";
+                BankLookup._topmost -= new _btnEdit.topmost(ClearTopMost);
+                BankLookup._topmost += new _btnEdit.topmost(ClearTopMost);
+                DataRow[] row4s = BankLookup.ds.Tables[0].Select("is_default = 1");
                 if (row4s.Length > 0) {
                     // For the customer, a non-default row is preferred; the default row is used
                     // only when no non-default row exists.
-                    DataRow[] row01 = customerLookUp.ds.Tables[0].Select("is_default = 0");
+                    DataRow[] row01 = BankLookup.ds.Tables[0].Select("is_default = 0");
                     if (row01.Length > 0) {
-                        customerLookUp._choosed_id = Convert.ToInt32(row01[0]["forder_id"]);
+                        BankLookup._choosed_id = Convert.ToInt32(row01[0]["forder_id"]);
                     }
                     else {
-                        customerLookUp._choosed_id = Convert.ToInt32(row4s[0]["forder_id"]);
+                        BankLookup._choosed_id = Convert.ToInt32(row4s[0]["forder_id"]);
                     }
                 }
-                debtorLookUp._moduleName = "m_module_organization";
-                debtorLookUp._sSQL = "pr_COMPANY_Select_DepartmentName_Lookup " + bteFromWH._choosed_id.ToString() + " --";
-                debtorLookUp._sViewValue = "number_config";
-                debtorLookUp._topmost -= new _btnEdit.topmost(ClearTopMost);
-                debtorLookUp._topmost += new _btnEdit.topmost(ClearTopMost);
-                DataRow[] row5s = debtorLookUp.ds.Tables[0].Select("is_default = 1");
+                CreditLookup._moduleName = "m_module_organization";
+                CreditLookup._sSQL = "pr_COMPANY_Select_DepartmentName_Lookup " + bteFromWH._choosed_id.ToString() + " --";
+                CreditLookup._sViewValue = "number_config";
+                CreditLookup._topmost -= new _btnEdit.topmost(ClearTopMost);
+                CreditLookup._topmost += new _btnEdit.topmost(ClearTopMost);
+                DataRow[] row5s = CreditLookup.ds.Tables[0].Select("is_default = 1");
                 if (row5s.Length > 0) {
-                    debtorLookUp._choosed_id = Convert.ToInt32(row5s[0]["forder_id"]);
+                    CreditLookup._choosed_id = Convert.ToInt32(row5s[0]["forder_id"]);
                 }
             }
         }
